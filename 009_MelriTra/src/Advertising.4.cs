@@ -1,0 +1,317 @@
+using Common;
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Control;
+using Microsoft.FSharp.Core;
+using System;
+using System.Reactive.Subjects;
+using ViewModel;
+
+public static partial class Advertising {
+  /// <summary>
+  /// Binds media loading to the step that shows the selected ad.
+  /// </summary>
+  internal sealed class po : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
+    public FSharpAsync<ViewModel.Advertising.Media> computation;
+    public FSharpFunc<ViewModel.Advertising.Media, FSharpAsync<Unit>> binder;
+    public po(FSharpAsync<ViewModel.Advertising.Media> computation, FSharpFunc<ViewModel.Advertising.Media, FSharpAsync<Unit>> binder) {
+      this.computation = computation;
+      this.binder = binder;
+    }
+    public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) {
+      return AsyncPrimitives.Bind<Unit, ViewModel.Advertising.Media>(ctxt, this.computation, this.binder);
+    }
+  }
+
+  /// <summary>
+  /// Completes immediately with unit; a single shared instance is reused.
+  /// </summary>
+  internal sealed class pp : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
+    public pp() {}
+    public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) {
+      return AsyncActivation<Unit>.Success(ctxt, null);
+    }
+    internal static readonly Advertising.pp ahn = new Advertising.pp();
+  }
+
+  /// <summary>
+  /// Trailing binder that ignores its argument and finishes with unit.
+  /// </summary>
+  internal sealed class pq : FSharpFunc<Unit, FSharpAsync<Unit>> {
+    public pq() {}
+    public override FSharpAsync<Unit> Invoke(Unit _arg21) {
+      return AsyncPrimitives.MakeAsync<Unit>(Advertising.pp.ahn);
+    }
+    internal static readonly Advertising.pq aho = new Advertising.pq();
+  }
+
+  internal sealed class pr : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
+    public FSharpAsync<Unit> computation;
+    public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
+    public pr(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder) {
+      this.computation = computation;
+      this.binder = binder;
+    }
+    public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) {
+      return AsyncPrimitives.Bind<Unit, Unit>(ctxt, this.computation, this.binder);
+    }
+  }
+
+  internal sealed class ps<HK> : FSharpFunc<Unit, FSharpAsync<Unit>> {
+    public AdvertisingViewModel viewModel;
+    public string version;
+    public bool testMode;
+    public BehaviorSubject<bool> isPro;
+    public EPFileSystem<HK> fileSystem;
+    public FSharpRef<AdvertismentList> advertismentList;
+    public Random rand;
+    public bool loop;
+    public ps(AdvertisingViewModel viewModel, string version, bool testMode, BehaviorSubject<bool> isPro, EPFileSystem<HK> fileSystem, FSharpRef<AdvertismentList> advertismentList, Random rand, bool loop) {
+      this.viewModel = viewModel;
+      this.version = version;
+      this.testMode = testMode;
+      this.isPro = isPro;
+      this.fileSystem = fileSystem;
+      this.advertismentList = advertismentList;
+      this.rand = rand;
+      this.loop = loop;
+    }
+    public override FSharpAsync<Unit> Invoke(Unit _arg20) {
+      // Each repeat starts a fresh agq run with the same arguments, including loop. The cycle
+      // continues until a round has no interval or its first draw fails.
+      FSharpAsync<Unit> next = Advertising.agq<HK>(this.viewModel, this.version, this.testMode, this.isPro, this.fileSystem, this.advertismentList, this.rand, this.loop);
+      FSharpFunc<Unit, FSharpAsync<Unit>> done = Advertising.pq.aho;
+      return AsyncPrimitives.MakeAsync<Unit>(new Advertising.pr(next, done));
+    }
+  }
+
+  internal sealed class pt : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
+    public FSharpAsync<Unit> computation;
+    public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
+    public pt(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder) {
+      this.computation = computation;
+      this.binder = binder;
+    }
+    public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) {
+      return AsyncPrimitives.Bind<Unit, Unit>(ctxt, this.computation, this.binder);
+    }
+  }
+
+  /// <summary>
+  /// Decides after the ad step whether another round follows. Both loop and an interval are
+  /// required.
+  /// </summary>
+  internal sealed class pu<HK> : FSharpFunc<Unit, FSharpAsync<Unit>> {
+    public AdvertisingViewModel viewModel;
+    public string version;
+    public bool testMode;
+    public BehaviorSubject<bool> isPro;
+    public EPFileSystem<HK> fileSystem;
+    public FSharpRef<AdvertismentList> advertismentList;
+    public Random rand;
+    public bool loop;
+    public AdvertismentList advertismentList0;
+    public pu(AdvertisingViewModel viewModel, string version, bool testMode, BehaviorSubject<bool> isPro, EPFileSystem<HK> fileSystem, FSharpRef<AdvertismentList> advertismentList, Random rand, bool loop, AdvertismentList advertismentList0) {
+      this.viewModel = viewModel;
+      this.version = version;
+      this.testMode = testMode;
+      this.isPro = isPro;
+      this.fileSystem = fileSystem;
+      this.advertismentList = advertismentList;
+      this.rand = rand;
+      this.loop = loop;
+      this.advertismentList0 = advertismentList0;
+    }
+    public override FSharpAsync<Unit> Invoke(Unit unitVar) {
+      // The interval comes from the list captured when this round started, not from a later value
+      // of the shared reference. None means the run ends after this round.
+      FSharpOption<TimeSpan> interval = this.advertismentList0.ahb.Item2;
+      if (interval != null) {
+        TimeSpan delay = interval.Value;
+        if (this.loop) {
+          // Sleep takes whole milliseconds, so any fraction is truncated; an interval of 90.0004 s
+          // waits 90000 ms.
+          return AsyncPrimitives.MakeAsync<Unit>(new Advertising.pt(FSharpAsync.Sleep((int)delay.TotalMilliseconds), new Advertising.ps<HK>(this.viewModel, this.version, this.testMode, this.isPro, this.fileSystem, this.advertismentList, this.rand, this.loop)));
+        }
+      } else {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+      }
+      return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+    }
+  }
+
+  /// <summary>
+  /// Ignores its argument and returns the prebuilt repeat workflow, so the repeat is built before
+  /// the ad step runs.
+  /// </summary>
+  internal sealed class pv : FSharpFunc<Unit, FSharpAsync<Unit>> {
+    public FSharpAsync<Unit> computation2;
+    public pv(FSharpAsync<Unit> computation2) {
+      this.computation2 = computation2;
+    }
+    public override FSharpAsync<Unit> Invoke(Unit unitVar0) {
+      return this.computation2;
+    }
+  }
+
+  internal sealed class pw : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
+    public FSharpAsync<Unit> computation1;
+    public FSharpFunc<Unit, FSharpAsync<Unit>> part2;
+    public pw(FSharpAsync<Unit> computation1, FSharpFunc<Unit, FSharpAsync<Unit>> part2) {
+      this.computation1 = computation1;
+      this.part2 = part2;
+    }
+    public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) {
+      return AsyncPrimitives.Bind<Unit, Unit>(ctxt, this.computation1, this.part2);
+    }
+  }
+
+  /// <summary>
+  /// One round: filter the enabled ads, build the weighted intervals, draw, show, then possibly
+  /// schedule the next round.
+  /// </summary>
+  internal sealed class px<HK> : FSharpFunc<Unit, FSharpAsync<Unit>> {
+    public AdvertisingViewModel viewModel;
+    public string version;
+    public bool testMode;
+    public BehaviorSubject<bool> isPro;
+    public EPFileSystem<HK> fileSystem;
+    public FSharpRef<AdvertismentList> advertismentList;
+    public Random rand;
+    public bool loop;
+    public px(AdvertisingViewModel viewModel, string version, bool testMode, BehaviorSubject<bool> isPro, EPFileSystem<HK> fileSystem, FSharpRef<AdvertismentList> advertismentList, Random rand, bool loop) {
+      this.viewModel = viewModel;
+      this.version = version;
+      this.testMode = testMode;
+      this.isPro = isPro;
+      this.fileSystem = fileSystem;
+      this.advertismentList = advertismentList;
+      this.rand = rand;
+      this.loop = loop;
+    }
+    public override FSharpAsync<Unit> Invoke(Unit unitVar) {
+      // The list is read from the shared reference on every run, so each looped round sees
+      // whatever list is current at that moment.
+      AdvertismentList list = this.advertismentList.contents;
+      FSharpList<Advertisment> enabled = ListModule.Filter<Advertisment>(Advertising.od.ahg, list.ahc);
+      double total;
+      if (enabled.TailOrNull == null) {
+        total = 0.0;
+      } else {
+        double sum = 0.0;
+        FSharpList<Advertisment> current = enabled;
+        FSharpList<Advertisment> rest = current.TailOrNull;
+        // Stops when the tail is null, which happens only after the empty list node, so every
+        // enabled ad's agu is added. An empty filtered list gives a total of 0.
+        while (rest != null) {
+          Advertisment item = current.HeadOrDefault;
+          sum += item.agu;
+          current = rest;
+          rest = current.TailOrNull;
+        }
+        total = sum;
+      }
+      // MapFold threads a running value from 0.0 through the ads that pass og.ahi, and each result
+      // is then mapped using the total computed above.
+      FSharpList<Tuple<double, Advertisment>> intervals = ListModule.Map<Tuple<double, Advertisment>, Tuple<double, Advertisment>>(new Advertising.oe(total), ListModule.MapFold<Advertisment, double, Tuple<double, Advertisment>>(Advertising.of.ahh, 0.0, ListModule.Filter<Advertisment>(Advertising.og.ahi, list.ahc)).Item1);
+      // The first draw gates the whole round. NextDouble returns a value in [0, 1), so a threshold
+      // in list.ahb.Item1 of 0 or less never shows an ad, and 1 or more always does. When this
+      // draw fails the method returns here before pu is built, so no repeat is scheduled even when
+      // loop is true.
+      if (this.rand.NextDouble() < list.ahb.Item1) {
+        double pick = this.rand.NextDouble();
+        FSharpOption<Tuple<double, Advertisment>> found = ListModule.TryFind<Tuple<double, Advertisment>>(new Advertising.oh(pick), intervals);
+        FSharpAsync<Unit> playing;
+        // When no interval matches the second draw, nothing is shown this round, but the repeat in
+        // pu still runs.
+        if (found == null) {
+          playing = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+        } else {
+          Advertisment selected = found.Value.Item2;
+          // Delay defers loading the media until the returned workflow is actually run by po.
+          FSharpAsync<ViewModel.Advertising.Media> media = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<ViewModel.Advertising.Media>(new Advertising.pk<HK>(this.fileSystem, selected));
+          FSharpFunc<ViewModel.Advertising.Media, FSharpAsync<Unit>> show = new Advertising.pn(this.viewModel, this.version, this.testMode, this.isPro, selected);
+          playing = AsyncPrimitives.MakeAsync<Unit>(new Advertising.po(media, show));
+        }
+        FSharpAsync<Unit> repeat = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new Advertising.pu<HK>(this.viewModel, this.version, this.testMode, this.isPro, this.fileSystem, this.advertismentList, this.rand, this.loop, list));
+        FSharpFunc<Unit, FSharpAsync<Unit>> continuation = new Advertising.pv(repeat);
+        // The load-and-show step runs first and the repeat only after it completes, so the wait
+        // before the next round starts once the ad step has finished.
+        return AsyncPrimitives.MakeAsync<Unit>(new Advertising.pw(playing, continuation));
+      }
+      return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+    }
+  }
+
+  internal sealed class py<HK> : FSharpFunc<Unit, Unit> {
+    public AdvertisingViewModel viewModel;
+    public BehaviorSubject<bool> isPro;
+    public string version;
+    public bool testMode;
+    public EPFileSystem<HK> fileSystem;
+    public FSharpRef<AdvertismentList> advertismentList;
+    public Random rand;
+    public py(AdvertisingViewModel viewModel, BehaviorSubject<bool> isPro, string version, bool testMode, EPFileSystem<HK> fileSystem, FSharpRef<AdvertismentList> advertismentList, Random rand) {
+      this.viewModel = viewModel;
+      this.isPro = isPro;
+      this.version = version;
+      this.testMode = testMode;
+      this.fileSystem = fileSystem;
+      this.advertismentList = advertismentList;
+      this.rand = rand;
+    }
+    public override Unit Invoke(Unit _arg3) {
+      FSharpAsync<Unit> computation = Advertising.agq<HK>(this.viewModel, this.version, this.testMode, this.isPro, this.fileSystem, this.advertismentList, this.rand, false);
+      // Fire-and-forget: loop is false here, so this shows at most one ad. A null option passes no
+      // cancellation token, so the default token applies.
+      FSharpAsync.Start(computation, null);
+      return null;
+    }
+  }
+
+  internal sealed class pz : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
+    public pz() {}
+    public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) {
+      return AsyncActivation<Unit>.Success(ctxt, null);
+    }
+    internal static readonly Advertising.pz ahp = new Advertising.pz();
+  }
+
+  internal sealed class qa : FSharpFunc<Unit, FSharpAsync<Unit>> {
+    public qa() {}
+    public override FSharpAsync<Unit> Invoke(Unit _arg22) {
+      return AsyncPrimitives.MakeAsync<Unit>(Advertising.pz.ahp);
+    }
+    internal static readonly Advertising.qa ahq = new Advertising.qa();
+  }
+
+  internal sealed class qb : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
+    public FSharpAsync<Unit> computation;
+    public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
+    public qb(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder) {
+      this.computation = computation;
+      this.binder = binder;
+    }
+    public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) {
+      return AsyncPrimitives.Bind<Unit, Unit>(ctxt, this.computation, this.binder);
+    }
+  }
+
+  internal sealed partial class qc<HK> : FSharpFunc<Unit, FSharpAsync<Unit>> {
+    public AdvertisingViewModel viewModel;
+    public BehaviorSubject<bool> isPro;
+    public string version;
+    public bool testMode;
+    public EPFileSystem<HK> fileSystem;
+    public FSharpRef<AdvertismentList> advertismentList;
+    public Random rand;
+    public qc(AdvertisingViewModel viewModel, BehaviorSubject<bool> isPro, string version, bool testMode, EPFileSystem<HK> fileSystem, FSharpRef<AdvertismentList> advertismentList, Random rand) {
+      this.viewModel = viewModel;
+      this.isPro = isPro;
+      this.version = version;
+      this.testMode = testMode;
+      this.fileSystem = fileSystem;
+      this.advertismentList = advertismentList;
+      this.rand = rand;
+    }
+  }
+}

@@ -1,0 +1,566 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Reactive.Disposables;
+using System.Reactive.Linq;
+using System.Reactive.Subjects;
+using System.Reactive.Concurrency;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Threading;
+using System.Threading.Tasks;
+using Microsoft.FSharp.Core;
+using Microsoft.FSharp.Collections;
+using FSharp.Control.Reactive;
+using Microsoft.FSharp.Control;
+using EpicPenCommonUtils;
+using Newtonsoft.Json;
+using PemUtils;
+
+namespace MelriTra
+{
+    public static partial class Intialise
+    {
+        internal sealed partial class bg<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
+        {
+            public override FSharpAsync<Unit> Invoke(Unit unitVar)
+            {
+                // Both prompt strings are looked up in the language captured when the report was
+                // built. They are not looked up in the current setting.
+                FSharpAsync<bool> askUser = pars.wm.Invoke(new Tuple<string, string>(UIStrings.getString(lang, UIStrings.Strings.crash_wouldyouliketosendareport), UIStrings.getString(lang, UIStrings.Strings.crash_epicpenhascrashed)));
+                FSharpFunc<bool, FSharpAsync<Unit>> onAnswer = new Intialise.be<Key, NativeBitmapImage>(pars, zh, lang, crashDumStr);
+                return AsyncPrimitives.MakeAsync<Unit>(new Intialise.bf(askUser, onAnswer));
+            }
+        }
+
+        [Serializable]
+        internal sealed class bh : FSharpFunc<Unit, FSharpAsync<Unit>>
+        {
+            [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
+            public FSharpAsync<Unit> computation2;
+
+            [DebuggerNonUserCodeAttribute]
+            internal bh(FSharpAsync<Unit> computation2)
+            {
+                this.computation2 = computation2;
+            }
+
+            /// <summary>
+            /// The unit argument is ignored. The stored computation is returned as is, so this can
+            /// serve as the continuation after the send step.
+            /// </summary>
+            public override FSharpAsync<Unit> Invoke(Unit unitVar0)
+            {
+                return computation2;
+            }
+        }
+
+        [Serializable]
+        internal sealed class bi : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
+        {
+            [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
+            public FSharpAsync<Unit> computation1;
+            
+            [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
+            public FSharpFunc<Unit, FSharpAsync<Unit>> part2;
+
+            [DebuggerNonUserCodeAttribute]
+            internal bi(FSharpAsync<Unit> computation1, FSharpFunc<Unit, FSharpAsync<Unit>> part2)
+            {
+                this.computation1 = computation1;
+                this.part2 = part2;
+            }
+
+            public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
+            {
+                // Bind runs computation1 to completion, then hands its result to part2 on the same
+                // activation.
+                return AsyncPrimitives.Bind<Unit, Unit>(ctxt, computation1, part2);
+            }
+        }
+
+        [Serializable]
+        internal sealed class bj<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
+        {
+            public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
+            public List<string> globalTraceStack;
+            public ViewModel.ToolsViewModel toolbarViewModel;
+            public object args;
+            
+            [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
+            public FSharpAsyncBuilder builder;
+
+            [DebuggerNonUserCodeAttribute]
+            internal bj(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, ViewModel.ToolsViewModel toolbarViewModel, object args, FSharpAsyncBuilder builder)
+            {
+                this.pars = pars;
+                this.globalTraceStack = globalTraceStack;
+                this.toolbarViewModel = toolbarViewModel;
+                this.args = args;
+                this.builder = builder;
+            }
+
+            /// <summary>
+            /// Builds the crash report from the params, the trace lines and the event argument. It
+            /// traces the report, then composes a flow of sending followed by asking the user.
+            /// </summary>
+            public override FSharpAsync<Unit> Invoke(Unit unitVar)
+            {
+                // The language is read once, when the report is built. The same value is later
+                // passed to the prompt.
+                ViewModel.Lang lang = toolbarViewModel.Lang.Value;
+                DateTime now = DateTime.UtcNow;
+                // UtcNow has Kind Utc, so the round-trip "o" format gives seven fractional-second
+                // digits and a trailing "Z".
+                string timestamp = now.ToString("o");
+                // A Tag of 1 gives "mac", and every other tag value gives "windows".
+                string platform = pars.wj.Tag == 1 ? "mac" : "windows";
+
+                FSharpList<InkWindow.ScreenInfo> screens;
+                // Reading the screens must not stop a crash report. Any exception here falls back
+                // to an empty screen list, and the report still goes out.
+                try
+                {
+                    screens = pars.wl.Invoke(null);
+                }
+                catch (Exception)
+                {
+                    screens = FSharpList<InkWindow.ScreenInfo>.Empty;
+                }
+
+                // SeqModule.ToList copies the trace lines into an F# list at this moment. Lines
+                // added to globalTraceStack later do not change this report.
+                Intialise.CrashReportInfo report = new Intialise.CrashReportInfo(timestamp, pars.wa, pars.vz, platform, pars.wk, Environment.Is64BitOperatingSystem, pars.wb, pars.wg, screens, args, SeqModule.ToList(globalTraceStack));
+                // The payload is serialized and traced before any sending. A failed send still
+                // leaves the full report in the trace output.
+                string payload = JsonConvert.SerializeObject(report);
+                Utils.trace<string>(ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<string, string>>(new PrintfFormat<FSharpFunc<string, string>, Unit, string, string, string>("CRASH TELEMETRY PAYLOAD: %s")).Invoke(payload));
+
+                // Delay defers building the send step until the composed flow runs it. Nothing is
+                // sent while the report is only being assembled.
+                FSharpAsync<Unit> send = builder.Delay(new Intialise.q<Key, NativeBitmapImage>(pars, builder, now, report));
+                FSharpFunc<Exception, FSharpAsync<Unit>> onError = new Intialise.r(builder);
+                FSharpAsync<Unit> trySend = AsyncPrimitives.MakeAsync<Unit>(new Intialise.v(send, onError));
+                // The prompt is also delayed, so its strings are built only after the send step
+                // has completed.
+                FSharpAsync<Unit> askUser = builder.Delay(new Intialise.bg<Key, NativeBitmapImage>(pars, builder, lang, report));
+                FSharpFunc<Unit, FSharpAsync<Unit>> then = new Intialise.bh(askUser);
+                // Order matters here: the send finishes first, and only then does the user prompt
+                // run. The report goes out whatever the user later answers.
+                return AsyncPrimitives.MakeAsync<Unit>(new Intialise.bi(trySend, then));
+            }
+        }
+
+        [Serializable]
+        [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
+        [CompilationMapping(SourceConstructFlags.Closure)]
+        internal sealed class bk<Key, NativeBitmapImage>
+        {
+            public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
+            public List<string> globalTraceStack;
+            public ViewModel.ToolsViewModel toolbarViewModel;
+            public object args;
+
+            public bk(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, ViewModel.ToolsViewModel toolbarViewModel, object args)
+            {
+                this.pars = pars;
+                this.globalTraceStack = globalTraceStack;
+                this.toolbarViewModel = toolbarViewModel;
+                this.args = args;
+            }
+
+            /// <summary>
+            /// Runs on the pool thread started from bl.Invoke. The builder here is the shared
+            /// default async builder.
+            /// </summary>
+            internal Unit Invoke()
+            {
+                FSharpAsyncBuilder builder = ExtraTopLevelOperators.DefaultAsyncBuilder;
+                FSharpAsync<Unit> computation = builder.Delay(new Intialise.bj<Key, NativeBitmapImage>(pars, globalTraceStack, toolbarViewModel, args, builder));
+                // Passing null for the timeout and the cancellation token means no time limit and
+                // the default token, so this waits for as long as the send and the prompt take.
+                return FSharpAsync.RunSynchronously(computation, null, null);
+            }
+        }
+
+        [Serializable]
+        internal sealed class bl<Key, NativeBitmapImage> : FSharpFunc<object, Unit>
+        {
+            public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
+
+            public List<string> globalTraceStack;
+
+            public ViewModel.ToolsViewModel toolbarViewModel;
+
+            [DebuggerNonUserCodeAttribute]
+            internal bl(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, ViewModel.ToolsViewModel toolbarViewModel)
+            {
+                this.pars = pars;
+                this.globalTraceStack = globalTraceStack;
+                this.toolbarViewModel = toolbarViewModel;
+            }
+
+            /// <summary>
+            /// Here args is the event argument passed in by the exception hooks. It is carried into
+            /// the report unchanged.
+            /// </summary>
+            public override Unit Invoke(object args)
+            {
+                // Task.Run moves the crash flow onto a pool thread, and .Result blocks the raising
+                // thread until the flow finishes, including the wait for the user's answer. If the
+                // flow throws, the error comes back wrapped in an AggregateException from .Result.
+                _ = Task.Run<Unit>(new Func<Unit>(new Intialise.bk<Key, NativeBitmapImage>(pars, globalTraceStack, toolbarViewModel, args).Invoke)).Result;
+                // Unit is represented as null. Returning null is the normal result.
+                return null;
+            }
+        }
+
+        [Serializable]
+        internal sealed class bm : FSharpFunc<UnhandledExceptionEventHandler, Unit>
+        {
+            [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
+            public AppDomain eventTarget;
+
+            [DebuggerNonUserCodeAttribute]
+            internal bm(AppDomain eventTarget)
+            {
+                this.eventTarget = eventTarget;
+            }
+
+            /// <summary>
+            /// AppDomain events hold the delegate until it is removed. A handler added twice runs
+            /// twice.
+            /// </summary>
+            public override Unit Invoke(UnhandledExceptionEventHandler eventDelegate)
+            {
+                // This is Event::Add()
+                eventTarget.UnhandledException += eventDelegate;
+                return null;
+            }
+        }
+
+        [Serializable]
+        internal sealed class bn : FSharpFunc<UnhandledExceptionEventHandler, Unit>
+        {
+            [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
+            public AppDomain eventTarget;
+        
+            [DebuggerNonUserCodeAttribute]
+            internal bn(AppDomain eventTarget)
+            {
+                this.eventTarget = eventTarget;
+            }
+
+            public override Unit Invoke(UnhandledExceptionEventHandler eventDelegate)
+            {
+                // This is Event::Remove()
+                eventTarget.UnhandledException -= eventDelegate;
+                return null;
+            }
+        }
+
+        [Serializable]
+        [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
+        [CompilationMapping(SourceConstructFlags.Closure)]
+        internal sealed class bo
+        {
+            [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
+            public FSharpFunc<object, FSharpFunc<UnhandledExceptionEventArgs, Unit>> callback;
+
+            public bo(FSharpFunc<object, FSharpFunc<UnhandledExceptionEventArgs, Unit>> callback)
+            {
+                this.callback = callback;
+            }
+
+            /// <summary>
+            /// Adapts the curried F# callback to the two-argument .NET delegate shape, passing the
+            /// sender and the event args together.
+            /// </summary>
+            internal void Invoke(object delegateArg0, UnhandledExceptionEventArgs delegateArg1)
+            {
+                FSharpFunc<object, UnhandledExceptionEventArgs>.InvokeFast(callback, delegateArg0, delegateArg1);
+            }
+        }
+
+        [Serializable]
+        internal sealed class bp : FSharpFunc<FSharpFunc<object, FSharpFunc<UnhandledExceptionEventArgs, Unit>>, UnhandledExceptionEventHandler>
+        {
+            [DebuggerNonUserCodeAttribute]
+            internal bp()
+            {
+            }
+
+            public override UnhandledExceptionEventHandler Invoke(FSharpFunc<object, FSharpFunc<UnhandledExceptionEventArgs, Unit>> callback)
+            {
+                {
+                    return new UnhandledExceptionEventHandler(new Intialise.bo(callback).Invoke);
+                }
+            }
+
+            /// <summary>
+            /// The class holds no state, so a single shared instance is enough.
+            /// </summary>
+            internal static readonly Intialise.bp zj = new Intialise.bp();
+        }
+
+        [Serializable]
+        internal sealed class bq : FSharpFunc<UnhandledExceptionEventArgs, Unit>
+        {
+            [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
+            public FSharpFunc<object, Unit> clo0;
+
+            [DebuggerNonUserCodeAttribute]
+            internal bq(FSharpFunc<object, Unit> clo0)
+            {
+                this.clo0 = clo0;
+            }
+
+            public override Unit Invoke(UnhandledExceptionEventArgs arg00)
+            {
+                return clo0.Invoke(arg00);
+            }
+        }
+
+        [Serializable]
+        internal sealed class br : FSharpFunc<UnhandledExceptionEventArgs, Unit>
+        {
+            [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
+            public Intialise.EPExceptionHandler objectArg;
+
+            [DebuggerNonUserCodeAttribute]
+            internal br(Intialise.EPExceptionHandler objectArg)
+            {
+                this.objectArg = objectArg;
+            }
+
+            public override Unit Invoke(UnhandledExceptionEventArgs arg00)
+            {
+                // Forwards only the event args. The sender has already been dropped by bs.
+                objectArg.UnhandledExceptionHandler(arg00);
+                return null;
+            }
+        }
+
+        [Serializable]
+        internal sealed class bs : FSharpFunc<object, FSharpFunc<UnhandledExceptionEventArgs, Unit>>
+        {
+            public FSharpFunc<object, Unit> handleException;
+
+            [DebuggerNonUserCodeAttribute]
+            internal bs(FSharpFunc<object, Unit> handleException)
+            {
+                this.handleException = handleException;
+            }
+
+            /// <summary>
+            /// The sender is ignored. Each raised event creates a new EPExceptionHandler around the
+            /// same handleException function.
+            /// </summary>
+            public override FSharpFunc<UnhandledExceptionEventArgs, Unit> Invoke(object _arg1)
+            {
+                Intialise.EPExceptionHandler handler = new Intialise.EPExceptionHandler(new Intialise.bq(handleException));
+                return new Intialise.br(handler);
+            }
+        }
+
+        [Serializable]
+        [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
+        [CompilationMapping(SourceConstructFlags.Closure)]
+        internal sealed class bt
+        {
+            public FSharpFunc<object, Unit> handleException;
+
+            public bt(FSharpFunc<object, Unit> handleException)
+            {
+                this.handleException = handleException;
+            }
+
+            /// <summary>
+            /// Builds a new bs on every event, so no handler state carries over from one unhandled
+            /// exception to the next.
+            /// </summary>
+            internal void Invoke(object delegateArg0, UnhandledExceptionEventArgs delegateArg1)
+            {
+                FSharpFunc<object, UnhandledExceptionEventArgs>.InvokeFast(new Intialise.bs(handleException), delegateArg0, delegateArg1);
+            }
+        }
+
+        [Serializable]
+        internal sealed class bu : FSharpFunc<EventHandler<UnobservedTaskExceptionEventArgs>, Unit>
+        {
+            [DebuggerNonUserCodeAttribute]
+            internal bu()
+            {
+            }
+
+            public override Unit Invoke(EventHandler<UnobservedTaskExceptionEventArgs> eventDelegate)
+            {
+                {
+                    // This is Event::Add()
+                    TaskScheduler.UnobservedTaskException += eventDelegate;
+                    return null;
+                }
+            }
+
+            internal static readonly Intialise.bu zk = new Intialise.bu();
+        }
+
+        [Serializable]
+        internal sealed class bv : FSharpFunc<EventHandler<UnobservedTaskExceptionEventArgs>, Unit>
+        {
+            [DebuggerNonUserCodeAttribute]
+            internal bv()
+            {
+            }
+
+            /// <summary>
+            /// TaskScheduler.UnobservedTaskException is a static event for the whole process.
+            /// Removal only works with the same delegate instance that was added.
+            /// </summary>
+            public override Unit Invoke(EventHandler<UnobservedTaskExceptionEventArgs> eventDelegate)
+            {
+                {
+                    // This is Event::Remove()
+                    TaskScheduler.UnobservedTaskException -= eventDelegate;
+                    return null;
+                }
+            }
+
+            internal static readonly Intialise.bv zl = new Intialise.bv();
+        }
+
+        [Serializable]
+        [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
+        [CompilationMapping(SourceConstructFlags.Closure)]
+        internal sealed class bw
+        {
+            [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
+            public FSharpFunc<object, FSharpFunc<UnobservedTaskExceptionEventArgs, Unit>> callback;
+
+            public bw(FSharpFunc<object, FSharpFunc<UnobservedTaskExceptionEventArgs, Unit>> callback)
+            {
+                this.callback = callback;
+            }
+
+            internal void Invoke(object delegateArg0, UnobservedTaskExceptionEventArgs delegateArg1)
+            {
+                FSharpFunc<object, UnobservedTaskExceptionEventArgs>.InvokeFast(callback, delegateArg0, delegateArg1);
+            }
+        }
+
+        [Serializable]
+        internal sealed class bx : FSharpFunc<FSharpFunc<object, FSharpFunc<UnobservedTaskExceptionEventArgs, Unit>>, EventHandler<UnobservedTaskExceptionEventArgs>>
+        {
+            [DebuggerNonUserCodeAttribute]
+            internal bx()
+            {
+            }
+
+            public override EventHandler<UnobservedTaskExceptionEventArgs> Invoke(FSharpFunc<object, FSharpFunc<UnobservedTaskExceptionEventArgs, Unit>> callback)
+            {
+                {
+                    return new EventHandler<UnobservedTaskExceptionEventArgs>(new Intialise.bw(callback).Invoke);
+                }
+            }
+
+            internal static readonly Intialise.bx zm = new Intialise.bx();
+        }
+
+        [Serializable]
+        internal sealed class bz : FSharpFunc<UnobservedTaskExceptionEventArgs, Unit>
+        {
+            [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
+            public FSharpFunc<object, Unit> clo0;
+
+            [DebuggerNonUserCodeAttribute]
+            internal bz(FSharpFunc<object, Unit> clo0)
+            {
+                this.clo0 = clo0;
+            }
+
+            public override Unit Invoke(UnobservedTaskExceptionEventArgs arg00)
+            {
+                return clo0.Invoke(arg00);
+            }
+        }
+
+        [Serializable]
+        internal sealed class ca : FSharpTypeFunc
+        {
+            [DebuggerNonUserCodeAttribute]
+            internal ca()
+            {
+            }
+
+            [DebuggerNonUserCodeAttribute]
+            public override object Specialize<T>()
+            {
+                {
+                    // Each call to Specialize returns a new closure for the requested element
+                    // type.
+                    return new Intialise.cb<T>(this);
+                }
+            }
+
+            internal static readonly Intialise.ca zn = new Intialise.ca();
+        }
+
+        [Serializable]
+        internal sealed class cb<T> : OptimizedClosures.FSharpFunc<FSharpFunc<T, Unit>, IObservable<T>, IDisposable>
+        {
+            [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
+            public Intialise.ca owner;
+
+            [DebuggerNonUserCodeAttribute]
+            internal cb(Intialise.ca owner)
+            {
+                this.owner = owner;
+            }
+
+            public override IDisposable Invoke(FSharpFunc<T, Unit> func, IObservable<T> obv)
+            {
+                // SynchronizationContext.Current is read when this runs, so the subscription must
+                // be made on the thread whose context should receive the callbacks.
+                IObservable<T> observed = FSharp.Control.Reactive.ObservableModule.observeOnContext(SynchronizationContext.Current, obv);
+                return Utils.robustSubscribe(func, observed);
+            }
+        }
+
+        [Serializable]
+        internal sealed class cc : FSharpFunc<Unit, Unit>
+        {
+            [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
+            public BehaviorSubject<Unit> objectArg;
+
+            [DebuggerNonUserCodeAttribute]
+            internal cc(BehaviorSubject<Unit> objectArg)
+            {
+                this.objectArg = objectArg;
+            }
+
+            /// <summary>
+            /// OnNext on a BehaviorSubject also stores the value as the latest one, which is then
+            /// replayed to later subscribers.
+            /// </summary>
+            public override Unit Invoke(Unit arg00)
+            {
+                (objectArg as IObserver<Unit>).OnNext(arg00);
+                return null;
+            }
+        }
+
+        [Serializable]
+        internal sealed partial class cd : FSharpFunc<Unit, Unit>
+        {
+            [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
+            public Subject<Unit> objectArg;
+
+            [DebuggerNonUserCodeAttribute]
+            internal cd(Subject<Unit> objectArg)
+            {
+                this.objectArg = objectArg;
+            }
+        }
+    }
+}

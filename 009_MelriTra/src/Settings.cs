@@ -1,0 +1,253 @@
+using System;
+using System.Collections;
+using System.Diagnostics;
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Core;
+
+public static partial class Settings
+{
+    public sealed partial class EPSettings<Key> : IEquatable<Settings.EPSettings<Key>>, IStructuralEquatable, IComparable<Settings.EPSettings<Key>>, IComparable, IStructuralComparable
+    {
+        /// <summary>
+        /// Orders field by field in a fixed sequence, and the first field that differs decides the
+        /// result. Moving a line therefore changes how stored settings sort. Null sorts before any
+        /// instance, and two nulls are equal.
+        /// </summary>
+        [DebuggerNonUserCode]
+        public int CompareTo(Settings.EPSettings<Key> obj)
+        {
+            // Handles the null case inside the method, so a null receiver gives a defined result
+            // instead of failing.
+            if (this is object)
+            {
+                if (!(obj is object))
+                {
+                    // A non-null instance ranks after null.
+                    return 1;
+                }
+
+                // One comparer is shared by every field and every nested structure, so the whole
+                // record is ordered by a single consistent rule.
+                IComparer comparer = LanguagePrimitives.GenericComparer;
+
+                // Generic helper so each field is compared with the shared comparer rather than
+                // its own default CompareTo.
+                int CompareField<T>(T left, T right)
+                {
+                    return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<T>(comparer, left, right);
+                }
+
+                // false ranks before true. The difference of 0/1 values can only be -1, 0 or 1, so
+                // it cannot overflow.
+                int CompareFlag(bool left, bool right)
+                {
+                    return (left ? 1 : 0) - (right ? 1 : 0);
+                }
+
+                // Hotkeys compare the main key first, then the modifier list, then the flag. For
+                // example, (K, [Ctrl], false) against (K, [Ctrl], true) gives -1, because only the
+                // flag differs and false ranks first.
+                int CompareHotkey(Tuple<Key, FSharpList<Key>, bool> left, Tuple<Key, FSharpList<Key>, bool> right)
+                {
+                    int keyResult = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<Key>(comparer, left.Item1, right.Item1);
+                    if (keyResult != 0)
+                    {
+                        return keyResult;
+                    }
+                    // The list comparison receives the same comparer, so the elements inside it
+                    // follow the same rules as the top-level fields.
+                    int modifierResult = left.Item2.CompareTo(right.Item2, comparer);
+                    if (modifierResult != 0)
+                    {
+                        return modifierResult;
+                    }
+                    return CompareFlag(left.Item3, right.Item3);
+                }
+
+                // Ordinary doubles are settled by the three direct tests. A NaN fails all of them
+                // and falls through to the generic comparer, so it still gets a definite result
+                // rather than being left unordered. Without this fallback a NaN would break
+                // sorting, which needs every pair to compare consistently.
+                int CompareNumber(double left, double right)
+                {
+                    if (left < right)
+                    {
+                        return -1;
+                    }
+                    if (left > right)
+                    {
+                        return 1;
+                    }
+                    if (left == right)
+                    {
+                        return 0;
+                    }
+                    // Reached only when at least one side is NaN.
+                    return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<double>(comparer, left, right);
+                }
+
+                // Structural comparison that reuses the shared comparer, so this field's contents
+                // follow the same rules as the fields compared later.
+                int result = arw.CompareTo(obj.arw, comparer);
+                if (result != 0) return result;
+                result = CompareField(arx, obj.arx);
+                if (result != 0) return result;
+                result = CompareField(ary, obj.ary);
+                if (result != 0) return result;
+                result = CompareField(arz, obj.arz);
+                if (result != 0) return result;
+                result = CompareField(asa, obj.asa);
+                if (result != 0) return result;
+                result = CompareField(asb, obj.asb);
+                if (result != 0) return result;
+                result = CompareField(asc, obj.asc);
+                if (result != 0) return result;
+                result = CompareField(asd, obj.asd);
+                if (result != 0) return result;
+                result = CompareFlag(ase, obj.ase);
+                if (result != 0) return result;
+                result = CompareField(asf, obj.asf);
+                if (result != 0) return result;
+                result = CompareField(asg, obj.asg);
+                if (result != 0) return result;
+                result = CompareField(ash, obj.ash);
+                if (result != 0) return result;
+                result = CompareField(asi, obj.asi);
+                if (result != 0) return result;
+                result = CompareField(asj, obj.asj);
+                if (result != 0) return result;
+                result = CompareField(ask, obj.ask);
+                if (result != 0) return result;
+                result = CompareField(asl, obj.asl);
+                if (result != 0) return result;
+                result = CompareField(asm, obj.asm);
+                if (result != 0) return result;
+                result = CompareField(asn, obj.asn);
+                if (result != 0) return result;
+                result = CompareField(aso, obj.aso);
+                if (result != 0) return result;
+                result = CompareField(asp, obj.asp);
+                if (result != 0) return result;
+                result = CompareFlag(asq, obj.asq);
+                if (result != 0) return result;
+                result = CompareField(asr, obj.asr);
+                if (result != 0) return result;
+                // This run of hotkey bindings is compared in declaration order. Swapping two lines
+                // changes which binding takes priority when records differ in more than one.
+                result = CompareHotkey(ass, obj.ass);
+                if (result != 0) return result;
+                result = CompareHotkey(ast, obj.ast);
+                if (result != 0) return result;
+                result = CompareHotkey(asu, obj.asu);
+                if (result != 0) return result;
+                result = CompareHotkey(asv, obj.asv);
+                if (result != 0) return result;
+                result = CompareHotkey(asw, obj.asw);
+                if (result != 0) return result;
+                result = CompareHotkey(asx, obj.asx);
+                if (result != 0) return result;
+                result = CompareHotkey(asy, obj.asy);
+                if (result != 0) return result;
+                result = CompareHotkey(asz, obj.asz);
+                if (result != 0) return result;
+                result = CompareHotkey(ata, obj.ata);
+                if (result != 0) return result;
+                result = CompareHotkey(atb, obj.atb);
+                if (result != 0) return result;
+                result = CompareHotkey(atc, obj.atc);
+                if (result != 0) return result;
+                result = CompareHotkey(atd, obj.atd);
+                if (result != 0) return result;
+                result = CompareHotkey(ate, obj.ate);
+                if (result != 0) return result;
+                result = CompareHotkey(atf, obj.atf);
+                if (result != 0) return result;
+                result = CompareHotkey(atg, obj.atg);
+                if (result != 0) return result;
+                result = CompareHotkey(ath, obj.ath);
+                if (result != 0) return result;
+                result = CompareHotkey(ati, obj.ati);
+                if (result != 0) return result;
+                result = CompareHotkey(atj, obj.atj);
+                if (result != 0) return result;
+                result = CompareHotkey(atk, obj.atk);
+                if (result != 0) return result;
+                result = CompareHotkey(atl, obj.atl);
+                if (result != 0) return result;
+                result = CompareHotkey(atm, obj.atm);
+                if (result != 0) return result;
+                result = CompareHotkey(atn, obj.atn);
+                if (result != 0) return result;
+                result = CompareHotkey(ato, obj.ato);
+                if (result != 0) return result;
+                result = CompareHotkey(atp, obj.atp);
+                if (result != 0) return result;
+                result = CompareHotkey(atq, obj.atq);
+                if (result != 0) return result;
+                result = CompareHotkey(atr, obj.atr);
+                if (result != 0) return result;
+                result = CompareField(ats, obj.ats);
+                if (result != 0) return result;
+                result = CompareField(att, obj.att);
+                if (result != 0) return result;
+                // This is the only plain double in the record, so it goes through the NaN-aware
+                // path.
+                result = CompareNumber(atu, obj.atu);
+                if (result != 0) return result;
+                result = CompareField(atv, obj.atv);
+                if (result != 0) return result;
+                result = CompareField(atw, obj.atw);
+                if (result != 0) return result;
+                result = CompareField(atx, obj.atx);
+                if (result != 0) return result;
+                result = CompareField(aty, obj.aty);
+                if (result != 0) return result;
+                result = CompareField(atz, obj.atz);
+                if (result != 0) return result;
+                result = CompareField(aua, obj.aua);
+                if (result != 0) return result;
+                result = CompareField(aub, obj.aub);
+                if (result != 0) return result;
+                result = CompareField(auc, obj.auc);
+                if (result != 0) return result;
+                result = CompareField(aud, obj.aud);
+                if (result != 0) return result;
+                result = CompareField(aue, obj.aue);
+                if (result != 0) return result;
+                result = CompareField(auf, obj.auf);
+                if (result != 0) return result;
+                result = CompareField(aug, obj.aug);
+                if (result != 0) return result;
+                // These fields provide their own structural comparison and receive the shared
+                // comparer so their ordering stays consistent with the rest of the record.
+                result = auh.CompareTo(obj.auh, comparer);
+                if (result != 0) return result;
+                result = aui.CompareTo(obj.aui, comparer);
+                if (result != 0) return result;
+                result = auj.CompareTo(obj.auj, comparer);
+                if (result != 0) return result;
+                result = auk.CompareTo(obj.auk, comparer);
+                if (result != 0) return result;
+                result = aul.CompareTo(obj.aul, comparer);
+                if (result != 0) return result;
+                result = aum.CompareTo(obj.aum, comparer);
+                if (result != 0) return result;
+                result = CompareField(aun, obj.aun);
+                if (result != 0) return result;
+                // The last field's result is returned directly. A result of 0 here means every
+                // field compared equal.
+                return CompareField(auo, obj.auo);
+            }
+            else
+            {
+                // The receiver is null at this point. It ranks before any instance, and two nulls
+                // compare equal.
+                if (obj is object)
+                {
+                    return -1;
+                }
+                return 0;
+            }
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Free_Snipping_Tool.Classes
+{
+    public class AuthenticationHelper
+    {
+    }
+}
