@@ -175,13 +175,17 @@ namespace Licencor.Forms
 			}
 		}
 
+		// The address the internet check opens; a calling program or a test may point it elsewhere
+		// (the tests and the example point it at this machine).
+		public static string InternetCheckUrl { get; set; } = "https://google.com";
+
 		public static bool InternetConnection ()
 		{
 			try {
 				using (var client = new WebClient ()) {
 					// This is reached only if the request opens. Any exception makes the check
 					// return false.
-					using (var stream = client.OpenRead ("https://google.com")) {
+					using (var stream = client.OpenRead (InternetCheckUrl)) {
 						return true;
 					}
 				}
