@@ -318,7 +318,7 @@ public Etask<(Mux_stream, Action)> mux(Etask sp, string cmd, params object[]
         return (_stream, _on_abort);
     };
 
-    return sp.call(_m, "mux");
+    return sp.call<(Mux_stream, Action)>(_m, "mux");
 }
 
 void on_resp(JObject msg)

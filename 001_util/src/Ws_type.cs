@@ -1,5 +1,4 @@
 using System.Net.Sockets;
-using WebSocketSharp;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 

@@ -2,7 +2,6 @@ using System;
 using System.Net.Sockets;
 using Newtonsoft.Json.Linq;
 using uint32 = System.UInt32;
-using pipe_t = util.named_pipe_client;
 
 namespace util {
 internal class Mux_opt

@@ -2,7 +2,6 @@ using System;
 using System.Net;
 using System.Net.Sockets;
 using System.Collections.Specialized;
-using WebSocketSharp;
 using System.Threading.Tasks;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography;

@@ -4,7 +4,7 @@ using System.Windows.Controls;
 
 namespace lorlerio {
 
-using util.logger;
+using util;
 partial class main_view : UserControl {
     ResourceDictionary _dict;
     public main_view() {
@@ -65,5 +65,5 @@ partial class main_view : UserControl {
 	    if (dict != null)
 		return _dict = dict;
 	    // Logs the remapped culture, not the original one.
-	    o.perr("load_lang_failed", new string[]{"info", culture});
+	    zerr.perr("load_lang_failed", new string[]{"info", culture});
 	    return _dict = get_manual_dict(); }}}}

@@ -4,7 +4,7 @@ using System.Windows.Controls;
 
 namespace lorlerio {
 
-using util.logger;
+using util;
 partial class view_300x250 : UserControl {
     ResourceDictionary _dict;
     public view_300x250() {
@@ -68,5 +68,5 @@ partial class view_300x250 : UserControl {
 	    if (dict != null)
 		return _dict = dict;
 	    // Reached only when the culture, its substitute and "en-US" all fail.
-	    o.perr("load_lang_failed", new string[]{"info", culture});
+	    zerr.perr("load_lang_failed", new string[]{"info", culture});
 	    return _dict = get_manual_dict(); }}}}
