@@ -1,12 +1,12 @@
 using System;
 using System.Windows;
 using System.Reactive.Subjects;
-using CrossPlatformUI.Win;
+using CrossPlatformUIWin;
 using Microsoft.FSharp.Core;
 using System.Windows.Input;
 using WinFormsKeys = System.Windows.Forms.Keys;
 
-namespace CrossPlatformUI.Win;
+namespace CrossPlatformUIWin;
 
 public static partial class CPtoWPF
 {

@@ -9,7 +9,7 @@ using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 using static EpicPenCommonUtils.Utils;
 
-namespace CrossPlatformUI.Win
+namespace CrossPlatformUIWin
 {
   public static partial class CPtoWPF
   {

@@ -13,7 +13,7 @@ using System.Reactive.Subjects;
 using FSharp.Control.Reactive;
 using CrossPlatformUI.UiBlueprint;
 
-namespace CrossPlatformUI.Win;
+namespace CrossPlatformUIWin;
 
 public static partial class CPtoWPF {
     internal sealed partial class GridLoadedAdd : FSharpFunc<RoutedEventHandler, Unit> {

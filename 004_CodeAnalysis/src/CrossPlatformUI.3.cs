@@ -7,7 +7,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Reactive.Linq;
 using Newtonsoft.Json;
-using MelriTraCommonUtils;
+using EpicPenCommonUtils;
 using System.Reactive.Subjects;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;

@@ -22,8 +22,8 @@ public static partial class CrossPlatformUI
   {
     public bool Equals(ScrollViewer obj)
     {
-      // Equality rests only on gi; no other member takes part.
-      return (((((object)this) == ((object)null)) && (((object)obj) == ((object)null))) || ((((object)this) != ((object)null)) && (((object)obj) != ((object)null)) && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<global::System.Reactive.Subjects.BehaviorSubject<double>>(this.gi, obj.gi)));
+      // Equality rests only on the scroll offset; no other member takes part.
+      return (((((object)this) == ((object)null)) && (((object)obj) == ((object)null))) || ((((object)this) != ((object)null)) && (((object)obj) != ((object)null)) && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<global::System.Reactive.Subjects.BehaviorSubject<double>>(this._scrollOffset, obj._scrollOffset)));
     }
 
     public override sealed bool Equals(object obj)

@@ -6,7 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Microsoft.FSharp.Core;
-namespace CrossPlatformUI.Win
+namespace CrossPlatformUIWin
 {
   public static partial class CPtoWPF
   {

@@ -13,7 +13,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Media.Animation;
 using System.Drawing;
 
-namespace CrossPlatformUI.Win
+namespace CrossPlatformUIWin
 {
     public static partial class CPtoWPF
     {

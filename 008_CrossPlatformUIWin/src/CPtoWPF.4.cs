@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Interop;
 using Forms = System.Windows.Forms;
 
-namespace CrossPlatformUI.Win
+namespace CrossPlatformUIWin
 {
     public static partial class CPtoWPF
     {

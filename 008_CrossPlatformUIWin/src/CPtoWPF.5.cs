@@ -3,7 +3,7 @@ using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 using System.Reactive.Subjects;
 
-namespace CrossPlatformUI.Win
+namespace CrossPlatformUIWin
 {
 public static partial class CPtoWPF
 {
@@ -410,13 +410,13 @@ public static partial class CPtoWPF
     internal static readonly CPtoWPF.RoutedEventHandlerFactory2 Instance = new CPtoWPF.RoutedEventHandlerFactory2();
   }
   [Serializable]
-  internal sealed partial class ScreenEdgeDistPublisher : FSharpFunc<Tuple<int, int, int, int>, Unit>
+  internal sealed partial class ScreenEdgeDistPublisher : FSharpFunc<Tuple<double, double, double, double, string>, Unit>
   {
-    public override Unit Invoke(Tuple<int, int, int, int> dist)
+    public override Unit Invoke(Tuple<double, double, double, double, string> dist)
     {
       // Every value is wrapped in Some, so subscribers reading None can tell that no distances
       // have been measured yet.
-      win.screenEdgeDist.OnNext(FSharpOption<Tuple<int, int, int, int>>.Some(dist));
+      win.screenEdgeDist.OnNext(FSharpOption<Tuple<double, double, double, double, string>>.Some(dist));
       return null;
     }
   }
@@ -482,8 +482,8 @@ public static partial class CPtoWPF
     /// </summary>
     public override Unit Invoke(System.Windows.RoutedEventArgs _arg12)
     {
-      System.IObservable<Tuple<int, int, int, int>> guideObservable = CPtoWPF.ObserveDpiBounds(osRecomendedUIScale, window);
-      IDisposable item = EpicPenCommonUtils.Utils.robustSubscribe<Tuple<int, int, int, int>>((FSharpFunc<Tuple<int, int, int, int>, Unit>)new CPtoWPF.ScreenEdgeDistPublisher(win), guideObservable);
+      System.IObservable<Tuple<double, double, double, double, string>> guideObservable = CPtoWPF.screenEdgeDist(osRecomendedUIScale, window);
+      IDisposable item = EpicPenCommonUtils.Utils.robustSubscribe<Tuple<double, double, double, double, string>>((FSharpFunc<Tuple<double, double, double, double, string>, Unit>)new CPtoWPF.ScreenEdgeDistPublisher(win), guideObservable);
       // Every subscription is pushed onto dispList so the owner can dispose all of them together;
       // a subscription missing from the list would live as long as its source.
       dispList.contents = FSharpList<IDisposable>.Cons(item, dispList.contents);

@@ -11,7 +11,7 @@ using System.Windows.Interop;
 using System.Windows.Threading;
 using static EpicPenCommonUtils.Utils;
 
-namespace CrossPlatformUI.Win
+namespace CrossPlatformUIWin
 {
     public static partial class CPtoWPF
     {

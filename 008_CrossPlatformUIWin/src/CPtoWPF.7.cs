@@ -2,7 +2,7 @@ using System;
 using System.Reactive.Subjects;
 using Microsoft.FSharp.Core;
 
-namespace CrossPlatformUI.Win
+namespace CrossPlatformUIWin
 {
     public static partial class CPtoWPF
     {

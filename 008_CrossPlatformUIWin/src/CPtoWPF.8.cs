@@ -7,7 +7,7 @@ using System.Windows.Shapes;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 
-namespace CrossPlatformUI.Win
+namespace CrossPlatformUIWin
 {
     public static partial class CPtoWPF
     {
@@ -242,14 +242,21 @@ namespace CrossPlatformUI.Win
 
         internal sealed class DropDownStateForwarder : FSharpFunc<EventArgs, Unit>
         {
+            public CrossPlatformUI.ComboBox cb;
             public ComboBox comboBox;
+
+            internal DropDownStateForwarder(CrossPlatformUI.ComboBox cb, ComboBox comboBox)
+            {
+                this.cb = cb;
+                this.comboBox = comboBox;
+            }
 
             public override Unit Invoke(EventArgs args)
             {
                 // This reads IsDropDownOpen when the event runs rather than using the event
                 // arguments. The same forwarder can then serve both the opened and the closed
                 // events.
-                CrossPlatformUI.Win.comboBox.isDropDownOpen.OnNext(comboBox.IsDropDownOpen);
+                cb.isDropDownOpen.OnNext(comboBox.IsDropDownOpen);
                 return null;
             }
         }
@@ -531,7 +538,14 @@ namespace CrossPlatformUI.Win
 
         internal sealed class SelectionValuePublisher : FSharpFunc<SelectionChangedEventArgs, Unit>
         {
+            public CrossPlatformUI.ComboBox cb;
             public ComboBox comboBox;
+
+            internal SelectionValuePublisher(CrossPlatformUI.ComboBox cb, ComboBox comboBox)
+            {
+                this.cb = cb;
+                this.comboBox = comboBox;
+            }
 
             public override Unit Invoke(SelectionChangedEventArgs args)
             {
@@ -542,7 +556,7 @@ namespace CrossPlatformUI.Win
                 {
                     string tag = (string)selected.Tag;
                     // The published value is always Some; this path never emits None.
-                    CrossPlatformUI.Win.comboBox.value.OnNext(FSharpOption<string>.Some(tag));
+                    cb.value.OnNext(FSharpOption<string>.Some(tag));
                     return null;
                 }
                 return null;

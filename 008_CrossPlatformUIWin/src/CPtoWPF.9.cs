@@ -2,16 +2,15 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
-using CrossPlatformUI.Internal;
 using Microsoft.FSharp.Core;
 using b.m;
 using System.IO;
 using System.Windows.Interop;
 using System.Windows.Forms;
 using Path = System.Windows.Shapes.Path;
-using static CrossPlatformUI.Win.Utils;
+using static CrossPlatformUIWin.Utils;
 
-namespace CrossPlatformUI.Win;
+namespace CrossPlatformUIWin;
 
 public static partial class CPtoWPF
 {

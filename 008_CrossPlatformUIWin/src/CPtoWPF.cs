@@ -11,8 +11,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using CrossPlatformUI;
-using CrossPlatformUI.Win;
+using CrossPlatformUIWin;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
@@ -22,7 +21,7 @@ using FSharp.Control.Reactive;
 using Keys = System.Windows.Forms.Keys;
 using Screen = System.Windows.Forms.Screen;
 
-namespace CrossPlatformUI.Win
+namespace CrossPlatformUIWin
 {
 	public static partial class CPtoWPF
 	{
@@ -368,7 +367,7 @@ namespace CrossPlatformUI.Win
 		public sealed class MiniToolbarParameters
 		{
 			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-			internal Subject<Unit> toolbarShouldAppearSource;
+			internal System.Reactive.Subjects.Subject<Unit> toolbarShouldAppearSource;
 
 			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 			internal IObservable<bool> toolbarVisibleConstantlySource;
@@ -377,7 +376,7 @@ namespace CrossPlatformUI.Win
 			internal IObservable<Screen> screenInfoSource;
 
 			[CompilationMapping(SourceConstructFlags.Field, 1)]
-			public Subject<Unit> toolbarShouldAppear
+			public System.Reactive.Subjects.Subject<Unit> toolbarShouldAppear
 			{
 				[DebuggerNonUserCode]
 				get

@@ -1,7 +1,7 @@
 using Microsoft.FSharp.Core;
 using System.Windows.Media;
 
-namespace CrossPlatformUI.Win;
+namespace CrossPlatformUIWin;
 public static class Utils
 {
     private static readonly FSharpFunc<System.Drawing.Color, SolidColorBrush> colorToBrushConverter = FSharpFunc<System.Drawing.Color, SolidColorBrush>.FromConverter((System.Drawing.Color x) => new SolidColorBrush(System.Windows.Media.Color.FromRgb(x.R, x.G, x.B)));
