@@ -7,6 +7,7 @@ using static UIUtils.UIColors;
 using static CrossPlatformUI;
 
 using Microsoft.FSharp.Core;
+using Unit = Microsoft.FSharp.Core.Unit;
 using Microsoft.FSharp.Core.CompilerServices;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
@@ -569,7 +570,7 @@ public static partial class AdvertisingPopupCrossPlatform
 
             visible.OnNext(true);
 
-            currentAdText.OnNext(FSharpOption<Tuple<FSharpList<Tuple<Lang, string>>, string>>.Some(new Tuple<FSharpList<Tuple<Lang, string>>, string>(advertisment.bgg, advertisment.bgf)));
+            currentAdText.OnNext(FSharpOption<Tuple<FSharpList<Tuple<Lang, string>>, string>>.Some(new Tuple<FSharpList<Tuple<Lang, string>>, string>(advertisment.langs, advertisment.text)));
 
             var animouch = getContainer.Invoke("clippingGrid").animate;
 
@@ -743,10 +744,10 @@ public static partial class AdvertisingPopupCrossPlatform
         {
             visible.OnNext(false);
 
-            advertisment.bgi.Invoke(null);
+            advertisment.click.Invoke(null);
 
             // bge is the link that adOpenUrlAction opens.
-            return pars.adOpenUrlAction.Invoke(advertisment.bge);
+            return pars.adOpenUrlAction.Invoke(advertisment.url);
         }
     }
 
@@ -784,7 +785,7 @@ public static partial class AdvertisingPopupCrossPlatform
 
         public override Unit Invoke(Advertisment advertisment)
         {
-            currentAdMedia.OnNext(FSharpOption<Media>.Some(advertisment.bgd));
+            currentAdMedia.OnNext(FSharpOption<Media>.Some(advertisment.media));
 
             var op = getContainer.Invoke("clippingGrid").animate;
 
@@ -800,7 +801,7 @@ public static partial class AdvertisingPopupCrossPlatform
             FSharpAsync.Start(computation, null);
 
             // bgh is called at once, not when the popup appears a second later.
-            advertisment.bgh.Invoke(null);
+            advertisment.impression.Invoke(null);
 
             // This rebinds the handler that the action-button and media-area subscriptions already
             // hold. A click handled before this line runs whatever function the ref held before.

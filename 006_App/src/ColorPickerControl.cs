@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Reactive.Subjects;
 using Microsoft.FSharp.Core;
+using Unit = Microsoft.FSharp.Core.Unit;
 using Microsoft.FSharp.Collections;
 using static CrossPlatformUI;
 
@@ -11,7 +12,7 @@ using static CrossPlatformUI;
 /// A palette that sits next to its toolbar button on the left or right. It is wider in pro mode,
 /// slides open when shown, and reports the chosen colour on a swatch click.
 /// </summary>
-public static class ColorPickerControl {
+public static partial class ColorPickerControl {
     [Serializable]
     public sealed class ColorPickerLayoutParams : IEquatable<ColorPickerLayoutParams>, IStructuralEquatable, IComparable<ColorPickerLayoutParams>, IComparable, IStructuralComparable {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -857,7 +858,7 @@ public static class ColorPickerControl {
             // The colour is rebuilt from its A, R, G and B parts through toCol. The callback
             // receives a fresh colour value instead of the swatch's own background object.
             Tuple<int, int, int, int> tuple = new Tuple<int, int, int, int>((int)color.A, (int)color.R, (int)color.G, (int)color.B);
-            CrossPlatformUI.Color color2 = UIUtils.UIColors.toCol(tuple.Item1, tuple.Item2, tuple.Item3, tuple.Item4);
+            CrossPlatformUI.Color color2 = UIUtils.UIColors.toCol((byte)tuple.Item1, (byte)tuple.Item2, (byte)tuple.Item3, (byte)tuple.Item4);
             // The callback is read from a ref at click time, so a callback assigned after the
             // swatches were wired is still the one that gets called.
             return this.colorPicked.Value.Invoke(color2);

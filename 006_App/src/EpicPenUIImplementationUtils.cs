@@ -6,6 +6,67 @@ using Microsoft.FSharp.Collections;
 
 public static class EpicPenUIImplementationUtils
 {
+    /// <summary>
+    /// Keeps target's width and height equal to source's.
+    /// </summary>
+    public static IDisposable bindContainerSize<Key, NativeBitmapImage>(
+                    CrossPlatformUI.Container<Key, NativeBitmapImage> source,
+                    CrossPlatformUI.Container<Key, NativeBitmapImage> target)
+    {
+        IDisposable width = EpicPenCommonUtils.Utils.robustSubscribe(FSharpFunc<FSharpOption<double>, Unit>.FromConverter(w =>
+        {
+            target.width.OnNext(w);
+            return null;
+        }), source.width);
+        IDisposable height = EpicPenCommonUtils.Utils.robustSubscribe(FSharpFunc<FSharpOption<double>, Unit>.FromConverter(h =>
+        {
+            target.height.OnNext(h);
+            return null;
+        }), source.height);
+        return new System.Reactive.Disposables.CompositeDisposable(width, height);
+    }
+
+    /// <summary>
+    /// Sizes the container to the measured width of its text, so the text is never cut off.
+    /// </summary>
+    public static IDisposable bindTextBlockContainerWidth<Key, NativeBitmapImage>(
+                    CrossPlatformUI.TextBlock textBlock,
+                    CrossPlatformUI.Container<Key, NativeBitmapImage> container)
+    {
+        return EpicPenCommonUtils.Utils.robustSubscribe(FSharpFunc<Tuple<double, double>, Unit>.FromConverter(size =>
+        {
+            container.width.OnNext(FSharpOption<double>.Some(size.Item1));
+            return null;
+        }), textBlock.expectedSize);
+    }
+
+    /// <summary>
+    /// The box a tooltip shows: white text on near black, the hotkey, when there is one, after
+    /// the text in brackets.
+    /// </summary>
+    public static CrossPlatformUI.Content<Key, NativeBitmapImage> createTooltipElement<Key, NativeBitmapImage>(
+                    IObservable<Tuple<string, FSharpOption<string>>> tooltip)
+    {
+        CrossPlatformUI.Container<Key, NativeBitmapImage> box = CrossPlatformUI.createNewContainer<Key, NativeBitmapImage>();
+        box.background.OnNext(FSharpOption<CrossPlatformUI.Color>.Some(new CrossPlatformUI.Color(255, 21, 21, 21)));
+        var children = new System.Reactive.Subjects.BehaviorSubject<CrossPlatformUI.Content<Key, NativeBitmapImage>[]>(
+            Array.Empty<CrossPlatformUI.Content<Key, NativeBitmapImage>>());
+
+        CrossPlatformUI.Container<Key, NativeBitmapImage> textContainer = CrossPlatformUI.createNewContainer<Key, NativeBitmapImage>();
+        textContainer.margin.OnNext(Tuple.Create(6.0, 3.0, 6.0, 3.0));
+        CrossPlatformUI.TextBlock textBlock = CrossPlatformUI.createNewTextBlock();
+        textBlock.color.OnNext(CrossPlatformUI.Colors.white);
+        textBlock.fontSize.OnNext(12.0);
+        CrossPlatformUI.addChild(children, CrossPlatformUI.Content<Key, NativeBitmapImage>.NewTextBlock(textContainer, textBlock));
+
+        EpicPenCommonUtils.Utils.robustSubscribe(FSharpFunc<Tuple<string, FSharpOption<string>>, Unit>.FromConverter(t =>
+        {
+            textBlock.text.OnNext(t.Item2 == null ? t.Item1 : t.Item1 + " (" + t.Item2.Value + ")");
+            return null;
+        }), tooltip);
+        return CrossPlatformUI.Content<Key, NativeBitmapImage>.NewGrid(box, children);
+    }
+
     public static IDisposable childSubscriber<Keys, NativeBitmapImage, T>(
                     FSharpFunc<CrossPlatformUI.Content<Keys, NativeBitmapImage>, T> absToNative,
                     FSharpFunc<T, Unit> addChild,

@@ -3,10 +3,11 @@ using System.Globalization;
 using System.Reactive.Subjects;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
+using Unit = Microsoft.FSharp.Core.Unit;
 using Microsoft.FSharp.Reflection;
 
 [Microsoft.FSharp.Core.CompilationMapping(Microsoft.FSharp.Core.SourceConstructFlags.Module)]
-public static class LangWindow {
+public static partial class LangWindow {
     [Serializable]
     [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
     [System.Diagnostics.DebuggerDisplay("{__DebugDisplay(),nq}")]

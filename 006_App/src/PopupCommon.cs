@@ -4,6 +4,7 @@ using System.IO;
 using System.Reactive.Subjects;
 using System.Runtime.CompilerServices;
 using Microsoft.FSharp.Core;
+using Unit = Microsoft.FSharp.Core.Unit;
 
 [CompilationMapping(SourceConstructFlags.Module)]
 public static class PopupCommon

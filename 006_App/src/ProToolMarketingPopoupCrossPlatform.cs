@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Reactive.Subjects;
 using Microsoft.FSharp.Core;
+using Unit = Microsoft.FSharp.Core.Unit;
 using Microsoft.FSharp.Core.CompilerServices;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;

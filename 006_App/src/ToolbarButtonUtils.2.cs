@@ -1,14 +1,15 @@
 using System;
 using System.Threading;
 using Microsoft.FSharp.Core;
-using CrossPlatformUI;
+using Unit = Microsoft.FSharp.Core.Unit;
+using static CrossPlatformUI;
 using EpicPenCommonUtils;
-using ViewModel;
+using static ViewModel;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Diagnostics.CodeAnalysis;
 using Microsoft.FSharp.Collections;
-using static CrossPlatformUI.CrossPlatformUI;
+using static CrossPlatformUI;
 using static EpicPenCommonUtils.Utils;
 using FSharp.Control.Reactive;
 
@@ -87,7 +88,7 @@ public static partial class ToolbarButtonUtils
         // mode is already updated when they react to the same position.
         handleDis.Invoke(robustSubscribe(new MenuPositionModeSetter(curPosMode), pos));
 
-        var tg2Container = MakeTg2Container<Key, NativeBitmapImage, Key, NativeBitmapImage>(vertOffset, handleDis, buttonHovered, slideMenu, keepMenuOpen, menuVisibile, null);
+        var tg2Container = CreateMenuPair<Key, NativeBitmapImage, Key, NativeBitmapImage>(vertOffset, handleDis, buttonHovered, slideMenu, keepMenuOpen, menuVisibile, null);
 
         var rightMenu = tg2Container.Item2;
         var leftMenu = tg2Container.Item1;
@@ -114,7 +115,7 @@ public static partial class ToolbarButtonUtils
         overlayGrid.width.OnNext(FSharpOption<double>.Some(30.0 * slideMenu.buttonList.Length));
 
         overlayGrid.height.OnNext(FSharpOption<double>.Some(30.0));
-        overlayGrid.background.OnNext(FSharpOption<Color>.Some(Colors.green));
+        overlayGrid.background.OnNext(FSharpOption<CrossPlatformUI.Color>.Some(Colors.green));
 
         var flippedVert = new BehaviorSubject<bool>(false);
 
@@ -192,9 +193,9 @@ public static partial class ToolbarButtonUtils
                     // The vertical offset goes through a mapper specific to slide menus before it
                     // reaches the menu, while normal buttons use their own mapper.
                     var menu = createSlideMenuUI(ObservableModule.map(SlideOffsetMapper.Instance, verticalOffset), screenEdgeDist, buttonHovered, buttonPressed, handleDis, showMarketingPopup, may2019Update, useHighRes, slideMenu);
-                    addChild(translatingGrid1Children, menu.output);
-                    addChild(leftMenuGrid, menu.tg2);
-                    addChild(rightMenuGrid, menu.item);
+                    addChild(translatingGrid1Children, menu.centre);
+                    addChild(leftMenuGrid, menu.left);
+                    addChild(rightMenuGrid, menu.right);
                     break;
                 }
             case RowButton<Key, NativeBitmapImage>.NormalButton n:

@@ -1,4 +1,5 @@
 using Microsoft.FSharp.Core;
+using Unit = Microsoft.FSharp.Core.Unit;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -7,7 +8,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Reactive.Subjects;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
-using CrossPlatformUI;
+using static CrossPlatformUI;
 
 public static partial class ToolbarButtonUtils
 {

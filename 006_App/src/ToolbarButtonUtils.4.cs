@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Diagnostics;
-using CrossPlatformUI;
+using static CrossPlatformUI;
 using FSharp.Control.Reactive;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;

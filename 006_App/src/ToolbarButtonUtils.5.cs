@@ -3,9 +3,10 @@ using System.Linq;
 using System.Reactive.Linq;
 using FSharp.Control.Reactive;
 using Microsoft.FSharp.Core;
+using Unit = Microsoft.FSharp.Core.Unit;
 using System.Reactive.Subjects;
 using Microsoft.FSharp.Collections;
-using CrossPlatformUI;
+using static CrossPlatformUI;
 
 /// <summary>
 /// The ToolbarButtonUtils.
@@ -570,7 +571,7 @@ public static partial class ToolbarButtonUtils
     /// Tests a button against the given button.
     /// </summary>
     [Serializable()]
-    internal sealed class ButtonHolderMatcher<Key, NativeBitmapImage> : FSharpFunc<Button<Key, NativeBitmapImage>, bool> {
+    internal sealed partial class ButtonHolderMatcher<Key, NativeBitmapImage> : FSharpFunc<Button<Key, NativeBitmapImage>, bool> {
         public Button<Key, NativeBitmapImage> button;
 
         [System.Diagnostics.DebuggerNonUserCode()]

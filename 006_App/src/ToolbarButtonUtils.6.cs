@@ -2,6 +2,7 @@ using System;
 using System.Reactive.Subjects;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
+using Unit = Microsoft.FSharp.Core.Unit;
 using static CrossPlatformUI;
 
 public static partial class ToolbarButtonUtils

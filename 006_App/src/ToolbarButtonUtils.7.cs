@@ -6,6 +6,7 @@ using global::System.Runtime.InteropServices;
 using global::System.Threading;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
+using Unit = Microsoft.FSharp.Core.Unit;
 using static CrossPlatformUI;
 
 public static partial class ToolbarButtonUtils
@@ -171,7 +172,7 @@ public static partial class ToolbarButtonUtils
             var other = rightMenuGrid.Item1;
 
             // Always passes false for animation, whatever value arrives in the tuple.
-            ToolbarButtonUtils.slideMenuToNextButton<Key, NativeBitmapImage>(slideMenu, currentValueIndex, showProToolMarketingIndexValue, menuPosModeVar, false, true, position, false, item, other, translatingButtonsGrid);
+            ToolbarButtonUtils.AnimateSlideMenu<Key, NativeBitmapImage>(slideMenu, currentValueIndex, showProToolMarketingIndexValue, menuPosModeVar, false, true, position, false, item, other, translatingButtonsGrid);
             return null;
         }
     }
@@ -224,7 +225,7 @@ public static partial class ToolbarButtonUtils
             var other = rightMenuGrid.Item1;
 
             // Always targets Centre with animation on, using the current index as it stands.
-            ToolbarButtonUtils.slideMenuToNextButton<Key, NativeBitmapImage>(slideMenu, currentValueIndex, showProToolMarketingIndexValue, menuPosModeVar, true, false, MenuPositionMode.Centre, false, item, other, translatingButtonsGrid);
+            ToolbarButtonUtils.AnimateSlideMenu<Key, NativeBitmapImage>(slideMenu, currentValueIndex, showProToolMarketingIndexValue, menuPosModeVar, true, false, MenuPositionMode.Centre, false, item, other, translatingButtonsGrid);
             return null;
         }
     }
@@ -328,7 +329,7 @@ public static partial class ToolbarButtonUtils
                 var item = leftMenuGrid.Item1;
                 var other = rightMenuGrid.Item1;
 
-                ToolbarButtonUtils.slideMenuToNextButton<Key, NativeBitmapImage>(slideMenu, currentValueIndex, showProToolMarketingIndexValue, menuPosModeVar, true, true, MenuPositionMode.Centre, true, item, other, translatingButtonsGrid);
+                ToolbarButtonUtils.AnimateSlideMenu<Key, NativeBitmapImage>(slideMenu, currentValueIndex, showProToolMarketingIndexValue, menuPosModeVar, true, true, MenuPositionMode.Centre, true, item, other, translatingButtonsGrid);
             }
 
             {

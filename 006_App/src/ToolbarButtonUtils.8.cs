@@ -3,10 +3,11 @@ using System.Reactive.Subjects;
 using System.Reactive.Linq;
 using System.Threading;
 using Microsoft.FSharp.Core;
+using Unit = Microsoft.FSharp.Core.Unit;
 using FSharp.Control.Reactive;
 using static EpicPenCommonUtils.Utils;
 using static CrossPlatformUI;
-using static CrossPlatformUI.EpicPenUIImplementationUtils;
+using static EpicPenUIImplementationUtils;
 
 public static partial class ToolbarButtonUtils
 {

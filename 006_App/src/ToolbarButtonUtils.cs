@@ -1,5 +1,6 @@
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
+using Unit = Microsoft.FSharp.Core.Unit;
 using System;
 using System.Reactive.Subjects;
 using static CrossPlatformUI;
@@ -12,7 +13,7 @@ public static partial class ToolbarButtonUtils
   {
     get
     {
-      return global::RandomUtils.SharedRandomState.Generator;
+      return global::App.Settings.SharedRandomState.Generator;
     }
   }
 
@@ -29,7 +30,7 @@ public static partial class ToolbarButtonUtils
   public static global::System.IObservable<global::System.Tuple<string, global::Microsoft.FSharp.Core.FSharpOption<string>>> createTooltipObv<Key>(global::ViewModel.ToolsViewModel toolsViewModel, global::ViewModel.SettingsViewModel<Key> settingsViewModel, global::Microsoft.FSharp.Core.FSharpFunc<global::System.Tuple<Key, global::Microsoft.FSharp.Collections.FSharpList<Key>, bool>, string> hotKeyToStr, global::Microsoft.FSharp.Collections.FSharpList<global::System.Tuple<global::ViewModel.Lang, string>> str, global::Microsoft.FSharp.Core.FSharpOption<global::System.Reactive.Subjects.BehaviorSubject<global::System.Tuple<Key, global::Microsoft.FSharp.Collections.FSharpList<Key>, bool>>> hotkey)
   {
     global::ToolbarButtonUtils.LowerCaseConverter lowerCase = ToolbarButtonUtils.LowerCaseConverter.LowerCaseInstance;
-    BehaviorSubject<global::ViewModel.Lang> language = toolsViewModel.LanguageSubject;
+    BehaviorSubject<global::ViewModel.Lang> language = toolsViewModel.Lang;
     // Picks the text for the current language from str and lowercases it. BehaviorSubject replays
     // its current value, so subscribers get text at once.
     global::System.IObservable<string> localizedText = FSharp.Control.Reactive.ObservableModule.map<string, string>(lowerCase, FSharp.Control.Reactive.ObservableModule.map<global::ViewModel.Lang, string>(new global::ToolbarButtonUtils.LocalizedTextSelector(str), language));
@@ -38,7 +39,7 @@ public static partial class ToolbarButtonUtils
     {
       BehaviorSubject<Tuple<Key, FSharpList<Key>, bool>> hotkeySubject = hotkey.Value;
       global::ToolbarButtonUtils.TextWithOptionalSelector selector = ToolbarButtonUtils.TextWithOptionalSelector.TextWithOptionalSelectorInstance;
-      BehaviorSubject<bool> hotkeysEnabled = settingsViewModel.HotkeysEnabledSubject;
+      BehaviorSubject<bool> hotkeysEnabled = settingsViewModel.HotkeysEnabled;
       // combineLatest emits only once each source has a value. All sources here are
       // BehaviorSubjects, so the first item arrives on subscribe.
       global::System.IObservable<Tuple<bool, string>> enabledAndText = FSharp.Control.Reactive.ObservableModule.combineLatest<bool, string>(hotkeysEnabled, localizedText);
@@ -97,7 +98,7 @@ public static partial class ToolbarButtonUtils
     subscription = EpicPenCommonUtils.Utils.subscribeOnThread<double>(new ToolbarButtonUtils.GridMarginSetter<Key, NativeBitmapImage>(grid), offset);
     // The tooltip element and the grid's tooltip are built from the same stream, so they show the
     // same text.
-    global::CrossPlatformUI.Content<Key, NativeBitmapImage> tooltipElement = CrossPlatformUI.EpicPenUIImplementationUtils.createTooltipElement<Key, NativeBitmapImage>(normalButton.tooltipStream);
+    global::CrossPlatformUI.Content<Key, NativeBitmapImage> tooltipElement = EpicPenUIImplementationUtils.createTooltipElement<Key, NativeBitmapImage>(normalButton.tooltipStream);
     (grid.tooltip).OnNext(Microsoft.FSharp.Core.FSharpOption<global::System.Tuple<global::System.IObservable<global::System.Tuple<string, global::Microsoft.FSharp.Core.FSharpOption<string>>>, global::CrossPlatformUI.Content<Key, NativeBitmapImage>>>.Some(Tuple.Create<global::System.IObservable<global::System.Tuple<string, global::Microsoft.FSharp.Core.FSharpOption<string>>>, global::CrossPlatformUI.Content<Key, NativeBitmapImage>>(normalButton.tooltipStream, tooltipElement)));
     global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Core.FSharpFunc<Unit, Unit>> clickOption = normalButton.clickHandler;
     // Clicks fire on mouse-up. With no handler, press and hover are still reported.
@@ -158,7 +159,7 @@ public static partial class ToolbarButtonUtils
     {
       menuIndex = slideMenu.buttonList.Length;
     }
-    else if (positionMode.IsAtCurrentValue)
+    else if (positionMode.IsLeft)
     {
       menuIndex = -1;
     }

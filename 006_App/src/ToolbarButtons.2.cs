@@ -2,11 +2,12 @@ using System;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Threading;
-using CrossPlatformUI;
-using EpicPenCommonUtils;
+using static CrossPlatformUI;
+using Color = CrossPlatformUI.Color;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
-using ViewModel;
+using Unit = Microsoft.FSharp.Core.Unit;
+using static ViewModel;
 using static FSharp.Control.Reactive.ObservableModule;
 using static ToolbarButtonUtils;
 
@@ -77,24 +78,24 @@ public static partial class ToolbarButtons {
         FSharpOption<Tuple<FSharpFunc<Unit, Unit>, FSharpFunc<Unit, Unit>>>.Some(new Tuple<FSharpFunc<Unit, Unit>, FSharpFunc<Unit, Unit>>(first, second));
     // ObserveOn throws if SynchronizationContext.Current is null, so every caller must be on a
     // thread that has a context. The context is read each time this is called, not once.
-    IObservable<BrushMode> brushModeOnUiThread() => toolsViewModel.bbh.ObserveOn(SynchronizationContext.Current);
+    IObservable<BrushMode> brushModeOnUiThread() => toolsViewModel.BrushMode.ObserveOn(SynchronizationContext.Current);
     FSharpList<Button<Key, NativeBitmapImage>> buttonList(params Button<Key, NativeBitmapImage>[] items) => ListModule.OfArray(items);
     FSharpList<RowButton<Key, NativeBitmapImage>> rowList(params RowButton<Key, NativeBitmapImage>[] items) => ListModule.OfArray(items);
 
     // Cursor buttons
     var cursorButton = new Button<Key, NativeBitmapImage>(
-        tooltip(UIStrings.Strings.tooltips_cursor, settingsViewModel.bdv), null, valueOf(BrushMode.Cursor),
+        tooltip(UIStrings.Strings.tooltips_cursor, settingsViewModel.CursorHotkey), null, valueOf(BrushMode.Cursor),
         buttonAndMenuImages("cursor2"),
         selectedWhen(map(CursorModeFilter.BasicBrushInstance, brushModeOnUiThread())), null, MenuButtons.CursorModeTypeButton, null, buttonSize);
 
     // The pro parameters use bcs with 7 and the marketing image shown by showMarketingPopup. The
     // plain cursor button has none.
     var highlightedCursorButton = new Button<Key, NativeBitmapImage>(
-        tooltip(UIStrings.Strings.tooltips_highlightedcursor, settingsViewModel.bdv), null, valueOf(BrushMode.HighlightedCursor),
+        tooltip(UIStrings.Strings.tooltips_highlightedcursor, settingsViewModel.CursorHotkey), null, valueOf(BrushMode.HighlightedCursor),
         buttonAndMenuImages("highlighted_cursor"),
         selectedWhen(map(HighlightedCursorFilter.AltBrushInstance, brushModeOnUiThread())), null, MenuButtons.CursorModeTypeButton,
         FSharpOption<ProButtonParams<NativeBitmapImage>>.Some(
-            new ProButtonParams<NativeBitmapImage>(toolsViewModel.bcs, 7, "highlighted_cursor",
+            new ProButtonParams<NativeBitmapImage>(toolsViewModel.isPro, 7, "highlighted_cursor",
                 UIStrings.Strings.marketing_highlightedcursor,
                 UIStrings.Strings.marketing_highlightedcursordescription,
                 Images.getImageSource("highlighted_cursor_button_selected_marketing"))),
@@ -105,10 +106,10 @@ public static partial class ToolbarButtons {
     // Fading ink buttons
     Button<Key, NativeBitmapImage> fadingInkButton(FSharpList<Tuple<Lang, string>> modeName, FadingInkMode mode, string name, bool isPro) =>
         new Button<Key, NativeBitmapImage>(
-            tooltip(UIStrings.Strings.tooltips_fadingink, settingsViewModel.bdw), subTooltip(modeName), valueOf(mode),
+            tooltip(UIStrings.Strings.tooltips_fadingink, settingsViewModel.ToggleFadingInkHotkey), subTooltip(modeName), valueOf(mode),
             buttonAndMenuImages(name), null, null, MenuButtons.PenTypeButton,
             isPro
-                ? FSharpOption<ProButtonParams<NativeBitmapImage>>.Some(new ProButtonParams<NativeBitmapImage>(toolsViewModel.bcs, 1, "fading_ink",
+                ? FSharpOption<ProButtonParams<NativeBitmapImage>>.Some(new ProButtonParams<NativeBitmapImage>(toolsViewModel.isPro, 1, "fading_ink",
                     UIStrings.Strings.marketing_fadingink, UIStrings.Strings.marketing_fadinginkdescription,
                     Images.getImageSource(name + "_button_selected_marketing")))
                 : null,
@@ -124,20 +125,20 @@ public static partial class ToolbarButtons {
 
     // Pen button
     var penButton = FSharpOption<Button<Key, NativeBitmapImage>>.Some(new Button<Key, NativeBitmapImage>(
-        tooltip(UIStrings.Strings.tooltips_pen, settingsViewModel.bdx), null, valueOf(BrushMode.Pencil),
+        tooltip(UIStrings.Strings.tooltips_pen, settingsViewModel.PencilHotkey), null, valueOf(BrushMode.Pencil),
         buttonAndMenuImages("pen"), null, null, MenuButtons.PenTypeButton, null, buttonSize));
 
     // Highlighter button
     var highlighterButton = FSharpOption<Button<Key, NativeBitmapImage>>.Some(new Button<Key, NativeBitmapImage>(
-        tooltip(UIStrings.Strings.tooltips_highlighter, settingsViewModel.bdy), null, valueOf(BrushMode.Highlighter),
+        tooltip(UIStrings.Strings.tooltips_highlighter, settingsViewModel.HighlighterHotkey), null, valueOf(BrushMode.Highlighter),
         buttonAndMenuImages("highlighter"), null, null, MenuButtons.PenTypeButton, null, buttonSize));
 
     // Text button
     var textButton = FSharpOption<Button<Key, NativeBitmapImage>>.Some(new Button<Key, NativeBitmapImage>(
-        tooltip(UIStrings.Strings.tooltips_text, settingsViewModel.bek), null, valueOf(BrushMode.Text),
+        tooltip(UIStrings.Strings.tooltips_text, settingsViewModel.TextHotKey), null, valueOf(BrushMode.Text),
         buttonAndMenuImages("text"), null, null, MenuButtons.PenTypeButton,
         FSharpOption<ProButtonParams<NativeBitmapImage>>.Some(new ProButtonParams<NativeBitmapImage>(
-            map(BrightModeOneFilter.BrightModeOneInstance, combineLatest(settingsViewModel.bey, toolsViewModel.bcs)), 1, "text",
+            map(BrightModeOneFilter.BrightModeOneInstance, combineLatest(settingsViewModel.RallaTraPermittedMode, toolsViewModel.isPro)), 1, "text",
             UIStrings.Strings.settings_text, UIStrings.Strings.marketing_textdescription, Images.getImageSource("text_button_selected_marketing"))),
         buttonSize));
 
@@ -148,30 +149,30 @@ public static partial class ToolbarButtons {
 
     // Shape buttons
     var lineButton = new Button<Key, NativeBitmapImage>(
-        tooltip(UIStrings.Strings.tooltips_line, settingsViewModel.beg), null, valueOf(BrushMode.Line),
+        tooltip(UIStrings.Strings.tooltips_line, settingsViewModel.LineHotKey), null, valueOf(BrushMode.Line),
         buttonAndMenuImages("line"), null, null, MenuButtons.ShapeTypeButton,
-        FSharpOption<ProButtonParams<NativeBitmapImage>>.Some(new ProButtonParams<NativeBitmapImage>(toolsViewModel.bcs, 2, "line",
+        FSharpOption<ProButtonParams<NativeBitmapImage>>.Some(new ProButtonParams<NativeBitmapImage>(toolsViewModel.isPro, 2, "line",
             UIStrings.Strings.settings_line, UIStrings.Strings.marketing_linedescription, Images.getImageSource("line_button_selected_marketing"))),
         buttonSize);
 
     var ellipseButton = new Button<Key, NativeBitmapImage>(
-        tooltip(UIStrings.Strings.tooltips_ellipse, settingsViewModel.beh), null, valueOf(BrushMode.Ellipse),
+        tooltip(UIStrings.Strings.tooltips_ellipse, settingsViewModel.EllipseHotKey), null, valueOf(BrushMode.Ellipse),
         buttonAndMenuImages("ellipse"), null, null, MenuButtons.ShapeTypeButton,
-        FSharpOption<ProButtonParams<NativeBitmapImage>>.Some(new ProButtonParams<NativeBitmapImage>(toolsViewModel.bcs, 2, "ellipse",
+        FSharpOption<ProButtonParams<NativeBitmapImage>>.Some(new ProButtonParams<NativeBitmapImage>(toolsViewModel.isPro, 2, "ellipse",
             UIStrings.Strings.settings_ellipse, UIStrings.Strings.marketing_ellipsedescription, Images.getImageSource("ellipse_button_selected_marketing"))),
         buttonSize);
 
     var rectangleButton = new Button<Key, NativeBitmapImage>(
-        tooltip(UIStrings.Strings.tooltips_rectangle, settingsViewModel.bei), null, valueOf(BrushMode.Rectangle),
+        tooltip(UIStrings.Strings.tooltips_rectangle, settingsViewModel.RectangleHotKey), null, valueOf(BrushMode.Rectangle),
         buttonAndMenuImages("square"), null, null, MenuButtons.ShapeTypeButton,
-        FSharpOption<ProButtonParams<NativeBitmapImage>>.Some(new ProButtonParams<NativeBitmapImage>(toolsViewModel.bcs, 2, "rectangle",
+        FSharpOption<ProButtonParams<NativeBitmapImage>>.Some(new ProButtonParams<NativeBitmapImage>(toolsViewModel.isPro, 2, "rectangle",
             UIStrings.Strings.settings_rectangle, UIStrings.Strings.marketing_rectangledescription, Images.getImageSource("square_button_selected_marketing"))),
         buttonSize);
 
     var arrowButton = new Button<Key, NativeBitmapImage>(
-        tooltip(UIStrings.Strings.tooltips_arrow, settingsViewModel.bej), null, valueOf(BrushMode.Arrow),
+        tooltip(UIStrings.Strings.tooltips_arrow, settingsViewModel.ArrowHotKey), null, valueOf(BrushMode.Arrow),
         buttonAndMenuImages("arrow"), null, null, MenuButtons.ShapeTypeButton,
-        FSharpOption<ProButtonParams<NativeBitmapImage>>.Some(new ProButtonParams<NativeBitmapImage>(toolsViewModel.bcs, 2, "arrow",
+        FSharpOption<ProButtonParams<NativeBitmapImage>>.Some(new ProButtonParams<NativeBitmapImage>(toolsViewModel.isPro, 2, "arrow",
             UIStrings.Strings.settings_arrow, UIStrings.Strings.marketing_arrowdescription, Images.getImageSource("arrow_button_selected_marketing"))),
         buttonSize);
 
@@ -179,7 +180,7 @@ public static partial class ToolbarButtons {
 
     // Eraser button
     var eraserButton = new Button<Key, NativeBitmapImage>(
-        tooltip(UIStrings.Strings.tooltips_eraser, settingsViewModel.bdz), null, null,
+        tooltip(UIStrings.Strings.tooltips_eraser, settingsViewModel.EraserHotkey), null, null,
         renderInfo(imageSet("eraser_button", "eraser_button_hover", "eraser_button_click", "eraser_button_selected"),
                    imageSet("eraser_button", "eraser_button_hover", "eraser_button_click", "eraser_button_selected")),
         selectedWhen(map(EraserModeFilter.FourthBrushInstance, brushModeOnUiThread())),
@@ -187,33 +188,33 @@ public static partial class ToolbarButtons {
 
     // Undo button
     var undoButton = new Button<Key, NativeBitmapImage>(
-        tooltip(UIStrings.Strings.tooltips_undo, settingsViewModel.bea), null, null,
+        tooltip(UIStrings.Strings.tooltips_undo, settingsViewModel.UndoHotkey), null, null,
         renderInfo(imageSet("undo_button", "undo_button_hover", "undo_button_click", "undo_button_click"),
                    imageSet("undo_button", "undo_button_hover", "undo_button_click", "undo_button_click")),
-        null, action(new UndoRequestAction(toolsViewModel.bbs)), MenuButtons.OtherButton, null, buttonSize);
+        null, action(new UndoRequestAction(toolsViewModel.UndoClicked)), MenuButtons.OtherButton, null, buttonSize);
 
     // Clear button
     var clearButton = new Button<Key, NativeBitmapImage>(
-        tooltip(UIStrings.Strings.tooltips_clear, settingsViewModel.beb), null, null,
+        tooltip(UIStrings.Strings.tooltips_clear, settingsViewModel.ClearScreenHotkey), null, null,
         renderInfo(imageSet("bin_button", "bin_button_hover", "bin_button_click", "bin_button_click"),
                    imageSet("bin_button", "bin_button_hover", "bin_button_click", "bin_button_click")),
-        null, action(new ClearRequestAction(toolsViewModel.bbu)), MenuButtons.OtherButton, null, buttonSize);
+        null, action(new ClearRequestAction(toolsViewModel.ClearClicked)), MenuButtons.OtherButton, null, buttonSize);
 
     // Whiteboard button
     var whiteboardButton = new Button<Key, NativeBitmapImage>(
-        tooltip(UIStrings.Strings.tooltips_whiteboard, settingsViewModel.bel), null, valueOf(WhiteboardMode.White),
+        tooltip(UIStrings.Strings.tooltips_whiteboard, settingsViewModel.WhiteboardHotKey), null, valueOf(WhiteboardMode.White),
         buttonAndMenuImages("whiteboard"), null, null, MenuButtons.WhiteboardTypeButton,
         FSharpOption<ProButtonParams<NativeBitmapImage>>.Some(new ProButtonParams<NativeBitmapImage>(
-            map(BrightModeTwoFilter.BrightModeTwoInstance, combineLatest(settingsViewModel.bey, toolsViewModel.bcs)), 7, "whiteboard",
+            map(BrightModeTwoFilter.BrightModeTwoInstance, combineLatest(settingsViewModel.RallaTraPermittedMode, toolsViewModel.isPro)), 7, "whiteboard",
             UIStrings.Strings.settings_whiteboard, UIStrings.Strings.marketing_whiteboarddescription, Images.getImageSource("whiteboard_menu_click_marketing"))),
         buttonSize);
 
     // Blackboard button
     var blackboardButton = new Button<Key, NativeBitmapImage>(
-        tooltip(UIStrings.Strings.tooltips_blackboard, settingsViewModel.bem), null, valueOf(WhiteboardMode.Black),
+        tooltip(UIStrings.Strings.tooltips_blackboard, settingsViewModel.BlackboardHotKey), null, valueOf(WhiteboardMode.Black),
         buttonAndMenuImages("blackboard"), null, null, MenuButtons.WhiteboardTypeButton,
         FSharpOption<ProButtonParams<NativeBitmapImage>>.Some(new ProButtonParams<NativeBitmapImage>(
-            map(BlackboardModeFilter.BrightModeTwoAltInstance, combineLatest(settingsViewModel.bey, toolsViewModel.bcs)), 7, "blackboard",
+            map(BlackboardModeFilter.BrightModeTwoAltInstance, combineLatest(settingsViewModel.RallaTraPermittedMode, toolsViewModel.isPro)), 7, "blackboard",
             UIStrings.Strings.settings_blackboard, UIStrings.Strings.marketing_blackboarddescription, Images.getImageSource("blackboard_menu_click_marketing"))),
         buttonSize);
 
@@ -221,7 +222,7 @@ public static partial class ToolbarButtons {
 
     // Screenshot button
     var screenshotButton = new Button<Key, NativeBitmapImage>(
-        tooltip(UIStrings.Strings.tooltips_screenshot, settingsViewModel.bec), null, null,
+        tooltip(UIStrings.Strings.tooltips_screenshot, settingsViewModel.TakeScreenshotHotkey), null, null,
         renderInfo(imageSet("camera_button", "camera_button_hover", "camera_button_click", "camera_button_click"),
                    imageSet("camera_button", "camera_button_hover", "camera_button_click", "camera_button_click")),
         selectedWhen(map(CameraModeFilter.TenthBrushInstance, brushModeOnUiThread())),
@@ -237,7 +238,7 @@ public static partial class ToolbarButtons {
         tooltip(UIStrings.Strings.tooltips_menu, null), null, null,
         ButtonRenderInfo<Key, NativeBitmapImage>.NewCustom(new MenuRenderInfo<Key, NativeBitmapImage>(toolsViewModel, settingsViewModel, buttonPressed, handleDis, tooltipLocalizer)),
         null, null, MenuButtons.ContextMenuButton, null,
-        map(BoolToDoubleMap.Instance, toolsViewModel.bcu));
+        map(BoolToDoubleMap.Instance, toolsViewModel.expandedColors));
 
     // Color picker button
     var colorPickerButton = new Button<Key, NativeBitmapImage>(
@@ -247,7 +248,7 @@ public static partial class ToolbarButtons {
 
     // Cursor button
     var selectCursorButton = new Button<Key, NativeBitmapImage>(
-        tooltip(UIStrings.Strings.tooltips_cursor, settingsViewModel.bdv), null, null,
+        tooltip(UIStrings.Strings.tooltips_cursor, settingsViewModel.CursorHotkey), null, null,
         renderInfo(imageSet("cursor_button", "cursor_button_hover", "cursor_button_click", "cursor_button_selected"), null),
         selectedWhen(map(new BrushModeMatcher(BrushMode.Cursor), brushModeOnUiThread())),
         action(new CursorModeSetter(toolsViewModel)), MenuButtons.OtherButton, null, buttonSize);
@@ -256,25 +257,25 @@ public static partial class ToolbarButtons {
 
     // The menu's selection is seeded with the current brush mode, so the slide menu starts on the
     // right button.
-    var cursorMode = new BehaviorSubject<FSharpOption<object>>(valueOf(toolsViewModel.bbh.Value));
+    var cursorMode = new BehaviorSubject<FSharpOption<object>>(valueOf(toolsViewModel.BrushMode.Value));
     // Only brush modes that pass BrushModeAllowedFilter reach the menu. DistinctUntilChanged stops
     // repeated values from re-selecting the same button.
-    handleDis.Invoke(Utils.subscribeOnThread(new BrushModeBoxer(cursorMode),
-        filter(new BrushModeAllowedFilter(toolsViewModel), toolsViewModel.bbh.DistinctUntilChanged())));
+    handleDis.Invoke(EpicPenCommonUtils.Utils.subscribeOnThread(new BrushModeBoxer(cursorMode),
+        filter(new BrushModeAllowedFilter(toolsViewModel), toolsViewModel.BrushMode.DistinctUntilChanged())));
     // Skip(1) drops the seed value. Only later menu choices are written back to the tools view
     // model, so building the toolbar does not itself change the brush mode.
-    handleDis.Invoke(Utils.robustSubscribe(new BrushModeRobustHandler(toolsViewModel), cursorMode.Skip(1)));
+    handleDis.Invoke(EpicPenCommonUtils.Utils.robustSubscribe(new BrushModeRobustHandler(toolsViewModel), cursorMode.Skip(1)));
     var cursorRow = rowList(RowButton<Key, NativeBitmapImage>.NewSlideMenu(new SlideMenu<Key, NativeBitmapImage>(
         MenuButtons.CursorModeTypeButton, cursorButtons, cursorMode, null,
         map(new BrushModeGateFilter(toolsViewModel), brushModeOnUiThread()), null)));
 
     // Fading ink
     var fadingInkMode = new BehaviorSubject<FSharpOption<object>>(valueOf(FadingInkMode.Off));
-    handleDis.Invoke(Utils.subscribeOnThread(new FadingInkBoxer(fadingInkMode),
-        filter(new DistinctFadingInkModeFilter(toolsViewModel), toolsViewModel.bbi.DistinctUntilChanged())));
+    handleDis.Invoke(EpicPenCommonUtils.Utils.subscribeOnThread(new FadingInkBoxer(fadingInkMode),
+        filter(new DistinctFadingInkModeFilter(toolsViewModel), toolsViewModel.FadingInkMode.DistinctUntilChanged())));
     // As with the cursor row, Skip(1) keeps the Off seed from being pushed into the view model.
-    handleDis.Invoke(Utils.robustSubscribe(new FadingInkModeRobustHandler(toolsViewModel), fadingInkMode.Skip(1)));
-    var fadingInkVisible = map(new FadingInkDisabledFilter(toolsViewModel), toolsViewModel.bbi.ObserveOn(SynchronizationContext.Current));
+    handleDis.Invoke(EpicPenCommonUtils.Utils.robustSubscribe(new FadingInkModeRobustHandler(toolsViewModel), fadingInkMode.Skip(1)));
+    var fadingInkVisible = map(new FadingInkDisabledFilter(toolsViewModel), toolsViewModel.FadingInkMode.ObserveOn(SynchronizationContext.Current));
     // The array is built once and shared by the selector and the refresher, so both index the same
     // button order: Off, Short, Medium, Long, VeryLong.
     var fadingInkButtonArray = ListModule.ToArray(fadingInkButtons);
@@ -285,10 +286,10 @@ public static partial class ToolbarButtons {
 
     // Pen mode
     var penModeButton = new BehaviorSubject<FSharpOption<object>>(valueOf(BrushMode.Pencil));
-    handleDis.Invoke(Utils.subscribeOnThread(new BrushModeOptionSender(penModeButton),
-        filter(new BrushModeEnabledFilter(toolsViewModel), toolsViewModel.bbh.DistinctUntilChanged())));
+    handleDis.Invoke(EpicPenCommonUtils.Utils.subscribeOnThread(new BrushModeOptionSender(penModeButton),
+        filter(new BrushModeEnabledFilter(toolsViewModel), toolsViewModel.BrushMode.DistinctUntilChanged())));
     // Skip(1) keeps the Pencil seed from overwriting the current brush mode at startup.
-    handleDis.Invoke(Utils.robustSubscribe(new OptionalBrushModeForwarder(toolsViewModel), penModeButton.Skip(1)));
+    handleDis.Invoke(EpicPenCommonUtils.Utils.robustSubscribe(new OptionalBrushModeForwarder(toolsViewModel), penModeButton.Skip(1)));
     var penVisible = map(new BrushModeEnabledCheck(toolsViewModel), brushModeOnUiThread());
     var penButtonArray = ListModule.ToArray(penButtons);
     var penRow = rowList(RowButton<Key, NativeBitmapImage>.NewSlideMenu(new SlideMenu<Key, NativeBitmapImage>(
@@ -300,9 +301,9 @@ public static partial class ToolbarButtons {
     var shapeMode = new BehaviorSubject<FSharpOption<object>>(valueOf(BrushMode.Line));
     // Only values that pass PenTypeFilter update the remembered shape. Other modes leave the last
     // shape selected.
-    handleDis.Invoke(Utils.subscribeOnThread(new BrushModeOptionEmitter(shapeMode),
-        filter(PenTypeFilter.Instance, toolsViewModel.bbh.DistinctUntilChanged())));
-    handleDis.Invoke(Utils.robustSubscribe(new OptionalBrushModeRelay(toolsViewModel), shapeMode.Skip(1)));
+    handleDis.Invoke(EpicPenCommonUtils.Utils.subscribeOnThread(new BrushModeOptionEmitter(shapeMode),
+        filter(PenTypeFilter.Instance, toolsViewModel.BrushMode.DistinctUntilChanged())));
+    handleDis.Invoke(EpicPenCommonUtils.Utils.robustSubscribe(new OptionalBrushModeRelay(toolsViewModel), shapeMode.Skip(1)));
     var shapeVisible = map(ShapeVisibilityMapper.Instance, brushModeOnUiThread());
     var shapeButtonArray = ListModule.ToArray(shapeButtons);
     var shapeRow = rowList(RowButton<Key, NativeBitmapImage>.NewSlideMenu(new SlideMenu<Key, NativeBitmapImage>(
@@ -317,28 +318,28 @@ public static partial class ToolbarButtons {
     // Nested combineLatest emits only after every one of these sources has produced at least one
     // value. Until then penSizeSelector stays at Medium. Each later change on any source
     // re-evaluates the size.
-    Utils.robustSubscribe(new PenSizeCombiner(penSizeSelector),
-        combineLatest(settingsViewModel.bdh,
-            combineLatest(toolsViewModel.bbp,
-                combineLatest(toolsViewModel.bbo,
-                    combineLatest(toolsViewModel.bbn,
-                        combineLatest(toolsViewModel.bbm,
-                            combineLatest(toolsViewModel.bbl,
-                                combineLatest(toolsViewModel.bbk,
-                                    combineLatest(toolsViewModel.bbj, toolsViewModel.bbh)))))))));
+    EpicPenCommonUtils.Utils.robustSubscribe(new PenSizeCombiner(penSizeSelector),
+        combineLatest(settingsViewModel.EachToolHasOwnSize,
+            combineLatest(toolsViewModel.ArrowSize,
+                combineLatest(toolsViewModel.RectangleSize,
+                    combineLatest(toolsViewModel.EllipseSize,
+                        combineLatest(toolsViewModel.LineSize,
+                            combineLatest(toolsViewModel.TextSize,
+                                combineLatest(toolsViewModel.HighlighterSize,
+                                    combineLatest(toolsViewModel.PenSize, toolsViewModel.BrushMode)))))))));
     // DistinctUntilChanged keeps the same size from being routed again each time an unrelated
     // input re-fires the combination above.
-    Utils.robustSubscribe(new PenSizeRouter<Key>(toolsViewModel, settingsViewModel), penSizeSelector.DistinctUntilChanged());
+    EpicPenCommonUtils.Utils.robustSubscribe(new PenSizeRouter<Key>(toolsViewModel, settingsViewModel), penSizeSelector.DistinctUntilChanged());
 
     // Builds the four state images for pen size dot number index. forMenu picks the variant for
     // the slide-out entry rather than the row button.
     Tuple<BitmapImage<NativeBitmapImage>, BitmapImage<NativeBitmapImage>, BitmapImage<NativeBitmapImage>, BitmapImage<NativeBitmapImage>> dotImages(int index, bool forMenu) {
       var dots = dotBitmaps<NativeBitmapImage>(dotDrawer, dotSize(index), forMenu);
       return new Tuple<BitmapImage<NativeBitmapImage>, BitmapImage<NativeBitmapImage>, BitmapImage<NativeBitmapImage>, BitmapImage<NativeBitmapImage>>(
-          identityFunc<BitmapImage<NativeBitmapImage>>().Invoke(dots.Item1),
-          identityFunc<BitmapImage<NativeBitmapImage>>().Invoke(dots.Item2),
-          identityFunc<BitmapImage<NativeBitmapImage>>().Invoke(dots.Item3),
-          identityFunc<BitmapImage<NativeBitmapImage>>().Invoke(dots.Item4));
+          i2abs1<BitmapImage<NativeBitmapImage>>().Invoke(dots.Item1),
+          i2abs1<BitmapImage<NativeBitmapImage>>().Invoke(dots.Item2),
+          i2abs1<BitmapImage<NativeBitmapImage>>().Invoke(dots.Item3),
+          i2abs1<BitmapImage<NativeBitmapImage>>().Invoke(dots.Item4));
     }
 
     Button<Key, NativeBitmapImage> penSizeButton(FSharpList<Tuple<Lang, string>> sizeName, PenSize size, int index) =>
@@ -361,11 +362,11 @@ public static partial class ToolbarButtons {
     // Together with the next line, this links the two subjects in both directions. An echo ends
     // because DistinctUntilChanged on penSizeMode drops the value it just received. For example,
     // Small goes to penSizeMode, then back to the selector once, then stops.
-    Utils.robustSubscribe(new PenSizeOptionPublisher(penSizeMode), penSizeSelector);
-    Utils.robustSubscribe(new PenSizeDistinctHandler(penSizeSelector), penSizeMode.DistinctUntilChanged());
+    EpicPenCommonUtils.Utils.robustSubscribe(new PenSizeOptionPublisher(penSizeMode), penSizeSelector);
+    EpicPenCommonUtils.Utils.robustSubscribe(new PenSizeDistinctHandler(penSizeSelector), penSizeMode.DistinctUntilChanged());
     var penSizeRow = rowList(RowButton<Key, NativeBitmapImage>.NewSlideMenu(new SlideMenu<Key, NativeBitmapImage>(
         MenuButtons.PenSizeButton, penSizeButtons, penSizeMode, null, new BehaviorSubject<bool>(false),
-        slideActions(new SettingsToggleAction(toolsViewModel.bcm), new ToolbarRowAction(toolsViewModel.bcn)))));
+        slideActions(new SettingsToggleAction(toolsViewModel.PenSizeIncreasedClick), new ToolbarRowAction(toolsViewModel.PenSizeDecreaseClick)))));
 
     var undoClearRow = ListModule.Map(ButtonToRowMapper<Key, NativeBitmapImage>.Instance, buttonList(undoButton, clearButton));
 
@@ -373,21 +374,21 @@ public static partial class ToolbarButtons {
     var whiteboardModeButton = new BehaviorSubject<WhiteboardMode>(WhiteboardMode.White);
     // Off is filtered out, so this subject always holds the last White or Black mode. Turning the
     // board off does not lose which board was last used.
-    handleDis.Invoke(Utils.subscribeOnThread(new WhiteboardModeRelay(whiteboardModeButton),
-        filter(new NegatedWhiteboardModeFilter(new WhiteboardModeEqualityTest(WhiteboardMode.Off)), toolsViewModel.bbt.DistinctUntilChanged())));
+    handleDis.Invoke(EpicPenCommonUtils.Utils.subscribeOnThread(new WhiteboardModeRelay(whiteboardModeButton),
+        filter(new NegatedWhiteboardModeFilter(new WhiteboardModeEqualityTest(WhiteboardMode.Off)), toolsViewModel.WhiteboardMode.DistinctUntilChanged())));
     // Wraps the remembered board mode as an option for the slide menu, seeded from the value it
     // already holds.
     var whiteboardMode = new BehaviorSubject<FSharpOption<object>>(valueOf(whiteboardModeButton.Value));
-    Utils.robustSubscribe(new WhiteboardModeSubjectForwarder(whiteboardMode), whiteboardModeButton);
+    EpicPenCommonUtils.Utils.robustSubscribe(new WhiteboardModeSubjectForwarder(whiteboardMode), whiteboardModeButton);
     // Back-converts menu choices. DistinctUntilChanged ends the loop with the forwarder on the
     // line above after one round trip.
-    Utils.robustSubscribe(new OptionToWhiteboardModeForwarder(whiteboardModeButton), whiteboardMode.DistinctUntilChanged());
+    EpicPenCommonUtils.Utils.robustSubscribe(new OptionToWhiteboardModeForwarder(whiteboardModeButton), whiteboardMode.DistinctUntilChanged());
     // Skip(1) keeps the seeded White from being forwarded when the toolbar is built.
-    handleDis.Invoke(Utils.robustSubscribe(new ForwardToolsWhiteboardMode<Key>(toolsViewModel, settingsViewModel), whiteboardMode.Skip(1)));
+    handleDis.Invoke(EpicPenCommonUtils.Utils.robustSubscribe(new ForwardToolsWhiteboardMode<Key>(toolsViewModel, settingsViewModel), whiteboardMode.Skip(1)));
     var whiteboardRow = rowList(RowButton<Key, NativeBitmapImage>.NewSlideMenu(new SlideMenu<Key, NativeBitmapImage>(
         MenuButtons.WhiteboardTypeButton, whiteboardButtons, whiteboardMode,
         action(new ResetOrRestoreWhiteboardMode<Key>(toolsViewModel, settingsViewModel, whiteboardModeButton)),
-        map(IsWhiteboardModeVisible.Instance, toolsViewModel.bbt.ObserveOn(SynchronizationContext.Current)),
+        map(IsWhiteboardModeVisible.Instance, toolsViewModel.WhiteboardMode.ObserveOn(SynchronizationContext.Current)),
         slideActions(new ContextMenuOpenAction<Key>(toolsViewModel, settingsViewModel), new ContextMenuCloseAction<Key>(toolsViewModel, settingsViewModel)))));
 
     // Same identity Choose as the pen list. Every entry is Some, so all four buttons stay in this

@@ -1,6 +1,8 @@
-using FSharp.Control.Reactive;
-using ViewModel;
+using ObservableModule = FSharp.Control.Reactive.ObservableModule;
+using Color = CrossPlatformUI.Color;
+using static ViewModel;
 using Microsoft.FSharp.Core;
+using Unit = Microsoft.FSharp.Core.Unit;
 using Microsoft.FSharp.Collections;
 using System;
 using System.Linq;
@@ -61,8 +63,8 @@ public static partial class ToolbarButtons
 
         public override bool Invoke(BrushMode brushMode)
         {
-            // Pen and highlighter pass; eraser, camera and any other mode are rejected.
-            return brushMode.IsPen || brushMode.IsHighlighter;
+            // Selected while the cursor mode is on.
+            return brushMode.IsCursor;
         }
     }
 
@@ -73,8 +75,8 @@ public static partial class ToolbarButtons
 
         public override bool Invoke(BrushMode brushMode)
         {
-            // Same rule as CursorModeFilter: pen or highlighter only.
-            return brushMode.IsPen || brushMode.IsHighlighter;
+            // Selected while the highlighted cursor is on.
+            return brushMode.IsHighlightedCursor;
         }
     }
 
@@ -98,8 +100,8 @@ public static partial class ToolbarButtons
         {
             RallaTraMode mode = tupledArg.Item1;
             bool isSet = tupledArg.Item2;
-            // Passes when the board is whiteboard or the flag is set; either condition is enough.
-            return mode.IsWhiteboard || isSet;
+            // Passes when the peer mode allows the text tool or the flag is set; either is enough.
+            return mode.IsEnabledForTextTool || isSet;
         }
     }
 
@@ -128,7 +130,7 @@ public static partial class ToolbarButtons
         {
             // Pushes Eraser into the shared brush-mode subject, so every subscriber to brushMode
             // sees the change.
-            toolsViewModel.brushMode.OnNext(BrushMode.Eraser);
+            toolsViewModel.BrushMode.OnNext(BrushMode.Eraser);
             // F# represents Unit as null from C#, so returning null is the unit value.
             return null;
         }
@@ -179,8 +181,8 @@ public static partial class ToolbarButtons
         {
             RallaTraMode mode = tupledArg.Item1;
             bool isSet = tupledArg.Item2;
-            // Passes when the board is blackboard or the flag is set.
-            return mode.IsBlackboard || isSet;
+            // Passes when the peer mode allows the boards or the flag is set.
+            return mode.IsEnabledForWhiteboard || isSet;
         }
     }
 
@@ -193,8 +195,8 @@ public static partial class ToolbarButtons
         {
             RallaTraMode mode = tupledArg.Item1;
             bool isSet = tupledArg.Item2;
-            // Same test as BrightModeTwoFilter: blackboard or flag set.
-            return mode.IsBlackboard || isSet;
+            // Same test as BrightModeTwoFilter.
+            return mode.IsEnabledForWhiteboard || isSet;
         }
     }
 
@@ -205,7 +207,7 @@ public static partial class ToolbarButtons
 
         public override bool Invoke(BrushMode brushMode)
         {
-            return brushMode.IsCamera;
+            return brushMode.IsScreenshot || brushMode.IsScreenshotOfRegion;
         }
     }
 
@@ -221,8 +223,8 @@ public static partial class ToolbarButtons
 
         public override Unit Invoke(Unit unitVar0)
         {
-            // The null argument is the F# unit value, not a missing payload.
-            toolsViewModel.toggleMenu.OnNext(null);
+            // The screenshot button starts the region screenshot mode.
+            toolsViewModel.BrushMode.OnNext(BrushMode.Screenshot);
             return null;
         }
     }
@@ -315,17 +317,17 @@ public static partial class ToolbarButtons
             gridChildren.OnNext(Array.Empty<Content<Key, NativeBitmapImage>>());
 
             // The incoming tuple is unpacked first to last, but buttons are built last to first:
-            // colorButton1Click gets the sixth colour and tooltips[0], colorButton6Click gets the
+            // MiniColorPallet1Clicked gets the sixth colour and tooltips[0], MiniColorPallet6Clicked gets the
             // first colour and tooltips[5]. Reordering either list changes which colour each click
             // subject reports.
             var buttons = new[]
             {
-                Tuple.Create(color6, tooltips[0], toolsViewModel.colorButton1Click),
-                Tuple.Create(color5, tooltips[1], toolsViewModel.colorButton2Click),
-                Tuple.Create(color4, tooltips[2], toolsViewModel.colorButton3Click),
-                Tuple.Create(color3, tooltips[3], toolsViewModel.colorButton4Click),
-                Tuple.Create(color2, tooltips[4], toolsViewModel.colorButton5Click),
-                Tuple.Create(color1, tooltips[5], toolsViewModel.colorButton6Click),
+                Tuple.Create(color6, tooltips[0], toolsViewModel.MiniColorPallet1Clicked),
+                Tuple.Create(color5, tooltips[1], toolsViewModel.MiniColorPallet2Clicked),
+                Tuple.Create(color4, tooltips[2], toolsViewModel.MiniColorPallet3Clicked),
+                Tuple.Create(color3, tooltips[3], toolsViewModel.MiniColorPallet4Clicked),
+                Tuple.Create(color2, tooltips[4], toolsViewModel.MiniColorPallet5Clicked),
+                Tuple.Create(color1, tooltips[5], toolsViewModel.MiniColorPallet6Clicked),
             };
 
             for (int index = 0; index < buttons.Length; index++)

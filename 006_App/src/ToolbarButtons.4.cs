@@ -1,5 +1,6 @@
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
+using Unit = Microsoft.FSharp.Core.Unit;
 using System;
 using System.Linq;
 using System.Reactive.Subjects;
@@ -33,19 +34,19 @@ public static partial class ToolbarButtons
             // aligned with the colour streams combined below.
             var tooltipObservables = new IObservable<Tuple<string, FSharpOption<string>>>[]
             {
-                tooltipFor(UIStrings.Strings.settings_miniColorPallet1, settingsViewModel.beo),
-                tooltipFor(UIStrings.Strings.settings_miniColorPallet2, settingsViewModel.bep),
-                tooltipFor(UIStrings.Strings.settings_miniColorPallet3, settingsViewModel.beq),
-                tooltipFor(UIStrings.Strings.settings_miniColorPallet4, settingsViewModel.ber),
-                tooltipFor(UIStrings.Strings.settings_miniColorPallet3, settingsViewModel.bes),
-                tooltipFor(UIStrings.Strings.settings_miniColorPallet4, settingsViewModel.bet)
+                tooltipFor(UIStrings.Strings.settings_miniColorPallet1, settingsViewModel.MiniColorPallet1HotKey),
+                tooltipFor(UIStrings.Strings.settings_miniColorPallet2, settingsViewModel.MiniColorPallet2HotKey),
+                tooltipFor(UIStrings.Strings.settings_miniColorPallet3, settingsViewModel.MiniColorPallet3HotKey),
+                tooltipFor(UIStrings.Strings.settings_miniColorPallet4, settingsViewModel.MiniColorPallet4HotKey),
+                tooltipFor(UIStrings.Strings.settings_miniColorPallet3, settingsViewModel.MiniColorPallet5HotKey),
+                tooltipFor(UIStrings.Strings.settings_miniColorPallet4, settingsViewModel.MiniColorPallet6HotKey)
             };
 
             // Each observable is kept next to the tooltip element built from it, so the builder
             // can reach both the text stream and the visual for a given slot.
             var tooltips = tooltipObservables
                 .Select(obv => new Tuple<IObservable<Tuple<string, FSharpOption<string>>>, CrossPlatformUI.Content<Key, NativeBitmapImage>>(
-                    obv, CrossPlatformUI.EpicPenUIImplementationUtils.createTooltipElement<Key, NativeBitmapImage>(obv)))
+                    obv, EpicPenUIImplementationUtils.createTooltipElement<Key, NativeBitmapImage>(obv)))
                 .ToArray();
 
             var builder = new ToolbarBuilder<Key, NativeBitmapImage>(toolsViewModel, buttonPressed, handleDis, children, flag, tooltips);
@@ -54,11 +55,11 @@ public static partial class ToolbarButtons
             // value, then re-emits the whole set whenever any one changes, so the builder always
             // sees all six colours together.
             var paletteColors =
-                FSharp.Control.Reactive.ObservableModule.combineLatest(toolsViewModel.bcl,
-                    FSharp.Control.Reactive.ObservableModule.combineLatest(toolsViewModel.bck,
-                        FSharp.Control.Reactive.ObservableModule.combineLatest(toolsViewModel.bcj,
-                            FSharp.Control.Reactive.ObservableModule.combineLatest(toolsViewModel.bci,
-                                FSharp.Control.Reactive.ObservableModule.combineLatest(toolsViewModel.bch, toolsViewModel.bcg)))));
+                FSharp.Control.Reactive.ObservableModule.combineLatest(toolsViewModel.MiniColorPallet6Color,
+                    FSharp.Control.Reactive.ObservableModule.combineLatest(toolsViewModel.MiniColorPallet5Color,
+                        FSharp.Control.Reactive.ObservableModule.combineLatest(toolsViewModel.MiniColorPallet4Color,
+                            FSharp.Control.Reactive.ObservableModule.combineLatest(toolsViewModel.MiniColorPallet3Color,
+                                FSharp.Control.Reactive.ObservableModule.combineLatest(toolsViewModel.MiniColorPallet2Color, toolsViewModel.MiniColorPallet1Color)))));
 
             // The subscription returned here is not handed to handleDis, so its lifetime is not
             // tied to the other disposables this file registers.
@@ -137,7 +138,7 @@ public static partial class ToolbarButtons
 
             // The subscription is passed to handleDis so it is disposed along with the rest of the
             // toolbar, instead of outliving the swatch.
-            handleDis.Invoke(EpicPenCommonUtils.Utils.robustSubscribe<ViewModel.Color>(new RectangleColorUpdater<Key, NativeBitmapImage>(colorRect), toolsViewModel.bbq));
+            handleDis.Invoke(EpicPenCommonUtils.Utils.robustSubscribe<ViewModel.Color>(new RectangleColorUpdater<Key, NativeBitmapImage>(colorRect), toolsViewModel.CurrentColor));
 
             // The rectangle is given a BehaviorSubject starting at 0.0 as its second argument.
             CrossPlatformUI.addChild<Key, NativeBitmapImage>(children, CrossPlatformUI.Content<Key, NativeBitmapImage>.NewRectangle(colorRect, new BehaviorSubject<double>(0.0)));
@@ -201,7 +202,7 @@ public static partial class ToolbarButtons
         /// </summary>
         public override Unit Invoke(Unit unitVar0)
         {
-            ((SubjectBase<ViewModel.BrushMode>)toolsViewModel.bbh).OnNext(ViewModel.BrushMode.Cursor);
+            ((SubjectBase<ViewModel.BrushMode>)toolsViewModel.BrushMode).OnNext(ViewModel.BrushMode.Cursor);
             return null;
         }
     }
@@ -242,7 +243,7 @@ public static partial class ToolbarButtons
                 case 0:
                     return true;
                 case 1:
-                    return toolsViewModel.bcs.Value;
+                    return toolsViewModel.isPro.Value;
                 default:
                     return false;
             }
@@ -266,7 +267,7 @@ public static partial class ToolbarButtons
         {
             if (selected != null)
             {
-                ((SubjectBase<ViewModel.BrushMode>)toolsViewModel.bbh).OnNext((ViewModel.BrushMode)selected.Value);
+                ((SubjectBase<ViewModel.BrushMode>)toolsViewModel.BrushMode).OnNext((ViewModel.BrushMode)selected.Value);
             }
             return null;
         }
@@ -292,7 +293,7 @@ public static partial class ToolbarButtons
                 case 0:
                     return true;
                 case 1:
-                    return toolsViewModel.bcs.Value;
+                    return toolsViewModel.isPro.Value;
                 default:
                     return false;
             }
@@ -333,7 +334,7 @@ public static partial class ToolbarButtons
             {
                 return true;
             }
-            return toolsViewModel.bcs.Value;
+            return toolsViewModel.isPro.Value;
         }
     }
 
@@ -354,7 +355,7 @@ public static partial class ToolbarButtons
         {
             if (selected != null)
             {
-                ((SubjectBase<ViewModel.FadingInkMode>)toolsViewModel.bbi).OnNext((ViewModel.FadingInkMode)selected.Value);
+                ((SubjectBase<ViewModel.FadingInkMode>)toolsViewModel.FadingInkMode).OnNext((ViewModel.FadingInkMode)selected.Value);
             }
             return null;
         }
@@ -379,7 +380,7 @@ public static partial class ToolbarButtons
             {
                 return false;
             }
-            return toolsViewModel.bcs.Value;
+            return toolsViewModel.isPro.Value;
         }
     }
 
@@ -440,7 +441,7 @@ public static partial class ToolbarButtons
         /// </summary>
         public override Unit Invoke(Unit unitVar0)
         {
-            ((SubjectBase<ViewModel.FadingInkMode>)toolsViewModel.bbi).OnNext(akm<Key, NativeBitmapImage>(toolsViewModel, Selection, fadingInkButtonsArr, null));
+            ((SubjectBase<ViewModel.FadingInkMode>)toolsViewModel.FadingInkMode).OnNext(akm<Key, NativeBitmapImage>(toolsViewModel, Selection, fadingInkButtonsArr, null));
             return null;
         }
     }
@@ -463,7 +464,7 @@ public static partial class ToolbarButtons
         /// </summary>
         public override Unit Invoke(Unit unitVar0)
         {
-            ((SubjectBase<ViewModel.FadingInkMode>)toolsViewModel.bbi).OnNext(akn<Key, NativeBitmapImage>(toolsViewModel, Selection, fadingInkButtonsArr, null));
+            ((SubjectBase<ViewModel.FadingInkMode>)toolsViewModel.FadingInkMode).OnNext(akn<Key, NativeBitmapImage>(toolsViewModel, Selection, fadingInkButtonsArr, null));
             return null;
         }
     }

@@ -1,7 +1,8 @@
 using System;
 using System.Reactive.Subjects;
 using Microsoft.FSharp.Core;
-using ViewModel;
+using Unit = Microsoft.FSharp.Core.Unit;
+using static ViewModel;
 using static ToolbarButtonUtils;
 public static partial class ToolbarButtons
 {
@@ -40,7 +41,7 @@ public static partial class ToolbarButtons
         case 3:
           return true;
         case 5:
-          return this.toolsViewModel.bcs.Value;
+          return this.toolsViewModel.isPro.Value;
         default:
           return false;
       }
@@ -62,7 +63,7 @@ public static partial class ToolbarButtons
       if ((object) b != null) {
         FSharpOption<object> o = b;
         object value = o.Value;
-        this.toolsViewModel.bbh.OnNext(
+        this.toolsViewModel.BrushMode.OnNext(
         LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<BrushMode>(value));
         return null;
       }
@@ -88,7 +89,7 @@ public static partial class ToolbarButtons
         case 3:
           return true;
         case 5:
-          return this.toolsViewModel.bcs.Value;
+          return this.toolsViewModel.isPro.Value;
         default:
           return false;
       }
@@ -144,7 +145,7 @@ public static partial class ToolbarButtons
     /// bbh.
     /// </summary>
     public override Unit Invoke(Unit unitVar0) {
-      this.toolsViewModel.bbh.OnNext(penSelectionFunction(this.toolsViewModel, this.subject, this.penButtonsArr,
+      this.toolsViewModel.BrushMode.OnNext(ako(this.toolsViewModel, this.subject, this.penButtonsArr,
       null));
       return null;
     }
@@ -167,7 +168,7 @@ public static partial class ToolbarButtons
     /// array.
     /// </summary>
     public override Unit Invoke(Unit unitVar0) {
-      this.toolsViewModel.bbh.OnNext(highlighterSelectionFunction(this.toolsViewModel, this.subject,
+      this.toolsViewModel.BrushMode.OnNext(akp(this.toolsViewModel, this.subject,
       this.penButtonsArr, null));
       return null;
     }
@@ -239,7 +240,7 @@ public static partial class ToolbarButtons
       if ((object) b != null) {
         FSharpOption<object> o = b;
         object value = o.Value;
-        this.toolsViewModel.bbh.OnNext(
+        this.toolsViewModel.BrushMode.OnNext(
         LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<BrushMode>(value));
         return null;
       }
@@ -316,7 +317,7 @@ public static partial class ToolbarButtons
     /// Pushes the result of the shape selection over the shape buttons into bbh.
     /// </summary>
     public override Unit Invoke(Unit unitVar0) {
-      this.toolsViewModel.bbh.OnNext(shapeSelectionFunction(this.toolsViewModel, bs, shapeButtonsArr,
+      this.toolsViewModel.BrushMode.OnNext(akq(this.toolsViewModel, bs, shapeButtonsArr,
       null));
       return null;
     }
@@ -338,7 +339,7 @@ public static partial class ToolbarButtons
     /// Uses the little-shape selection over the same shape button array.
     /// </summary>
     public override Unit Invoke(Unit unitVar0) {
-      this.toolsViewModel.bbh.OnNext(littleShapeSelectionFunction(this.toolsViewModel, bs,
+      this.toolsViewModel.BrushMode.OnNext(akr(this.toolsViewModel, bs,
       shapeButtonsArr, null));
       return null;
     }
@@ -423,35 +424,35 @@ public static partial class ToolbarButtons
       this.settingsViewModel = settingsViewModel;
     }
     public override Unit Invoke(PenSize penSize) {
-      if (this.settingsViewModel.bdh.Value) {
+      if (this.settingsViewModel.EachToolHasOwnSize.Value) {
         // Reads the current mode from bbh at the moment of the call, not from the tuple that
         // produced the size, so a mode change between the two routes the size to the new tool.
-        switch (this.toolsViewModel.bbh.Value.Tag) {
+        switch (this.toolsViewModel.BrushMode.Value.Tag) {
           case 3:
-            this.toolsViewModel.bbl.OnNext(penSize);
+            this.toolsViewModel.TextSize.OnNext(penSize);
             return null;
           case 5:
-            this.toolsViewModel.bbk.OnNext(penSize);
+            this.toolsViewModel.HighlighterSize.OnNext(penSize);
             return null;
           case 6:
-            this.toolsViewModel.bbm.OnNext(penSize);
+            this.toolsViewModel.LineSize.OnNext(penSize);
             return null;
           case 7:
-            this.toolsViewModel.bbo.OnNext(penSize);
+            this.toolsViewModel.RectangleSize.OnNext(penSize);
             return null;
           case 8:
-            this.toolsViewModel.bbp.OnNext(penSize);
+            this.toolsViewModel.ArrowSize.OnNext(penSize);
             return null;
           case 9:
-            this.toolsViewModel.bbn.OnNext(penSize);
+            this.toolsViewModel.EllipseSize.OnNext(penSize);
             return null;
           default:
-            this.toolsViewModel.bbj.OnNext(penSize);
+            this.toolsViewModel.PenSize.OnNext(penSize);
             return null;
         }
       }
       else {
-        this.toolsViewModel.bbj.OnNext(penSize);
+        this.toolsViewModel.PenSize.OnNext(penSize);
         return null;
       }
     }

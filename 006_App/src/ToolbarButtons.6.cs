@@ -1,6 +1,7 @@
 using System;
 using System.Reactive.Subjects;
 using Microsoft.FSharp.Core;
+using Unit = Microsoft.FSharp.Core.Unit;
 using WhiteboardMode = ViewModel.WhiteboardMode;
 using ToolsViewModel = ViewModel.ToolsViewModel;
 using MenuButtons = ToolbarButtonUtils.MenuButtons;
@@ -10,10 +11,8 @@ public static partial class ToolbarButtons
   /// <summary>
   /// Inverts a mode predicate, so the same test can pick out the opposite set of modes.
   /// </summary>
-  internal sealed class NegatedWhiteboardModeFilter : FSharpFunc<WhiteboardMode, bool>
+  internal sealed partial class NegatedWhiteboardModeFilter : FSharpFunc<WhiteboardMode, bool>
   {
-    public FSharpFunc<WhiteboardMode, bool> func1;
-
     internal NegatedWhiteboardModeFilter(FSharpFunc<WhiteboardMode, bool> func1)
     {
       this.func1 = func1;
@@ -86,7 +85,7 @@ public static partial class ToolbarButtons
       if (aku<Key>(toolsViewModel, settingsViewModel, null) && wbm != null)
       {
         object mode = wbm.Value;
-        toolsViewModel.bbt.OnNext(LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<WhiteboardMode>(mode));
+        toolsViewModel.WhiteboardMode.OnNext(LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<WhiteboardMode>(mode));
       }
       return null;
     }
@@ -112,8 +111,8 @@ public static partial class ToolbarButtons
     {
       if (aku<Key>(toolsViewModel, settingsViewModel, null))
       {
-        BehaviorSubject<WhiteboardMode> target = toolsViewModel.bbt;
-        WhiteboardMode current = toolsViewModel.bbt.Value;
+        BehaviorSubject<WhiteboardMode> target = toolsViewModel.WhiteboardMode;
+        WhiteboardMode current = toolsViewModel.WhiteboardMode.Value;
         // Toggles the background. From Off it restores the last mode kept in value; from any other
         // mode it goes to Off.
         WhiteboardMode next = current.Equals((object)WhiteboardMode.Off, LanguagePrimitives.GenericEqualityComparer)
@@ -162,7 +161,7 @@ public static partial class ToolbarButtons
     {
       // Sets the White background only when aku allows it; otherwise this does nothing.
       if (aku<Key>(toolsViewModel, settingsViewModel, null))
-        toolsViewModel.bbt.OnNext(WhiteboardMode.White);
+        toolsViewModel.WhiteboardMode.OnNext(WhiteboardMode.White);
       return null;
     }
   }
@@ -182,7 +181,7 @@ public static partial class ToolbarButtons
     {
       // Sets the Black background only when aku allows it; otherwise this does nothing.
       if (aku<Key>(toolsViewModel, settingsViewModel, null))
-        toolsViewModel.bbt.OnNext(WhiteboardMode.Black);
+        toolsViewModel.WhiteboardMode.OnNext(WhiteboardMode.Black);
       return null;
     }
   }
@@ -216,7 +215,7 @@ public static partial class ToolbarButtons
     public override Unit Invoke(Unit unitVar0)
     {
       // Flips the overlay flag based on the subject's current value.
-      toolsViewModel.bbf.OnNext(!toolsViewModel.bbf.Value);
+      toolsViewModel.InkVisible.OnNext(!toolsViewModel.InkVisible.Value);
       return null;
     }
   }
@@ -279,7 +278,7 @@ public static partial class ToolbarButtons
       if (row is ToolbarButtonUtils.RowButton<Key, NativeBitmapImage>.SlideMenu)
         rowHeight = standardHeight;
       else
-        rowHeight = ((ToolbarButtonUtils.RowButton<Key, NativeBitmapImage>.NormalButton)row).item.amj;
+        rowHeight = ((ToolbarButtonUtils.RowButton<Key, NativeBitmapImage>.NormalButton)row).item.height;
 
       // The row is initialised at the current running total, before this row's own height is
       // added.

@@ -1,11 +1,12 @@
-using ViewModel;
-using ToolbarButtonUtils;
+using static ViewModel;
+using static ToolbarButtonUtils;
 using System;
 using System.Reactive.Subjects;
 using System.Reactive.Linq;
 using System.Reactive;
 using System.Reactive.Disposables;
 using Microsoft.FSharp.Core;
+using Unit = Microsoft.FSharp.Core.Unit;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Collections;
 
@@ -100,7 +101,7 @@ public static partial class ToolbarButtons {
   /// </summary>
   internal static bool aku<Key>(ViewModel.ToolsViewModel toolsViewModel, ViewModel.SettingsViewModel<Key> settingsViewModel, Microsoft.FSharp.Core.Unit unitVar0) {
     bool isBright = toolsViewModel.ShowBrightToolbarProp.Value;
-    ViewModel.RallaTraMode rallaTraMode = settingsViewModel.RallaTraModeProp.Value;
+    ViewModel.RallaTraMode rallaTraMode = settingsViewModel.RallaTraPermittedMode.Value;
     if (isBright || rallaTraMode.Tag == 2) {
       return true;
     }

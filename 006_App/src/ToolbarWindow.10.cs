@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
+using Unit = Microsoft.FSharp.Core.Unit;
 
 
 public static partial class ToolbarWindow
@@ -303,7 +304,7 @@ public static partial class ToolbarWindow
 	      {
 	        // The log event pairs the localized error title with the raw message; language is read
 	        // at the moment of the error, so a language switch is reflected.
-	        return this.winPars.logEvent.Invoke(new Tuple<string, string>(UIStrings.getString(this.toolsViewModel.language.Value, UIStrings.Strings.screenshot_errorsavingscreenshot), message));
+	        return this.winPars.showError.Invoke(new Tuple<string, string>(UIStrings.getString(this.toolsViewModel.Lang.Value, UIStrings.Strings.screenshot_errorsavingscreenshot), message));
 	      }
 	}
 	[Serializable]
@@ -391,7 +392,7 @@ public static partial class ToolbarWindow
 	        // hidden.
 	        if (uriResult.IsWellFormedOriginalString() && uriResult.OriginalString.StartsWith("http"))
 	        {
-	          this.winPars.sendMessage.Invoke(this.downloadURL);
+	          this.winPars.openURL.Invoke(this.downloadURL);
 	          // Hides the update screen only after the URL has been handed off, so a failed check
 	          // leaves the notice on screen.
 	          ToolbarWindow.HideUpdateScreen<Key, NativeBitmapImage>(this.getContainer, this.updateDispList, null);

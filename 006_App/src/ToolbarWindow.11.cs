@@ -6,6 +6,7 @@ using System.Threading;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
+using Unit = Microsoft.FSharp.Core.Unit;
 using static EpicPenCommonUtils.Utils;
 using static FSharp.Control.Reactive.ObservableModule;
 
@@ -16,11 +17,11 @@ public static partial class ToolbarWindow
         internal void Invoke(Unit unitArg)
         {
             IDisposable local;
-            Subject<Unit> fst = toolsViewModel.bdb;
+            Subject<Unit> fst = toolsViewModel.AboutToQuit;
             local = subscribeOnThread(new ToolbarWindow.HideContainer<Key, NativeBitmapImage>(toolBarWindowContainer), fst);
             local = subscribeOnThread(new ToolbarWindow.SetContainerVisible<Key, NativeBitmapImage>(toolbarContent), isWindowVisible);
             Subject<CrossPlatformUI.MouseArgs> fst2 = toolBarWindowContainer.mouseUp;
-            Subject<Unit> snd = toolsViewModel.bdd;
+            Subject<Unit> snd = toolsViewModel.ToolbarClicked;
             FSharpFunc<Unit, Unit> arg10002 = new ToolbarWindow.ForwardToSubject(snd);
             CommonExtensions.AddToObservable(fst2, new ToolbarWindow.MouseClickForwarder(arg10002));
             FSharpAsync<Unit> fSharpAsync = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new ToolbarWindow.DelayedToolbarUpdate<Key, NativeBitmapImage>(toolBarWindow, toolbarContent));
@@ -29,8 +30,8 @@ public static partial class ToolbarWindow
             FSharpAsync.StartImmediate(fSharpAsync, null);
             ToolbarWindow.LogoUpdater<Key, NativeBitmapImage> arg10004 = new ToolbarWindow.LogoUpdater<Key, NativeBitmapImage>(this.Images, getContent, getContainer);
             ToolbarWindow.ActiveWhiteboardPredicate ha = ToolbarWindow.ActiveWhiteboardPredicate.Instance;
-            BehaviorSubject<ViewModel.WhiteboardMode> fst3 = toolsViewModel.bbt;
-            BehaviorSubject<bool> snd2 = toolsViewModel.bbf;
+            BehaviorSubject<ViewModel.WhiteboardMode> fst3 = toolsViewModel.WhiteboardMode;
+            BehaviorSubject<bool> snd2 = toolsViewModel.InkVisible;
             // ActiveWhiteboardPredicate reduces the pair from bbf and bbt. DistinctUntilChanged
             // then lets the logo update only when that result flips.
             local = robustSubscribe(arg10004, Observable.DistinctUntilChanged(map(ha, combineLatest(snd2, fst3))));
@@ -40,10 +41,10 @@ public static partial class ToolbarWindow
             // callback. It runs when the toolbar window closes.
             local = robustSubscribe(new ToolbarWindow.DockNotificationShown(toolsViewModel, notifyIconClicksSinceDock, showRunningBackgroundNotification), closed);
             disposables.contents = FSharpList<IDisposable>.Cons(local, disposables.contents);
-            Subject<FSharpFunc<FileStream, Unit>> fst4 = toolsViewModel.bco;
+            Subject<FSharpFunc<FileStream, Unit>> fst4 = toolsViewModel.getScreenShotSaveStream;
             local = subscribeOnThread(new ToolbarWindow.SaveScreenshotHandler<Key, NativeBitmapImage>(winPars, toolsViewModel, toolBarWindow), fst4);
             disposables.contents = FSharpList<IDisposable>.Cons(local, disposables.contents);
-            closed = toolsViewModel.bbz;
+            closed = toolsViewModel.PenStrokeCompleted;
             local = subscribeOnThread(new ToolbarWindow.ToolbarActivator<Key>(toolBarWindow), closed);
             disposables.contents = FSharpList<IDisposable>.Cons(local, disposables.contents);
             FSharpList<string> fSharpList = FSharpList<string>.Cons("menuAboutTextBlock", FSharpList<string>.Cons("menuHelpTextBlock", FSharpList<string>.Cons("menuSettingsTextBlock", FSharpList<string>.Cons("menuUpgradeTextBlock", FSharpList<string>.Cons("menuActivateProTextBlock", FSharpList<string>.Cons("menuQuitTextBlock", FSharpList<string>.Empty))))));
@@ -60,7 +61,7 @@ public static partial class ToolbarWindow
                 string arg00 = fSharpList2.HeadOrDefault;
                 // This binds each menu text block's width to its container, one binding per name
                 // in fSharpList. Each disposable is kept so it can be released on close.
-                local = CrossPlatformUI.EpicPenUIImplementationUtils.bindTextBlockContainerWidth<Key, NativeBitmapImage>(ToolbarWindow.afu<Key, NativeBitmapImage>(getContent, arg00), getContainer.Invoke(arg00));
+                local = EpicPenUIImplementationUtils.bindTextBlockContainerWidth<Key, NativeBitmapImage>(ToolbarWindow.FindContent<Key, NativeBitmapImage>(getContent, arg00), getContainer.Invoke(arg00));
                 disposables.contents = FSharpList<IDisposable>.Cons(local, disposables.contents);
                 fSharpList2 = tailOrNull;
             }
@@ -74,7 +75,7 @@ public static partial class ToolbarWindow
             local = robustSubscribe(new ToolbarWindow.ToolbarOffsetCalculator(arg00_4), arg00_3);
             disposables.contents = FSharpList<IDisposable>.Cons(local, disposables.contents);
             FSharpFunc<FSharpFunc<FSharpList<Tuple<ViewModel.Lang, string>>, string>, Unit> arg10_5 = new ToolbarWindow.MenuTextUpdater<Key, NativeBitmapImage>(getContent);
-            BehaviorSubject<ViewModel.Lang> obv = toolsViewModel.bbd;
+            BehaviorSubject<ViewModel.Lang> obv = toolsViewModel.Lang;
             local = robustSubscribe(arg10_5, UIUtils.langMap(obv));
             disposables.contents = FSharpList<IDisposable>.Cons(local, disposables.contents);
             BehaviorSubject<FSharpOption<Tuple<double, double, double, double, string>>> behaviorSubject2 = toolBarWindow.screenEdgeDist;
@@ -83,7 +84,7 @@ public static partial class ToolbarWindow
             IObservable<bool> arg00_7 = map(ToolbarWindow.HighDpiScaleChecker.Instance, behaviorSubject3);
             // The edge-distance logger is subscribed only in debug mode. The two debug borders
             // below are shown or hidden from the same flag either way.
-            if (winPars.debugTextVisible)
+            if (winPars.debugTextBlockVisible)
             {
                 local = robustSubscribe(new ToolbarWindow.ScreenEdgeDistanceLogger<Key, NativeBitmapImage>(getContent), combineLatest(behaviorSubject3, arg00_6));
             }
@@ -97,11 +98,11 @@ public static partial class ToolbarWindow
                     break;
                 }
                 string borderName = fSharpList4.HeadOrDefault;
-                ((SubjectBase<bool>)getContainer.Invoke(borderName).visible).OnNext(winPars.debugTextVisible);
+                ((SubjectBase<bool>)getContainer.Invoke(borderName).visible).OnNext(winPars.debugTextBlockVisible);
                 fSharpList4 = tailOrNull2;
             }
             ((SubjectBase<FSharpOption<CrossPlatformUI.Rectangle>>)toolBarWindow.safeRegion).OnNext(FSharpOption<CrossPlatformUI.Rectangle>.Some(new CrossPlatformUI.Rectangle(540.0, 40.0, 34.0, 80.0)));
-            ((SubjectBase<Unit>)toolsViewModel.bbb).OnNext(null);
+            ((SubjectBase<Unit>)toolsViewModel.ScreenLayoutChanged).OnNext(null);
             BehaviorSubject<Tuple<CrossPlatformUI.Point, FSharpOption<string>>> behaviorSubject4 = toolBarWindow.topLeft;
             FSharpFunc<Tuple<CrossPlatformUI.Point, FSharpOption<string>>, Unit> arg10_8 = new ToolbarWindow.ToolsPointPublisher(toolsViewModel);
             CommonExtensions.AddToObservable(behaviorSubject4, arg10_8);
@@ -115,7 +116,7 @@ public static partial class ToolbarWindow
             // replaces them as toolbar state changes.
             BehaviorSubject<ColorPickerControl.ColorPickerLayoutParams> fst5 = new BehaviorSubject<ColorPickerControl.ColorPickerLayoutParams>(new ColorPickerControl.ColorPickerLayoutParams(576.0, 590.0, 150.0));
             ToolbarWindow.ColorPickerFitsCheck mapping = ToolbarWindow.ColorPickerFitsCheck.Instance;
-            BehaviorSubject<bool> snd3 = toolsViewModel.bcs;
+            BehaviorSubject<bool> snd3 = toolsViewModel.isPro;
             IObservable<Tuple<bool, FSharpOption<Tuple<double, double, double, double>>>> source = combineLatest(snd3, arg00_6);
             // This decides the right-triangle visibility from bcs and the screen offsets, on the
             // UI context. The same stream is passed to the colour picker.
@@ -123,8 +124,8 @@ public static partial class ToolbarWindow
             CommonExtensions.AddToObservable(arg00_9, new ToolbarWindow.RightTriangleVisibilitySetter<Key, NativeBitmapImage>(getContainer));
             // The null BehaviorSubject value is FSharpOption None, so no optional size is set
             // initially.
-            ColorPickerControl.CreateColorPickerParams colorPickerParams = new ColorPickerControl.CreateColorPickerParams(fst5, new BehaviorSubject<FSharpOption<double>>(null), arg00_9, toolsViewModel.bcs);
-            BehaviorSubject<ViewModel.Color> colorSubject = toolsViewModel.bbq;
+            ColorPickerControl.CreateColorPickerParams colorPickerParams = new ColorPickerControl.CreateColorPickerParams(fst5, new BehaviorSubject<FSharpOption<double>>(null), arg00_9, toolsViewModel.isPro);
+            BehaviorSubject<ViewModel.Color> colorSubject = toolsViewModel.CurrentColor;
             FSharpFunc<ViewModel.Color, Unit> colorForwarder = new ToolbarWindow.ColorSubjectForwarder(colorSubject);
             // The write-back handler is a mutable cell. The picker receives the cell itself, so
             // code that replaces its contents changes where picked colours go.
@@ -138,12 +139,12 @@ public static partial class ToolbarWindow
             // Pressing any menu button other than the colour picker hides the picker. Pressing the
             // picker button itself leaves it open.
             local = robustSubscribe(arg10_10, filter(new ToolbarWindow.MenuButtonsPredicateNegation(isColorPickerButton), buttonPressed));
-            colorSubject = toolsViewModel.bbq;
+            colorSubject = toolsViewModel.CurrentColor;
             CommonExtensions.AddToObservable(colorSubject, new ToolbarWindow.ColorContainerHandler<Key, NativeBitmapImage>(getContainer));
             CrossPlatformUI.BitmapImage<NativeBitmapImage> bitmapImage;
             // With drop shadows off, the three shadow elements are hidden rather than left without
             // an image.
-            if (winPars.dropShadowEnabled)
+            if (winPars.renderDropShadow)
             {
                 bitmapImage = this.Images.getImageSource("shadow_top");
                 BindImage<Key, NativeBitmapImage>(getContent, "topShadow").Invoke(bitmapImage);
@@ -158,7 +159,7 @@ public static partial class ToolbarWindow
                 ((SubjectBase<bool>)getContainer.Invoke("BottomShadow").visible).OnNext(false);
                 ((SubjectBase<bool>)getContainer.Invoke("middleShadow").visible).OnNext(false);
             }
-            snd3 = toolsViewModel.bcu;
+            snd3 = toolsViewModel.expandedColors;
             local = subscribeOnThread(new ToolbarWindow.ShadowLayoutUpdater<Key, NativeBitmapImage>(getContainer), snd3);
             bitmapImage = this.Images.getImageSource("logo");
             BindImage<Key, NativeBitmapImage>(getContent, "logoImage").Invoke(bitmapImage);
@@ -170,7 +171,7 @@ public static partial class ToolbarWindow
             ((SubjectBase<Tuple<double, double, double, double>>)getContainer.Invoke("menuGrid").margin).OnNext(getContainer.Invoke("menuGrid").margin.Value);
             ToolbarWindow.EyeImageSelector<Key, NativeBitmapImage> factory = new ToolbarWindow.EyeImageSelector<Key, NativeBitmapImage>(this.Images, getContent);
             BehaviorSubject<UIUtils.ButtonState> source2 = UIUtils.UIElementToButtonsStateObv<Key, NativeBitmapImage>(getContainer.Invoke("eyeImage"));
-            snd3 = toolsViewModel.bbf;
+            snd3 = toolsViewModel.InkVisible;
             // The eye image tracks both its button state and bbf. bbf is moved onto the UI context
             // and de-duplicated first.
             local = robustSubscribe(factory, combineLatest(source2, Observable.DistinctUntilChanged(Observable.ObserveOn(snd3, SynchronizationContext.Current))));
@@ -186,8 +187,8 @@ public static partial class ToolbarWindow
             FSharpFunc<Tuple<Key, FSharpList<Key>, bool>, string> getTooltip = new ToolbarWindow.HotkeyTextFormatter<Key, NativeBitmapImage>(winPars);
             // The tooltip text comes from the ink-visible string plus the hotkey held in bdu. The
             // result is formatted by getTooltip.
-            IObservable<Tuple<string, FSharpOption<string>>> obs = ToolbarButtonUtils.createTooltipObv<Key>(toolsViewModel, winPars.age, getTooltip, UIStrings.Strings.tooltips_inkvisible, FSharpOption<BehaviorSubject<Tuple<Key, FSharpList<Key>, bool>>>.Some(winPars.age.bdu));
-            CrossPlatformUI.Content<Key, NativeBitmapImage> tooltip = CrossPlatformUI.EpicPenUIImplementationUtils.createTooltipElement<Key, NativeBitmapImage>(obs);
+            IObservable<Tuple<string, FSharpOption<string>>> obs = ToolbarButtonUtils.createTooltipObv<Key>(toolsViewModel, winPars.settingsViewModel, getTooltip, UIStrings.Strings.tooltips_inkvisible, FSharpOption<BehaviorSubject<Tuple<Key, FSharpList<Key>, bool>>>.Some(winPars.settingsViewModel.InkVisibleHotkey));
+            CrossPlatformUI.Content<Key, NativeBitmapImage> tooltip = EpicPenUIImplementationUtils.createTooltipElement<Key, NativeBitmapImage>(obs);
             Tuple<IObservable<Tuple<string, FSharpOption<string>>>, CrossPlatformUI.Content<Key, NativeBitmapImage>> tupledArg = new Tuple<IObservable<Tuple<string, FSharpOption<string>>>, CrossPlatformUI.Content<Key, NativeBitmapImage>>(obs, tooltip);
             ((SubjectBase<FSharpOption<Tuple<IObservable<Tuple<string, FSharpOption<string>>>, CrossPlatformUI.Content<Key, NativeBitmapImage>>>>)getContainer.Invoke("eyeImage").tooltip).OnNext(FSharpOption<Tuple<IObservable<Tuple<string, FSharpOption<string>>>, CrossPlatformUI.Content<Key, NativeBitmapImage>>>.Some(tupledArg));
             // This is a mutable shared Guid cell. It is created once here and handed to both
@@ -202,12 +203,12 @@ public static partial class ToolbarWindow
             double item = origin.Item2;
             local = getContainer.Invoke("eyeImage").mouseDown.Subscribe(new System.Action<CrossPlatformUI.MouseArgs>(new ToolbarWindow.ToolsRefreshNotifier(toolsViewModel).Invoke));
             disposables.contents = FSharpList<IDisposable>.Cons(local, disposables.contents);
-            closed = toolsViewModel.bbg;
+            closed = toolsViewModel.InkVisibleDown;
             // DebouncedToolbarAnimation and onDocked share tooltipGuid by reference. Each also
             // takes the top margins that were captured once below.
             local = robustSubscribe(new ToolbarWindow.DebouncedToolbarAnimation<Key, NativeBitmapImage>(isDocked, toolsViewModel, toolBarWindow, getContainer, tooltipGuid, arg000, item), closed);
             ToolbarWindow.ToolbarVisibilityHandler<Key, NativeBitmapImage> onDocked = new ToolbarWindow.ToolbarVisibilityHandler<Key, NativeBitmapImage>(isDocked, toolsViewModel, getContainer, tooltipGuid, arg000, item);
-            snd3 = toolsViewModel.bbf;
+            snd3 = toolsViewModel.InkVisible;
             // Skip(1) drops the value that the BehaviorSubject replays on subscribe. Because of
             // that, onDocked reacts only to later changes, and DistinctUntilChanged filters out
             // repeats of the same state.
@@ -222,10 +223,10 @@ public static partial class ToolbarWindow
             FSharpRef<FSharpList<IDisposable>> disposeTranslatingButtons = new FSharpRef<FSharpList<IDisposable>>(FSharpList<IDisposable>.Empty);
             FSharpFunc<IDisposable, Unit> defaultContainerChildren = new ToolbarWindow.ButtonDisposableCollector(disposeTranslatingButtons);
             ToolbarWindow.ColorPickerLayoutUpdater<Key, NativeBitmapImage> translatingToolbarStateChanged = new ToolbarWindow.ColorPickerLayoutUpdater<Key, NativeBitmapImage>(getContainer, fst5);
-            BehaviorSubject<bool> fst6 = toolsViewModel.bcu;
-            BehaviorSubject<bool> snd4 = toolsViewModel.bcs;
+            BehaviorSubject<bool> fst6 = toolsViewModel.expandedColors;
+            BehaviorSubject<bool> snd4 = toolsViewModel.isPro;
             IObservable<Tuple<bool, bool>> snd5 = combineLatest(snd4, fst6);
-            fst6 = toolsViewModel.bct;
+            fst6 = toolsViewModel.isTrial;
             local = subscribeOnThread(translatingToolbarStateChanged, combineLatest(fst6, snd5));
             disposeTranslatingButtons.contents = FSharpList<IDisposable>.Cons(local, disposeTranslatingButtons.contents);
             ((SubjectBase<CrossPlatformUI.Content<Key, NativeBitmapImage>[]>)getChildren.Invoke("translatingGrid1Children")).OnNext(Array.Empty<CrossPlatformUI.Content<Key, NativeBitmapImage>>());
@@ -234,15 +235,15 @@ public static partial class ToolbarWindow
             // The marketing popup and the advertising popup each get their own fit-right test over
             // the same screen offsets.
             IObservable<bool> shouldFitRight = Observable.ObserveOn(map(ToolbarWindow.ScreenEdgeOverlapPredicate.Instance, arg00_6), SynchronizationContext.Current);
-            PopupCommon.ProToolMarketingPopupController<Key, NativeBitmapImage> proToolMarketingPopupController = ProToolMarketingPopoupCrossPlatform.createCreateProToolMarketingPopup<NativeBitmapImage, Key>(new PopupCommon.CreateProToolMarketingPopupParams<Key>(shouldFitRight, toolsViewModel.bcs, toolsViewModel.bbd, new ToolbarWindow.ShowBuyScreenForwarder(showBuyScreenSubject), behaviorSubject3, new ToolbarWindow.ButtonHoveredNotifier2(buttonHovered), winPars.sendMessage, toolBarWindow));
+            PopupCommon.ProToolMarketingPopupController<Key, NativeBitmapImage> proToolMarketingPopupController = ProToolMarketingPopoupCrossPlatform.createCreateProToolMarketingPopup<NativeBitmapImage, Key>(new PopupCommon.CreateProToolMarketingPopupParams<Key>(shouldFitRight, toolsViewModel.isPro, toolsViewModel.Lang, new ToolbarWindow.ShowBuyScreenForwarder(showBuyScreenSubject), behaviorSubject3, new ToolbarWindow.ButtonHoveredNotifier2(buttonHovered), winPars.openURL, toolBarWindow));
             CrossPlatformUI.Content<Key, NativeBitmapImage> content = proToolMarketingPopupController.popupContent;
             CrossPlatformUI.addChild<Key, NativeBitmapImage>(getChildren.Invoke("rootGrid"), content);
             FSharpFunc<ToolbarButtonUtils.ProButtonParams<NativeBitmapImage>, Unit> item2 = proToolMarketingPopupController.showAction;
             FSharpFunc<Unit, Unit> hideMarketingPopup = proToolMarketingPopupController.hideAction;
             FSharpFunc<ToolbarButtonUtils.ProButtonParams<NativeBitmapImage>, Unit> openFreemiumPromotion = new ToolbarWindow.MarketingPopUpAdapter<NativeBitmapImage>(item2);
             shouldFitRight = Observable.ObserveOn(map(ToolbarWindow.ScreenEdgeWidthPredicate.Instance, arg00_6), SynchronizationContext.Current);
-            // The advertising cache path is built under winPars.downloadUrl.
-            PopupCommon.AdvertisingPopupController<Key, NativeBitmapImage> advertisingPopupController = AdvertisingPopupCrossPlatform.createAdvertisingPopup<Key, NativeBitmapImage>(new PopupCommon.CreateAdvertisingPopupParams<Key, NativeBitmapImage>(shouldFitRight, toolsViewModel.bcs, toolsViewModel.bbd, winPars.advertisingViewModelValue, behaviorSubject3, Path.Combine(winPars.downloadUrl, "advertisingCache"), new ToolbarWindow.AdvertisingPressedAction(buttonPressed), new ToolbarWindow.AdvertisingHoveredAction(buttonHovered), new ToolbarWindow.ImageLoader<Key, NativeBitmapImage>(winPars), winPars.sendMessage, toolBarWindow));
+            // The advertising cache path is built under winPars.localStorageDir.
+            PopupCommon.AdvertisingPopupController<Key, NativeBitmapImage> advertisingPopupController = AdvertisingPopupCrossPlatform.createAdvertisingPopup<Key, NativeBitmapImage>(new PopupCommon.CreateAdvertisingPopupParams<Key, NativeBitmapImage>(shouldFitRight, toolsViewModel.isPro, toolsViewModel.Lang, winPars.advertisingViewModel, behaviorSubject3, Path.Combine(winPars.localStorageDir, "advertisingCache"), new ToolbarWindow.AdvertisingPressedAction(buttonPressed), new ToolbarWindow.AdvertisingHoveredAction(buttonHovered), new ToolbarWindow.ImageLoader<Key, NativeBitmapImage>(winPars), winPars.openURL, toolBarWindow));
             content = advertisingPopupController.adPopupContent;
             CrossPlatformUI.addChild<Key, NativeBitmapImage>(getChildren.Invoke("advertisingGridContainer"), content);
             FSharpFunc<Unit, Unit> closeWindow = advertisingPopupController.hideAdAction;
@@ -253,7 +254,7 @@ public static partial class ToolbarWindow
             local = robustSubscribe(arg10_11, filter(new ToolbarWindow.NegatedButtonPredicate(isAdvertisingButton), buttonPressed));
             // The marketing popup hides on every button press, with no filter.
             local = robustSubscribe(new ToolbarWindow.HideMarketingPopupAction(hideMarketingPopup), buttonPressed);
-            ToolbarButtons.createButtons<Key, NativeBitmapImage>(getChildren.Invoke("translatingGrid1Children"), getChildren.Invoke("leftMenuGrid"), getChildren.Invoke("rightMenuGrid"), toolsViewModel, winPars.age, arg00_6, buttonHovered, buttonPressed, defaultContainerChildren, openFreemiumPromotion, true, new BehaviorSubject<bool>(true), colourPickerController, new ToolbarWindow.ShowSideMenuAction(shouldAppearSubject), this.Images, winPars.dotImageFactory, getTooltip, toolsViewModel.bba);
+            ToolbarButtons.createButtons<Key, NativeBitmapImage>(getChildren.Invoke("translatingGrid1Children"), getChildren.Invoke("leftMenuGrid"), getChildren.Invoke("rightMenuGrid"), toolsViewModel, winPars.settingsViewModel, arg00_6, buttonHovered, buttonPressed, defaultContainerChildren, openFreemiumPromotion, true, new BehaviorSubject<bool>(true), colourPickerController, new ToolbarWindow.ShowSideMenuAction(shouldAppearSubject), this.Images, winPars.createDotImage, getTooltip, toolsViewModel.previewFeatures);
             // Each button press clears shouldAppearSubject through HideSideMenuAction.
             // SlidingMenuVisibilityAction below follows that subject.
             local = robustSubscribe(new ToolbarWindow.HideSideMenuAction(shouldAppearSubject), buttonPressed);
@@ -295,29 +296,29 @@ public static partial class ToolbarWindow
             local = robustSubscribe(new ToolbarWindow.MouseEnterOtherButtonAction(buttonHovered), fst2);
             disposables.contents = FSharpList<IDisposable>.Cons(local, disposables.contents);
             FSharpRef<FSharpOption<SideWindows.SideWindowBase<Key, NativeBitmapImage>>> sideMenu = new FSharpRef<FSharpOption<SideWindows.SideWindowBase<Key, NativeBitmapImage>>>(null);
-            SideWindows.CreateSettingsSideWindowParam<Key, NativeBitmapImage> createSettingsSideWindowParam = new SideWindows.CreateSettingsSideWindowParam<Key, NativeBitmapImage>(winPars.age, winPars.toolsViewModelValue, getTooltip, winPars.keyToText, toolsViewModel.bbd, toolsViewModel.bbc, toolsViewModel.bcs, canMenuFitRight, behaviorSubject3, true, winPars.imageLoader, winPars.dropShadowEnabled, winPars.keys, winPars.fetchDownloadUrl, toolBarWindow, winPars.osType2, winPars.isDebugMode, toolsViewModel.bba, new ToolbarWindow.ShowBuyScreenAction(showBuyScreenSubject), winPars.isFirstRun);
+            SideWindows.CreateSettingsSideWindowParam<Key, NativeBitmapImage> createSettingsSideWindowParam = new SideWindows.CreateSettingsSideWindowParam<Key, NativeBitmapImage>(winPars.settingsViewModel, winPars.toolsViewModel, getTooltip, winPars.keyToStr, toolsViewModel.Lang, toolsViewModel.SystemLang, toolsViewModel.isPro, canMenuFitRight, behaviorSubject3, true, winPars.imageFormatConverter, winPars.renderDropShadow, winPars.validHotKeys, winPars.userChooseFolderPath, toolBarWindow, winPars.osType, winPars.testMode, toolsViewModel.previewFeatures, new ToolbarWindow.ShowBuyScreenAction(showBuyScreenSubject), winPars.rallaTraEnabled);
             // The settings, help, upgrade and about side windows are Lazy. Each one is built on
             // its first Value access, not during this setup.
             Lazy<SideWindows.SettingsSideWindow<NativeBitmapImage, Key>> settingsSideWindow = LazyExtensions.Create(new ToolbarWindow.SettingsSideWindowFactory<Key, NativeBitmapImage>(createSettingsSideWindowParam));
-            SideWindows.CreateHelpSideWindowParam createHelpSideWindowParam = new SideWindows.CreateHelpSideWindowParam(toolsViewModel.bbd, canMenuFitRight, winPars.dropShadowEnabled, winPars.sendMessage);
+            SideWindows.CreateHelpSideWindowParam createHelpSideWindowParam = new SideWindows.CreateHelpSideWindowParam(toolsViewModel.Lang, canMenuFitRight, winPars.renderDropShadow, winPars.openURL);
             Lazy<SideWindows.HelpSideWindow<Key, NativeBitmapImage>> helpSideWindow = LazyExtensions.Create(new ToolbarWindow.HelpSideWindowFactory<Key, NativeBitmapImage>(createHelpSideWindowParam));
-            SideWindows.CreateUpgradeSideWindowParam<Key, NativeBitmapImage> createUpgradeSideWindowParam = new SideWindows.CreateUpgradeSideWindowParam<Key, NativeBitmapImage>(winPars.upgradeViewModelValue, toolsViewModel.bbd, canMenuFitRight, behaviorSubject3, arg00_7, this.Images, winPars.dropShadowEnabled, winPars.sendMessage, toolBarWindow, winPars.isFirstRun, winPars.onShow, winPars.onHide, SideWindows.UpgradeSideWindowMode.Normal, toolsViewModel.bba, ToolbarWindow.NoOpAction.Instance, winPars.isDebugMode);
+            SideWindows.CreateUpgradeSideWindowParam<Key, NativeBitmapImage> createUpgradeSideWindowParam = new SideWindows.CreateUpgradeSideWindowParam<Key, NativeBitmapImage>(winPars.upgradeViewModel, toolsViewModel.Lang, canMenuFitRight, behaviorSubject3, arg00_7, this.Images, winPars.renderDropShadow, winPars.openURL, toolBarWindow, winPars.rallaTraEnabled, winPars.rallaTraRequestPeer, winPars.rallaTraRequestNoPeer, SideWindows.UpgradeSideWindowMode.Normal, toolsViewModel.previewFeatures, ToolbarWindow.NoOpAction.Instance, winPars.testMode);
             Lazy<SideWindows.UpgradeSideWindow<NativeBitmapImage, Key>> upgradeSideWindow = LazyExtensions.Create(new ToolbarWindow.UpgradeSideWindowFactory<Key, NativeBitmapImage>(createUpgradeSideWindowParam));
-            ViewModel.AboutViewModel aboutViewModel = winPars.aboutViewModelValue;
+            ViewModel.AboutViewModel aboutViewModel = winPars.aboutViewModel;
             ToolbarWindow.ShowBuyScreenHandler arg10_12 = new ToolbarWindow.ShowBuyScreenHandler(showBuyScreenSubject);
-            FSharpFunc<Tuple<string, Stream>, NativeBitmapImage> loadImage = winPars.imageLoader;
-            bool doesAllowProDemoButtons = winPars.dropShadowEnabled;
+            FSharpFunc<Tuple<string, Stream>, NativeBitmapImage> loadImage = winPars.imageFormatConverter;
+            bool doesAllowProDemoButtons = winPars.renderDropShadow;
             Subject<FSharpFunc<Unit, Unit>> dispatch = toolBarWindow.dispatch;
             ToolbarWindow.FunctionPublisher arg170 = new ToolbarWindow.FunctionPublisher(dispatch);
-            Lazy<SideWindows.AboutSideWindow<Key, NativeBitmapImage>> aboutSideWindow = LazyExtensions.Create(new ToolbarWindow.AboutWindowFactory<Key, NativeBitmapImage>(new SideWindows.CreateAboutSideWindowParam<NativeBitmapImage>(aboutViewModel, toolsViewModel.bbd, canMenuFitRight, arg00_7, arg10_12, loadImage, doesAllowProDemoButtons, winPars.sendMessage, arg170, winPars.canMenuFitRight2)));
+            Lazy<SideWindows.AboutSideWindow<Key, NativeBitmapImage>> aboutSideWindow = LazyExtensions.Create(new ToolbarWindow.AboutWindowFactory<Key, NativeBitmapImage>(new SideWindows.CreateAboutSideWindowParam<NativeBitmapImage>(aboutViewModel, toolsViewModel.Lang, canMenuFitRight, arg00_7, arg10_12, loadImage, doesAllowProDemoButtons, winPars.openURL, arg170, winPars.hideProRelatedUI)));
             SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> installerSideWindow;
             // Trial builds get an installer-mode upgrade window. Premium builds get a
             // trial-expired one. When neither flag is set, no installer side window is added at
             // all.
-            if (winPars.isTrial)
+            if (winPars.installerMode)
             {
-                ((SubjectBase<bool>)getContainer.Invoke("translateToolbarDownGrid").visible).OnNext(!winPars.isTrial);
-                createUpgradeSideWindowParam = new SideWindows.CreateUpgradeSideWindowParam<Key, NativeBitmapImage>(winPars.upgradeViewModelValue, toolsViewModel.bbd, canMenuFitRight, behaviorSubject3, arg00_7, this.Images, winPars.dropShadowEnabled, winPars.sendMessage, toolBarWindow, winPars.isFirstRun, winPars.onShow, winPars.onHide, SideWindows.UpgradeSideWindowMode.Installer, toolsViewModel.bba, ToolbarWindow.NoOpHandler.Instance, winPars.isDebugMode);
+                ((SubjectBase<bool>)getContainer.Invoke("translateToolbarDownGrid").visible).OnNext(!winPars.installerMode);
+                createUpgradeSideWindowParam = new SideWindows.CreateUpgradeSideWindowParam<Key, NativeBitmapImage>(winPars.upgradeViewModel, toolsViewModel.Lang, canMenuFitRight, behaviorSubject3, arg00_7, this.Images, winPars.renderDropShadow, winPars.openURL, toolBarWindow, winPars.rallaTraEnabled, winPars.rallaTraRequestPeer, winPars.rallaTraRequestNoPeer, SideWindows.UpgradeSideWindowMode.Installer, toolsViewModel.previewFeatures, ToolbarWindow.NoOpHandler.Instance, winPars.testMode);
                 installerSideWindow = new SideWindows.UpgradeSideWindow<NativeBitmapImage, Key>(createUpgradeSideWindowParam);
                 content = installerSideWindow.SideWindow;
                 CrossPlatformUI.addChild<Key, NativeBitmapImage>(getChildren.Invoke("innerInstallerSideWindowContainer"), content);
@@ -325,12 +326,12 @@ public static partial class ToolbarWindow
                 // false here and true there.
                 installerSideWindow.Reset(FSharpOption<object>.Some(new Tuple<bool, bool>(true, false)));
             }
-            else if (winPars.isPremium)
+            else if (winPars.showTrialExpiredUI)
             {
                 ((SubjectBase<bool>)getContainer.Invoke("translateToolbarDownGrid").visible).OnNext(false);
                 // Only this mode gets a handler that reacts on getContainer. The normal and
                 // installer modes are given no-op handlers.
-                createUpgradeSideWindowParam = new SideWindows.CreateUpgradeSideWindowParam<Key, NativeBitmapImage>(winPars.upgradeViewModelValue, toolsViewModel.bbd, canMenuFitRight, behaviorSubject3, arg00_7, this.Images, winPars.dropShadowEnabled, winPars.sendMessage, toolBarWindow, winPars.isFirstRun, winPars.onShow, winPars.onHide, SideWindows.UpgradeSideWindowMode.TrialExpired, toolsViewModel.bba, new ToolbarWindow.ShowDownGridHandler<Key, NativeBitmapImage>(getContainer), winPars.isDebugMode);
+                createUpgradeSideWindowParam = new SideWindows.CreateUpgradeSideWindowParam<Key, NativeBitmapImage>(winPars.upgradeViewModel, toolsViewModel.Lang, canMenuFitRight, behaviorSubject3, arg00_7, this.Images, winPars.renderDropShadow, winPars.openURL, toolBarWindow, winPars.rallaTraEnabled, winPars.rallaTraRequestPeer, winPars.rallaTraRequestNoPeer, SideWindows.UpgradeSideWindowMode.TrialExpired, toolsViewModel.previewFeatures, new ToolbarWindow.ShowDownGridHandler<Key, NativeBitmapImage>(getContainer), winPars.testMode);
                 installerSideWindow = new SideWindows.UpgradeSideWindow<NativeBitmapImage, Key>(createUpgradeSideWindowParam);
                 content = installerSideWindow.SideWindow;
                 CrossPlatformUI.addChild<Key, NativeBitmapImage>(getChildren.Invoke("innerInstallerSideWindowContainer"), content);
@@ -370,8 +371,8 @@ public static partial class ToolbarWindow
             // match the order of the panel's children. Any child beyond the sixth gets no handler.
             SeqModule.Iterate(iterator, SeqModule.Zip(array2, buttonsParams));
             ToolbarWindow.UpdateUpgradeTextAction<Key, NativeBitmapImage> factory2 = new ToolbarWindow.UpdateUpgradeTextAction<Key, NativeBitmapImage>(getContainer);
-            snd4 = toolsViewModel.bcs;
-            BehaviorSubject<bool> snd6 = toolsViewModel.bct;
+            snd4 = toolsViewModel.isPro;
+            BehaviorSubject<bool> snd6 = toolsViewModel.isTrial;
             // The upgrade menu text follows bct and bcs together.
             local = subscribeOnThread(factory2, combineLatest(snd6, snd4));
             disposables.contents = FSharpList<IDisposable>.Cons(local, disposables.contents);
@@ -384,14 +385,14 @@ public static partial class ToolbarWindow
             // A second language subscription updates the remaining localized text. The first one
             // updates the menu labels.
             arg10_5 = new ToolbarWindow.UpdateTextLocalizer<Key, NativeBitmapImage>(getContent);
-            obv = toolsViewModel.bbd;
+            obv = toolsViewModel.Lang;
             local = robustSubscribe(arg10_5, UIUtils.langMap(obv));
             disposables.contents = FSharpList<IDisposable>.Cons(local, disposables.contents);
-            BehaviorSubject<Tuple<double, double>> behaviorSubject8 = ToolbarWindow.afu<Key, NativeBitmapImage>(getContent, "ignoreTextBlock").expectedSize;
+            BehaviorSubject<Tuple<double, double>> behaviorSubject8 = ToolbarWindow.FindContent<Key, NativeBitmapImage>(getContent, "ignoreTextBlock").expectedSize;
             // The ignore text block's expected size drives its container's margin.
             local = robustSubscribe(new ToolbarWindow.IgnoreMarginUpdater<Key, NativeBitmapImage>(getContainer), behaviorSubject8);
             disposables.contents = FSharpList<IDisposable>.Cons(local, disposables.contents);
-            Subject<string> toggleLabelWithToggleKey = toolsViewModel.bbw;
+            Subject<string> toggleLabelWithToggleKey = toolsViewModel.ScreenShotError;
             local = subscribeOnThread(new ToolbarWindow.ScreenshotErrorReporter<Key, NativeBitmapImage>(winPars, toolsViewModel), toggleLabelWithToggleKey);
             // This shared flag is read by both the arrow visibility updater and the update-info
             // handler.
@@ -400,20 +401,20 @@ public static partial class ToolbarWindow
             // The arrow updates only when the far-from-edge result changes.
             CommonExtensions.AddToObservable(Observable.DistinctUntilChanged(map(ToolbarWindow.IsFarFromEdge.Instance, arg00_6)), arrowVisibilityUpdater);
             FSharpRef<FSharpList<IDisposable>> children = new FSharpRef<FSharpList<IDisposable>>(FSharpList<IDisposable>.Empty);
-            ToolbarWindow.afx<Key, NativeBitmapImage>(getContainer, children, null);
+            ToolbarWindow.HideUpdateScreen<Key, NativeBitmapImage>(getContainer, children, null);
             BehaviorSubject<UIUtils.ButtonState> ignoreButtonStateSubject = UIUtils.UIElementToButtonsStateObv<Key, NativeBitmapImage>(getContainer.Invoke("ignoreTextBlock"));
             FSharpFunc<UIUtils.ButtonState, Unit> ignoreButtonColorUpdater = new ToolbarWindow.IgnoreButtonColorUpdater<Key, NativeBitmapImage>(getContent);
             CommonExtensions.AddToObservable(ignoreButtonStateSubject, ignoreButtonColorUpdater);
             FSharpFunc<ViewModel.UpdateScreenInfo, Unit> arg40 = new ToolbarWindow.UpdateInfoHandler<Key, NativeBitmapImage>(winPars, getContainer, shouldToggleBeOn, children);
-            ReplaySubject<ViewModel.UpdateScreenInfo> fst7 = toolsViewModel.bcp;
+            ReplaySubject<ViewModel.UpdateScreenInfo> fst7 = toolsViewModel.ShowUpdateScreen;
             TimeSpan timeSpan = TimeSpan.FromSeconds(2.0);
             // Each screen-info value is delayed 2 seconds and then delivered on the captured UI
             // context. Because bcp is a ReplaySubject, values pushed before this subscription are
             // also replayed through the same delay.
             CommonExtensions.AddToObservable(Observable.ObserveOn(Observable.Delay(fst7, timeSpan), SynchronizationContext.Current), arg40);
             ToolbarWindow.TopMostRefresher<Key> arg70 = new ToolbarWindow.TopMostRefresher<Key>(toolBarWindow);
-            snd4 = toolsViewModel.bcz;
-            snd6 = toolsViewModel.bcz;
+            snd4 = toolsViewModel.InkWindowPressed;
+            snd6 = toolsViewModel.InkWindowPressed;
             timeSpan = TimeSpan.FromSeconds(0.5);
             IObservable<bool> delayedInkVisible = Observable.Delay(snd6, timeSpan);
             // The merged stream delivers every bcz value twice: once at once and once again 0.5
@@ -421,7 +422,7 @@ public static partial class ToolbarWindow
             local = subscribeOnThread(arg70, Observable.Merge<bool>(snd4, delayedInkVisible));
             disposables.contents = FSharpList<IDisposable>.Cons(local, disposables.contents);
             ToolbarWindow.ClickThroughUpdater<Key> onInkVisibleStateChange = new ToolbarWindow.ClickThroughUpdater<Key>(toolBarWindow);
-            snd4 = toolsViewModel.bcz;
+            snd4 = toolsViewModel.InkWindowPressed;
             // ClickThroughUpdater runs only when bcz actually changes, unlike the doubled stream
             // above.
             local = subscribeOnThread(onInkVisibleStateChange, Observable.DistinctUntilChanged(snd4));

@@ -1,16 +1,15 @@
 using Microsoft.FSharp.Core;
+using Unit = Microsoft.FSharp.Core.Unit;
 using Microsoft.FSharp.Collections;
-using CrossPlatformUI;
+using static CrossPlatformUI;
 using Color = CrossPlatformUI.Color;
-using Pen = CrossPlatformUI.Pen;
 using EpicPenCommonUtils;
 using System;
 using System.Threading.Tasks;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Reactive.Threading.Tasks;
-using ViewModel;
-using ReactiveUIIntegration;
+using static ViewModel;
 using MenuButtons = ToolbarButtonUtils.MenuButtons;
 using System.Diagnostics.CodeAnalysis;
 
@@ -307,7 +306,7 @@ public static partial class ToolbarWindow
         {
             // Pushes true into the tools view model's bbe subject before the topmost refresh. The
             // order may matter to subscribers that react to both, so keep bbe first.
-            toolsViewModel.bbe.OnNext(true);
+            toolsViewModel.Visible.OnNext(true);
             // Emits null as a bare trigger. Subscribers must treat the value as a signal only and
             // not read it, since nothing else is ever sent here.
             toolBarWindow.updateTopMost.OnNext(null);

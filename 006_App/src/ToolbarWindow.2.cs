@@ -134,9 +134,9 @@ public static partial class ToolbarWindow {
         }
 
         public override bool Invoke(Tuple<bool, ViewModel.WhiteboardMode> _arg2) {
-            // Matches only when the flag is true and the whiteboard mode is transparent. Any other
+            // Matches only when the flag is true and the whiteboard is off. Any other
             // combination gives false.
-            if (_arg2.Item1 && _arg2.Item2.IsTransparent) {
+            if (_arg2.Item1 && _arg2.Item2.IsOff) {
                 return true;
             }
             return false;
@@ -161,10 +161,10 @@ public static partial class ToolbarWindow {
         }
 
         public override Unit Invoke(Unit unitVar0) {
-            // Clears hover and pressed state by sending OtherButton, but only when no batch is
+            // Clears hover and pressed state by sending OtherButton, but only when no pen stroke is
             // running and the toolbar window is not active. Otherwise both subjects are left
             // unchanged.
-            if (!toolsViewModel.batchMode && !toolBarWindow.active.Value) {
+            if (!toolsViewModel.InkWindowPressed.Value && !toolBarWindow.active.Value) {
               // Hover is cleared before pressed, so observers of pressed already see no hovered
               // button.
               buttonHovered.OnNext(ToolbarButtonUtils.MenuButtons.OtherButton);
@@ -190,7 +190,7 @@ public static partial class ToolbarWindow {
         public override Unit Invoke(Unit x) {
             // Hides the panels before the background notice is shown. The click counter is then
             // set to 0 so counting starts again from this move to the background.
-            toolsViewModel.panelsVisible.OnNext(false);
+            toolsViewModel.Visible.OnNext(false);
             // Reads the function from the ref cell at call time, so any replacement stored in the
             // cell after construction is the one that runs.
             showRunningBackgroundNotification.contents.Invoke(null);
@@ -212,12 +212,12 @@ public static partial class ToolbarWindow {
         }
 
         public override Unit Invoke(FSharpFunc<FileStream, Unit> callback) {
-            var title = UIStrings.getString(toolsViewModel.language.Value, UIStrings.Strings.screenshot_savefiledialog_savescreenshot);
-            var filter = UIStrings.getString(toolsViewModel.language.Value, UIStrings.Strings.screenshot_savefiledialog_pngfile);
+            var title = UIStrings.getString(toolsViewModel.Lang.Value, UIStrings.Strings.screenshot_savefiledialog_savescreenshot);
+            var filter = UIStrings.getString(toolsViewModel.Lang.Value, UIStrings.Strings.screenshot_savefiledialog_pngfile);
             // The dialog title and the PNG filter both use the language current at call time. A
             // null result means the user cancelled, so neither the callback nor the error message
             // is used.
-            var res = winPars.tryOpenFile.Invoke(Tuple.Create(title, filter));
+            var res = winPars.getScreenShotSaveStream.Invoke(Tuple.Create(title, filter));
             if (res != null) {
                     FSharpResult<FileStream, string> v = res.Value;
                     if (v.IsOk) {
@@ -230,8 +230,8 @@ public static partial class ToolbarWindow {
                     }
                     else {
                       // The file could not be opened. The error text goes to the view model's
-                      // error subject and is not thrown.
-                      toolsViewModel.errorMessage.OnNext(v.ErrorValue);
+                      // screenshot error subject and is not thrown.
+                      toolsViewModel.ScreenShotError.OnNext(v.ErrorValue);
                     }
 
             }

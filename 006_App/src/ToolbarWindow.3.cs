@@ -3,9 +3,10 @@ using System.Diagnostics;
 using System.Reactive.Subjects;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
-using CrossPlatformUI;
+using Unit = Microsoft.FSharp.Core.Unit;
+using static CrossPlatformUI;
 using FSharp.Control.Reactive;
-using ViewModel;
+using static ViewModel;
 
 using static EpicPenCommonUtils.Utils;
 
@@ -120,7 +121,7 @@ public static partial class ToolbarWindow
 
             // The casts truncate toward zero, so 12.9 becomes 12 and -0.5 becomes 0. The optional
             // string in the argument is not used.
-            toolsViewModel.mouseClicksVMAbs.OnNext(FSharpOption<Tuple<int, int>>.Some(new Tuple<int, int>((int)point.X, (int)point.Y)));
+            toolsViewModel.WindowPosition.OnNext(FSharpOption<Tuple<int, int>>.Some(new Tuple<int, int>((int)point.X, (int)point.Y)));
             return null;
         }
     }

@@ -1,5 +1,6 @@
 using System;
 using Microsoft.FSharp.Core;
+using Unit = Microsoft.FSharp.Core.Unit;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 
@@ -200,7 +201,7 @@ public static partial class ToolbarWindow
                 FSharpList<FSharpList<Key>>.Cons(FSharpList<Key>.Cons(hotkey.Item1, FSharpList<Key>.Empty), FSharpList<FSharpList<Key>>.Empty));
             // keyToText maps every key, so how each name is spelled depends on the window
             // parameters.
-            var keyTexts = ListModule.Map<Key, string>(winPars.keyToText, ListModule.Concat<Key>(keyGroups));
+            var keyTexts = ListModule.Map<Key, string>(winPars.keyToStr, ListModule.Concat<Key>(keyGroups));
             // The texts are joined with " + " between items only, so there is no leading or
             // trailing separator.
             return StringModule.Concat(" + ", keyTexts);

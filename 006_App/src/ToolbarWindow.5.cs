@@ -4,7 +4,8 @@ using System.Threading;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
-using CrossPlatformUI;
+using Unit = Microsoft.FSharp.Core.Unit;
+using static CrossPlatformUI;
 
 public static partial class ToolbarWindow
 {

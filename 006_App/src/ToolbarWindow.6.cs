@@ -1,9 +1,10 @@
 using System;
 using System.IO;
 using System.Reactive.Subjects;
-using CrossPlatformUI;
+using static CrossPlatformUI;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
+using Unit = Microsoft.FSharp.Core.Unit;
 using MenuButtons = ToolbarButtonUtils.MenuButtons;
 
 public static partial class ToolbarWindow
@@ -104,7 +105,7 @@ public static partial class ToolbarWindow
         {
             // The wrapped loader takes a name and a stream. Only the stream is supplied here, with
             // an empty name.
-            return winPars.imageLoader.Invoke(new Tuple<string, Stream>("", s));
+            return winPars.imageFormatConverter.Invoke(new Tuple<string, Stream>("", s));
         }
     }
 

@@ -1,10 +1,11 @@
 using System;
 using System.Reactive.Subjects;
 using System.Threading;
-using CrossPlatformUI;
+using static CrossPlatformUI;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
+using Unit = Microsoft.FSharp.Core.Unit;
 
 public static partial class ToolbarWindow {
 	internal sealed partial class UpgradeSideWindowFactory<Key, NativeBitmapImage> : FSharpFunc<Unit, SideWindows.UpgradeSideWindow<NativeBitmapImage, Key>> {

@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 using System.Reactive.Subjects;
 using Microsoft.FSharp.Core;
+using Unit = Microsoft.FSharp.Core.Unit;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Collections;
 

@@ -6,7 +6,8 @@ using System.Reactive.Subjects;
 using Microsoft.FSharp.Quotations;
 using System.Reactive.Threading.Tasks;
 using Microsoft.FSharp.Core;
-using CrossPlatformUI;
+using Unit = Microsoft.FSharp.Core.Unit;
+using static CrossPlatformUI;
 using MenuButtons = ToolbarButtonUtils.MenuButtons;
 using SideWindows;
 

@@ -6,143 +6,18 @@ using System.Threading.Tasks;
 using System.Collections;
 using System.Collections.Generic;
 using Microsoft.FSharp.Core;
+using Unit = Microsoft.FSharp.Core.Unit;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Collections;
-using CrossPlatformUI;
-using ViewModel;
+using static CrossPlatformUI;
+using static ViewModel;
 using EpicPenCommonUtils;
-using static SideWindows;
+using SideWindows;
 using static ToolbarButtonUtils;
 
 public static partial class ToolbarWindow {
-	/// <summary>
-	/// Inputs for the mini toolbar: a signal that asks it to appear, and a stream saying whether it
-	/// stays visible all the time.
-	/// </summary>
-	[Serializable]
-	public sealed class MiniToolbarParameters : IEquatable<MiniToolbarParameters>, IStructuralEquatable
-	{
-		internal Subject<Unit> toolbarAppearSignal;
-		internal IObservable<bool> constantVisibility;
-		public Subject<Unit> toolbarShouldAppear => toolbarAppearSignal;
-		public IObservable<bool> toolbarShouldBeVisibleConstantly => constantVisibility;
-		public MiniToolbarParameters(Subject<Unit> toolbarShouldAppear, IObservable<bool> toolbarShouldBeVisibleConstantly) =>
-			(this.toolbarAppearSignal, this.constantVisibility) = (toolbarShouldAppear, toolbarShouldBeVisibleConstantly);
-		public override string ToString() => ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<MiniToolbarParameters, string>>(new PrintfFormat<
-			FSharpFunc<MiniToolbarParameters, string>, Unit, string, string, MiniToolbarParameters>("%+A")).Invoke(this);
-
-        public int GetHashCode(IEqualityComparer comp)
-        {
-            // The null checks on this follow F# record equality and cannot fail when called as an
-            // instance method.
-            if (this != null)
-            {
-                int num = 0;
-                // Combines the two field hashes in reverse declaration order using the
-                // golden-ratio constant and shift mixing, so equal records hash equally under the
-                // same comparer.
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<IObservable<bool>>(comp, constantVisibility) + ((num << 6) + (num >> 2)));
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Subject<Unit>>(comp, toolbarAppearSignal) + ((num << 6) + (num >> 2)));
-                return num;
-            }
-            return 0;
-        }
-
-        public override int GetHashCode() => GetHashCode(LanguagePrimitives.GenericEqualityComparer);
-
-        /// <summary>
-        /// Compares the signal first and the visibility stream second; both must be equal under the
-        /// given comparer.
-        /// </summary>
-        public bool Equals(object obj, IEqualityComparer comp)
-        {
-            if (this != null)
-            {
-                var obj2 = obj as MiniToolbarParameters;
-                if (obj2 != null)
-                {
-                    if (LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Subject<Unit>>(comp, toolbarAppearSignal, obj2.toolbarAppearSignal))
-                    {
-                        return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<IObservable<bool>>(comp, constantVisibility, obj2.constantVisibility);
-                    }
-                    return false;
-                }
-                return false;
-            }
-            return object.ReferenceEquals(obj, null);
-        }
-
-        /// <summary>
-        /// Uses F# equality-with-reflexivity semantics, so the result can differ from the
-        /// comparer-based overload for values such as NaN.
-        /// </summary>
-        public bool Equals(MiniToolbarParameters obj)
-        {
-            if (this != null)
-            {
-                if (obj != null)
-                {
-                    if (LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<Subject<Unit>>(toolbarAppearSignal, obj.toolbarAppearSignal))
-                    {
-                        return LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<IObservable<bool>>(constantVisibility, obj.constantVisibility);
-                    }
-                    return false;
-                }
-                return false;
-            }
-            return object.ReferenceEquals(obj, null);
-        }
-
-        /// <summary>
-        /// Any object that is not a MiniToolbarParameters, including null, is unequal.
-        /// </summary>
-        public override bool Equals(object obj){ var miniToolbarParameters = obj as MiniToolbarParameters; if (miniToolbarParameters != null){ return this.Equals(miniToolbarParameters);} return false;}
-    }
-
-    [Serializable]
-    public sealed partial class CreateWindowParams<Key, NativeBitmapImage>
-    {
-        internal EpicPenUIViewModel epicPenViewModel;
-        internal ToolsViewModel toolsViewModelValue;
-        internal SettingsViewModel<Key> settingsViewModelValue;
-        internal AboutViewModel aboutViewModelValue;
-        internal UpgradeViewModel upgradeViewModelValue;
-        internal AdvertisingViewModel advertisingViewModelValue;
-        internal FSharpFunc<Tuple<string, Stream>, NativeBitmapImage> imageLoader;
-        internal bool dropShadowEnabled;
-        internal bool menuDropShadowEnabled;
-        internal bool debugTextVisible;
-        internal FSharpFunc<Tuple<int, double, Color, Color>, BitmapImage<NativeBitmapImage>> dotImageFactory;
-        internal FSharpFunc<string, Unit> sendMessage;
-        internal FSharpFunc<Key, string> keyToText;
-        internal string downloadUrl;
-        internal double menuWidth2;
-        internal bool canMenuFitRight2;
-        internal FSharpFunc<Tuple<string, string>, Unit> logEvent;
-        internal FSharpFunc<Tuple<string, string>, FSharpOption<FSharpResult<FileStream, string>>> tryOpenFile;
-        internal FSharpFunc<Unit, FSharpAsync<FSharpOption<string>>> fetchDownloadUrl;
-        internal FSharpList<Key> keys;
-        internal OSType osType2;
-        internal bool isFirstRun;
-        internal FSharpFunc<Unit, Unit> onShow;
-        internal FSharpFunc<Unit, Unit> onHide;
-        internal bool isTrial;
-        internal bool isPremium;
-        internal FSharpFunc<Tuple<string, string>, Unit> trackEvent;
-        internal bool isDebugMode;
-
-        public EpicPenUIViewModel epicPenUIViewModel => epicPenViewModel;
-        public ToolsViewModel toolsViewModel => toolsViewModelValue;
-        public SettingsViewModel<Key> settingsViewModel => settingsViewModelValue;
-        public AboutViewModel aboutViewModel => aboutViewModelValue;
-        public UpgradeViewModel upgradeViewModel => upgradeViewModelValue;
-        public AdvertisingViewModel advertisingViewModel => advertisingViewModelValue;
-        public FSharpFunc<Tuple<string, Stream>, NativeBitmapImage> imageFormatConverter => imageLoader;
-        public bool renderDropShadow => dropShadowEnabled;
-        public bool renderMenuDropShadow => menuDropShadowEnabled;
-        public bool debugTextBlockVisible => debugTextVisible;
-        public FSharpFunc<Tuple<int, double, Color, Color>, BitmapImage<NativeBitmapImage>> createDotImage => dotImageFactory;
-    }
+	// MiniToolbarParameters and CreateWindowParams: one record of each, in ToolbarContent.fs.cs
+	// (the constructor that 007 calls, with the field names this module reads).
 
 	internal static FSharpFunc<BitmapImage<NativeBitmapImage>, Unit> BindImage<Key, NativeBitmapImage>(FSharpFunc<string, Content<Key, NativeBitmapImage>> getContent, string str)
 	{
@@ -214,14 +89,14 @@ public static partial class ToolbarWindow {
         // and rebuilds this list.
         var delayedMouseObservable = Observable.Delay(observable, TimeSpan.FromMilliseconds(20.0));
         var
-            item = Utils.subscribeOnThread<MouseArgs>(onMouseUp_update, delayedMouseObservable);
+            item = EpicPenCommonUtils.Utils.subscribeOnThread<MouseArgs>(onMouseUp_update, delayedMouseObservable);
         // New subscriptions are pushed to the front of the list so the next refresh or the clear
         // handler can dispose them.
         updateDispList.contents = FSharpList<IDisposable>.Cons(item, updateDispList.contents);
         observable = getContainer.Invoke("ignoreTextBlock").mouseUp;
         // The ignore text block gets a robust subscription rather than a thread-bound one, and its
         // handler receives updateDispList so it can drop these subscriptions.
-        item = Utils.robustSubscribe<MouseArgs>(new ClearDispListClickHandler<Key, NativeBitmapImage>(getContainer, updateDispList), observable);
+        item = EpicPenCommonUtils.Utils.robustSubscribe<MouseArgs>(new ClearDispListClickHandler<Key, NativeBitmapImage>(getContainer, updateDispList), observable);
         updateDispList.contents = FSharpList<IDisposable>.Cons(item, updateDispList.contents);
         // The grid is made visible before the animation is queued, so the fade has something to
         // show.
@@ -259,6 +134,6 @@ public static partial class ToolbarWindow {
 	internal static void ScheduleToolbarRefresh<Key>(ToolsViewModel toolsViewModel, Window<Key> toolBarWindow, Subject<MenuButtons> buttonPressed, Unit unitVar0){
         buttonPressed.OnNext(MenuButtons.OtherButton);
         var task = Task.Delay(TimeSpan.FromSeconds(1.0/30.0)).ContinueWith(new Action<Task>(new ToolbarRefreshAction<Key>(toolsViewModel, toolBarWindow).Invoke));
-	    toolsViewModel.miniToolbarVisibleNOW.OnNext(true);
+	    toolsViewModel.Visible.OnNext(true);
     }
 }

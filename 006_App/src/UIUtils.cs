@@ -40,6 +40,20 @@ public static class UIUtils
                 l => FSharpFunc<LangText, string>.FromConverter(o => UIStrings.getString(l, o))),
             lang);
 
+    /// <summary>
+    /// Runs func with the text lookup of the current language at once, and again on every change of
+    /// language.
+    /// </summary>
+    public static IDisposable langSubscribe(FSharpFunc<FSharpFunc<LangText, string>, Unit> func, BehaviorSubject<ViewModel.Lang> lang) =>
+        EpicPenCommonUtils.Utils.robustSubscribe(func, langMap(lang));
+
+    public static IDisposable subscribeOnThread<T>(FSharpFunc<T, Unit> func, IObservable<T> obv) =>
+        EpicPenCommonUtils.Utils.subscribeOnThread(func, obv);
+
+    public static CrossPlatformUI.Color vmColToAbsCol(ViewModel.Color color) => ViewModel.Utils.VMColorToCPColor(color);
+
+    public static ViewModel.Color absColToVMCol(CrossPlatformUI.Color color) => ViewModel.Utils.CPColorToVMColor(color);
+
     public static IObservable<string> textToString(BehaviorSubject<ViewModel.Lang> lang, LangText text) =>
         global::FSharp.Control.Reactive.ObservableModule.map(
             FSharpFunc<FSharpFunc<LangText, string>, string>.FromConverter(getString => getString.Invoke(text)),
@@ -290,7 +304,7 @@ public static class UIUtils
         // The caller's context is captured before the async work starts. This way func runs back
         // on that thread after the delay, which is given in milliseconds.
         SynchronizationContext context = SynchronizationContext.Current;
-        AsyncBuilder builder = ExtraTopLevelOperators.DefaultAsyncBuilder;
+        FSharpAsyncBuilder builder = ExtraTopLevelOperators.DefaultAsyncBuilder;
         FSharpAsync<Unit> work = builder.Delay(FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(start =>
             builder.Bind(FSharpAsync.Sleep(delay), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(slept =>
                 builder.Bind(FSharpAsync.SwitchToContext(context), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(switched =>
@@ -308,7 +322,7 @@ public static class UIUtils
     /// </summary>
     public static string licenceTypeToStr(ViewModel.LicenceType licenceType)
     {
-        if (licenceType.IsAcademic)
+        if (licenceType.IsAcedemic)
         {
             return "Acedemic";
         }
@@ -325,6 +339,21 @@ public static class UIUtils
     public static FSharpFunc<a, Unit> trace<a>() =>
         FSharpFunc<a, Unit>.FromConverter(str => null);
 
+    /// <summary>
+    /// Writes each string it is given to the trace log.
+    /// </summary>
+    [Serializable]
+    internal sealed class TraceWriter : FSharpFunc<string, Unit>
+    {
+        internal static readonly TraceWriter TraceInstance = new TraceWriter();
+
+        public override Unit Invoke(string str)
+        {
+            EpicPenCommonUtils.Utils.trace(str);
+            return null;
+        }
+    }
+
     public static CrossPlatformUI.AnimationEase animationEase => App.Settings.Theme.ExponentialEase;
 
     /// <summary>
@@ -333,6 +362,13 @@ public static class UIUtils
     /// </summary>
     public sealed class ButtonState : IEquatable<ButtonState>, IStructuralEquatable, IComparable<ButtonState>, IComparable, IStructuralComparable
     {
+        public static class Tags
+        {
+            public const int Normal = 0;
+            public const int Hover = 1;
+            public const int MouseDown = 2;
+        }
+
         private static readonly ButtonState normal = new ButtonState(0);
         private static readonly ButtonState hover = new ButtonState(1);
         private static readonly ButtonState mouseDown = new ButtonState(2);
@@ -402,6 +438,8 @@ public static class UIUtils
     /// </summary>
     public static class UIColors
     {
+        public static CrossPlatformUI.Color toCol(byte a, byte r, byte g, byte b) => new CrossPlatformUI.Color(a, r, g, b);
+
         public static CrossPlatformUI.Color yellow => App.Settings.Theme.Ivory;
 
         public static CrossPlatformUI.Color magenta => App.Settings.Theme.Pink;

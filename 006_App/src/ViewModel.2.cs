@@ -154,6 +154,12 @@ public static partial class ViewModel
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
     public sealed class DeactivationFailure : IEquatable<DeactivationFailure>, IStructuralEquatable, IComparable<DeactivationFailure>, IComparable, IStructuralComparable
     {
+        public static class Tags
+        {
+            public const int Network = 0;
+            public const int Unknown = 1;
+        }
+
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal readonly int _tag;
 

@@ -186,6 +186,11 @@ public static partial class ViewModel {
   [Serializable()]
   public sealed class OSType: IEquatable<OSType>, IStructuralEquatable, IComparable<OSType>,
     IComparable, IStructuralComparable {
+    public static class Tags {
+      public const int Windows = 0;
+      public const int Mac = 1;
+    }
+
     internal readonly int _tag;
 
     internal static readonly OSType _unique_Windows = new OSType(0);

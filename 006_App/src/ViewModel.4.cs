@@ -23,6 +23,16 @@ public static partial class ViewModel
                             , IComparable
                             , IStructuralComparable
   {
+    public static class Tags
+    {
+      public const int NetworkError = 0;
+      public const int CouldNotParseResponse = 1;
+      public const int InvalidActivationCode = 2;
+      public const int TooManyDevicesActivated = 3;
+      public const int ExpiredTrialCode = 4;
+      public const int InternalServerError = 5;
+    }
+
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     internal readonly int _tag;
 
@@ -327,7 +337,7 @@ public static partial class ViewModel
 
   [CompilationMapping(SourceConstructFlags.ObjectType)]
   [Serializable]
-  public class AboutViewModel
+  public partial class AboutViewModel
   {
     /// <summary>
     /// These fields are internal and are filled inside this assembly. The public getters return

@@ -1,15 +1,15 @@
 using System;
-using ViewModel;
+using static ViewModel;
 using System.Windows.Forms;
 using Hardcodet.Wpf.TaskbarNotification;
 using System.Reactive.Subjects;
 using System.Reactive.Linq;
 using EpicPenCommonUtils;
-using CrossPlatformUI;
+using Utils = EpicPenCommonUtils.Utils;
+using static CrossPlatformUI;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
-using FSharp.Control.Reactive;
 
 public static partial class EpicPenUI
 {
@@ -77,7 +77,7 @@ public static partial class EpicPenUI
       Keys.D0, Keys.D1, Keys.D2, Keys.D3, Keys.D4, Keys.D5, Keys.D6, Keys.D7, Keys.D8, Keys.D9,
       Keys.Tab, Keys.OemPeriod, Keys.Oemcomma, Keys.OemSemicolon
     });
-    Tuple<Content<Keys, System.Windows.Media.Imaging.BitmapImage>, FSharpFunc<Unit, Unit>> tupledArg = ToolbarWindow.createWindow<Keys, System.Windows.Media.Imaging.BitmapImage>(new ToolbarWindow.CreateWindowParams<Keys, System.Windows.Media.Imaging.BitmapImage>(pars.epicPenUIViewModel, pars.toolsViewModel, pars.settingsViewModel, pars.aboutViewModel, pars.upgradeViewModel, pars.advertisingViewModel, pars.imageFormatConverter, true, true, false, icon, StringSinkLogger.Instance, keystr, pars.localStorageDir, pars.initialToolbarUIScaleHint, false, MessageBoxShower.Instance, NullFileOpener.Instance, DelayedFolderPickerAsync.Instance, shortcutKeys, ViewModel.OSType.Windows, pars.rallaTraEnabled, pars.rallaTraRequestPeer, pars.rallaTraRequestNoPeer, pars.installerMode, pars.showTrialExpiredUI, new BalloonTipShower(taskbarIcon), pars.testMode));
+    Tuple<Content<Keys, System.Windows.Media.Imaging.BitmapImage>, FSharpFunc<Unit, Unit>> tupledArg = ToolbarWindow.createWindow<Keys, System.Windows.Media.Imaging.BitmapImage>(new ToolbarWindow.CreateWindowParams<Keys, System.Windows.Media.Imaging.BitmapImage>(pars.epicPenUIViewModel, pars.toolsViewModel, pars.settingsViewModel, pars.aboutViewModel, pars.upgradeViewModel, pars.advertisingViewModel, pars.imageFormatConverter, true, true, false, icon, OpenURLInBrowser.Instance, keystr, pars.localStorageDir, pars.initialToolbarUIScaleHint, false, MessageBoxShower.Instance, ScreenshotSaveDialog.Instance, DelayedFolderPickerAsync.Instance, shortcutKeys, ViewModel.OSType.Windows, pars.rallaTraEnabled, pars.rallaTraRequestPeer, pars.rallaTraRequestNoPeer, pars.installerMode, pars.showTrialExpiredUI, new BalloonTipShower(taskbarIcon), pars.testMode));
     FSharpFunc<Unit, Unit> notifyIconClick = tupledArg.Item2;
     Content<Keys, System.Windows.Media.Imaging.BitmapImage> content = tupledArg.Item1;
     Tuple<CrossPlatformUI.Window<Keys>, Container<Keys, System.Windows.Media.Imaging.BitmapImage>> tupledArg_3;
@@ -94,7 +94,7 @@ public static partial class EpicPenUI
     }
     var container = tupledArg_3.Item2;
     var absWindow = tupledArg_3.Item1;
-    var tupledArg_4 = CrossPlatformUI.Win.CPtoWPF.abstractToWPF<System.Windows.Window>(content);
+    var tupledArg_4 = CrossPlatformUIWin.CPtoWPF.abstractToWPF<System.Windows.Window>(content);
     var mainToolbarWindowWPF = tupledArg_4.Item1;
     // Mouse and edge tracking needs the WPF window's Content, so it is set up only after the
     // container reports it has loaded.
@@ -451,11 +451,11 @@ public static partial class EpicPenUI
     }
   }
 
-  internal sealed partial class StringSinkLogger : FSharpFunc<string, Unit>
+  internal sealed partial class OpenURLInBrowser : FSharpFunc<string, Unit>
   {
-    internal static readonly StringSinkLogger Instance = new StringSinkLogger();
+    internal static readonly OpenURLInBrowser Instance = new OpenURLInBrowser();
 
-    internal StringSinkLogger()
+    internal OpenURLInBrowser()
     {
     }
   }
@@ -477,11 +477,11 @@ public static partial class EpicPenUI
     }
   }
 
-  internal sealed partial class NullFileOpener : FSharpFunc<Tuple<string, string>, FSharpOption<FSharpResult<System.IO.FileStream, string>>>
+  internal sealed partial class ScreenshotSaveDialog : FSharpFunc<Tuple<string, string>, FSharpOption<FSharpResult<System.IO.FileStream, string>>>
   {
-    internal static readonly NullFileOpener Instance = new NullFileOpener();
+    internal static readonly ScreenshotSaveDialog Instance = new ScreenshotSaveDialog();
 
-    internal NullFileOpener()
+    internal ScreenshotSaveDialog()
     {
     }
   }

@@ -137,7 +137,7 @@ public static partial class InkCanvasImpl
 
         var coordContainer = CrossPlatformUI.createNewContainer<System.Windows.Forms.Keys, BitmapImage>();
 
-        CrossPlatformUI.Win.CPtoWPF.bindContainerProperties(
+        CrossPlatformUIWin.CPtoWPF.bindContainerProperties(
             addToDispList,
             dispList,
             FSharpOption<CrossPlatformUI.Window<System.Windows.Forms.Keys>>.Some(window),
@@ -194,7 +194,7 @@ public static partial class InkCanvasImpl
         // In highlighter mode an alpha of 0x80 is built, but FromRgb takes only R, G and B, so the
         // resulting colour is always opaque. Transparency for highlighting comes from
         // IsHighlighter.
-        var disp = MelriTraCommonUtils.Utils.robustSubscribe(FuncConvert.FromAction<Tuple<CrossPlatformUI.Color, bool>>(p => { inkCanvas.DefaultDrawingAttributes.IsHighlighter = p.Item2; var color = new CrossPlatformUI.Color((byte)(p.Item2 ? 0x80 : 0xFF), p.Item1.R, p.Item1.G, p.Item1.B); inkCanvas.DefaultDrawingAttributes.Color = System.Windows.Media.Color.FromRgb(color.R, color.G, color.B); }), ObservableModule.combineLatest<CrossPlatformUI.Color, bool>(currentColorOnly, isHighlighter));
+        var disp = EpicPenCommonUtils.Utils.robustSubscribe(FuncConvert.FromAction<Tuple<CrossPlatformUI.Color, bool>>(p => { inkCanvas.DefaultDrawingAttributes.IsHighlighter = p.Item2; var color = new CrossPlatformUI.Color((byte)(p.Item2 ? 0x80 : 0xFF), p.Item1.R, p.Item1.G, p.Item1.B); inkCanvas.DefaultDrawingAttributes.Color = System.Windows.Media.Color.FromRgb(color.R, color.G, color.B); }), ObservableModule.combineLatest<CrossPlatformUI.Color, bool>(currentColorOnly, isHighlighter));
         dispList.contents = FSharpList<IDisposable>.Cons(disp, dispList.contents);
 
         var fadingInkCanvases = FSharpList<InkCanvas>.Empty;
@@ -368,7 +368,7 @@ public static partial class InkCanvasImpl
             FuncConvert.FromAction<Unit>(unitArg => { }));
 
         dispList.contents = FSharpList<IDisposable>.Cons(
-            MelriTraCommonUtils.Utils.robustSubscribe(FuncConvert.FromAction<CrossPlatformUI.Color>(c => { p.Fill = CrossPlatformUI.Win.CPtoWPF.colToBrush(c); }), cutout.color),
+            EpicPenCommonUtils.Utils.robustSubscribe(FuncConvert.FromAction<CrossPlatformUI.Color>(c => { p.Fill = CrossPlatformUIWin.CPtoWPF.colToBrush(c); }), cutout.color),
             dispList.contents);
 
         RectangleGeometry outerRect = new RectangleGeometry();
@@ -385,7 +385,7 @@ public static partial class InkCanvasImpl
         });
 
         dispList.contents = FSharpList<IDisposable>.Cons(
-            MelriTraCommonUtils.Utils.robustSubscribe(outerRectCallback, ObservableModule.combineLatest(coordContainer.height, coordContainer.width)),
+            EpicPenCommonUtils.Utils.robustSubscribe(outerRectCallback, ObservableModule.combineLatest(coordContainer.height, coordContainer.width)),
             dispList.contents);
 
         g.Geometry1 = outerRect;
@@ -405,7 +405,7 @@ public static partial class InkCanvasImpl
         // The nested combineLatest emits only after all four values exist. The BehaviorSubjects
         // supply them at once, starting with an empty hole at 0,0.
         dispList.contents = FSharpList<IDisposable>.Cons(
-            MelriTraCommonUtils.Utils.robustSubscribe(
+            EpicPenCommonUtils.Utils.robustSubscribe(
                 innerRectDimensionsCallback,
                 ObservableModule.combineLatest(
                     cutout.innerRectHeight,
@@ -436,10 +436,46 @@ public static partial class InkCanvasImpl
         {
             this.inkCanvas = inkCanvas;
         }
+
+        /// <summary>
+        /// The canvas's strokes in the shared model, the reverse of standardInkStrokeToWPFInkStroke:
+        /// pressure is doubled back and the width gives the thickness.
+        /// </summary>
+        public override MelriTra.InkCanvas.Stroke[] Invoke(Unit unitVar)
+        {
+            return inkCanvas.Strokes.Select(s =>
+            {
+                System.Windows.Ink.DrawingAttributes attributes = s.DrawingAttributes;
+                MelriTra.InkCanvas.StrokePoint[] points = s.StylusPoints
+                    .Select(p => new MelriTra.InkCanvas.StrokePoint(new CrossPlatformUI.Point(p.X, p.Y), p.PressureFactor * 2.0))
+                    .ToArray();
+                return new MelriTra.InkCanvas.Stroke(
+                    points,
+                    attributes.Width,
+                    new CrossPlatformUI.Color(attributes.Color.A, attributes.Color.R, attributes.Color.G, attributes.Color.B),
+                    attributes.IsHighlighter);
+            }).ToArray();
+        }
     }
 
     public static class Cursors
     {
+        /// <summary>
+        /// The ink cursors by name. The product's own cursor art is not in the repository, so
+        /// Windows' standard cursors stand in: the pen for "pencil" and "highlighter", the cross
+        /// for "eraser".
+        /// </summary>
+        public static System.Windows.Input.Cursor getCursor(string name)
+        {
+            switch (name)
+            {
+                case "eraser":
+                    return System.Windows.Input.Cursors.Cross;
+                default:
+                    return System.Windows.Input.Cursors.Pen;
+            }
+        }
+
         public static System.Windows.Input.Cursor Pencil => HotKeyRuntime.InkCursors.PencilCursor;
 
         public static System.Windows.Input.Cursor Eraser => HotKeyRuntime.InkCursors.EraserCursor;

@@ -9,7 +9,7 @@ using Keys = System.Windows.Forms.Keys;
 
 public static partial class MainApp {
 
-    public static BuildInfoRecord<string, DateTimeOffset, string, string, EpicPenCommonUtils.ReleaseChannel, string, EpicPenCommonUtils.Product, string> buildInfo {
+    public static MelriTra.kv<string, DateTimeOffset, string, string, EpicPenCommonUtils.ReleaseChannel, string, EpicPenCommonUtils.Product, string> buildInfo {
         get {
             return HotKeyRuntime.AppState.BuildInfo;
         }
@@ -655,7 +655,7 @@ public static partial class MainApp {
 
                 // Arguments are split on single spaces with empty entries kept, so two spaces in a
                 // row produce an empty argument.
-                string[] array = str.Substring("EpicPenStart: ".Length).Split(' ', StringSplitOptions.None);
+                string[] array = str.Substring("EpicPenStart: ".Length).Split(new[] { ' ' }, StringSplitOptions.None);
                 bool seenFlag = false;
                 int num = 0;
 
@@ -1182,15 +1182,15 @@ public static partial class MainApp {
         }
 
         public override Keys Invoke(MelriTra.Intialise.CommonKeys _arg7) {
-            if (_arg7.IsControlKey) {
+            if (_arg7.IsCtrl) {
 
                 return Keys.Control;
             }
-            if (_arg7.IsEscape) {
+            if (_arg7.IsEsc) {
 
                 return Keys.Escape;
             }
-            if (_arg7.IsShiftKey) {
+            if (_arg7.IsShift) {
 
                 return Keys.Shift;
             }
@@ -1330,10 +1330,10 @@ public static partial class MainApp {
         internal static readonly ToSessionSwitchHandler Instance = new ToSessionSwitchHandler();
     }
 
-    internal sealed partial class NoOpString : FSharpFunc<string, Unit> {
-        internal NoOpString() {
+    internal sealed partial class OpenURL : FSharpFunc<string, Unit> {
+        internal OpenURL() {
         }
-        internal static readonly NoOpString Instance = new NoOpString();
+        internal static readonly OpenURL Instance = new OpenURL();
     }
 
     internal sealed class ShowMessageBox : FSharpFunc<string, Unit> {
@@ -1383,7 +1383,7 @@ public static partial class MainApp {
         }
 
         public override Unit Invoke(CrossPlatformUI.Content<Keys, BitmapImage> x) {
-            CrossPlatformUI.Win.CPtoWPF.abstractToWPF<System.Windows.Window>(x);
+            CrossPlatformUIWin.CPtoWPF.abstractToWPF<System.Windows.Window>(x);
             return null;
         }
         internal static readonly ConvertWpfWindow Instance = new ConvertWpfWindow();
@@ -1900,7 +1900,7 @@ public static partial class MainApp {
         }
     }
 
-    public static class ElectronIPC {
+    public static partial class ElectronIPC {
 
         internal static object ConvertJsonElement(System.Text.Json.JsonElement element) {
             // Only strings, numbers (always returned as double) and booleans are converted. Null,

@@ -25,6 +25,8 @@ using CWindow = CrossPlatformUI.Window<System.Windows.Forms.Keys>;
 using CAnimation = System.Tuple<CrossPlatformUI.Container<System.Windows.Forms.Keys, System.Windows.Media.Imaging.BitmapImage>, CrossPlatformUI.AnimationType, Microsoft.FSharp.Core.FSharpOption<double>, double, Microsoft.FSharp.Core.FSharpOption<System.TimeSpan>, System.TimeSpan, CrossPlatformUI.AnimationEase, System.Tuple<Microsoft.FSharp.Core.FSharpOption<Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit>>>>;
 using CShapeAnimation = System.Tuple<CrossPlatformUI.AnimationType, Microsoft.FSharp.Core.FSharpOption<double>, double, Microsoft.FSharp.Core.FSharpOption<System.TimeSpan>, System.TimeSpan, CrossPlatformUI.AnimationEase, Microsoft.FSharp.Core.FSharpOption<Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit>>>;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("MelriTra.Tests")]
+
 namespace CrossPlatformUIWin
 {
     /// <summary>
@@ -296,7 +298,8 @@ namespace CrossPlatformUIWin
                     grid.Children.Add(comboBox);
                     grid.Children.Add(border);
                     bind(addToDispList, new ComboItemsReplacer(comboBox), cb.items);
-                    bind(addToDispList, new SelectedValueBinder(textBlock, comboBox), cb.value);
+                    // The value is shown again after the items change, since its text may have.
+                    bind(addToDispList, new SelectedValueBinder(textBlock, comboBox), Observable.Select(ObservableModule.combineLatest(cb.items, cb.value), x => x.Item2));
                     bindEvent(addToDispList, new SelectionChangedAdder(comboBox), new SelectionChangedRemover(comboBox), SelectionChangedWrapperFactory.Instance, new SelectionValuePublisher(cb, comboBox));
                     bind(addToDispList, new ComboEnabledSetter(comboBox), cb.enabled);
                     bind(addToDispList, new TextBlockToggle(textBlock), cb.enabled);
@@ -441,8 +444,14 @@ namespace CrossPlatformUIWin
             container.nativeElement.OnNext(new GridGetter(grid));
             container.inputHitTest.OnNext(FuncConvert.FromFunc<CrossPlatformUI.Point, FSharpOption<CContent>>(p => hitTest(grid, p)));
             bind(addToDispList, new NameSetter(grid), container.name);
-            bind(addToDispList, new WidthSetter2(grid), container.width);
-            bind(addToDispList, new HeightSetter(grid), container.height);
+            // A window is sized from desktopWidth and desktopHeight (see windowToWPF), and shown
+            // and hidden by its show and hide commands only.
+            if (!(grid is System.Windows.Window))
+            {
+                bind(addToDispList, new WidthSetter2(grid), container.width);
+                bind(addToDispList, new HeightSetter(grid), container.height);
+                bind(addToDispList, new VisibilitySetter(grid), container.visible);
+            }
             bind(addToDispList, FuncConvert.FromAction<CrossPlatformUI.HorizontalAlignment>(a => grid.HorizontalAlignment = toHorizontalAlignment(a)), container.horizontalAlignment);
             bind(addToDispList, FuncConvert.FromAction<CrossPlatformUI.VerticalAlignment>(a => grid.VerticalAlignment = toVerticalAlignment(a)), container.verticalAlignment);
             // The private margin (a stacked child's offset) adds to the margin the model sets.
@@ -462,11 +471,6 @@ namespace CrossPlatformUIWin
                     renderScaleSetter.Invoke(scale);
                 }), container.renderScale);
             bind(addToDispList, FuncConvert.FromAction<FSharpOption<CrossPlatformUI.Cursor>>(cur => grid.Cursor = cur == null ? null : (cur.Value.IsIBeam ? Cursors.IBeam : Cursors.Hand)), container.cursor);
-            // A window is shown and hidden by its show and hide commands only.
-            if (!(grid is System.Windows.Window))
-            {
-                bind(addToDispList, new VisibilitySetter(grid), container.visible);
-            }
             bind(addToDispList, new ClipToBoundsSetter(grid), container.clipToBounds);
             bind(addToDispList, new HitTestVisibleSetter(grid), container.hitTestVisible);
             bind(addToDispList, new ToolTipSetter(grid), toolTip);
@@ -759,8 +763,8 @@ namespace CrossPlatformUIWin
 
             // UI scale: the renderer is kept at 1:1 pixels and the monitor's scale, read when the
             // window loads and at each WM_DPICHANGED, becomes the window's uiScale.
-            var osRecomendedUIScale = new BehaviorSubject<double>(1.0);
-            var currentScale = new FSharpRef<double>(1.0);
+            var osRecomendedUIScale = new BehaviorSubject<double>(win.uiScale.Value);
+            var currentScale = new FSharpRef<double>(win.uiScale.Value);
             DpiScaleUpdater dpiScaleUpdater = makeDpiScaleUpdater(window);
             if (dpiScaleUpdater != null)
             {
@@ -772,7 +776,26 @@ namespace CrossPlatformUIWin
             bindEvent(addToDispList, new AddLoadedHandler(window), new RemoveLoadedHandler(window), RoutedEventBridgeFactory.Instance, new LoadedDpiScaleHandler(win, window, osRecomendedUIScale, currentScale));
             bind(addToDispList, new ScaleValuePusher(win.uiScale), osRecomendedUIScale);
 
-            // Place, size, title and look.
+            // Place, size, title and look. The window's size in pixels is its container's size
+            // times the UI scale, the content being laid out in UI units and scaled.
+            bind(addToDispList, FuncConvert.FromAction<Tuple<FSharpOption<double>, double>>(x =>
+                {
+                    if (x.Item1 != null)
+                    {
+                        win.desktopWidth.OnNext(x.Item1.Value * x.Item2);
+                    }
+                }), ObservableModule.combineLatest(container.width, win.uiScale));
+            bind(addToDispList, FuncConvert.FromAction<Tuple<FSharpOption<double>, double>>(x =>
+                {
+                    if (x.Item1 != null)
+                    {
+                        win.desktopHeight.OnNext(x.Item1.Value * x.Item2);
+                    }
+                }), ObservableModule.combineLatest(container.height, win.uiScale));
+            // The size is followed from the window's load on (DesktopSizeSubscriber); it is
+            // given here too so the window first appears at it.
+            window.Width = win.desktopWidth.Value;
+            window.Height = win.desktopHeight.Value;
             bind(addToDispList, new LeftSetter(window), Observable.DistinctUntilChanged(win.left));
             bind(addToDispList, new TopSetter(window), Observable.DistinctUntilChanged(win.top));
             bindEvent(addToDispList, new LocationChangedAttacher(window), new LocationChangedDetacher(window), EventHandlerFactory2.Instance,
@@ -793,11 +816,8 @@ namespace CrossPlatformUIWin
                     }
                 }), win.style);
             bind(addToDispList, FuncConvert.FromAction<bool>(show => window.ShowInTaskbar = show), win.showInTaskbar);
-            bind(addToDispList, FuncConvert.FromAction<bool>(focusable =>
-                {
-                    window.Focusable = focusable;
-                    window.ShowActivated = focusable;
-                }), win.focusable);
+            // A window that is not focusable does not take the focus when it is shown.
+            bind(addToDispList, FuncConvert.FromAction<bool>(focusable => window.ShowActivated = focusable), win.focusable);
             FSharpFunc<CrossPlatformUI.Point, CrossPlatformUI.Point> toScreen = FuncConvert.FromFunc<CrossPlatformUI.Point, CrossPlatformUI.Point>(p =>
             {
                 if (PresentationSource.FromVisual(rootGrid) == null)

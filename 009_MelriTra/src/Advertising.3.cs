@@ -13,10 +13,10 @@ public static partial class Advertising
     private static FSharpAsync<ViewModel.Advertising.Media> LoadCachedImage<HK>(Common.EPFileSystem<HK> fileSystem, FSharpRef<string> mediaFileName, FSharpRef<string> x2MediaFileName)
     {
         return AsyncBuilder.Bind(
-            fileSystem.ako.Invoke(new Tuple<FSharpOption<string>, string>(FSharpOption<string>.Some("advertisingCache"), mediaFileName.contents)),
+            fileSystem.openBinaryFile.Invoke(new Tuple<FSharpOption<string>, string>(FSharpOption<string>.Some("advertisingCache"), mediaFileName.contents)),
             FSharpFunc<FSharpOption<Stream>, FSharpAsync<ViewModel.Advertising.Media>>.FromConverter(x1ImageByteStream =>
                 AsyncBuilder.Bind(
-                    fileSystem.ako.Invoke(new Tuple<FSharpOption<string>, string>(FSharpOption<string>.Some("advertisingCache"), x2MediaFileName.contents)),
+                    fileSystem.openBinaryFile.Invoke(new Tuple<FSharpOption<string>, string>(FSharpOption<string>.Some("advertisingCache"), x2MediaFileName.contents)),
                     FSharpFunc<FSharpOption<Stream>, FSharpAsync<ViewModel.Advertising.Media>>.FromConverter(x2ImageByteStream =>
                     {
                         using (MemoryStream x1sr = new MemoryStream())
@@ -129,8 +129,8 @@ public static partial class Advertising
                 chosenAdvertisment.agy,
                 chosenAdvertisment.agz,
                 languages,
-                ago(version, testMode, "impression", chosenAdvertisment),
-                ago(version, testMode, "click", chosenAdvertisment)));
+                advertisementAction(version, testMode, "impression", chosenAdvertisment),
+                advertisementAction(version, testMode, "click", chosenAdvertisment)));
         }
         return AsyncBuilder.Zero();
     }

@@ -1,11 +1,10 @@
-using Common;
+using static Common;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using System;
 using System.Reactive.Subjects;
-using ViewModel;
-
+using static ViewModel;
 public static partial class Advertising {
   /// <summary>
   /// Binds media loading to the step that shows the selected ad.
@@ -78,7 +77,7 @@ public static partial class Advertising {
     public override FSharpAsync<Unit> Invoke(Unit _arg20) {
       // Each repeat starts a fresh agq run with the same arguments, including loop. The cycle
       // continues until a round has no interval or its first draw fails.
-      FSharpAsync<Unit> next = Advertising.agq<HK>(this.viewModel, this.version, this.testMode, this.isPro, this.fileSystem, this.advertismentList, this.rand, this.loop);
+      FSharpAsync<Unit> next = Advertising.showAdvertisments<HK>(this.viewModel, this.version, this.testMode, this.isPro, this.fileSystem, this.advertismentList, this.rand, this.loop);
       FSharpFunc<Unit, FSharpAsync<Unit>> done = Advertising.pq.aho;
       return AsyncPrimitives.MakeAsync<Unit>(new Advertising.pr(next, done));
     }
@@ -124,7 +123,7 @@ public static partial class Advertising {
     public override FSharpAsync<Unit> Invoke(Unit unitVar) {
       // The interval comes from the list captured when this round started, not from a later value
       // of the shared reference. None means the run ends after this round.
-      FSharpOption<TimeSpan> interval = this.advertismentList0.ahb.Item2;
+      FSharpOption<TimeSpan> interval = this.advertismentList0.zg.Item2;
       if (interval != null) {
         TimeSpan delay = interval.Value;
         if (this.loop) {
@@ -192,7 +191,7 @@ public static partial class Advertising {
       // The list is read from the shared reference on every run, so each looped round sees
       // whatever list is current at that moment.
       AdvertismentList list = this.advertismentList.contents;
-      FSharpList<Advertisment> enabled = ListModule.Filter<Advertisment>(Advertising.od.ahg, list.ahc);
+      FSharpList<Advertisment> enabled = ListModule.Filter<Advertisment>(Advertising.od.ahg, list.zh);
       double total;
       if (enabled.TailOrNull == null) {
         total = 0.0;
@@ -212,12 +211,12 @@ public static partial class Advertising {
       }
       // MapFold threads a running value from 0.0 through the ads that pass og.ahi, and each result
       // is then mapped using the total computed above.
-      FSharpList<Tuple<double, Advertisment>> intervals = ListModule.Map<Tuple<double, Advertisment>, Tuple<double, Advertisment>>(new Advertising.oe(total), ListModule.MapFold<Advertisment, double, Tuple<double, Advertisment>>(Advertising.of.ahh, 0.0, ListModule.Filter<Advertisment>(Advertising.og.ahi, list.ahc)).Item1);
+      FSharpList<Tuple<double, Advertisment>> intervals = ListModule.Map<Tuple<double, Advertisment>, Tuple<double, Advertisment>>(new Advertising.oe(total), ListModule.MapFold<Advertisment, double, Tuple<double, Advertisment>>(Advertising.of.ahh, 0.0, ListModule.Filter<Advertisment>(Advertising.og.ahi, list.zh)).Item1);
       // The first draw gates the whole round. NextDouble returns a value in [0, 1), so a threshold
-      // in list.ahb.Item1 of 0 or less never shows an ad, and 1 or more always does. When this
+      // in list.zg.Item1 of 0 or less never shows an ad, and 1 or more always does. When this
       // draw fails the method returns here before pu is built, so no repeat is scheduled even when
       // loop is true.
-      if (this.rand.NextDouble() < list.ahb.Item1) {
+      if (this.rand.NextDouble() < list.zg.Item1) {
         double pick = this.rand.NextDouble();
         FSharpOption<Tuple<double, Advertisment>> found = ListModule.TryFind<Tuple<double, Advertisment>>(new Advertising.oh(pick), intervals);
         FSharpAsync<Unit> playing;
@@ -260,7 +259,7 @@ public static partial class Advertising {
       this.rand = rand;
     }
     public override Unit Invoke(Unit _arg3) {
-      FSharpAsync<Unit> computation = Advertising.agq<HK>(this.viewModel, this.version, this.testMode, this.isPro, this.fileSystem, this.advertismentList, this.rand, false);
+      FSharpAsync<Unit> computation = Advertising.showAdvertisments<HK>(this.viewModel, this.version, this.testMode, this.isPro, this.fileSystem, this.advertismentList, this.rand, false);
       // Fire-and-forget: loop is false here, so this shows at most one ad. A null option passes no
       // cancellation token, so the default token applies.
       FSharpAsync.Start(computation, null);

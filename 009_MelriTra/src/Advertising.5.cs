@@ -18,11 +18,11 @@ public static partial class Advertising
       IDisposable subscription;
       // Read from the view model each time, so it uses whichever subject the view model holds when
       // this step runs.
-      Subject<Microsoft.FSharp.Core.Unit> showAdvert = this.viewModel.showAdvert;
+      System.Reactive.Subjects.Subject<Microsoft.FSharp.Core.Unit> showAdvert = this.viewModel.showAdvert;
       // The subscription is made before agq's computation is built and started. The returned
       // handle is held only in this local variable.
       subscription = EpicPenCommonUtils.Utils.robustSubscribe<Microsoft.FSharp.Core.Unit>(new Advertising.py<HK>(viewModel, isPro, version, testMode, fileSystem, advertismentList, rand), showAdvert);
-      FSharpAsync<Microsoft.FSharp.Core.Unit> asyncnx = Advertising.agq<HK>(viewModel, version, testMode, isPro, fileSystem, advertismentList, rand, true);
+      FSharpAsync<Microsoft.FSharp.Core.Unit> asyncnx = Advertising.showAdvertisments<HK>(viewModel, version, testMode, isPro, fileSystem, advertismentList, rand, true);
       FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>> binder = Advertising.qa.ahq;
       // qa.ahq runs only after agq's async completes successfully.
       return AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>(new Advertising.qb(asyncnx, binder));
@@ -105,7 +105,7 @@ public static partial class Advertising
     {
       // qc is bound to this computation, so it runs only after agp's async completes without
       // error. If agp fails, qc never runs and the showAdvert subscription is never made.
-      FSharpAsync<Microsoft.FSharp.Core.Unit> asyncnx = Advertising.agp(version, testMode, lang, daysLeftInTrial, advertismentList, updateAdvertmentListDebounceToken, null);
+      FSharpAsync<Microsoft.FSharp.Core.Unit> asyncnx = Advertising.updateAdvertismentList(version, testMode, lang, daysLeftInTrial, advertismentList, updateAdvertmentListDebounceToken, null);
       FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>> binder = new Advertising.qc<HK>(viewModel, isPro, version, testMode, fileSystem, advertismentList, rand);
       return AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>(new Advertising.RefreshThenSubscribeBind(asyncnx, binder));
     }

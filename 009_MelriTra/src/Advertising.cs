@@ -11,14 +11,14 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using Common;
+using static Common;
 using EpicPenCommonUtils;
 using FSharp.Control.Reactive;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Reflection;
-using ViewModel;
+using static ViewModel;
 using static EpicPenCommonUtils.Utils;
 using static Microsoft.FSharp.Core.ExtraTopLevelOperators;
 
@@ -490,15 +490,16 @@ public static partial class Advertising
     // Subscribes to language changes so the ad list is refreshed each time the language changes.
     // The BehaviorSubject replays its current value, so a refresh starts on subscribe. The
     // subscription is never disposed and lives as long as the process.
-    IDisposable _ = Utils.robustSubscribe(new oc(lang, version, testMode, daysLeftInTrial, advertismentList, updateAdvertmentListDebounceToken), lang);
+    IDisposable _ = EpicPenCommonUtils.Utils.robustSubscribe(new oc(lang, version, testMode, daysLeftInTrial, advertismentList, updateAdvertmentListDebounceToken), lang);
     // One Random is shared by the whole display loop, so ad picks are not reseeded on each
     // iteration.
     Random rand = new Random();
     // Delay defers all work until the returned async is started. Nothing is shown until the caller
     // runs it.
-    return DefaultAsyncBuilder.Delay(new qj<HK>(lang, viewModel, isPro, version, testMode, fileSystem, daysLeftInTrial, advertismentList, updateAdvertmentListDebounceToken, rand));
+    return DefaultAsyncBuilder.Delay(new LoopStart<HK>(lang, viewModel, isPro, version, testMode, fileSystem, daysLeftInTrial, advertismentList, updateAdvertmentListDebounceToken, rand));
   }
 
+#if UNUSED // Advertising.Region is an empty stub that nothing uses; it stays out
   [Serializable]
   [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
   [CompilationMapping(SourceConstructFlags.SumType)]
@@ -508,4 +509,5 @@ public static partial class Advertising
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     internal readonly int _tag;
   }
+#endif
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
@@ -17,6 +18,302 @@ namespace InkWindow
     internal static IObservable<Tuple<string, FSharpOption<string>>> localizedWithHotKey(BehaviorSubject<ViewModel.Lang> lang, FSharpList<Tuple<ViewModel.Lang, string>> str, string hotKeyStr)
     {
       return FSharp.Control.Reactive.ObservableModule.map(new CaptureSurface.LangTextMapper(str), UIUtils.langMap(lang));
+    }
+
+    /// <summary>
+    /// The rectangle two drag corners span, for any drag direction, in UI units. Example: (20,15)
+    /// and (10,10) give (10,10,10,5).
+    /// </summary>
+    internal static CaptureSurface.FRect py(Point a, Point b)
+    {
+      return new CaptureSurface.FRect(Math.Min(a.X, b.X), Math.Min(a.Y, b.Y), Math.Abs(a.X - b.X), Math.Abs(a.Y - b.Y));
+    }
+
+    /// <summary>
+    /// To whole pixels; the int cast truncates toward zero, so -0.5 becomes 0.
+    /// </summary>
+    internal static MelriTra.InkWindow.Rect qb(CaptureSurface.FRect rect)
+    {
+      return new MelriTra.InkWindow.Rect((int)rect.xValue, (int)rect.yValue, (int)rect.widthValue, (int)rect.heightValue);
+    }
+
+    /// <summary>
+    /// Orders two rects whose x values are equal by y, then width, then height.
+    /// </summary>
+    internal static int pq(CaptureSurface.FRect a, CaptureSurface.FRect b, Unit unitVar)
+    {
+      return pr(LanguagePrimitives.GenericComparer, a, b, unitVar);
+    }
+
+    internal static int pr(global::System.Collections.IComparer comp, CaptureSurface.FRect a, CaptureSurface.FRect b, Unit unitVar)
+    {
+      int c = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<double>(comp, a.yValue, b.yValue);
+      if (c != 0)
+      {
+        return c;
+      }
+      c = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<double>(comp, a.widthValue, b.widthValue);
+      if (c != 0)
+      {
+        return c;
+      }
+      return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<double>(comp, a.heightValue, b.heightValue);
+    }
+
+    /// <summary>
+    /// Field by field equality, with NaN equal to NaN as F#'s equality has it.
+    /// </summary>
+    internal static bool ps(CaptureSurface.FRect a, CaptureSurface.FRect b, Unit unitVar)
+    {
+      return a.xValue.Equals(b.xValue) && a.yValue.Equals(b.yValue) && a.widthValue.Equals(b.widthValue) && a.heightValue.Equals(b.heightValue);
+    }
+
+    /// <summary>
+    /// Hides the selection outlines; the cutout, the buttons and the stored rect stay as they are.
+    /// </summary>
+    internal static void pv(FSharpList<Tuple<StrokeProperties, Tuple<BehaviorSubject<Point>, BehaviorSubject<Point>>, bool>> selectionRectangles, Unit unitVar)
+    {
+      foreach (var rectangle in selectionRectangles)
+      {
+        rectangle.Item1.visible.OnNext(false);
+      }
+    }
+
+    /// <summary>
+    /// Cancels the capture at most once per drag: nothing happens while a drag is in progress or
+    /// once closing is set, which the next drag's start clears.
+    /// </summary>
+    internal static void px(FSharpFunc<Unit, Unit> cancel, FSharpList<Tuple<StrokeProperties, Tuple<BehaviorSubject<Point>, BehaviorSubject<Point>>, bool>> selectionRectangles, FSharpRef<bool> dragInProgress, FSharpRef<bool> closing, Unit unitVar)
+    {
+      if (!dragInProgress.contents && !closing.contents)
+      {
+        // closing is set before cancel runs, so a cancel that calls back into here is ignored.
+        closing.contents = true;
+        pv(selectionRectangles, null);
+        cancel.Invoke(null);
+      }
+    }
+
+    /// <summary>
+    /// Floors a UI point onto the pixel grid. At scale 1.5, 10.5 becomes floor(15.75)/1.5 = 10.
+    /// </summary>
+    internal static Point qg(double scale, Point point)
+    {
+      return new Point(Math.Floor(point.X * scale) / scale, Math.Floor(point.Y * scale) / scale);
+    }
+
+    private static Content<Keys, NativeBitmapImage> captureButton<Keys, NativeBitmapImage>(
+      string name,
+      FSharpFunc<CrossPlatformUI.Color, BitmapImage<NativeBitmapImage>> fillImage,
+      FSharpFunc<CrossPlatformUI.Color, BitmapImage<NativeBitmapImage>> strokeImage,
+      BehaviorSubject<CrossPlatformUI.Color> accentColor,
+      IObservable<Tuple<string, FSharpOption<string>>> tooltip,
+      double left,
+      FSharpFunc<CrossPlatformUI.MouseArgs, Unit> clicked,
+      FSharpFunc<IDisposable, Unit> addToDispList)
+    {
+      var buttonContainer = CrossPlatformUI.createNewContainer<Keys, NativeBitmapImage>();
+      buttonContainer.name.OnNext(FSharpOption<string>.Some(name));
+      buttonContainer.width.OnNext(FSharpOption<double>.Some(30.0));
+      buttonContainer.height.OnNext(FSharpOption<double>.Some(30.0));
+      buttonContainer.horizontalAlignment.OnNext(HorizontalAlignment.Left);
+      buttonContainer.verticalAlignment.OnNext(VerticalAlignment.Top);
+      buttonContainer.margin.OnNext(new Tuple<double, double, double, double>(left, 0, 0, 0));
+      buttonContainer.background.OnNext(FSharpOption<CrossPlatformUI.Color>.Some(Colors.transparent));
+      buttonContainer.cursor.OnNext(FSharpOption<Cursor>.Some(Cursor.Hand));
+      buttonContainer.tooltip.OnNext(FSharpOption<Tuple<IObservable<Tuple<string, FSharpOption<string>>>, Content<Keys, NativeBitmapImage>>>.Some(
+        new Tuple<IObservable<Tuple<string, FSharpOption<string>>>, Content<Keys, NativeBitmapImage>>(tooltip, EpicPenUIImplementationUtils.createTooltipElement<Keys, NativeBitmapImage>(tooltip))));
+      var fill = new BehaviorSubject<FSharpOption<BitmapImage<NativeBitmapImage>>>(null);
+      var stroke = new BehaviorSubject<FSharpOption<BitmapImage<NativeBitmapImage>>>(null);
+      var children = new BehaviorSubject<Content<Keys, NativeBitmapImage>[]>(Array.Empty<Content<Keys, NativeBitmapImage>>());
+      CrossPlatformUI.addChild(children, Content<Keys, NativeBitmapImage>.NewImage(CrossPlatformUI.createNewContainer<Keys, NativeBitmapImage>(), fill));
+      CrossPlatformUI.addChild(children, Content<Keys, NativeBitmapImage>.NewImage(CrossPlatformUI.createNewContainer<Keys, NativeBitmapImage>(), stroke));
+      // A white button on a dark stroke, filled with the accent colour under the mouse and dark
+      // while pressed.
+      var accent = accentColor.Value;
+      addToDispList.Invoke(EpicPenCommonUtils.Utils.robustSubscribe(
+        new CaptureSurface.ButtonStateImages<NativeBitmapImage>(
+          fillImage.Invoke(Colors.white), fillImage.Invoke(accent), fillImage.Invoke(Colors.darkGray),
+          strokeImage.Invoke(Colors.darkGray), strokeImage.Invoke(Colors.white), strokeImage.Invoke(Colors.white),
+          fill, stroke),
+        UIUtils.UIElementToButtonsStateObv(buttonContainer)));
+      addToDispList.Invoke(EpicPenCommonUtils.Utils.robustSubscribe(clicked, buttonContainer.mouseUp));
+      return Content<Keys, NativeBitmapImage>.NewGrid(buttonContainer, children);
+    }
+
+    /// <summary>
+    /// The screenshot surface: while a capture mode is on, the screen is dimmed and a drag marks
+    /// out the region, outlined, with its size in pixels beside it. At the end of the drag the
+    /// Save, Copy and Cancel buttons slide in next to the region; Save and Copy hand the region in
+    /// screen pixels to release (with true for Copy), and Cancel, a click outside the region or a
+    /// click on the toolbar calls cancel.
+    /// </summary>
+    public static Content<Keys, NativeBitmapImage> initialiseCaptureSurface<Keys, NativeBitmapImage>(
+      BehaviorSubject<ViewModel.BrushMode> brushMode,
+      BehaviorSubject<bool> screenshotOfRegion,
+      FSharpFunc<Tuple<FSharpOption<MelriTra.InkWindow.Rect>, bool>, Unit> release,
+      FSharpFunc<Unit, Unit> cancel,
+      BehaviorSubject<ViewModel.Lang> lang,
+      IObservable<Unit> toolbarClicked,
+      Window<Keys> window,
+      Container<Keys, NativeBitmapImage> windowContainer,
+      FSharpFunc<Window<Keys>, Tuple<MelriTra.InkWindow.CutoutController, Container<Keys, NativeBitmapImage>, Content<Keys, NativeBitmapImage>>> createNativeCutout,
+      Images.ImageLibrary<NativeBitmapImage> images,
+      BehaviorSubject<CrossPlatformUI.Color> accentColor,
+      ViewModel.OSType osType,
+      FSharpFunc<IDisposable, Unit> addToDispList,
+      bool testMode,
+      FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>>, Unit> logger)
+    {
+      var contents = new Dictionary<string, Content<Keys, NativeBitmapImage>>();
+      Func<string, Content<Keys, NativeBitmapImage>, Content<Keys, NativeBitmapImage>> named = (name, content) =>
+      {
+        CrossPlatformUI.getContentContainer(content).name.OnNext(FSharpOption<string>.Some(name));
+        contents[name] = content;
+        return content;
+      };
+      Func<string, Content<Keys, NativeBitmapImage>> newGrid = name =>
+        named(name, Content<Keys, NativeBitmapImage>.NewGrid(CrossPlatformUI.createNewContainer<Keys, NativeBitmapImage>(), new BehaviorSubject<Content<Keys, NativeBitmapImage>[]>(Array.Empty<Content<Keys, NativeBitmapImage>>())));
+      var captureSurfaceGetContent = FSharpFunc<string, Content<Keys, NativeBitmapImage>>.FromConverter(name => contents[name]);
+      var captureSurfaceGetContainer = FSharpFunc<string, Container<Keys, NativeBitmapImage>>.FromConverter(name => CrossPlatformUI.getContentContainer(contents[name]));
+      var captureSurfaceGetChildren = FSharpFunc<string, BehaviorSubject<Content<Keys, NativeBitmapImage>[]>>.FromConverter(name =>
+        contents[name].IsCanvas ? ((Content<Keys, NativeBitmapImage>.Canvas)contents[name]).Item2 : ((Content<Keys, NativeBitmapImage>.Grid)contents[name]).Item2);
+
+      var captureSurface = newGrid("captureSurface");
+      var captureGrid = newGrid("captureGrid");
+      var captureGridInner = newGrid("captureGridInner");
+      var capturePath = newGrid("capturePath");
+      var captureCanvas = named("captureCanvas", Content<Keys, NativeBitmapImage>.NewCanvas(CrossPlatformUI.createNewContainer<Keys, NativeBitmapImage>(), new BehaviorSubject<Content<Keys, NativeBitmapImage>[]>(Array.Empty<Content<Keys, NativeBitmapImage>>())));
+      var captureDragGrid = newGrid("captureDragGrid");
+      var captureButtonsGrid = newGrid("captureButtonsGrid");
+      var captureButtonsRevealGrid = newGrid("captureButtonsRevealGrid");
+      var dimensionsTop = named("captureDimensionsTopTextBlock", Content<Keys, NativeBitmapImage>.NewTextBlock(CrossPlatformUI.createNewContainer<Keys, NativeBitmapImage>(), CrossPlatformUI.createNewTextBlock()));
+      var dimensionsBottom = named("captureDimensionsBottomTextBlock", Content<Keys, NativeBitmapImage>.NewTextBlock(CrossPlatformUI.createNewContainer<Keys, NativeBitmapImage>(), CrossPlatformUI.createNewTextBlock()));
+      var getTextBlock = new CaptureSurface.CaptureTextBlockGetter<Keys, NativeBitmapImage>(captureSurfaceGetContent);
+
+      var captureSurfaceContainer = captureSurfaceGetContainer.Invoke("captureSurface");
+      captureSurfaceContainer.visible.OnNext(false);
+      var captureDragGridContainer = captureSurfaceGetContainer.Invoke("captureDragGrid");
+      captureDragGridContainer.background.OnNext(FSharpOption<CrossPlatformUI.Color>.Some(Colors.transparent));
+      var captureButtonsGridContainer = captureSurfaceGetContainer.Invoke("captureButtonsGrid");
+      captureButtonsGridContainer.width.OnNext(FSharpOption<double>.Some(90.0));
+      captureButtonsGridContainer.height.OnNext(FSharpOption<double>.Some(30.0));
+      captureButtonsGridContainer.horizontalAlignment.OnNext(HorizontalAlignment.Left);
+      captureButtonsGridContainer.verticalAlignment.OnNext(VerticalAlignment.Top);
+      captureButtonsGridContainer.clipToBounds.OnNext(true);
+      captureButtonsGridContainer.visible.OnNext(false);
+      var captureButtonsRevealGridContainer = captureSurfaceGetContainer.Invoke("captureButtonsRevealGrid");
+      foreach (var label in new[] { "captureDimensionsTopTextBlock", "captureDimensionsBottomTextBlock" })
+      {
+        var labelContainer = captureSurfaceGetContainer.Invoke(label);
+        labelContainer.hitTestVisible.OnNext(false);
+        labelContainer.verticalAlignment.OnNext(VerticalAlignment.Top);
+        labelContainer.margin.OnNext(new Tuple<double, double, double, double>(0, label.Contains("Top") ? 0 : 16, 0, 0));
+        getTextBlock.Invoke(label).color.OnNext(Colors.white);
+      }
+
+      // The platform's dimming mask with the region cut out of it.
+      var cutout = createNativeCutout.Invoke(window);
+      var cutoutController = cutout.Item1;
+      var cutoutContainer = cutout.Item2;
+      cutoutController.color.OnNext(new CrossPlatformUI.Color(0x80, 0, 0, 0));
+      cutoutContainer.visible.OnNext(false);
+      addToDispList.Invoke(new CaptureSurface.CutoutControllerDisposable { cutoutController = cutoutController });
+
+      // Two outlines around the region: a white one just outside it and a black one just inside.
+      var selectionRectangles = ListModule.OfArray(new[] { false, true }.Select(shouldExpand =>
+      {
+        var stroke = CrossPlatformUI.createStrokeProperties();
+        stroke.visible.OnNext(false);
+        stroke.color.OnNext(shouldExpand ? Colors.black : Colors.white);
+        var p1 = new BehaviorSubject<Point>(CrossPlatformUI.zeroPoint);
+        var p2 = new BehaviorSubject<Point>(CrossPlatformUI.zeroPoint);
+        CrossPlatformUI.addChild(captureSurfaceGetChildren.Invoke("captureCanvas"), Content<Keys, NativeBitmapImage>.NewContentShape(
+          Shape.NewRectangle(stroke, new Tuple<BehaviorSubject<Point>, BehaviorSubject<Point>>(p1, p2)),
+          new Subject<Tuple<AnimationType, FSharpOption<double>, double, FSharpOption<TimeSpan>, TimeSpan, AnimationEase, FSharpOption<FSharpFunc<Unit, Unit>>>>()));
+        return new Tuple<StrokeProperties, Tuple<BehaviorSubject<Point>, BehaviorSubject<Point>>, bool>(stroke, new Tuple<BehaviorSubject<Point>, BehaviorSubject<Point>>(p1, p2), shouldExpand);
+      }).ToArray());
+
+      var rectDragable = new BehaviorSubject<bool>(false);
+      var currentRect = new FSharpRef<FSharpOption<MelriTra.InkWindow.Rect>>(null);
+      var dragInProgress = new FSharpRef<bool>(false);
+      var closing = new FSharpRef<bool>(false);
+
+      CrossPlatformUI.addChild(captureSurfaceGetChildren.Invoke("captureButtonsRevealGrid"), CaptureSurface.captureButton<Keys, NativeBitmapImage>("captureSaveButton",
+        new CaptureSurface.FolderFillImage<NativeBitmapImage>(images), new CaptureSurface.FolderStrokeImage<NativeBitmapImage>(images), accentColor,
+        localizedWithHotKey(lang, UIStrings.Strings.screenshot_save, ""), 0.0,
+        new CaptureSurface.SaveClickHandler<Keys>(release, window, logger, selectionRectangles, currentRect), addToDispList));
+      CrossPlatformUI.addChild(captureSurfaceGetChildren.Invoke("captureButtonsRevealGrid"), CaptureSurface.captureButton<Keys, NativeBitmapImage>("captureCopyButton",
+        new CaptureSurface.ClipboardFillImage<NativeBitmapImage>(images), new CaptureSurface.ClipboardStrokeImage<NativeBitmapImage>(images), accentColor,
+        localizedWithHotKey(lang, UIStrings.Strings.screenshot_copytoclipboard, ""), 30.0,
+        new CaptureSurface.CopyClickHandler<Keys>(release, window, logger, selectionRectangles, currentRect), addToDispList));
+      CrossPlatformUI.addChild(captureSurfaceGetChildren.Invoke("captureButtonsRevealGrid"), CaptureSurface.captureButton<Keys, NativeBitmapImage>("captureCancelButton",
+        new CaptureSurface.CloseFillImage<NativeBitmapImage>(images), new CaptureSurface.CloseStrokeImage<NativeBitmapImage>(images), accentColor,
+        localizedWithHotKey(lang, UIStrings.Strings.screenshot_cancel, ""), 60.0,
+        new CaptureSurface.CancelClickHandler(cancel, selectionRectangles, dragInProgress, closing), addToDispList));
+
+      CrossPlatformUI.addChild(captureSurfaceGetChildren.Invoke("captureButtonsGrid"), captureButtonsRevealGrid);
+      CrossPlatformUI.addChild(captureSurfaceGetChildren.Invoke("captureButtonsGrid"), dimensionsTop);
+      CrossPlatformUI.addChild(captureSurfaceGetChildren.Invoke("captureButtonsGrid"), dimensionsBottom);
+      CrossPlatformUI.addChild(captureSurfaceGetChildren.Invoke("captureGridInner"), capturePath);
+      CrossPlatformUI.addChild(captureSurfaceGetChildren.Invoke("captureGridInner"), captureCanvas);
+      CrossPlatformUI.addChild(captureSurfaceGetChildren.Invoke("captureGrid"), captureGridInner);
+      CrossPlatformUI.addChild(captureSurfaceGetChildren.Invoke("captureGrid"), captureDragGrid);
+      CrossPlatformUI.addChild(captureSurfaceGetChildren.Invoke("captureGrid"), captureButtonsGrid);
+      CrossPlatformUI.addChild(captureSurfaceGetChildren.Invoke("captureSurface"), cutout.Item3);
+      CrossPlatformUI.addChild(captureSurfaceGetChildren.Invoke("captureSurface"), captureGrid);
+
+      if (testMode)
+      {
+        // Guide lines one device pixel apart, to check the outlines land on whole pixels.
+        foreach (var i in ListModule.Initialize(10, CaptureSurface.IntIdentity.Instance))
+        {
+          new CaptureSurface.TestLineAdder<Keys, NativeBitmapImage>(window, captureSurfaceGetChildren).Invoke(i);
+        }
+      }
+
+      addToDispList.Invoke(EpicPenCommonUtils.Utils.robustSubscribe(
+        new CaptureSurface.SurfaceSizeHandler<Keys, NativeBitmapImage>(cutoutContainer, captureSurfaceContainer, captureSurfaceGetContainer.Invoke("captureGrid"), captureSurfaceGetContainer.Invoke("captureGridInner"), captureSurfaceGetContainer.Invoke("capturePath"), captureDragGridContainer, captureSurfaceGetContainer.Invoke("captureCanvas")),
+        FSharp.Control.Reactive.ObservableModule.combineLatest(
+          FSharp.Control.Reactive.ObservableModule.choose(CaptureSurface.OptionIdentity.Instance, windowContainer.height),
+          FSharp.Control.Reactive.ObservableModule.choose(CaptureSurface.OptionIdentity2.Instance, windowContainer.width))));
+      addToDispList.Invoke(EpicPenCommonUtils.Utils.robustSubscribe(new CaptureSurface.SelectionThicknessHandler(selectionRectangles), window.uiScale));
+      addToDispList.Invoke(EpicPenCommonUtils.Utils.subscribeOnThread(
+        new CaptureSurface.SurfaceVisibilityHandler<Keys, NativeBitmapImage>(captureSurfaceContainer),
+        FSharp.Control.Reactive.ObservableModule.combineLatest(windowContainer.visible, brushMode)));
+      addToDispList.Invoke(EpicPenCommonUtils.Utils.subscribeOnThread(
+        new CaptureSurface.ScreenshotModeHandler<Keys, NativeBitmapImage>(screenshotOfRegion, window, cutoutController, captureSurfaceContainer, captureDragGridContainer, captureButtonsGridContainer, captureButtonsRevealGridContainer, selectionRectangles, rectDragable, currentRect),
+        FSharp.Control.Reactive.ObservableModule.distinctUntilChanged(FSharp.Control.Reactive.ObservableModule.map(CaptureSurface.IsCaptureBrushMode.Instance, brushMode))));
+
+      var drags = FSharp.Control.Reactive.ObservableModule.map(
+        new CaptureSurface.ScaleDragPoints<Keys>(window),
+        FSharp.Control.Reactive.ObservableModule.filter(
+          new CaptureSurface.DragEnabledFilter(rectDragable),
+          MelriTra.MouseUtils.getDragObservableCrossPlatform(captureDragGridContainer, new BehaviorSubject<bool>(false), new BehaviorSubject<bool>(false), osType.IsWindows)));
+      addToDispList.Invoke(EpicPenCommonUtils.Utils.robustSubscribe(
+        new CaptureSurface.DragHandler<Keys, NativeBitmapImage>(cancel, window, cutoutController, cutoutContainer, captureSurfaceContainer, captureDragGridContainer, captureButtonsGridContainer, captureButtonsRevealGridContainer, getTextBlock.Invoke("captureDimensionsTopTextBlock"), getTextBlock.Invoke("captureDimensionsBottomTextBlock"), selectionRectangles, rectDragable, currentRect, dragInProgress, closing),
+        drags));
+
+      // A click on the dimmed screen outside the region, or on the toolbar, cancels the capture;
+      // the end of a drag is not taken for such a click.
+      addToDispList.Invoke(EpicPenCommonUtils.Utils.robustSubscribe(
+        new CaptureSurface.CancelClickHandler2(cancel, selectionRectangles, dragInProgress, closing),
+        cutoutContainer.mouseUp));
+      addToDispList.Invoke(EpicPenCommonUtils.Utils.robustSubscribe(
+        new CaptureSurface.CancelClickHandler3(cancel, selectionRectangles, dragInProgress, closing),
+        cutoutContainer.stylusUp));
+      addToDispList.Invoke(EpicPenCommonUtils.Utils.robustSubscribe(
+        FSharpFunc<Unit, Unit>.FromConverter(_ =>
+        {
+          if (captureSurfaceContainer.visible.Value)
+          {
+            px(cancel, selectionRectangles, dragInProgress, closing, null);
+          }
+          return null;
+        }),
+        toolbarClicked));
+
+      return captureSurface;
     }
 
     internal static void releaseAfterDelay<Keys>(Window<Keys> window, FSharpFunc<Tuple<FSharpOption<MelriTra.InkWindow.Rect>, bool>, Unit> release, FSharpList<Tuple<StrokeProperties, Tuple<BehaviorSubject<Point>, BehaviorSubject<Point>>, bool>> selectionRectangles, FSharpRef<FSharpOption<MelriTra.InkWindow.Rect>> currentRect, bool clipboard)
@@ -557,6 +854,31 @@ namespace InkWindow
     }
 
     [global::System.Serializable]
+    internal sealed class CaptureTextBlockGetter<Keys, NativeBitmapImage> : FSharpFunc<string, TextBlock>
+    {
+      public FSharpFunc<string, Content<Keys, NativeBitmapImage>> captureSurfaceGetContent;
+
+      internal CaptureTextBlockGetter(FSharpFunc<string, Content<Keys, NativeBitmapImage>> captureSurfaceGetContent)
+      {
+        this.captureSurfaceGetContent = captureSurfaceGetContent;
+      }
+
+      /// <summary>
+      /// Looks up content by name and requires it to be a TextBlock; any other kind throws
+      /// MatchFailureException.
+      /// </summary>
+      public override TextBlock Invoke(string name)
+      {
+        Content<Keys, NativeBitmapImage> content = this.captureSurfaceGetContent.Invoke(name);
+        if (content.IsTextBlock)
+        {
+          return ((Content<Keys, NativeBitmapImage>.TextBlock)content).Item2;
+        }
+        throw new global::Microsoft.FSharp.Core.MatchFailureException("D:\\a\\1\\s\\EpicPenInkWindow\\CaptureSurface.fs", 39, 18);
+      }
+    }
+
+    [global::System.Serializable]
     internal sealed class CutoutControllerDisposable : IDisposable
     {
       public MelriTra.InkWindow.CutoutController cutoutController;
@@ -780,107 +1102,115 @@ namespace InkWindow
       {
         this.str = str;
       }
+
+      /// <summary>
+      /// The text for str in the current language, with no hot key.
+      /// </summary>
+      public override Tuple<string, FSharpOption<string>> Invoke(FSharpFunc<FSharpList<Tuple<ViewModel.Lang, string>>, string> getStr)
+      {
+        return new Tuple<string, FSharpOption<string>>(getStr.Invoke(this.str), null);
+      }
     }
 
     [global::System.Serializable]
     internal sealed class FolderFillImage<NativeBitmapImage> : FSharpFunc<CrossPlatformUI.Color, BitmapImage<NativeBitmapImage>>
     {
-      public Images.lt<NativeBitmapImage> images;
+      public Images.ImageLibrary<NativeBitmapImage> images;
 
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      internal FolderFillImage(Images.lt<NativeBitmapImage> images)
+      internal FolderFillImage(Images.ImageLibrary<NativeBitmapImage> images)
       {
         this.images = images;
       }
 
       public override BitmapImage<NativeBitmapImage> Invoke(CrossPlatformUI.Color color)
       {
-        return this.images.rn(color, "screenshot_folder_fill");
+        return this.images.Image(color, "screenshot_folder_fill");
       }
     }
 
     [global::System.Serializable]
     internal sealed class FolderStrokeImage<NativeBitmapImage> : FSharpFunc<CrossPlatformUI.Color, BitmapImage<NativeBitmapImage>>
     {
-      public Images.lt<NativeBitmapImage> images;
+      public Images.ImageLibrary<NativeBitmapImage> images;
 
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      internal FolderStrokeImage(Images.lt<NativeBitmapImage> images)
+      internal FolderStrokeImage(Images.ImageLibrary<NativeBitmapImage> images)
       {
         this.images = images;
       }
 
       public override BitmapImage<NativeBitmapImage> Invoke(CrossPlatformUI.Color color)
       {
-        return this.images.rn(color, "screenshot_folder_stroke");
+        return this.images.Image(color, "screenshot_folder_stroke");
       }
     }
 
     [global::System.Serializable]
     internal sealed class ClipboardFillImage<NativeBitmapImage> : FSharpFunc<CrossPlatformUI.Color, BitmapImage<NativeBitmapImage>>
     {
-      public Images.lt<NativeBitmapImage> images;
+      public Images.ImageLibrary<NativeBitmapImage> images;
 
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      internal ClipboardFillImage(Images.lt<NativeBitmapImage> images)
+      internal ClipboardFillImage(Images.ImageLibrary<NativeBitmapImage> images)
       {
         this.images = images;
       }
 
       public override BitmapImage<NativeBitmapImage> Invoke(CrossPlatformUI.Color color)
       {
-        return this.images.rn(color, "screenshot_clipboard_fill");
+        return this.images.Image(color, "screenshot_clipboard_fill");
       }
     }
 
     [global::System.Serializable]
     internal sealed class ClipboardStrokeImage<NativeBitmapImage> : FSharpFunc<CrossPlatformUI.Color, BitmapImage<NativeBitmapImage>>
     {
-      public Images.lt<NativeBitmapImage> images;
+      public Images.ImageLibrary<NativeBitmapImage> images;
 
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      internal ClipboardStrokeImage(Images.lt<NativeBitmapImage> images)
+      internal ClipboardStrokeImage(Images.ImageLibrary<NativeBitmapImage> images)
       {
         this.images = images;
       }
 
       public override BitmapImage<NativeBitmapImage> Invoke(CrossPlatformUI.Color color)
       {
-        return this.images.rn(color, "screenshot_clipboard_stroke");
+        return this.images.Image(color, "screenshot_clipboard_stroke");
       }
     }
 
     [global::System.Serializable]
     internal sealed class CloseFillImage<NativeBitmapImage> : FSharpFunc<CrossPlatformUI.Color, BitmapImage<NativeBitmapImage>>
     {
-      public Images.lt<NativeBitmapImage> images;
+      public Images.ImageLibrary<NativeBitmapImage> images;
 
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      internal CloseFillImage(Images.lt<NativeBitmapImage> images)
+      internal CloseFillImage(Images.ImageLibrary<NativeBitmapImage> images)
       {
         this.images = images;
       }
 
       public override BitmapImage<NativeBitmapImage> Invoke(CrossPlatformUI.Color color)
       {
-        return this.images.rn(color, "screenshot_close_fill");
+        return this.images.Image(color, "screenshot_close_fill");
       }
     }
 
     [global::System.Serializable]
     internal sealed class CloseStrokeImage<NativeBitmapImage> : FSharpFunc<CrossPlatformUI.Color, BitmapImage<NativeBitmapImage>>
     {
-      public Images.lt<NativeBitmapImage> images;
+      public Images.ImageLibrary<NativeBitmapImage> images;
 
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      internal CloseStrokeImage(Images.lt<NativeBitmapImage> images)
+      internal CloseStrokeImage(Images.ImageLibrary<NativeBitmapImage> images)
       {
         this.images = images;
       }
 
       public override BitmapImage<NativeBitmapImage> Invoke(CrossPlatformUI.Color color)
       {
-        return this.images.rn(color, "screenshot_close_stroke");
+        return this.images.Image(color, "screenshot_close_stroke");
       }
     }
 
@@ -1158,6 +1488,14 @@ namespace InkWindow
       {
         this.scale = scale;
       }
+
+      /// <summary>
+      /// With uiScale as scale, UI units to pixels: at 1.5, (10,10,10,5) becomes (15,15,15,7.5).
+      /// </summary>
+      public override CaptureSurface.FRect Invoke(CaptureSurface.FRect rect)
+      {
+        return new CaptureSurface.FRect(rect.xValue * this.scale, rect.yValue * this.scale, rect.widthValue * this.scale, rect.heightValue * this.scale);
+      }
     }
 
     [global::System.Serializable]
@@ -1169,6 +1507,14 @@ namespace InkWindow
       internal ExpandRectFunc(double amount)
       {
         this.amount = amount;
+      }
+
+      /// <summary>
+      /// Grows the rect by amount on every side; a negative amount shrinks it.
+      /// </summary>
+      public override CaptureSurface.FRect Invoke(CaptureSurface.FRect rect)
+      {
+        return new CaptureSurface.FRect(rect.xValue - this.amount, rect.yValue - this.amount, rect.widthValue + this.amount * 2.0, rect.heightValue + this.amount * 2.0);
       }
     }
 
@@ -1226,7 +1572,7 @@ namespace InkWindow
         ViewModel.BrushMode mode = tupledArg.Item2;
         // The surface is visible only when b is true and the brush mode is image crop or region
         // screenshot.
-        this.captureSurfaceContainer.visible.OnNext(b && (mode.IsImageCrop || mode.IsScreenshotOfRegion));
+        this.captureSurfaceContainer.visible.OnNext(b && (mode.IsScreenshot || mode.IsScreenshotOfRegion));
         return null;
       }
     }
@@ -1319,7 +1665,7 @@ namespace InkWindow
       public override bool Invoke(ViewModel.BrushMode mode)
       {
         // This is true for image crop or region screenshot, and false for every other mode.
-        return !mode.IsImageCrop ? mode.IsScreenshotOfRegion : true;
+        return !mode.IsScreenshot ? mode.IsScreenshotOfRegion : true;
       }
 
       internal static readonly CaptureSurface.IsCaptureBrushMode Instance = new CaptureSurface.IsCaptureBrushMode();

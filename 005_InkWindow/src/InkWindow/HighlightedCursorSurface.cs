@@ -9,7 +9,7 @@ using PointSample = System.Tuple<CrossPlatformUI.Point, Microsoft.FSharp.Core.FS
 using MouseLocation = Microsoft.FSharp.Core.FSharpOption<System.Tuple<double, double>>;
 using RxObservable = FSharp.Control.Reactive.ObservableModule;
 using FsObservable = Microsoft.FSharp.Control.ObservableModule;
-using CommonUtils = MelriTraCommonUtils.Utils;
+using CommonUtils = EpicPenCommonUtils.Utils;
 
 namespace InkWindow
 {
@@ -58,6 +58,87 @@ namespace InkWindow
         }
 
         /// <summary>
+        /// A fresh outline for a cursor circle or a fading segment.
+        /// </summary>
+        private static CrossPlatformUI.StrokeProperties qq(Unit unitVar)
+        {
+            return CrossPlatformUI.createStrokeProperties();
+        }
+
+        /// <summary>
+        /// A circle drawn with the given outline, its top-left corner at position and its width and
+        /// height in size, animated through animate.
+        /// </summary>
+        private static CrossPlatformUI.Content<Keys, NativeBitmapImage> qx<Keys, NativeBitmapImage>(AnimationSubject animate, CrossPlatformUI.StrokeProperties stroke, BehaviorSubject<CrossPlatformUI.Point> position, BehaviorSubject<CrossPlatformUI.Point> size)
+        {
+            return CrossPlatformUI.Content<Keys, NativeBitmapImage>.NewContentShape(CrossPlatformUI.Shape.NewEllipse(stroke, new Tuple<BehaviorSubject<CrossPlatformUI.Point>, BehaviorSubject<CrossPlatformUI.Point>>(position, size)), animate);
+        }
+
+        /// <summary>
+        /// One straight segment of a fading stroke.
+        /// </summary>
+        private static CrossPlatformUI.Content<Keys, NativeBitmapImage> qw<Keys, NativeBitmapImage>(CrossPlatformUI.StrokeProperties stroke, BehaviorSubject<CrossPlatformUI.Point> startPoint, BehaviorSubject<CrossPlatformUI.Point> endPoint, AnimationSubject animate)
+        {
+            return CrossPlatformUI.Content<Keys, NativeBitmapImage>.NewContentShape(CrossPlatformUI.Shape.NewLine(stroke, new Tuple<BehaviorSubject<CrossPlatformUI.Point>, BehaviorSubject<CrossPlatformUI.Point>>(startPoint, endPoint)), animate);
+        }
+
+        /// <summary>
+        /// Installs a new, empty canvas for the laser pointer's fading trail on top of the surface,
+        /// and points the three refs at it; a canvas they pointed at before is left to its fade.
+        /// </summary>
+        private static void qp<Keys, NativeBitmapImage>(
+          BehaviorSubject<CrossPlatformUI.Content<Keys, NativeBitmapImage>[]> parentChildren
+        , FSharpRef<CrossPlatformUI.Container<Keys, NativeBitmapImage>> highlightedCursorFadingStrokeContainer
+        , FSharpRef<BehaviorSubject<CrossPlatformUI.Content<Keys, NativeBitmapImage>[]>> highlightedCursorFadingStrokeChildren
+        , FSharpRef<CrossPlatformUI.Content<Keys, NativeBitmapImage>> highlightedCursorFadingStrokeCanvas
+        , Unit unitVar)
+        {
+            var container = CrossPlatformUI.createNewContainer<Keys, NativeBitmapImage>();
+            container.name.OnNext(FSharpOption<string>.Some("highlightedCursorFadingStrokeContainer"));
+            container.background.OnNext(FSharpOption<CrossPlatformUI.Color>.Some(CrossPlatformUI.Colors.transparent));
+            container.hitTestVisible.OnNext(false);
+            var children = emptyChildren<Keys, NativeBitmapImage>();
+            var canvas = CrossPlatformUI.Content<Keys, NativeBitmapImage>.NewCanvas(container, children);
+            highlightedCursorFadingStrokeContainer.contents = container;
+            highlightedCursorFadingStrokeChildren.contents = children;
+            highlightedCursorFadingStrokeCanvas.contents = canvas;
+            CrossPlatformUI.addChild<Keys, NativeBitmapImage>(parentChildren, canvas);
+        }
+
+        /// <summary>
+        /// Centres the laser pointer's circle and its dot on the mouse. The dot is as wide as the
+        /// pointer's stroke.
+        /// </summary>
+        private static void qs<Keys, NativeBitmapImage>(
+          ViewModel.ToolsViewModel viewModel
+        , BehaviorSubject<bool> toolsTrackTheirOwnSize
+        , CrossPlatformUI.Container<Keys, NativeBitmapImage> cursorCircleContainer
+        , CrossPlatformUI.Container<Keys, NativeBitmapImage> dotContainer
+        , CrossPlatformUI.Container<Keys, NativeBitmapImage> dotContainerChild
+        , CrossPlatformUI.Container<Keys, NativeBitmapImage> dotContainerChildChild
+        , ViewModel.BrushMode brushMode
+        , CrossPlatformUI.Point currentSize
+        , ViewModel.PenSize penSize
+        , MouseLocation mouseLocation
+        , Unit unitVar)
+        {
+            var x = mouseLocation.Value.Item1;
+            var y = mouseLocation.Value.Item2;
+            cursorCircleContainer.horizontalAlignment.OnNext(CrossPlatformUI.HorizontalAlignment.Left);
+            cursorCircleContainer.verticalAlignment.OnNext(CrossPlatformUI.VerticalAlignment.Top);
+            cursorCircleContainer.margin.OnNext(new Tuple<double, double, double, double>(x - currentSize.X / 2d, y - currentSize.Y / 2d, 0d, 0d));
+            var dotSize = penSizeToThickness(viewModel, toolsTrackTheirOwnSize, brushMode, penSize);
+            dotContainer.horizontalAlignment.OnNext(CrossPlatformUI.HorizontalAlignment.Left);
+            dotContainer.verticalAlignment.OnNext(CrossPlatformUI.VerticalAlignment.Top);
+            dotContainer.margin.OnNext(new Tuple<double, double, double, double>(x - dotSize / 2d, y - dotSize / 2d, 0d, 0d));
+            foreach (var container in new[] { dotContainer, dotContainerChild, dotContainerChildChild })
+            {
+                container.width.OnNext(FSharpOption<double>.Some(dotSize));
+                container.height.OnNext(FSharpOption<double>.Some(dotSize));
+            }
+        }
+
+        /// <summary>
         /// The cursor is square with side (30 + 35 × thickness) × 0.2. For thickness 1 that is 13,
         /// and for thickness 0 it is 6.
         /// </summary>
@@ -86,7 +167,7 @@ namespace InkWindow
         /// </summary>
         internal static double penSizeToThickness(ViewModel.ToolsViewModel viewModel, BehaviorSubject<bool> toolsTrackTheirOwnSize, ViewModel.BrushMode brushMode, ViewModel.PenSize penSize)
         {
-            var penSize1 = brushMode.IsLaserPointer ? MelriTra.Core.penSizeToHighlightedCursorFloat.Invoke(penSize) : MelriTra.Core.penSizeToFloat2.Invoke((toolsTrackTheirOwnSize.Value ? brushMode.IsPenTool ? viewModel.PenSize.Value : brushMode.IsHighlighterTool ? viewModel.HighlighterSize.Value : penSize : penSize));
+            var penSize1 = brushMode.IsHighlightedCursor ? MelriTra.Core.penSizeToHighlightedCursorFloat.Invoke(penSize) : MelriTra.Core.penSizeToFloat2.Invoke((toolsTrackTheirOwnSize.Value ? brushMode.IsPencil ? viewModel.PenSize.Value : brushMode.IsHighlighter ? viewModel.HighlighterSize.Value : penSize : penSize));
             return penSize1;
         }
 
@@ -108,7 +189,7 @@ namespace InkWindow
             var selectedBrushMode = viewModel.BrushMode.Value;
             // The target list is chosen from the brush mode at creation time. A canvas stays in
             // that list even if the tool changes before it has faded.
-            var localParentChildren = selectedBrushMode.IsLaserPointer ? highlightedCursorFadingStrokeChildren.contents : selectedBrushMode.IsHighlighterTool ? highlighterToolFadingStrokeInkChildren : penToolFadingStrokeInkChildren;
+            var localParentChildren = selectedBrushMode.IsHighlightedCursor ? highlightedCursorFadingStrokeChildren.contents : selectedBrushMode.IsHighlighter ? highlighterToolFadingStrokeInkChildren : penToolFadingStrokeInkChildren;
             CrossPlatformUI.addChild<Keys, NativeBitmapImage>(localParentChildren, fadeCanvasContent);
             // Opacity stays at its current value for fadeDelay, then falls linearly to zero over
             // fadeTime. Completion disposes the canvas and removes it from the list it was added
@@ -139,13 +220,13 @@ namespace InkWindow
         {
             var brushMode = viewModel.BrushMode.Value;
             var fadingInkMode = viewModel.FadingInkMode.Value;
-            if (brushMode.IsLaserPointer) return Utils.fadingInkModeToHighlightedCursorTimeSpans(fadingInkMode);
-            if (brushMode.IsHighlighterTool) {
-                var matchValue = fadingInkMode.IsNoFade;
+            if (brushMode.IsHighlightedCursor) return Utils.fadingInkModeToHighlightedCursorTimeSpans(fadingInkMode);
+            if (brushMode.IsHighlighter) {
+                var matchValue = fadingInkMode.IsOff;
                 if (!matchValue) return Utils.fadingInkModeToTimeSpans(fadingInkMode);
             }
-            if (brushMode.IsPenTool) {
-                var matchValue1 = fadingInkMode.IsNoFade;
+            if (brushMode.IsPencil) {
+                var matchValue1 = fadingInkMode.IsOff;
                 if (matchValue1)
                     return null;
                 else 
@@ -161,14 +242,14 @@ namespace InkWindow
         internal static bool cursorShouldBeVisible(BehaviorSubject<bool> windowHasFocus, ViewModel.BrushMode brushMode, ViewModel.FadingInkMode fadingInkMode)
         {
             var focusState = windowHasFocus.Value;
-            if (brushMode.IsLaserPointer) {
+            if (brushMode.IsHighlightedCursor) {
                 return true;
             }
             else if (focusState == false) {
                 return false;
             }
             else {
-                return !(fadingInkMode.IsNoFade);
+                return !(fadingInkMode.IsOff);
             }
         }
 
@@ -390,8 +471,8 @@ namespace InkWindow
                 var mouseLocation = tupledArg.Item2.Item2.Item2;
                 // The cursor circle shows only for the laser pointer and only while the global
                 // mouse location is known.
-                cursorCircleContainer.visible.OnNext(brushMode.IsLaserPointer && mouseLocation != null);
-                if (brushMode.IsLaserPointer)
+                cursorCircleContainer.visible.OnNext(brushMode.IsHighlightedCursor && mouseLocation != null);
+                if (brushMode.IsHighlightedCursor)
                 {
                     // This is kept so the release handler can place the fade circle at the last
                     // known laser position.
@@ -434,7 +515,7 @@ namespace InkWindow
                 // Clearing the id on release ends the canvas-creation loop after its current
                 // sleep.
                 currentStrokeId.contents = null;
-                if (viewModel.BrushMode.Value.IsLaserPointer)
+                if (viewModel.BrushMode.Value.IsHighlightedCursor)
                 {
                     // The current canvas is captured before qp replaces the laser-pointer fading
                     // container. The fade-out completion then removes the old canvas, not the
@@ -552,7 +633,7 @@ namespace InkWindow
                 ellipseStroke.visible.OnNext(cursorShouldBeVisible(windowHasFocus, brushMode, fadingInkMode));
                 // The surface takes input only when the pen or highlighter draws fading ink. For
                 // other combinations, input passes through to what lies beneath.
-                parentContainer.hitTestVisible.OnNext(!fadingInkMode.IsNoFade && (brushMode.IsPenTool || brushMode.IsHighlighterTool));
+                parentContainer.hitTestVisible.OnNext(!fadingInkMode.IsOff && (brushMode.IsPencil || brushMode.IsHighlighter));
                 return null;
             }),
             RxObservable.combineLatest(viewModel.FadingInkMode, viewModel.BrushMode)));
@@ -566,7 +647,7 @@ namespace InkWindow
                 var mouseDown = tupledArg.Item2.Item2.Item2.Item1;
                 var penSize = tupledArg.Item2.Item2.Item2.Item2;
                 // The centre dot shows only while the laser pointer is pressed and on screen.
-                dotContainer.visible.OnNext(brushMode.IsLaserPointer && hasMouseLocation && mouseDown);
+                dotContainer.visible.OnNext(brushMode.IsHighlightedCursor && hasMouseLocation && mouseDown);
                 var thickness = penSizeToThickness(viewModel, toolsTrackTheirOwnSize, brushMode, penSize);
                 ellipseStroke.thickness.OnNext(thickness);
                 ellipseSize.OnNext(cursorSize(thickness));
@@ -617,7 +698,7 @@ namespace InkWindow
                         resetCursorAnimation(ellipseAnimate, currentSize);
                     }
                 }
-                var isLaserPointer = viewModel.BrushMode.Value.IsLaserPointer;
+                var isLaserPointer = viewModel.BrushMode.Value.IsHighlightedCursor;
                 var lastLocation = lastGlobalMouseLocation.contents;
                 var isVisibleNow = cursorShouldBeVisible(windowHasFocus, viewModel.BrushMode.Value, viewModel.FadingInkMode.Value);
                 // The fade circle appears only on release of the laser pointer at a known

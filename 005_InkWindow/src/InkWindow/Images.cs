@@ -5,7 +5,7 @@ using System.IO.Compression;
 using System.Linq;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
-using CrossPlatformUI;
+using static CrossPlatformUI;
 
 namespace InkWindow
 {
@@ -18,7 +18,7 @@ namespace InkWindow
         /// Loads icon images from a zip archive and returns them tinted in a given color.
         /// </summary>
         [Serializable]
-        public class ImageStore<NativeBitmapImage>
+        public class ImageLibrary<NativeBitmapImage>
         {
             internal FSharpFunc<Tuple<string, Stream>, NativeBitmapImage> imageFormatConverter;
             internal FSharpFunc<Color, FSharpFunc<BitmapImage<NativeBitmapImage>, BitmapImage<NativeBitmapImage>>> colorTintImage;
@@ -63,14 +63,12 @@ namespace InkWindow
             /// <summary>
             /// Creates an image from the named file, in normal and high resolution.
             /// </summary>
-            /// <param name="imageFormatConverter">Callback function for processing the image data.</param>
             /// <param name="fileName">The name of the file containing the image data.</param>
             /// <returns>A new image object that can be used (say) as a button background.</returns>
-            internal BitmapImage<object> getImageSource(FSharpFunc<Tuple<string, Stream>,
-                object> imageFormatConverter, string fileName) =>
-                new BitmapImage<object>(
-                    image: processImageData(this, imageFormatConverter, fileName, false),
-                    highResImage: processImageData(this, imageFormatConverter, fileName, true)
+            public BitmapImage<NativeBitmapImage> getImageSource(string fileName) =>
+                new BitmapImage<NativeBitmapImage>(
+                    image: processImageData(this, fileName, false),
+                    imageX2: processImageData(this, fileName, true)
                 );
 
             internal void loadAllImages(bool highRes)
@@ -85,7 +83,7 @@ namespace InkWindow
                         var highResEntry = imagesFile.Entries.FirstOrDefault(e => string.Equals(e.Name, highResName)) ?? o;
                         var img = new BitmapImage<NativeBitmapImage>(
                             image: processImageEntry(this, o),
-                            highResImage: processImageEntry(this, highResEntry));
+                            imageX2: processImageEntry(this, highResEntry));
                         return new Tuple<string, BitmapImage<NativeBitmapImage>>(
                             o.Name.Replace("@2x","").Replace(".png", ""), img);
                     };
@@ -133,10 +131,54 @@ namespace InkWindow
             /// </summary>
             internal void setRes(bool highRes)
             {
-                ImageStore<NativeBitmapImage> _this = this;
+                ImageLibrary<NativeBitmapImage> _this = this;
                 _this.highRes.contents = highRes;
                 _this.loadAllImages(_this.highRes.contents);
             }
+        }
+
+        /// <summary>
+        /// Reads one image of the archive through the platform's converter. The entry name is
+        /// handed on together with its stream.
+        /// </summary>
+        internal static NativeBitmapImage processImageEntry<NativeBitmapImage>(ImageLibrary<NativeBitmapImage> images, ZipArchiveEntry entry)
+        {
+            using (var stream = new MemoryStream())
+            {
+                using (var entryStream = entry.Open())
+                {
+                    entryStream.CopyTo(stream);
+                }
+                stream.Position = 0;
+                return images.imageFormatConverter.Invoke(new Tuple<string, Stream>(entry.Name, stream));
+            }
+        }
+
+        /// <summary>
+        /// Reads the named image of the archive, or its "@2x" version for high resolution when the
+        /// archive has one.
+        /// </summary>
+        internal static NativeBitmapImage processImageData<NativeBitmapImage>(ImageLibrary<NativeBitmapImage> images, string fileName, bool highRes)
+        {
+            var name = Path.GetFileNameWithoutExtension(fileName);
+            var entry = (highRes ? images.imagesFile.Entries.FirstOrDefault(e => string.Equals(e.Name, name + "@2x.png")) : null)
+                ?? images.imagesFile.Entries.First(e => string.Equals(e.Name, name + ".png"));
+            return processImageEntry(images, entry);
+        }
+
+        /// <summary>
+        /// Opens the icon archive for the platform's image type and tint function.
+        /// </summary>
+        public static ImageLibrary<NativeBitmapImage> loadImageLibrary<NativeBitmapImage>(Stream imagesZip, FSharpFunc<Tuple<string, Stream>, NativeBitmapImage> imageFormatConverter, FSharpFunc<Color, FSharpFunc<BitmapImage<NativeBitmapImage>, BitmapImage<NativeBitmapImage>>> colorTintImage, bool highRes)
+        {
+            return new ImageLibrary<NativeBitmapImage>
+            {
+                imageFormatConverter = imageFormatConverter,
+                colorTintImage = colorTintImage,
+                imagesFile = new ZipArchive(imagesZip, ZipArchiveMode.Read),
+                loadedImages = new FSharpRef<FSharpMap<string, BitmapImage<NativeBitmapImage>>>(MapModule.Empty<string, BitmapImage<NativeBitmapImage>>()),
+                highRes = new FSharpRef<bool>(highRes)
+            };
         }
     }
 }

@@ -1,6 +1,6 @@
 namespace InkWindow {
   [Microsoft.FSharp.Core.CompilationMappingAttribute(Microsoft.FSharp.Core.SourceConstructFlags.Module)]
-  public static class Initialise {
+  public static partial class Initialise {
     [System.Serializable]
     internal sealed class DisposeList : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Collections.FSharpList<System.IDisposable>, Microsoft.FSharp.Core.Unit> {
       [System.Diagnostics.DebuggerNonUserCode()]
@@ -577,7 +577,7 @@ namespace InkWindow {
         if (!undoInProgress.contents)
         {
           EpicPenCommonUtils.Utils.trace<string>("strokes were changed");
-          return this.newInkUndoState.Invoke(this.inkCanvasController.getStrokesFrom.Invoke(null));
+          return this.newInkUndoState.Invoke(this.inkCanvasController.getCurrentStrokes.Invoke(null));
         }
         else
         {
@@ -611,7 +611,7 @@ namespace InkWindow {
         // The flag must be set before loadStroke and cleared after it, or OnStrokesChanged would
         // push the restored strokes back as a fresh undo state and break the undo chain.
         undoInProgress.contents = true;
-        inkCanvasController.loadStroke.Invoke(curStrokes);
+        inkCanvasController.setCurrentStrokes.Invoke(curStrokes);
         undoInProgress.contents = false;
         // Text items are restored after the flag is cleared, so the restore goes through
         // newTextUndoState like any other text change.
@@ -805,14 +805,14 @@ namespace InkWindow {
         // A Some value means fading is on, and the two time spans are forwarded in their given
         // order.
         if (timeSpanOption != null) {
-          inkCanvasController.loadCurrentUniqueStrokeWithFade.Invoke(new System.Tuple<CrossPlatformUI.Point[], CrossPlatformUI.Color, double, bool, System.TimeSpan, System.TimeSpan>(
+          inkCanvasController.addFadingStroke.Invoke(new System.Tuple<CrossPlatformUI.Point[], CrossPlatformUI.Color, double, bool, System.TimeSpan, System.TimeSpan>(
             points, penCol, penWidth, isEraser, timeSpanOption.Value.Item1, timeSpanOption.Value.Item2));
         } else {
-          inkCanvasController.loadCurrentUniqueStroke.Invoke(new System.Tuple<CrossPlatformUI.Point[], CrossPlatformUI.Color, double, bool>(points, penCol, penWidth, isEraser));
+          inkCanvasController.addStroke.Invoke(new System.Tuple<CrossPlatformUI.Point[], CrossPlatformUI.Color, double, bool>(points, penCol, penWidth, isEraser));
         }
         // The undo state is recorded here directly, because drawing a shape does not rely on
         // OnStrokesChanged.
-        return this.newInkUndoState.Invoke(this.inkCanvasController.getStrokesFrom.Invoke(null));
+        return this.newInkUndoState.Invoke(this.inkCanvasController.getCurrentStrokes.Invoke(null));
       }
     }
 
@@ -1224,7 +1224,7 @@ namespace InkWindow {
         clearText.Invoke(null);
         // Same guard as in RestoreUndoState: clearing the strokes must not add an undo entry.
         undoInProgress.contents = true;
-        inkCanvasController.loadStroke.Invoke(new MelriTra.InkCanvas.Stroke[] { });
+        inkCanvasController.setCurrentStrokes.Invoke(new MelriTra.InkCanvas.Stroke[] { });
         undoInProgress.contents = false;
         return null;
       }

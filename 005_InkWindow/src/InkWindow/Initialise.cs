@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
-using EpicPen.InkCanvas;
-using EpicPen.InkWindow;
+using static MelriTra.InkCanvas;
+using static MelriTra.InkWindow;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Reflection;
@@ -30,6 +30,11 @@ namespace InkWindow
             );
         }
 
+        // the point at the given angle (radians) on the unit circle around (0,0)
+        internal static Point circlePointAt(double angle){
+            return ConvertAngle.Instance.Invoke(angle);
+        }
+
         // easy use of the useful reflection for union types
         internal static string getUnionCaseName<a>(a x){
             // typeof(a) is the static type argument, not the runtime type of x, so a must be the
@@ -45,7 +50,7 @@ namespace InkWindow
         /// </summary>
         internal static InkWindowInfo initialiseInkWindow<Keys, NativeBitmapImage>(
             LoadInkWindowParams<Keys, NativeBitmapImage> pars,
-            Images.LoadedImages<NativeBitmapImage> images,
+            Images.ImageLibrary<NativeBitmapImage> images,
             Content<Keys, NativeBitmapImage> windowContent,
             Container<Keys, NativeBitmapImage> windowContainer,
             Window<Keys> window,
@@ -103,10 +108,10 @@ namespace InkWindow
                     }
 
                     Color color;
-                    if (mode.IsNormalWhiteboard){
+                    if (mode.IsWhite){
                         color = Colors.white;
                     }
-                    else if (mode.IsInvertedWhiteboard){
+                    else if (mode.IsBlack){
                         color = Colors.black;
                     }
                     else{
@@ -142,11 +147,11 @@ namespace InkWindow
             // "rootGrid".
             addChildDeferred(defferedAddChilds, getChildren.Invoke("inkCanvasGrid"), contentStandard);
 
-            inkCanvasController.strokesChanged.Subscribe(_ => {
+            inkCanvasController.newUndoState.Subscribe(_ => {
                 // The flag suppresses recording while the canvas is being restored from an undo
                 // state. Without it, each undo or clear would push a new undo entry for itself.
                 if (!undoInProgress.contents){
-                    newInkUndoState.Invoke(inkCanvasController.extractStrokesFromCanvas.Invoke(null));
+                    newInkUndoState.Invoke(inkCanvasController.getCurrentStrokes.Invoke(null));
                 }
             });
 
@@ -160,7 +165,7 @@ namespace InkWindow
                     // would be recorded after all. If the call throws, the flag stays true and
                     // later strokes are not recorded.
                     undoInProgress.contents = true;
-                    inkCanvasController.internalConvertStrokesAndSetCanvas.Invoke(strokes);
+                    inkCanvasController.setCurrentStrokes.Invoke(strokes);
                     undoInProgress.contents = false;
 
                     // Text is restored after the ink and is never guarded by undoInProgress.
@@ -218,7 +223,7 @@ namespace InkWindow
                         var inTime = fadingInkModeTuple.Value.Item1;
                         var outTime = fadingInkModeTuple.Value.Item2;
 
-                        inkCanvasController.initialiseNewFadingStroke.Invoke(new Tuple<Point[], Color, double, bool, TimeSpan, TimeSpan>(
+                        inkCanvasController.addFadingStroke.Invoke(new Tuple<Point[], Color, double, bool, TimeSpan, TimeSpan>(
                             new []{bottomLeft, topRight},
                             color,
                             width,
@@ -226,7 +231,7 @@ namespace InkWindow
                             inTime,
                             outTime));
                     } else {
-                        inkCanvasController.createLineStroke.Invoke(new Tuple<Point[], Color, double, bool>(
+                        inkCanvasController.addStroke.Invoke(new Tuple<Point[], Color, double, bool>(
                             new []{bottomLeft, topRight},
                             color,
                             width,
@@ -250,7 +255,7 @@ namespace InkWindow
                         var inTime = fadingInkModeTuple.Value.Item1;
                         var outTime = fadingInkModeTuple.Value.Item2;
 
-                        inkCanvasController.initialiseNewFadingStroke.Invoke(new Tuple<Point[], Color, double, bool, TimeSpan, TimeSpan>(
+                        inkCanvasController.addFadingStroke.Invoke(new Tuple<Point[], Color, double, bool, TimeSpan, TimeSpan>(
                             points,
                             color,
                             width,
@@ -258,7 +263,7 @@ namespace InkWindow
                             inTime,
                             outTime));
                     } else {
-                        inkCanvasController.createLineStroke.Invoke(new Tuple<Point[], Color, double, bool>(
+                        inkCanvasController.addStroke.Invoke(new Tuple<Point[], Color, double, bool>(
                             points,
                             color,
                             width,
@@ -270,9 +275,8 @@ namespace InkWindow
                     var width2 = ellipse.Item2;
                     var topLeft = ellipse.Item1;
 
-                    // Scales the shared circle points by the box size and offsets them by topLeft.
-                    // This assumes circlePointAt returns points within the unit box. A 0 width or
-                    // height collapses the ellipse into a line.
+                    // Scales the shared unit-circle points by the two radii and moves them to the
+                    // centre, Item1. A 0 width or height collapses the ellipse into a line.
                     Point[] points = Array.ConvertAll(circlePoints, (circle) => new CrossPlatformUI.Point(
                                     circle.X * width2 + topLeft.X,
                                     circle.Y * height2 + topLeft.Y
@@ -282,7 +286,7 @@ namespace InkWindow
                         var inTime = fadingInkModeTuple.Value.Item1;
                         var outTime = fadingInkModeTuple.Value.Item2;
 
-                        inkCanvasController.initialiseNewFadingStroke.Invoke(new Tuple<Point[], Color, double, bool, TimeSpan, TimeSpan>(
+                        inkCanvasController.addFadingStroke.Invoke(new Tuple<Point[], Color, double, bool, TimeSpan, TimeSpan>(
                             points,
                             color,
                             width,
@@ -290,7 +294,7 @@ namespace InkWindow
                             inTime,
                             outTime));
                     } else {
-                        inkCanvasController.createLineStroke.Invoke(new Tuple<Point[], Color, double, bool>(
+                        inkCanvasController.addStroke.Invoke(new Tuple<Point[], Color, double, bool>(
                             points,
                             color,
                             width,
@@ -311,7 +315,7 @@ namespace InkWindow
                         var inTime = fadingInkModeTuple.Value.Item1;
                         var outTime = fadingInkModeTuple.Value.Item2;
 
-                        inkCanvasController.initialiseNewFadingStroke.Invoke(new Tuple<Point[], Color, double, bool, TimeSpan, TimeSpan>(
+                        inkCanvasController.addFadingStroke.Invoke(new Tuple<Point[], Color, double, bool, TimeSpan, TimeSpan>(
                             points,
                             color,
                             width,
@@ -319,7 +323,7 @@ namespace InkWindow
                             inTime,
                             outTime));
                     } else {
-                        inkCanvasController.createLineStroke.Invoke(new Tuple<Point[], Color, double, bool>(
+                        inkCanvasController.addStroke.Invoke(new Tuple<Point[], Color, double, bool>(
                             points,
                             color,
                             width,
@@ -329,10 +333,10 @@ namespace InkWindow
 
                 // Every finished shape records an undo state from the whole canvas, whether or not
                 // it fades.
-                return newInkUndoState.Invoke(inkCanvasController.extractStrokesFromCanvas.Invoke(null));
+                return newInkUndoState.Invoke(inkCanvasController.getCurrentStrokes.Invoke(null));
             });
 
-            var shapesContent = ShapesSurface.createShapesSurface(  
+            var shapesContent = ShapesSurface.createShapesSurface<Keys, NativeBitmapImage>(
                 pars.viewModel.BrushMode,
                 pars.viewModel.CurrentColor,
                 pars.viewModel,
@@ -385,7 +389,7 @@ namespace InkWindow
                 var flag = t.Item2;
 
                 // Returning to a cutout mode would reopen the capture, so Cursor is used instead.
-                var nextBrushMode = previousBrushMode.contents.IsCutout
+                var nextBrushMode = previousBrushMode.contents.IsScreenshot
                     ? ViewModel.BrushMode.Cursor
                     : previousBrushMode.contents;
                 pars.viewModel.BrushMode.OnNext(nextBrushMode);
@@ -479,7 +483,7 @@ namespace InkWindow
                     inkCanvasContainer.opacity.OnNext(1);
                     return null;
                 }),
-                pars.viewModel.BrushMode.Select(_arg4 => _arg4.IsCutout || _arg4.IsShortcutsKey)
+                pars.viewModel.BrushMode.Select(_arg4 => _arg4.IsScreenshot || _arg4.IsScreenshotOfRegion)
                     .DistinctUntilChanged()
                     .CombineLatest(pars.viewModel.InkVisible, (cutoutMode, isInkVisible) => Tuple.Create(cutoutMode, isInkVisible))));
 
@@ -517,13 +521,13 @@ namespace InkWindow
                 return null;
             });
             var extractStrokesFromCanvasFunc = FSharpFunc<Unit, IEnumerable<Stroke>>.FromConverter(
-                x => inkCanvasController.extractStrokesFromCanvas.Invoke(x).AsEnumerable());
+                x => inkCanvasController.getCurrentStrokes.Invoke(x).AsEnumerable());
             // Clears both text and ink. The undoInProgress guard means clearing adds no undo entry
             // here. lastScreen is not read.
             var clearFunc = FSharpFunc<bool, Unit>.FromConverter(lastScreen => {
                 clearText.Invoke(null);
                 undoInProgress.contents = true;
-                inkCanvasController.internalConvertStrokesAndSetCanvas.Invoke(Array.Empty<Stroke>());
+                inkCanvasController.setCurrentStrokes.Invoke(Array.Empty<Stroke>());
                 undoInProgress.contents = false;
                 return null;
             });
@@ -555,6 +559,101 @@ namespace InkWindow
                 pars.index,
                 pars.primary
             );
+            return inkWindowInfo;
+        }
+
+        /// <summary>
+        /// Builds one ink window for one screen: the window and its layout (the whiteboard, the
+        /// ink canvas grid, the grid every other surface goes into, and the border markers with
+        /// the screen's name that show until the window has loaded), the icon images, and the
+        /// undo plumbing. It then wires the surfaces with initialiseInkWindow, adds the queued
+        /// children in the order they were queued, and hands back the window's controls.
+        /// </summary>
+        public static InkWindowInfo loadInkWindowStandard<Keys, NativeBitmapImage>(LoadInkWindowParams<Keys, NativeBitmapImage> pars)
+        {
+            var dispList = new FSharpRef<FSharpList<IDisposable>>(FSharpList<IDisposable>.Empty);
+            FSharpFunc<IDisposable, Unit> addToDispList = new AddToDispList(dispList);
+
+            var window = new Window<Keys>(new Subject<Unit>(), new BehaviorSubject<TopMostMode>(TopMostMode.TopMost), new BehaviorSubject<bool>(false),
+                new BehaviorSubject<Tuple<Point, FSharpOption<string>>>(new Tuple<Point, FSharpOption<string>>(zeroPoint, null)),
+                new BehaviorSubject<double>(pars.screenInfo.bounds.x), new BehaviorSubject<double>(pars.screenInfo.bounds.y), new BehaviorSubject<bool>(false),
+                new BehaviorSubject<double>(1), new BehaviorSubject<double>(1), new BehaviorSubject<FSharpOption<Rectangle>>(null),
+                new Subject<Unit>(), new Subject<Unit>(), new Subject<FSharpFunc<Unit, Unit>>(), new BehaviorSubject<bool>(false), new BehaviorSubject<bool>(true),
+                new BehaviorSubject<FSharpOption<Tuple<double, double, double, double, string>>>(null), new Subject<Unit>(), new Subject<Unit>(), new Subject<Unit>(),
+                new BehaviorSubject<double>(1), new BehaviorSubject<string>(""), new BehaviorSubject<Style>(Style.Borderless), new Subject<Unit>(),
+                new Subject<Tuple<Keys[], Keys>>(), new Subject<Tuple<Keys[], Keys>>(), new BehaviorSubject<Tuple<Keys[], Keys[]>>(new Tuple<Keys[], Keys[]>(Array.Empty<Keys>(), Array.Empty<Keys>())),
+                new BehaviorSubject<FSharpFunc<Point, Point>>(FSharpFunc<Point, Point>.FromConverter(p => p)), new BehaviorSubject<FSharpFunc<Point, Point>>(FSharpFunc<Point, Point>.FromConverter(p => p)));
+            var uiScale = window.uiScale;
+
+            // Every named piece of the layout, found again through getContent.
+            var contents = new Dictionary<string, Content<Keys, NativeBitmapImage>>();
+            Func<string, Content<Keys, NativeBitmapImage>, Content<Keys, NativeBitmapImage>> named = (name, content) => {
+                getContentContainer(content).name.OnNext(FSharpOption<string>.Some(name));
+                contents[name] = content;
+                return content;
+            };
+            Func<string, Content<Keys, NativeBitmapImage>> newGrid = name =>
+                named(name, Content<Keys, NativeBitmapImage>.NewGrid(createNewContainer<Keys, NativeBitmapImage>(), new BehaviorSubject<Content<Keys, NativeBitmapImage>[]>(Array.Empty<Content<Keys, NativeBitmapImage>>())));
+            var getContent = FSharpFunc<string, Content<Keys, NativeBitmapImage>>.FromConverter(name => contents[name]);
+            var getContainer = FSharpFunc<string, Container<Keys, NativeBitmapImage>>.FromConverter(name => getContentContainer(contents[name]));
+            var getChildren = FSharpFunc<string, BehaviorSubject<Content<Keys, NativeBitmapImage>[]>>.FromConverter(name => ((Content<Keys, NativeBitmapImage>.Grid)contents[name]).Item2);
+            var getTextBlock = new GetTextBlock<Keys, NativeBitmapImage>(getContent);
+
+            var rootGrid = newGrid("rootGrid");
+            var whiteboard = newGrid("whiteboard");
+            var inkCanvasGrid = newGrid("inkCanvasGrid");
+            var borderMarkersGrid = newGrid("BorderMarkersGrid");
+            var borderMarker = Content<Keys, NativeBitmapImage>.NewBorder(createNewContainer<Keys, NativeBitmapImage>(),
+                new BehaviorSubject<Content<Keys, NativeBitmapImage>>(newGrid("BorderMarkersInnerGrid")),
+                new Border(new BehaviorSubject<Color>(pars.accentColor.Value), new BehaviorSubject<Tuple<double, double, double, double>>(new Tuple<double, double, double, double>(4, 4, 4, 4))));
+            var titleTextBlock = named("titleTextBlock", Content<Keys, NativeBitmapImage>.NewTextBlock(createNewContainer<Keys, NativeBitmapImage>(), createNewTextBlock()));
+            getContainer.Invoke("titleTextBlock").margin.OnNext(new Tuple<double, double, double, double>(16, 16, 0, 0));
+            getContainer.Invoke("titleTextBlock").horizontalAlignment.OnNext(HorizontalAlignment.Left);
+            getContainer.Invoke("titleTextBlock").verticalAlignment.OnNext(VerticalAlignment.Top);
+            addChild(getChildren.Invoke("BorderMarkersGrid"), borderMarker);
+            addChild(getChildren.Invoke("BorderMarkersGrid"), titleTextBlock);
+            getContainer.Invoke("BorderMarkersGrid").hitTestVisible.OnNext(false);
+            addChild(getChildren.Invoke("rootGrid"), whiteboard);
+            addChild(getChildren.Invoke("rootGrid"), inkCanvasGrid);
+
+            var windowContainer = createNewContainer<Keys, NativeBitmapImage>();
+            windowContainer.name.OnNext(FSharpOption<string>.Some("inkWindow"));
+            windowContainer.background.OnNext(FSharpOption<Color>.Some(Colors.transparent));
+            var windowContent = Content<Keys, NativeBitmapImage>.NewWindow(windowContainer, new BehaviorSubject<Content<Keys, NativeBitmapImage>>(rootGrid), window);
+
+            // The window covers its screen: the screen's pixels divided by its scale.
+            new ResizeWindow<Keys, NativeBitmapImage>(windowContainer, window).Invoke(
+                new Tuple<double, Tuple<double, double>>(pars.screenInfo.bounds.height, new Tuple<double, double>(pars.screenInfo.bounds.width, pars.screenInfo.scale)));
+
+            addToDispList.Invoke(EpicPenCommonUtils.Utils.robustSubscribe(
+                new OnWindowLoaded<Keys, NativeBitmapImage>(window, getContainer, uiScale, addToDispList, pars.screenInfo, getTextBlock),
+                windowContainer.loaded.Take(1)));
+            addToDispList.Invoke(pars.createInkWindowHook.Invoke(window));
+            var windowHasFocus = new BehaviorSubject<bool>(false);
+            addToDispList.Invoke(EpicPenCommonUtils.Utils.robustSubscribe(FSharpFunc<bool, Unit>.FromConverter(active => {
+                windowHasFocus.OnNext(active);
+                return null;
+            }), window.active));
+            addToDispList.Invoke(window.closed.Subscribe(_ => new DisposeWindow(dispList).Invoke(null)));
+
+            var images = Images.loadImageLibrary(
+                typeof(Initialise).Assembly.GetManifestResourceStream("InkWindow.images.zip"),
+                pars.imageFormatConverter, pars.colorTintImage, pars.screenInfo.scale > 1.0);
+
+            var undoInProgress = new FSharpRef<bool>(false);
+            var newInkUndoState = new NewInkUndoState(StrokeUndoState.Instance, pars.addNewUndoState);
+            var newTextUndoState = new Subject<TextItem[]>();
+            var defferedAddChilds = new FSharpRef<FSharpList<FSharpFunc<Unit, Unit>>>(FSharpList<FSharpFunc<Unit, Unit>>.Empty);
+
+            var inkWindowInfo = initialiseInkWindow(pars, images, windowContent, windowContainer, window, getContainer, getChildren,
+                addToDispList, uiScale, undoInProgress, newInkUndoState, newTextUndoState, windowHasFocus, defferedAddChilds, null);
+
+            // The queue holds the newest first; run in call order, the surfaces stack the way
+            // initialiseInkWindow queued them, with the border markers on top.
+            foreach (var addDeferredChild in ListModule.Reverse(defferedAddChilds.contents)) {
+                addDeferredChild.Invoke(null);
+            }
+            addChild(getChildren.Invoke("rootGrid"), borderMarkersGrid);
             return inkWindowInfo;
         }
     }

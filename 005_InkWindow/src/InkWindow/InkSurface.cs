@@ -3,15 +3,14 @@ using System.Linq;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using MelriTra;
-using EpicPen.InkWindow;
-using CrossPlatformUI;
+using static MelriTra.InkWindow;
+using static CrossPlatformUI;
 using EpicPenCommonUtils;
-using ViewModel;
+using static ViewModel;
 using Microsoft.FSharp.Core;
 using static EpicPenCommonUtils.Utils;
 using Microsoft.FSharp.Collections;
 using System.Reactive.Subjects;
-using System.Reactive;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
@@ -229,10 +228,11 @@ namespace InkWindow
 				FSharpFunc<Tuple<FadingInkMode, BrushMode>, Unit>.FromConverter(arg =>
 				{
 					var tupledArg = new Tuple<FadingInkMode, BrushMode>(arg.Item1, arg.Item2);
-					// The container takes pointer input only in fading-ink mode with the pen,
-					// highlighter or eraser chosen. In every other mode, including the pointer
-					// tool, hit testing is off, so clicks reach whatever lies beneath.
-					inkCanvasStandardContainer.hitTestVisible.OnNext((tupledArg.Item1.IsFadingInkMode) && (tupledArg.Item2.IsPen || tupledArg.Item2.IsHighlighter || tupledArg.Item2.IsEraser));
+					// The canvas takes pointer input only while ink does not fade (fading ink is
+					// drawn on the highlighted cursor surface above it) and the pen, highlighter
+					// or eraser is chosen. In every other mode, including the pointer tool, hit
+					// testing is off, so clicks reach whatever lies beneath.
+					inkCanvasStandardContainer.hitTestVisible.OnNext((tupledArg.Item1.IsOff) && (tupledArg.Item2.IsPencil || tupledArg.Item2.IsHighlighter || tupledArg.Item2.IsEraser));
 					return null;
 				}),
 				FSharp.Control.Reactive.ObservableModule.combineLatest<FadingInkMode, BrushMode>(toolsViewModel.FadingInkMode, toolsViewModel.BrushMode)
@@ -276,23 +276,23 @@ namespace InkWindow
 				{
 					// Each branch sets the cursor, the edit mode and the highlighter flag
 					// together, so a tool change never leaves one of them from the previous tool.
-					if (mode.IsPen)
+					if (mode.IsPencil)
 					{
-						inkCanvasStandard.SetCursor.Invoke(InkCursor.Pencil);
-						inkCanvasStandard.SetEditMode.Invoke(StandardInkCanvasEditMode.Ink);
+						inkCanvasStandard.SetCursor.Invoke(InkCursor.Pen);
+						inkCanvasStandard.SetEditMode.Invoke(StandardInkCanvasEditMode.Regular);
 						return inkCanvasStandard.SetHighlighter.Invoke(false);
 					}
 					else if (mode.IsHighlighter)
 					{
 						inkCanvasStandard.SetCursor.Invoke(InkCursor.Highlighter);
-						inkCanvasStandard.SetEditMode.Invoke(StandardInkCanvasEditMode.Ink);
+						inkCanvasStandard.SetEditMode.Invoke(StandardInkCanvasEditMode.Regular);
 						return inkCanvasStandard.SetHighlighter.Invoke(true);
 					}
 					else if (mode.IsEraser)
 					{
 						inkCanvasStandard.SetCursor.Invoke(InkCursor.Eraser);
 						// The eraser removes whole strokes it touches rather than parts of them.
-						inkCanvasStandard.SetEditMode.Invoke(StandardInkCanvasEditMode.EraseByStroke);
+						inkCanvasStandard.SetEditMode.Invoke(StandardInkCanvasEditMode.Eraser);
 						return inkCanvasStandard.SetHighlighter.Invoke(false);
 					}
 					else

@@ -15,7 +15,7 @@ namespace InkWindow
     using BrushMode = ViewModel.BrushMode;
     using FadingInkMode = ViewModel.FadingInkMode;
     using ToolsViewModel = ViewModel.ToolsViewModel;
-    using TextItem = EpicPen.InkWindow.TextItem;
+    using TextItem = MelriTra.InkWindow.TextItem;
 
     [CompilationMapping(SourceConstructFlags.Module)]
     public static partial class TextSurface
@@ -29,8 +29,27 @@ namespace InkWindow
         {
             get
             {
-                return c.hx.po;
+                return SizeToNumFunc.Instance;
             }
+        }
+
+        /// <summary>
+        /// A container for a text box, placed by its margin from the top-left corner.
+        /// </summary>
+        internal static Container<Keys, NativeBitmapImage> createNewContainerTB<Keys, NativeBitmapImage>()
+        {
+            Container<Keys, NativeBitmapImage> container = CrossPlatformUI.createNewContainer<Keys, NativeBitmapImage>();
+            container.horizontalAlignment.OnNext(HorizontalAlignment.Left);
+            container.verticalAlignment.OnNext(VerticalAlignment.Top);
+            return container;
+        }
+
+        /// <summary>
+        /// Shows or hides the text caret.
+        /// </summary>
+        internal static void setTextCaratVisible<Keys, NativeBitmapImage>(Container<Keys, NativeBitmapImage> carat, bool showCarat)
+        {
+            carat.visible.OnNext(showCarat);
         }
 
         /// <summary>
@@ -249,7 +268,7 @@ namespace InkWindow
         /// Builds the whole text layer. Returns the root grid, a clear function, and a getter for
         /// the current items.
         /// </summary>
-        public static Tuple<Content<Keys, NativeBitmapImage>, FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit>, FSharpFunc<Microsoft.FSharp.Core.Unit, IEnumerable<TextItem>>> createTextSurface<Keys, NativeBitmapImage>(IEnumerable<TextItem> initialTextItems, BehaviorSubject<BrushMode> brushMode, BehaviorSubject<FadingInkMode> fadingInkMode, BehaviorSubject<bool> windowHasFocus, ToolsViewModel viewModel, BehaviorSubject<bool> toolsTrackTheirOwnSize, BehaviorSubject<ViewModel.Color> penColor, IObservable<TextItem[]> newUndoState, FSharpFunc<TextItem[], Microsoft.FSharp.Core.Unit> addNewUndoState, IObservable<Point> eraseMousePos, Container<Keys, NativeBitmapImage> windowContainer, Images.lt<NativeBitmapImage> images, FSharpFunc<IDisposable, Microsoft.FSharp.Core.Unit> addToDispList, FSharpFunc<Tuple<EpicPenCommonUtils.TelemetryEventType, string, FSharpMap<string, object>>, unit> logger)
+        public static Tuple<Content<Keys, NativeBitmapImage>, FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit>, FSharpFunc<Microsoft.FSharp.Core.Unit, IEnumerable<TextItem>>> createTextSurface<Keys, NativeBitmapImage>(IEnumerable<TextItem> initialTextItems, BehaviorSubject<BrushMode> brushMode, BehaviorSubject<FadingInkMode> fadingInkMode, BehaviorSubject<bool> windowHasFocus, ToolsViewModel viewModel, BehaviorSubject<bool> toolsTrackTheirOwnSize, BehaviorSubject<ViewModel.Color> penColor, IObservable<TextItem[]> newUndoState, FSharpFunc<TextItem[], Microsoft.FSharp.Core.Unit> addNewUndoState, IObservable<Point> eraseMousePos, Container<Keys, NativeBitmapImage> windowContainer, Images.ImageLibrary<NativeBitmapImage> images, FSharpFunc<IDisposable, Microsoft.FSharp.Core.Unit> addToDispList, FSharpFunc<Tuple<EpicPenCommonUtils.TelemetryEventType, string, FSharpMap<string, object>>, unit> logger)
         {
             // Coordinates inside the live grid are offset by 400 px. The grid's margin is the
             // click point minus 400, and its children sit at 400. The grid is also 400 px larger
@@ -360,12 +379,12 @@ namespace InkWindow
             addToDispList.@Invoke(EpicPenCommonUtils.Utils.robustSubscribe<PenSize>(new ApplyPenSize<Keys, NativeBitmapImage>(penSizeDelayed, textBox, shadowTextBox, moveCircle, textBoxTag), penSize));
             BehaviorSubject<Content<Keys, NativeBitmapImage>[]> moveCircleChildren = new BehaviorSubject<Content<Keys, NativeBitmapImage>[]>(Array.Empty<Content<Keys, NativeBitmapImage>>());
             Container<Keys, NativeBitmapImage> moveCircleCircle = CrossPlatformUI.createNewContainer<Keys, NativeBitmapImage>();
-            CrossPlatformUI.EpicPenUIImplementationUtils.bindContainerSize<Keys, NativeBitmapImage>(moveCircle, moveCircleCircle);
+            EpicPenUIImplementationUtils.bindContainerSize<Keys, NativeBitmapImage>(moveCircle, moveCircleCircle);
             CrossPlatformUI.addChild<Keys, NativeBitmapImage>(moveCircleChildren, CrossPlatformUI.Content<Keys, NativeBitmapImage>.NewEllipse(moveCircleCircle));
             Container<Keys, NativeBitmapImage> crossContainer = CrossPlatformUI.createNewContainer<Keys, NativeBitmapImage>();
-            CrossPlatformUI.EpicPenUIImplementationUtils.bindContainerSize<Keys, NativeBitmapImage>(moveCircle, crossContainer);
+            EpicPenUIImplementationUtils.bindContainerSize<Keys, NativeBitmapImage>(moveCircle, crossContainer);
             ((SubjectBase<bool>)crossContainer.hitTestVisible).OnNext(false);
-            CrossPlatformUI.addChild<Keys, NativeBitmapImage>(moveCircleChildren, CrossPlatformUI.Content<Keys, NativeBitmapImage>.NewImage(crossContainer, new BehaviorSubject<FSharpOption<CrossPlatformUI.BitmapImage<NativeBitmapImage>>>(FSharpOption<CrossPlatformUI.BitmapImage<NativeBitmapImage>>.Some(images.rn(CrossPlatformUI.Colors.white, "cross")))));
+            CrossPlatformUI.addChild<Keys, NativeBitmapImage>(moveCircleChildren, CrossPlatformUI.Content<Keys, NativeBitmapImage>.NewImage(crossContainer, new BehaviorSubject<FSharpOption<CrossPlatformUI.BitmapImage<NativeBitmapImage>>>(FSharpOption<CrossPlatformUI.BitmapImage<NativeBitmapImage>>.Some(images.Image(CrossPlatformUI.Colors.white, "cross")))));
             addToDispList.@Invoke(EpicPenCommonUtils.Utils.robustSubscribe<ViewModel.Color>(new ApplyPenColor<Keys, NativeBitmapImage>(textBox, moveCircleCircle, textBoxTag), penColor));
             Container<Keys, NativeBitmapImage> caratGrid = CrossPlatformUI.createNewContainerAlt<Keys, NativeBitmapImage>();
             BehaviorSubject<Content<Keys, NativeBitmapImage>[]> caratGridChildren = new BehaviorSubject<Content<Keys, NativeBitmapImage>[]>(Array.Empty<Content<Keys, NativeBitmapImage>>());
@@ -383,7 +402,7 @@ namespace InkWindow
             // not overlap the text being edited.
             IObservable<bool> mouseOnPreviewOnly = FSharp.Control.Reactive.ObservableModule.map<Tuple<bool, bool>, bool>(TextSurface.MouseOnPreviewOnly.Instance, FSharp.Control.Reactive.ObservableModule.combineLatest<bool, bool>(mouseOnLiveGrid, mouseOnPreview));
             addToDispList.@Invoke(EpicPenCommonUtils.Utils.robustSubscribe<bool>(showCursorRect, FSharp.Control.Reactive.ObservableModule.map<Tuple<bool, bool>, bool>(cursorVisible, FSharp.Control.Reactive.ObservableModule.combineLatest<bool, bool>(FSharp.Control.Reactive.ObservableModule.map<BrushMode, bool>(new TextSurface.IsCursorBrushMode(BrushMode.Text), brushMode), mouseOnPreviewOnly))));
-            CrossPlatformUI.EpicPenUIImplementationUtils.bindContainerSize<Keys, NativeBitmapImage>(liveTextGrid, caratGrid);
+            EpicPenUIImplementationUtils.bindContainerSize<Keys, NativeBitmapImage>(liveTextGrid, caratGrid);
             CrossPlatformUI.addChild<Keys, NativeBitmapImage>(liveTextGridChildren, CrossPlatformUI.Content<Keys, NativeBitmapImage>.NewTextBox(tbContainer, textBox));
             CrossPlatformUI.addChild<Keys, NativeBitmapImage>(liveTextGridChildren, CrossPlatformUI.Content<Keys, NativeBitmapImage>.NewGrid(caratGrid, caratGridChildren));
             CrossPlatformUI.addChild<Keys, NativeBitmapImage>(liveTextGridChildren, CrossPlatformUI.Content<Keys, NativeBitmapImage>.NewGrid(moveCircle, moveCircleChildren));
@@ -426,8 +445,8 @@ namespace InkWindow
             FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit> clearSurface = new TextSurface.ClearSurface<Keys, NativeBitmapImage>(commitCanvasChildren, textItems);
             FSharpFunc<Microsoft.FSharp.Core.Unit, IEnumerable<TextItem>> getTextItems = new TextSurface.GetTextItems<Keys, NativeBitmapImage>(textItems);
             addToDispList.@Invoke(EpicPenCommonUtils.Utils.robustSubscribe<TextItem[]>(new RestoreUndoState<Keys, NativeBitmapImage>(commitCanvasChildren, textItems), newUndoState));
-            CrossPlatformUI.EpicPenUIImplementationUtils.bindContainerSize<Keys, NativeBitmapImage>(textSurfaceGrid, commitCanvasContainer);
-            CrossPlatformUI.EpicPenUIImplementationUtils.bindContainerSize<Keys, NativeBitmapImage>(textSurfaceGrid, previewCanvasContainer);
+            EpicPenUIImplementationUtils.bindContainerSize<Keys, NativeBitmapImage>(textSurfaceGrid, commitCanvasContainer);
+            EpicPenUIImplementationUtils.bindContainerSize<Keys, NativeBitmapImage>(textSurfaceGrid, previewCanvasContainer);
             // Child order: fading text, then committed text, then the preview, which holds the
             // live box, caret and cursor.
             CrossPlatformUI.addChild<Keys, NativeBitmapImage>(textSurfaceChildren, CrossPlatformUI.Content<Keys, NativeBitmapImage>.NewGrid(fadingCanvasContainer, fadingCanvasChildren));
@@ -776,7 +795,7 @@ namespace InkWindow
             {
                 Microsoft.FSharp.Core.PrintfFormat<FSharpFunc<bool, string>, Microsoft.FSharp.Core.Unit, string, string> format = new Microsoft.FSharp.Core.PrintfFormat<FSharpFunc<bool, string>, Microsoft.FSharp.Core.Unit, string, string, bool>("TextSurface.setTextCaratVisible %b");
                 string message = PrintfModule.PrintFormatToStringThen<FSharpFunc<bool, string>>(format).Invoke(showCarat);
-                TextSurface.of<Keys, NativeBitmapImage>(this.carat, showCarat);
+                TextSurface.setTextCaratVisible<Keys, NativeBitmapImage>(this.carat, showCarat);
                 return null;
             }
         }
@@ -2114,6 +2133,22 @@ namespace InkWindow
             {
                 this.commitCanvasChildren = commitCanvasChildren;
                 this.textItems = textItems;
+            }
+
+            /// <summary>
+            /// Replaces the committed text with the given items, as undo or redo left them. No
+            /// undo state is recorded for it.
+            /// </summary>
+            public override Microsoft.FSharp.Core.Unit Invoke(TextItem[] items)
+            {
+                ((SubjectBase<Content<Keys, NativeBitmapImage>[]>)this.commitCanvasChildren).OnNext(Array.Empty<Content<Keys, NativeBitmapImage>>());
+                this.textItems.contents = FSharpList<Tuple<TextItem, Content<Keys, NativeBitmapImage>>>.Empty;
+                AddInitialTextItem<Keys, NativeBitmapImage> addItem = new AddInitialTextItem<Keys, NativeBitmapImage>(this.commitCanvasChildren, this.textItems);
+                foreach (TextItem item in items)
+                {
+                    addItem.Invoke(item);
+                }
+                return null;
             }
         }
     }

@@ -3,10 +3,10 @@ using System.Reactive.Subjects;
 using System.Threading.Tasks;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
-using CrossPlatformUI;
+using static CrossPlatformUI;
 using EpicPenCommonUtils;
-using UIStrings;
-using ViewModel;
+using static UIStrings;
+using static ViewModel;
 
 namespace InkWindow
 {
@@ -15,7 +15,7 @@ namespace InkWindow
     /// when the toolbar is hidden. Every update is pushed into the containers' observable
     /// properties.
     /// </summary>
-    public static class ToolTipSurface
+    public static partial class ToolTipSurface
     {
         //// Helpers --------------------------------------------------------
 
@@ -103,7 +103,7 @@ namespace InkWindow
         {
             BrushMode brushMode = tupledArg.Item1;
             Func<FSharpList<Tuple<Lang, string>>, string> getStr = tupledArg.Item2;
-            Utils.trace(string.Format("{0} tooltip.setstring {1} {2}", DateTime.UtcNow.ToString("o"), brushMode.ToString(), window.title.Value));
+            EpicPenCommonUtils.Utils.trace(string.Format("{0} tooltip.setstring {1} {2}", DateTime.UtcNow.ToString("o"), brushMode.ToString(), window.title.Value));
             FSharpOption<FSharpList<Tuple<Lang, string>>> strList;
             if (brushMode.IsLine)
                 strList = FSharpOption<FSharpList<Tuple<Lang, string>>>.Some(Strings.shapesurface_holdshiftline);
@@ -143,7 +143,7 @@ namespace InkWindow
                 return FSharpOption<FSharpList<Tuple<Lang, string>>>.Some(Strings.tooltips_rectangle);
             if (brushMode.IsArrow)
                 return FSharpOption<FSharpList<Tuple<Lang, string>>>.Some(Strings.tooltips_arrow);
-            if (brushMode.IsPen)
+            if (brushMode.IsPencil)
                 return FSharpOption<FSharpList<Tuple<Lang, string>>>.Some(Strings.tooltips_pen);
             if (brushMode.IsEraser)
                 return FSharpOption<FSharpList<Tuple<Lang, string>>>.Some(Strings.tooltips_eraser);
@@ -227,7 +227,7 @@ namespace InkWindow
             FSharpRef<Guid> animStartToken,
             FSharpRef<bool> toolTipVisible)
         {
-            Utils.trace(string.Format("Begin animation noToolbarToolTip {0}", DateTime.UtcNow.ToString("o")));
+            EpicPenCommonUtils.Utils.trace(string.Format("Begin animation noToolbarToolTip {0}", DateTime.UtcNow.ToString("o")));
             // A fresh token on every call makes any earlier pending fade-out a no-op. Repeated
             // calls therefore extend the display time instead of stacking fades.
             animStartToken.Value = Guid.NewGuid();
@@ -368,7 +368,7 @@ namespace InkWindow
                 }
             }
             // Logged for every brush, including modes that show no hint.
-            Utils.trace(string.Format("{0} fadeInAndOut() {1} {2} {3}", DateTime.UtcNow.ToString("o"), brush.ToString(), formatBool(isActive), window.title.Value));
+            EpicPenCommonUtils.Utils.trace(string.Format("{0} fadeInAndOut() {1} {2} {3}", DateTime.UtcNow.ToString("o"), brush.ToString(), formatBool(isActive), window.title.Value));
         }
     }
 }

@@ -3,9 +3,9 @@ using System.Reactive.Subjects;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
-using CrossPlatformUI;
-using ViewModel;
-using UIStrings;
+using static CrossPlatformUI;
+using static ViewModel;
+using static UIStrings;
 
 namespace InkWindow {
   public static partial class ToolTipSurface {
@@ -41,12 +41,181 @@ namespace InkWindow {
     }
 
     /// <summary>
+    /// A layout of named pieces: each piece can be found again by its name.
+    /// </summary>
+    private sealed class NamedLayout<Key, NativeBitmapImage> {
+      internal readonly System.Collections.Generic.Dictionary<string, Content<Key, NativeBitmapImage>> contents = new System.Collections.Generic.Dictionary<string, Content<Key, NativeBitmapImage>>();
+
+      internal Content<Key, NativeBitmapImage> add(string name, Content<Key, NativeBitmapImage> content) {
+        getContentContainer(content).name.OnNext(FSharpOption<string>.Some(name));
+        contents[name] = content;
+        return content;
+      }
+
+      internal Content<Key, NativeBitmapImage> grid(string name, params Content<Key, NativeBitmapImage>[] children) =>
+        add(name, Content<Key, NativeBitmapImage>.NewGrid(createNewContainer<Key, NativeBitmapImage>(), new BehaviorSubject<Content<Key, NativeBitmapImage>[]>(children)));
+
+      internal Content<Key, NativeBitmapImage> textBlock(string name, double fontSize) {
+        var textBlock = createNewTextBlock();
+        textBlock.fontSize.OnNext(fontSize);
+        textBlock.color.OnNext(Colors.white);
+        var content = add(name, Content<Key, NativeBitmapImage>.NewTextBlock(createNewContainer<Key, NativeBitmapImage>(), textBlock));
+        getContentContainer(content).horizontalAlignment.OnNext(HorizontalAlignment.Left);
+        return content;
+      }
+
+      internal Content<Key, NativeBitmapImage> border(string name, CrossPlatformUI.Color color, double thickness, Content<Key, NativeBitmapImage> child) =>
+        add(name, Content<Key, NativeBitmapImage>.NewBorder(createNewContainer<Key, NativeBitmapImage>(), new BehaviorSubject<Content<Key, NativeBitmapImage>>(child),
+          new Border(new BehaviorSubject<CrossPlatformUI.Color>(color), new BehaviorSubject<Tuple<double, double, double, double>>(new Tuple<double, double, double, double>(thickness, thickness, thickness, thickness)))));
+
+      internal FSharpFunc<string, Content<Key, NativeBitmapImage>> getContent => FSharpFunc<string, Content<Key, NativeBitmapImage>>.FromConverter(name => contents[name]);
+
+      internal FSharpFunc<string, Container<Key, NativeBitmapImage>> getContainer => FSharpFunc<string, Container<Key, NativeBitmapImage>>.FromConverter(name => getContentContainer(contents[name]));
+    }
+
+    private static IObservable<Tuple<double, double>> expectedSize<Key, NativeBitmapImage>(NamedLayout<Key, NativeBitmapImage> layout, string name) =>
+      getTextBlock<Key, NativeBitmapImage>(layout.getContent.Invoke, name).expectedSize;
+
+    /// <summary>
+    /// The ink window's hints: the "hold Shift" hint shown in the middle of the screen the first
+    /// times a shape tool is chosen; the corner panel naming the current tool with "press Esc to
+    /// exit", shown for a few seconds after the tool changes while tool tips are on and the
+    /// toolbar is hidden; and the screen's number, shown while monitors are being identified.
+    /// </summary>
+    public static Content<Key, NativeBitmapImage> createToolTipSurfaceStandard<Key, NativeBitmapImage>(
+      ToolsViewModel toolsViewModel,
+      BehaviorSubject<bool> lineToolWasShown,
+      BehaviorSubject<bool> ellipseToolWasShown,
+      BehaviorSubject<bool> rectangleToolWasShown,
+      BehaviorSubject<bool> arrowToolWasShown,
+      BehaviorSubject<bool> showTooltipForBrushMode,
+      BehaviorSubject<BrushMode> brushMode,
+      BehaviorSubject<Lang> lang,
+      BehaviorSubject<double> uiScale,
+      FSharpFunc<IDisposable, Unit> addToDispList,
+      Window<Key> window,
+      Container<Key, NativeBitmapImage> windowContainer,
+      OSType osType,
+      IObservable<bool> showMonitorId,
+      int index) {
+      var langMap = UIUtils.langMap(lang);
+      var brushModeChanges = FSharp.Control.Reactive.ObservableModule.distinctUntilChanged(brushMode);
+      var hintBackground = new CrossPlatformUI.Color(0xCC, 0x20, 0x20, 0x20);
+
+      // The "hold Shift" hint: the text around the key, and the key's name in a frame.
+      var toolTip = new NamedLayout<Key, NativeBitmapImage>();
+      var toolTipContent = toolTip.grid("toolTip",
+        toolTip.border("toolTipBorder", hintBackground, 0.0,
+          toolTip.grid("toolTipInnerGrid",
+            toolTip.textBlock("preShiftTextBlock", 16.0),
+            toolTip.border("shiftBorder", Colors.white, 1.0, toolTip.grid("shiftBorderInnerGrid")),
+            toolTip.textBlock("shiftTextBlock", 16.0),
+            toolTip.textBlock("postShiftTextBlock", 16.0))));
+      var toolTipContainer = getContentContainer(toolTipContent);
+      toolTipContainer.height.OnNext(FSharpOption<double>.Some(48.0));
+      toolTipContainer.horizontalAlignment.OnNext(HorizontalAlignment.Left);
+      toolTipContainer.verticalAlignment.OnNext(VerticalAlignment.Top);
+      toolTipContainer.opacity.OnNext(0.0);
+      toolTipContainer.background.OnNext(FSharpOption<CrossPlatformUI.Color>.Some(hintBackground));
+      toolTip.getContainer.Invoke("shiftBorder").height.OnNext(FSharpOption<double>.Some(32.0));
+      toolTip.getContainer.Invoke("shiftBorder").horizontalAlignment.OnNext(HorizontalAlignment.Left);
+      var fadeOutAnimToken = new FSharpRef<Guid>(Guid.Empty);
+      var fadeInOutAnimInProgress = new FSharpRef<bool>(false);
+      addToDispList.Invoke(EpicPenCommonUtils.Utils.subscribeOnThread(
+        new ShowToolWithShiftHintText<Key, NativeBitmapImage>(toolsViewModel, lineToolWasShown, ellipseToolWasShown, rectangleToolWasShown, arrowToolWasShown, window, toolTipContainer, fadeOutAnimToken, fadeInOutAnimInProgress),
+        FSharp.Control.Reactive.ObservableModule.combineLatest(showTooltipForBrushMode, brushModeChanges)));
+      addToDispList.Invoke(EpicPenCommonUtils.Utils.subscribeOnThread(
+        new SetShiftHintText<Key, NativeBitmapImage>(window, toolTip.getContent),
+        FSharp.Control.Reactive.ObservableModule.combineLatest(brushMode, langMap)));
+      addToDispList.Invoke(EpicPenCommonUtils.Utils.subscribeOnThread(
+        new LayoutToolTip<Key, NativeBitmapImage>(toolTip.getContainer, toolTipContainer),
+        FSharp.Control.Reactive.ObservableModule.combineLatest(windowContainer.height,
+          FSharp.Control.Reactive.ObservableModule.combineLatest(windowContainer.width,
+            FSharp.Control.Reactive.ObservableModule.combineLatest(expectedSize(toolTip, "postShiftTextBlock"),
+              FSharp.Control.Reactive.ObservableModule.combineLatest(expectedSize(toolTip, "shiftTextBlock"), expectedSize(toolTip, "preShiftTextBlock")))))));
+
+      // The corner panel: the tool's name over "press Esc to exit".
+      var noToolbarToolTip = new NamedLayout<Key, NativeBitmapImage>();
+      var noToolbarToolTipContent = noToolbarToolTip.grid("noToolbarToolTip",
+        noToolbarToolTip.grid("toolTipInnerGrid",
+          noToolbarToolTip.border("toolTipInnerBorder", hintBackground, 0.0, noToolbarToolTip.grid("toolTipInnerBorderGrid")),
+          noToolbarToolTip.textBlock("brushModeTextBlock", 20.0),
+          noToolbarToolTip.textBlock("pressEscTextBlock", 12.0)));
+      var noToolbarToolTipContainer = getContentContainer(noToolbarToolTipContent);
+      noToolbarToolTipContainer.height.OnNext(FSharpOption<double>.Some(72.0));
+      noToolbarToolTipContainer.width.OnNext(FSharpOption<double>.Some(0.0));
+      noToolbarToolTipContainer.horizontalAlignment.OnNext(HorizontalAlignment.Left);
+      noToolbarToolTipContainer.verticalAlignment.OnNext(VerticalAlignment.Top);
+      noToolbarToolTipContainer.opacity.OnNext(0.0);
+      noToolbarToolTipContainer.visible.OnNext(false);
+      noToolbarToolTip.getContainer.Invoke("toolTipInnerGrid").horizontalAlignment.OnNext(HorizontalAlignment.Left);
+      noToolbarToolTip.getContainer.Invoke("toolTipInnerBorder").margin.OnNext(new Tuple<double, double, double, double>(16.0, 0.0, 0.0, 24.0));
+      noToolbarToolTip.getContainer.Invoke("toolTipInnerBorder").horizontalAlignment.OnNext(HorizontalAlignment.Left);
+      noToolbarToolTip.getContainer.Invoke("brushModeTextBlock").margin.OnNext(new Tuple<double, double, double, double>(16.0, 0.0, 0.0, 24.0));
+      noToolbarToolTip.getContainer.Invoke("pressEscTextBlock").margin.OnNext(new Tuple<double, double, double, double>(0.0, 48.0, 0.0, 0.0));
+      getTextBlock<Key, NativeBitmapImage>(noToolbarToolTip.getContent.Invoke, "brushModeTextBlock").textAlignment.OnNext(TextAlignment.Centre);
+      getTextBlock<Key, NativeBitmapImage>(noToolbarToolTip.getContent.Invoke, "pressEscTextBlock").textAlignment.OnNext(TextAlignment.Centre);
+      var animStartToken = new FSharpRef<Guid>(Guid.Empty);
+      var toolTipVisible = new FSharpRef<bool>(false);
+      addToDispList.Invoke(EpicPenCommonUtils.Utils.subscribeOnThread(
+        new UpdateNoToolbarToolTipVisibility<Key, NativeBitmapImage>(toolsViewModel, noToolbarToolTipContainer),
+        FSharp.Control.Reactive.ObservableModule.combineLatest(showTooltipForBrushMode,
+          FSharp.Control.Reactive.ObservableModule.combineLatest(brushMode,
+            FSharp.Control.Reactive.ObservableModule.combineLatest(window.active, toolsViewModel.Visible)))));
+      addToDispList.Invoke(EpicPenCommonUtils.Utils.subscribeOnThread(
+        new ShowNoToolbarToolTip<Key, NativeBitmapImage>(window, windowContainer, noToolbarToolTipContainer, animStartToken, toolTipVisible),
+        FSharp.Control.Reactive.ObservableModule.combineLatest(showTooltipForBrushMode, brushModeChanges)));
+      addToDispList.Invoke(EpicPenCommonUtils.Utils.subscribeOnThread(
+        new SetBrushModeText<Key, NativeBitmapImage>(noToolbarToolTip.getContent),
+        FSharp.Control.Reactive.ObservableModule.combineLatest(brushMode, langMap)));
+      addToDispList.Invoke(EpicPenCommonUtils.Utils.subscribeOnThread(
+        new SetPressEscText<Key, NativeBitmapImage>(noToolbarToolTip.getContent), langMap));
+      addToDispList.Invoke(EpicPenCommonUtils.Utils.subscribeOnThread(
+        new OnMeasuredContent<Key, NativeBitmapImage>(noToolbarToolTip.getContent, noToolbarToolTip.getContainer, noToolbarToolTipContainer),
+        FSharp.Control.Reactive.ObservableModule.combineLatest(getTextBlock<Key, NativeBitmapImage>(noToolbarToolTip.getContent.Invoke, "brushModeTextBlock").fontSize,
+          FSharp.Control.Reactive.ObservableModule.combineLatest(getTextBlock<Key, NativeBitmapImage>(noToolbarToolTip.getContent.Invoke, "pressEscTextBlock").fontSize,
+            FSharp.Control.Reactive.ObservableModule.combineLatest(expectedSize(noToolbarToolTip, "brushModeTextBlock"), expectedSize(noToolbarToolTip, "pressEscTextBlock"))))));
+      addToDispList.Invoke(EpicPenCommonUtils.Utils.subscribeOnThread(
+        new PositionNoToolbarToolTip<Key, NativeBitmapImage>(noToolbarToolTipContainer),
+        FSharp.Control.Reactive.ObservableModule.filter(FSharpFunc<FSharpOption<double>, bool>.FromConverter(height => height != null), windowContainer.height)));
+
+      // The screen's number, large in the middle of the screen.
+      var monitorIdTextBlock = createNewTextBlock();
+      monitorIdTextBlock.text.OnNext((index + 1).ToString());
+      monitorIdTextBlock.fontSize.OnNext(160.0);
+      monitorIdTextBlock.fontWeight.OnNext(FontWeight.Bold);
+      monitorIdTextBlock.color.OnNext(Colors.white);
+      monitorIdTextBlock.textAlignment.OnNext(TextAlignment.Centre);
+      var monitorIdContainer = createNewContainer<Key, NativeBitmapImage>();
+      monitorIdContainer.name.OnNext(FSharpOption<string>.Some("monitorId"));
+      monitorIdContainer.visible.OnNext(false);
+      monitorIdContainer.background.OnNext(FSharpOption<CrossPlatformUI.Color>.Some(hintBackground));
+      monitorIdContainer.width.OnNext(FSharpOption<double>.Some(240.0));
+      monitorIdContainer.height.OnNext(FSharpOption<double>.Some(240.0));
+      addToDispList.Invoke(EpicPenCommonUtils.Utils.subscribeOnThread(
+        FSharpFunc<bool, Unit>.FromConverter(show => {
+          monitorIdContainer.visible.OnNext(show);
+          return null;
+        }), showMonitorId));
+
+      var surfaceContainer = createNewContainer<Key, NativeBitmapImage>();
+      surfaceContainer.name.OnNext(FSharpOption<string>.Some("toolTipSurface"));
+      // The hints never take the mouse, so drawing goes on underneath them.
+      surfaceContainer.hitTestVisible.OnNext(false);
+      return Content<Key, NativeBitmapImage>.NewGrid(surfaceContainer, new BehaviorSubject<Content<Key, NativeBitmapImage>[]>(new[] {
+        toolTipContent,
+        noToolbarToolTipContent,
+        Content<Key, NativeBitmapImage>.NewTextBlock(monitorIdContainer, monitorIdTextBlock)
+      }));
+    }
+
+    /// <summary>
     /// Maps a brush mode to the localized name shown in the corner panel. Modes not listed give
     /// None, which both hides the panel and leaves its text empty.
     /// </summary>
     internal static FSharpOption<FSharpList<Tuple<Lang, string>>> getBrushModeToolTip(BrushMode mode) {
       switch (mode.Tag) {
-        case BrushMode.Tags.Pen:
+        case BrushMode.Tags.Pencil:
           return FSharpOption<FSharpList<Tuple<Lang, string>>>.Some(Strings.tooltips_pen);
         case BrushMode.Tags.Highlighter:
           return FSharpOption<FSharpList<Tuple<Lang, string>>>.Some(Strings.tooltips_highlighter);
@@ -513,9 +682,9 @@ namespace InkWindow {
           string preShiftText = parts[0];
           string shiftText = parts[1];
           string postShiftText = parts[2];
-          toolTipContent<Key, NativeBitmapImage>(toolTipGetContent, "preShiftTextBlock").text.OnNext(preShiftText);
-          toolTipContent<Key, NativeBitmapImage>(toolTipGetContent, "shiftTextBlock").text.OnNext(shiftText);
-          toolTipContent<Key, NativeBitmapImage>(toolTipGetContent, "postShiftTextBlock").text.OnNext(postShiftText);
+          getTextBlock<Key, NativeBitmapImage>(toolTipGetContent.Invoke, "preShiftTextBlock").text.OnNext(preShiftText);
+          getTextBlock<Key, NativeBitmapImage>(toolTipGetContent.Invoke, "shiftTextBlock").text.OnNext(shiftText);
+          getTextBlock<Key, NativeBitmapImage>(toolTipGetContent.Invoke, "postShiftTextBlock").text.OnNext(postShiftText);
           return null;
         }
         return null;
@@ -539,7 +708,7 @@ namespace InkWindow {
         var getStr = tupledArg.Item2;
         var toolTip = getBrushModeToolTip(mode);
         string first = toolTip == null ? "" : getStr.Invoke(toolTip.Value);
-        noToolbarToolTipContent<Key, NativeBitmapImage>(noToolbarToolTipGetContent, "brushModeTextBlock").text.OnNext(first);
+        getTextBlock<Key, NativeBitmapImage>(noToolbarToolTipGetContent.Invoke, "brushModeTextBlock").text.OnNext(first);
         return null;
       }
     }
@@ -757,7 +926,7 @@ namespace InkWindow {
       }
 
       public override Unit Invoke(FSharpFunc<FSharpList<Tuple<Lang, string>>, string> getStr) {
-        noToolbarToolTipContent<Key, NativeBitmapImage>(noToolbarToolTipGetContent, "pressEscTextBlock").text.OnNext(getStr.Invoke(Strings.pressesctoexit));
+        getTextBlock<Key, NativeBitmapImage>(noToolbarToolTipGetContent.Invoke, "pressEscTextBlock").text.OnNext(getStr.Invoke(Strings.pressesctoexit));
         return null;
       }
     }

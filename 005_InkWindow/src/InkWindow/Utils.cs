@@ -1,6 +1,6 @@
 using System;
 using Microsoft.FSharp.Core;
-using ViewModel;
+using static ViewModel;
 
 namespace InkWindow
 {
@@ -12,7 +12,7 @@ namespace InkWindow
         /// </summary>
         public static FSharpOption<Tuple<TimeSpan, TimeSpan>> fadingInkModeToTimeSpans(FadingInkMode _arg1)
         {
-            if (_arg1.IsSlow)
+            if (_arg1.IsShort)
             {
                 return FSharpOption<Tuple<TimeSpan, TimeSpan>>.Some(new Tuple<TimeSpan, TimeSpan>(TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(0.8)));
             }
@@ -20,11 +20,11 @@ namespace InkWindow
             {
                 return FSharpOption<Tuple<TimeSpan, TimeSpan>>.Some(new Tuple<TimeSpan, TimeSpan>(TimeSpan.FromSeconds(2), TimeSpan.FromSeconds(1)));
             }
-            else if (_arg1.IsMedium2)
+            else if (_arg1.IsLong)
             {
                 return FSharpOption<Tuple<TimeSpan, TimeSpan>>.Some(new Tuple<TimeSpan, TimeSpan>(TimeSpan.FromSeconds(5), TimeSpan.FromSeconds(1.5)));
             }
-            else if (_arg1.IsFast)
+            else if (_arg1.IsVeryLong)
             {
                 return FSharpOption<Tuple<TimeSpan, TimeSpan>>.Some(new Tuple<TimeSpan, TimeSpan>(TimeSpan.FromSeconds(10), TimeSpan.FromSeconds(2)));
             }

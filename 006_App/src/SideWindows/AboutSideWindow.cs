@@ -6,11 +6,11 @@ using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 using System.Linq.Expressions;
 using System.Reactive.Subjects;
-using FSharp.Control.Reactive;
 using App.Settings;
 using static CrossPlatformUI;
 using static EpicPenCommonUtils.Utils;
 using static UIUtils;
+using ObservableModule = FSharp.Control.Reactive.ObservableModule;
 
 namespace SideWindows
 {
@@ -80,6 +80,68 @@ namespace SideWindows
             this.aboutWindow = aboutWindow;
             this.images = images;
             this.dispList = dispList;
+        }
+
+        /// <summary>
+        /// Builds the panel (header, logo, version and licence text, privacy link and four social
+        /// buttons), loads its images and subscribes its closures.
+        /// </summary>
+        public AboutSideWindow(CreateAboutSideWindowParam<NativeBitmapImage> pars)
+            : this(pars, new SideWindowLayout<Key, NativeBitmapImage>())
+        {
+            IDisposable head = robustSubscribe(new AboutWindowFunctions.HeaderMarginUpdater<Key, NativeBitmapImage>(this), ObservableModule.combineLatest(pars.showOnRightObv, this.getTextBlock("headerTextBlock").expectedSize));
+            this.dispList.contents = FSharpList<IDisposable>.Cons(head, this.dispList.contents);
+            ViewModel.AboutViewModel viewModel = pars.viewModel;
+            head = robustSubscribe(new AboutWindowFunctions.AboutTextUpdater<Key, NativeBitmapImage>(this),
+                ObservableModule.combineLatest(viewModel.ReleaseChannel,
+                    ObservableModule.combineLatest(viewModel.DebugMode,
+                        ObservableModule.combineLatest(viewModel.TestMode,
+                            ObservableModule.combineLatest(viewModel.LicencingStatus,
+                                ObservableModule.combineLatest(viewModel.CurrentVersion, langMap(pars.lang)))))));
+            this.dispList.contents = FSharpList<IDisposable>.Cons(head, this.dispList.contents);
+            head = robustSubscribe(new AboutWindowFunctions.LogoTypeUpdater<Key, NativeBitmapImage>(this), viewModel.LicencingStatus);
+            this.dispList.contents = FSharpList<IDisposable>.Cons(head, this.dispList.contents);
+            Container<Key, NativeBitmapImage> privacy = this.getContainer.Invoke("privacyPolicyTextBlock");
+            privacy.cursor.OnNext(FSharpOption<Cursor>.Some(Cursor.Hand));
+            head = robustSubscribe(new AboutWindowFunctions.PrivacyLinkColorUpdater<Key, NativeBitmapImage>(this), UIElementToButtonsStateObv(privacy));
+            this.dispList.contents = FSharpList<IDisposable>.Cons(head, this.dispList.contents);
+            head = robustSubscribe(new AboutWindowFunctions.PrivacyPolicyClickHandler<Key, NativeBitmapImage>(this), privacy.mouseUp);
+            this.dispList.contents = FSharpList<IDisposable>.Cons(head, this.dispList.contents);
+            head = robustSubscribe(new AboutWindowFunctions.ContentMarginUpdater<Key, NativeBitmapImage>(this), pars.showOnRightObv);
+            this.dispList.contents = FSharpList<IDisposable>.Cons(head, this.dispList.contents);
+            this.setUpImages();
+        }
+
+        private AboutSideWindow(CreateAboutSideWindowParam<NativeBitmapImage> pars, SideWindowLayout<Key, NativeBitmapImage> layout)
+            : this(pars, layout.getContent, layout.getContainer, buildLayout(layout),
+                   new Images<NativeBitmapImage>(new global::Images.ImageLibrary<NativeBitmapImage>(pars.imageFormatConverter, false)),
+                   new FSharpRef<FSharpList<IDisposable>>(FSharpList<IDisposable>.Empty))
+        {
+        }
+
+        private static Content<Key, NativeBitmapImage> buildLayout(SideWindowLayout<Key, NativeBitmapImage> layout)
+        {
+            Content<Key, NativeBitmapImage> text(string name, double top, double size)
+            {
+                Content<Key, NativeBitmapImage> textBlock = SideWindowLayout<Key, NativeBitmapImage>.At(layout.Text(name, size, UIColors.darkGray), 0.0, top, 232.0, 0.0);
+                ((Content<Key, NativeBitmapImage>.TextBlock)textBlock).Item2.wordWrap.OnNext(true);
+                return textBlock;
+            }
+            Content<Key, NativeBitmapImage> button(string name, double left) => SideWindowLayout<Key, NativeBitmapImage>.At(layout.Image(name), left, 4.0, 32.0, 32.0);
+            Content<Key, NativeBitmapImage> header = SideWindowLayout<Key, NativeBitmapImage>.At(layout.Text("headerTextBlock", 18.0, UIColors.darkGray), 0.0, 8.0, 0.0, 32.0);
+            Content<Key, NativeBitmapImage> logo = SideWindowLayout<Key, NativeBitmapImage>.At(layout.Grid("logoGrid",
+                SideWindowLayout<Key, NativeBitmapImage>.At(layout.Image("logoCanvas_"), 68.0, 0.0, 96.0, 96.0),
+                SideWindowLayout<Key, NativeBitmapImage>.At(layout.Text("logoTypeTextBlock", 14.0, UIColors.darkGray), 0.0, 100.0, 232.0, 20.0)), 0.0, 48.0, 232.0, 124.0);
+            Content<Key, NativeBitmapImage> texts = SideWindowLayout<Key, NativeBitmapImage>.At(layout.Grid("textFadeInGrid",
+                text("versionTextBlock", 0.0, 12.0),
+                text("licencedToTextBlock", 64.0, 12.0),
+                text("LicenceeNameTextBlock", 82.0, 12.0),
+                text("licenceTypeTextBlock", 100.0, 12.0),
+                text("copyrightTextBlock", 128.0, 11.0),
+                text("privacyPolicyTextBlock", 148.0, 11.0)), 0.0, 180.0, 232.0, 172.0);
+            Content<Key, NativeBitmapImage> buttons = SideWindowLayout<Key, NativeBitmapImage>.At(layout.Grid("buttonsStackPanel",
+                button("facebookButton", 40.0), button("twitterButton", 80.0), button("epicpenButton", 120.0), button("tankButton", 160.0)), 0.0, 360.0, 232.0, 40.0);
+            return SideWindowLayout<Key, NativeBitmapImage>.Background(layout.Grid("rootGrid", header, logo, texts, buttons), UIColors.white);
         }
 
         internal void setUpImages()

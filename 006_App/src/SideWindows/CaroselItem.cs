@@ -3,7 +3,7 @@ using System.Collections;
 using System.Diagnostics;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
-using CrossPlatformUI;
+using static CrossPlatformUI;
 
 namespace SideWindows {
     /// <summary>

@@ -1,10 +1,10 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Reactive.Subjects;
-using ViewModel;
+using static ViewModel;
 using Microsoft.FSharp.Core;
 using static Microsoft.FSharp.Core.ExtraTopLevelOperators;
-using CrossPlatformUI;
+using static CrossPlatformUI;
 
 namespace SideWindows
 {

@@ -26,6 +26,25 @@ namespace SideWindows
         internal CrossPlatformUI.BitmapImage<NativeBitmapImage> gfacebookImage;
         internal CrossPlatformUI.BitmapImage<NativeBitmapImage> gepicpenImage;
         internal CrossPlatformUI.BitmapImage<NativeBitmapImage> gtankImage;
+
+        /// <summary>
+        /// The about panel's images, taken from the image library under their field names
+        /// ("logo_mask", "logo2", ...; the "g" ones are the grey, not-hovered buttons).
+        /// </summary>
+        internal Images(global::Images.ImageLibrary<NativeBitmapImage> library)
+        {
+            this.logoMaskImage = library.getImageSource("logo_mask");
+            this.logo2Image = library.getImageSource("logo2");
+            this.logoTextImage = library.getImageSource("logo_text");
+            this.twitterImage = library.getImageSource("twitter");
+            this.facebookImage = library.getImageSource("facebook");
+            this.epicpenImage = library.getImageSource("epicpen");
+            this.tankImage = library.getImageSource("tank");
+            this.gtwitterImage = library.getImageSource("gtwitter");
+            this.gfacebookImage = library.getImageSource("gfacebook");
+            this.gepicpenImage = library.getImageSource("gepicpen");
+            this.gtankImage = library.getImageSource("gtank");
+        }
         /// <summary>
         /// Returns the stored logo mask image unchanged; no loading, scaling or null check happens
         /// here, so a field left unset comes back as null.

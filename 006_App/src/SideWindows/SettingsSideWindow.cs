@@ -4,12 +4,17 @@ using System.Reactive.Linq;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 using static CrossPlatformUI;
-using static CrossPlatformUI.EpicPenUIImplementationUtils;
+using static EpicPenUIImplementationUtils;
 using EpicPenCommonUtils;
 using Utils = EpicPenCommonUtils.Utils;
-using ViewModel;
+using static ViewModel;
 using App.Settings;
 using ButtonState = UIUtils.ButtonState;
+using System.Collections.Generic;
+using Microsoft.FSharp.Reflection;
+using Choice = Microsoft.FSharp.Core.FSharpChoice<System.Tuple<System.Reactive.Subjects.BehaviorSubject<bool>, bool, Microsoft.FSharp.Collections.FSharpList<System.Tuple<ViewModel.Lang, string>>>, System.Reactive.Subjects.BehaviorSubject<string>, Microsoft.FSharp.Core.Unit>;
+using Text = Microsoft.FSharp.Collections.FSharpList<System.Tuple<ViewModel.Lang, string>>;
+using Color = CrossPlatformUI.Color;
 
 namespace SideWindows
 {
@@ -21,6 +26,201 @@ internal FSharpList<Key> validHotKeys;
 internal FSharpMap<string, Lang> langStringMap;
 
 internal CreateSettingsSideWindowParam<Key, NativeBitmapImage> pars;
+
+/// <summary>
+/// The keys held down while the hotkey picker is open: (modifiers, other keys).
+/// </summary>
+internal BehaviorSubject<Tuple<FSharpList<Key>, FSharpList<Key>>> pressedKeys;
+
+/// <summary>
+/// Builds the panel: a header, a scrolling list of setting rows (general, quick colours, ghost
+/// mode, whiteboard, screenshot, language, the rallaTra option, hotkeys, activation) laid out by
+/// BuildRowControls, the colour picker and the hotkey picker.
+/// </summary>
+public SettingsSideWindow(CreateSettingsSideWindowParam<Key, NativeBitmapImage> pars)
+{
+this.pars = pars;
+this.validHotKeys = pars.validHotKeys;
+this.langStringMap = MapModule.OfSeq(ListModule.Map(SettingsBindings.LangNameMapper.Instance, ListModule.Filter(new SettingsBindings.LangChangeFilter<NativeBitmapImage, Key>(this), ListModule.OfArray(FSharpType.GetUnionCases(typeof(Lang), null)))));
+SettingsViewModel<Key> vm = pars.settingsViewModel;
+ToolsViewModel tools = pars.toolsViewModel;
+
+SideWindowLayout<Key, NativeBitmapImage> layout = new SideWindowLayout<Key, NativeBitmapImage>();
+this.getContent = layout.getContent;
+this.getContainer = layout.getContainer;
+Content<Key, NativeBitmapImage> at(Content<Key, NativeBitmapImage> content, double left, double top, double width, double height) => SideWindowLayout<Key, NativeBitmapImage>.At(content, left, top, width, height);
+Content<Key, NativeBitmapImage> generalGrid = at(layout.Grid("standardGeneralGrid"), 24.0, 12.0, 450.0, 0.0);
+Content<Key, NativeBitmapImage> scrollViewer = at(layout.ScrollViewer("scrollViewer", layout.Grid("standardGeneralGridParent", generalGrid)), 0.0, 48.0, 510.0, 0.0);
+getContentContainer(scrollViewer).verticalAlignment.OnNext(VerticalAlignment.Stretch);
+Content<Key, NativeBitmapImage> hotkeyPicker = SideWindowLayout<Key, NativeBitmapImage>.Background(at(layout.Grid("hotkeyPickerGrid",
+    at(layout.Text("hotkeyPickerTitleTextBlock", 18.0, UIUtils.UIColors.darkGray), 24.0, 24.0, 0.0, 0.0),
+    at(layout.Text("pressModKeyTextBlock", 14.0, UIUtils.UIColors.darkGray), 24.0, 64.0, 0.0, 0.0),
+    at(layout.Text("pressKeyCombinationTextBlock", 14.0, UIUtils.UIColors.darkGray), 24.0, 88.0, 0.0, 0.0),
+    at(layout.Text("hotKeyButtonsTextBlock", 18.0, UIUtils.UIColors.cyan), 24.0, 120.0, 0.0, 0.0),
+    SideWindowLayout<Key, NativeBitmapImage>.Background(at(layout.Grid("setHotkeyOkayButton", at(layout.Text("setHotkeyOkayButtonTextblock", 14.0, Colors.black), 12.0, 4.0, 0.0, 0.0)), 24.0, 160.0, 120.0, 28.0), UIUtils.UIColors.gray)), 0.0, 48.0, 510.0, 220.0), UIUtils.UIColors.white);
+getContentContainer(hotkeyPicker).visible.OnNext(false);
+Content<Key, NativeBitmapImage> alignmentGrid = at(layout.Grid("alignmentGrid", at(layout.Text("headerTextBlock", 18.0, UIUtils.UIColors.darkGray), 0.0, 12.0, 0.0, 24.0), scrollViewer, hotkeyPicker), 0.0, 0.0, 510.0, 0.0);
+getContentContainer(alignmentGrid).verticalAlignment.OnNext(VerticalAlignment.Stretch);
+this.settingsWindow = SideWindowLayout<Key, NativeBitmapImage>.Background(layout.Grid("settingsWindowGrid", alignmentGrid), UIUtils.UIColors.white);
+
+// The rows, each with its hide-when-pro flag.
+IObservable<FSharpFunc<Text, string>> getStr = UIUtils.langMap(pars.lang);
+List<Tuple<SettingsWindowRow<Key>, bool>> rows = new List<Tuple<SettingsWindowRow<Key>, bool>>();
+void add(SettingsWindowRow<Key> row) => rows.Add(new Tuple<SettingsWindowRow<Key>, bool>(row, false));
+void header(Text title) => add(SettingsWindowRow<Key>.NewHeader(FSharp.Control.Reactive.ObservableModule.map(FSharpFunc<FSharpFunc<Text, string>, string>.FromConverter(get => get.Invoke(title)), getStr)));
+void checkbox(BehaviorSubject<bool> value, bool flip, Text title, bool proOnly) => add(SettingsWindowRow<Key>.NewCheckbox(value, flip, title, proOnly));
+SettingsWindowRow<Key> radio<T>(BehaviorSubject<T> value, T option, Text title, bool proOnly, IObservable<bool> proEnabled)
+{
+    // The radio rows share one untyped subject per setting, kept in step with the typed one.
+    BehaviorSubject<object> selected = new BehaviorSubject<object>(value.Value);
+    Utils.robustSubscribe(FSharpFunc<T, Unit>.FromConverter(v => { selected.OnNext(v); return null; }), value);
+    Utils.robustSubscribe(FSharpFunc<object, Unit>.FromConverter(v => { if (!v.Equals(value.Value)) value.OnNext((T)v); return null; }), selected);
+    return SettingsWindowRow<Key>.NewRadioButton(selected, new SettingsBindings.ObjectModeForwarder(selected), option, title, proOnly, proEnabled);
+}
+IObservable<bool> always = Observable.Return(true);
+
+header(UIStrings.Strings.settings_general);
+rows.Add(new Tuple<SettingsWindowRow<Key>, bool>(SettingsWindowRow<Key>.NewCallToAction(UIStrings.Strings.settings_unlocknewsettings, UIStrings.Strings.settings_tryepicpenproforfree, pars.openUpgradeWindow), true));
+checkbox(vm.RememberContentWhenClosed, false, UIStrings.Strings.settings_rememberwhenclosed, false);
+checkbox(tools.HideProTools, false, UIStrings.Strings.settings_hideprotools, false);
+checkbox(vm.EachToolHasOwnSize, false, UIStrings.Strings.settings_eachtoolhasownsize, true);
+checkbox(vm.showTooltipForCurrentTool, false, UIStrings.Strings.settings_displayactivetool, false);
+checkbox(vm.ToolbarDoesNotMoveWhenSystemTrayIconClicked, false, UIStrings.Strings.settings_toolbardoesnotmove, false);
+checkbox(vm.mouseWheelAdjustPenSize, false, UIStrings.Strings.settings_mousewheeladjustspensize, false);
+checkbox(vm.checkForUpdates, false, UIStrings.Strings.settings_checkforupdates, false);
+checkbox(vm.StartOnWindowsLogin, false, pars.osType.Tag == 1 ? UIStrings.Strings.settings_startonmaclogin : UIStrings.Strings.settings_startonwindowslogin, false);
+checkbox(vm.SendCrashDataToTANK, false, UIStrings.Strings.settings_sendcrashdata, false);
+checkbox(vm.SendAnonymousUsageTelemetry, false, UIStrings.Strings.settings_sendtelemetry, false);
+add(SettingsWindowRow<Key>.NewButtonAndCheckboxOrTextblock(vm.ResetGeneralSettingsClick, new BehaviorSubject<bool>(true), UIStrings.Strings.settings_resettodefault, Choice.NewChoice3Of3(null), new BehaviorSubject<bool>(true)));
+
+header(UIStrings.Strings.settings_quickcolors);
+add(SettingsWindowRow<Key>.NewColor(tools.MiniColorPallet1Color, UIStrings.Strings.settings_miniColorPallet1, always, false));
+add(SettingsWindowRow<Key>.NewColor(tools.MiniColorPallet2Color, UIStrings.Strings.settings_miniColorPallet2, always, false));
+add(SettingsWindowRow<Key>.NewColor(tools.MiniColorPallet3Color, UIStrings.Strings.settings_miniColorPallet3, always, false));
+add(SettingsWindowRow<Key>.NewColor(tools.MiniColorPallet4Color, UIStrings.Strings.settings_miniColorPallet4, always, true));
+add(SettingsWindowRow<Key>.NewColor(tools.MiniColorPallet5Color, UIStrings.Strings.settings_miniColorPallet5, always, true));
+add(SettingsWindowRow<Key>.NewColor(tools.MiniColorPallet6Color, UIStrings.Strings.settings_miniColorPallet6, always, true));
+
+header(UIStrings.Strings.settings_ghostmode_ghostmode);
+add(SettingsWindowRow<Key>.NewDescriptionTextBox(UIStrings.Strings.settings_ghostmode_enablingthiswill));
+checkbox(vm.GhostModeDisabled, true, UIStrings.Strings.settings_ghostmode_enableghostmode, true);
+
+header(UIStrings.Strings.settings_whiteboard);
+add(radio(vm.WhiteboardShowsOnSingleScreen, false, UIStrings.Strings.settings_whiteboardappearsonallscreens, false, always));
+add(radio(vm.WhiteboardShowsOnSingleScreen, true, UIStrings.Strings.settings_whiteboardappearsononescreen, false, always));
+IObservable<FSharpOption<string>> screenSelected = FSharp.Control.Reactive.ObservableModule.map(SettingsBindings.StringOptionFromIndex.Instance, vm.WhiteboardSingleScreenIndex);
+add(SettingsWindowRow<Key>.NewComboBox(
+    FSharp.Control.Reactive.ObservableModule.map(SettingsBindings.MenuItemsBuilder.Instance, FSharp.Control.Reactive.ObservableModule.combineLatest(getStr, FSharp.Control.Reactive.ObservableModule.combineLatest(screenSelected, vm.NumberOfMonitors))),
+    screenSelected, new SettingsBindings.IndexToSubjectSetter<NativeBitmapImage, Key>(this), new SettingsBindings.BoolSubjectForwarder(vm.ShowMonitorIdentities), 24.0, false, always));
+
+header(UIStrings.Strings.settings_screenshot);
+checkbox(vm.ScreenshotOfRegion, true, UIStrings.Strings.settings_alwaystakescreenshotofentiredesktop, false);
+add(radio(vm.SaveScreenShotMode, SaveScreenShotMode.Ask, UIStrings.Strings.settings_alwaysaskwheretosave, false, always));
+add(radio(vm.SaveScreenShotMode, SaveScreenShotMode.PresetFolder, UIStrings.Strings.settings_alwaysaveto, false, always));
+add(SettingsWindowRow<Key>.NewScreenshotDir(vm.SaveScreenFolderPath));
+
+add(SettingsWindowRow<Key>.NewHeader(FSharp.Control.Reactive.ObservableModule.map(SettingsBindings.LangChangeMessageBuilder.Instance,
+    FSharp.Control.Reactive.ObservableModule.combineLatest(getStr, FSharp.Control.Reactive.ObservableModule.combineLatest(UIUtils.langMap(pars.systemLang), FSharp.Control.Reactive.ObservableModule.combineLatest(pars.lang, pars.systemLang))))));
+FSharpList<Tuple<string, string>> langItems = ListModule.Map(FSharpFunc<Tuple<string, Lang>, Tuple<string, string>>.FromConverter(entry => new Tuple<string, string>(entry.Item1, entry.Item1)), MapModule.ToList(this.langStringMap));
+add(SettingsWindowRow<Key>.NewComboBox(Observable.Return(langItems), FSharp.Control.Reactive.ObservableModule.map(new SettingsBindings.LangToKeyLookup<NativeBitmapImage, Key>(this), pars.lang),
+    new SettingsBindings.LangValueChangedHandler<NativeBitmapImage, Key>(this), SettingsBindings.BoolIgnoreHandler.Instance, 24.0, false, always));
+
+if (pars.rallaTraEnabled)
+{
+    header(UIStrings.Strings.settings_rallatra_useprofeaturesforfree);
+    add(SettingsWindowRow<Key>.NewDescriptionTextBox(UIStrings.Strings.settings_rallatra_sharedeviceresources));
+    IObservable<bool> rallaTraEnabled = FSharp.Control.Reactive.ObservableModule.map(SettingsBindings.BrightModeEnabledCheck.Instance, FSharp.Control.Reactive.ObservableModule.combineLatest(vm.RallaTraPermittedMode, pars.isPro));
+    add(radio(vm.RallaTraPrefferedMode, RallaTraMode.Disabled, UIStrings.Strings.settings_rallatra_op1, false, rallaTraEnabled));
+    add(radio(vm.RallaTraPrefferedMode, RallaTraMode.EnabledForTextTool, UIStrings.Strings.settings_rallatra_op2, false, rallaTraEnabled));
+    add(radio(vm.RallaTraPrefferedMode, RallaTraMode.EnabledForWhiteboard, UIStrings.Strings.settings_rallatra_op3, false, rallaTraEnabled));
+}
+
+header(UIStrings.Strings.settings_hotkeys);
+add(SettingsWindowRow<Key>.NewButtonAndCheckboxOrTextblock(vm.ResetHotkeysClick, new BehaviorSubject<bool>(true), UIStrings.Strings.settings_resettodefault,
+    Choice.NewChoice1Of3(new Tuple<BehaviorSubject<bool>, bool, Text>(vm.HotkeysEnabled, true, UIStrings.Strings.settings_disablehotkeys)), new BehaviorSubject<bool>(true)));
+FSharpList<Lang> smallFontLangs = FSharpList<Lang>.Empty;
+Tuple<BehaviorSubject<Tuple<Key, FSharpList<Key>, bool>>, BehaviorSubject<bool>, Text, FSharpList<Lang>> hotkey(BehaviorSubject<Tuple<Key, FSharpList<Key>, bool>> value, Text title) =>
+    new Tuple<BehaviorSubject<Tuple<Key, FSharpList<Key>, bool>>, BehaviorSubject<bool>, Text, FSharpList<Lang>>(value, new BehaviorSubject<bool>(true), title, smallFontLangs);
+FSharpList<Tuple<BehaviorSubject<Tuple<Key, FSharpList<Key>, bool>>, BehaviorSubject<bool>, Text, FSharpList<Lang>, BehaviorSubject<bool>>> hotkeys = ListModule.Map(SettingsBindings.AppendSubjectTuple<Key>.Instance, ListModule.OfArray(new[]
+{
+    hotkey(vm.ToggleToolbarVisibleHotKey, UIStrings.Strings.settings_toggletoolbarvisibility),
+    hotkey(vm.InkVisibleHotkey, UIStrings.Strings.settings_togglevisibility),
+    hotkey(vm.CursorHotkey, UIStrings.Strings.settings_cursor),
+    hotkey(vm.ToggleFadingInkHotkey, UIStrings.Strings.settings_togglefadingink),
+    hotkey(vm.PencilHotkey, UIStrings.Strings.settings_pencil),
+    hotkey(vm.HighlighterHotkey, UIStrings.Strings.settings_highlighter),
+    hotkey(vm.TextHotKey, UIStrings.Strings.settings_text),
+    hotkey(vm.LineHotKey, UIStrings.Strings.settings_line),
+    hotkey(vm.EllipseHotKey, UIStrings.Strings.settings_ellipse),
+    hotkey(vm.RectangleHotKey, UIStrings.Strings.settings_rectangle),
+    hotkey(vm.ArrowHotKey, UIStrings.Strings.settings_arrow),
+    hotkey(vm.EraserHotkey, UIStrings.Strings.settings_eraser),
+    hotkey(vm.UndoHotkey, UIStrings.Strings.settings_undo),
+    hotkey(vm.ClearScreenHotkey, UIStrings.Strings.settings_clearscreen),
+    hotkey(vm.WhiteboardHotKey, UIStrings.Strings.settings_whiteboard),
+    hotkey(vm.BlackboardHotKey, UIStrings.Strings.settings_blackboard),
+    hotkey(vm.TakeScreenshotHotkey, UIStrings.Strings.settings_takescreenshot),
+    hotkey(vm.StrokeSizeUpHotkey, UIStrings.Strings.settings_strokesizeplus),
+    hotkey(vm.StrokeSizeDownHotkey, UIStrings.Strings.settings_strokesizeminus),
+    hotkey(vm.LastColorHotkey, UIStrings.Strings.settings_togglelastcolor),
+    hotkey(vm.MiniColorPallet1HotKey, UIStrings.Strings.settings_miniColorPallet1),
+    hotkey(vm.MiniColorPallet2HotKey, UIStrings.Strings.settings_miniColorPallet2),
+    hotkey(vm.MiniColorPallet3HotKey, UIStrings.Strings.settings_miniColorPallet3),
+    hotkey(vm.MiniColorPallet4HotKey, UIStrings.Strings.settings_miniColorPallet4),
+    hotkey(vm.MiniColorPallet5HotKey, UIStrings.Strings.settings_miniColorPallet5),
+    hotkey(vm.MiniColorPallet6HotKey, UIStrings.Strings.settings_miniColorPallet6)
+}));
+rows.AddRange(ListModule.Map(SettingsBindings.HotkeyRowFactory<Key>.Instance, hotkeys));
+
+header(UIStrings.Strings.settings_activation);
+add(SettingsWindowRow<Key>.NewButtonAndCheckboxOrTextblock(vm.DeactivateClick, new BehaviorSubject<bool>(true), UIStrings.Strings.settings_deactivate, Choice.NewChoice2Of3(vm.DeactivateError), pars.isPro));
+
+// The rows, the colour picker over them, and the grid's height from the rows' total.
+BehaviorSubject<double> colorPickerTopMargin = new BehaviorSubject<double>(0.0);
+BehaviorSubject<double> colorPickerArrorVerticalOffset = new BehaviorSubject<double>(0.0);
+FSharpRef<FSharpFunc<Color, Unit>> colorPickerColorSetter = new FSharpRef<FSharpFunc<Color, Unit>>(SettingsBindings.ColorIgnoreHandler.Instance);
+ColorPickerControl.ColourPickerController<Key, NativeBitmapImage> picker = ColorPickerControl.createColorPicker<Key, NativeBitmapImage>(new ColorPickerControl.CreateColorPickerParams(
+    FSharp.Control.Reactive.ObservableModule.map(SettingsBindings.ColorPickerLayoutFactory.Instance, colorPickerTopMargin),
+    FSharp.Control.Reactive.ObservableModule.map(SettingsBindings.DoubleToOptionConverter.Instance, colorPickerArrorVerticalOffset),
+    pars.showOnRightObv, pars.isPro), colorPickerColorSetter);
+Content<Key, NativeBitmapImage>.Grid general = (Content<Key, NativeBitmapImage>.Grid)generalGrid;
+Tuple<IObservable<double>, FSharpList<Tuple<Content<Key, NativeBitmapImage>, IObservable<double>>>> built = new SettingsBindings.SettingsLayoutBuilder<NativeBitmapImage, Key>(this, colorPickerTopMargin, colorPickerArrorVerticalOffset, colorPickerColorSetter, picker, general.Item1, new SettingsBindings.OffsetCombiner<NativeBitmapImage, Key>(this))
+    .Invoke(ListModule.OfSeq(rows), Observable.Return(0.0), FSharpList<Tuple<Content<Key, NativeBitmapImage>, IObservable<double>>>.Empty);
+foreach (Tuple<Content<Key, NativeBitmapImage>, IObservable<double>> row in built.Item2)
+{
+    addChild(general.Item2, row.Item1);
+}
+addChild(general.Item2, picker.colorPicker);
+Utils.robustSubscribe(new SettingsBindings.GeneralGridHeightSetter<NativeBitmapImage, Key>(this), built.Item1);
+
+Utils.robustSubscribe(new SettingsBindings.HeaderTextUpdater<NativeBitmapImage, Key>(this), getStr);
+Utils.robustSubscribe(new SettingsBindings.HeaderMarginUpdater<NativeBitmapImage, Key>(this), FSharp.Control.Reactive.ObservableModule.combineLatest(pars.showOnRightObv, getTextBlock("headerTextBlock").expectedSize));
+Utils.robustSubscribe(new SettingsBindings.ContentMarginSetter<NativeBitmapImage, Key>(this), pars.showOnRightObv);
+Utils.robustSubscribe(new SettingsBindings.PressModKeyTextUpdater<NativeBitmapImage, Key>(this), getStr);
+
+// The hotkey picker: the keys held, and the row whose picker is open.
+this.pressedKeys = new BehaviorSubject<Tuple<FSharpList<Key>, FSharpList<Key>>>(new Tuple<FSharpList<Key>, FSharpList<Key>>(FSharpList<Key>.Empty, FSharpList<Key>.Empty));
+Subject<Tuple<FSharpList<Key>, Key>> validKeyComboPressed = new Subject<Tuple<FSharpList<Key>, Key>>();
+if (pars.window != null)
+{
+    Utils.robustSubscribe(new SettingsBindings.PressedKeysUpdater<NativeBitmapImage, Key>(this, this.pressedKeys), pars.window.pressedKeys);
+}
+Utils.robustSubscribe(new SettingsBindings.ValidKeyComboEmitter<Key>(validKeyComboPressed), this.pressedKeys);
+IObservable<FSharpOption<Tuple<Text, BehaviorSubject<Tuple<Key, FSharpList<Key>, bool>>, FSharpFunc<Unit, Unit>>>> openPicker =
+    FSharp.Control.Reactive.ObservableModule.map(SettingsBindings.FirstSomeSelector<Key>.Instance, Observable.CombineLatest(ListModule.Map(SettingsBindings.PressKeyComboObservableFactory<Key>.Instance, hotkeys)));
+SettingsBindings.HotkeyPickerOpener<NativeBitmapImage, Key> opener = new SettingsBindings.HotkeyPickerOpener<NativeBitmapImage, Key>(this, this.pressedKeys, validKeyComboPressed);
+FSharpRef<FSharpList<IDisposable>> pickerSubscriptions = new FSharpRef<FSharpList<IDisposable>>(FSharpList<IDisposable>.Empty);
+// Opening another picker, or closing this one, ends the previous picker's subscriptions.
+Utils.robustSubscribe(FSharpFunc<FSharpOption<Tuple<Text, BehaviorSubject<Tuple<Key, FSharpList<Key>, bool>>, FSharpFunc<Unit, Unit>>>, Unit>.FromConverter(args =>
+{
+    foreach (IDisposable subscription in pickerSubscriptions.contents)
+    {
+        subscription.Dispose();
+    }
+    pickerSubscriptions.contents = opener.Invoke(args);
+    return null;
+}), openPicker);
+}
 
 public override void Reset(FSharpOption<object> _arg1)
 {

@@ -3,8 +3,8 @@ using System.Diagnostics;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Runtime.CompilerServices;
-using CrossPlatformUI;
-using ViewModel;
+using static CrossPlatformUI;
+using static ViewModel;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 

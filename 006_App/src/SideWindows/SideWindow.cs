@@ -2,11 +2,11 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Reactive.Subjects;
-using CrossPlatformUI;
+using static CrossPlatformUI;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
-using ViewModel;
+using static ViewModel;
 
 namespace SideWindows
 {

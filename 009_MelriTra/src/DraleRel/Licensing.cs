@@ -14,7 +14,7 @@ using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Core.CompilerServices;
 using Newtonsoft.Json.Linq;
 
-namespace DraleRel
+namespace MelriTra
 {
     [CompilationMapping(SourceConstructFlags.Module)]
     public static partial class Licensing
@@ -426,7 +426,7 @@ namespace DraleRel
 
                     var licenceInfo =
                         new ViewModel.LicenceInfo(licenceType, licenceInfoDeserilied["licenceeName"].Value<string>(),
-                            signature);
+                            signature, null);
                     licenceInforOption = FSharpOption<ViewModel.LicenceInfo>.Some(licenceInfo);
                 }
 

@@ -3,11 +3,11 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reactive.Linq;
-using CrossPlatformUI;
 using EpicPenCommonUtils;
+using static CrossPlatformUI;
 using Microsoft.FSharp.Core;
 
-namespace DraleRel
+namespace MelriTra
 {
     public static partial class MouseUtils
     {
@@ -106,47 +106,56 @@ namespace DraleRel
              dragPoint.Y;
 
         /// <summary>
-        /// Entering with the button held starts a drag, and leaving with it held ends one.
+        /// Direction of the drag in degrees, from -180 to 180: 0 points right and 90 points down
+        /// (screen Y grows downwards).
         /// </summary>
-        public static IObservable<Tuple<Point, Point, MouseUtils.DragState>> getDragObservableCrossPlatform(Container canvas, IObservable<bool> isShiftDown, IObservable<bool> eightWaySnap)
+        internal static double uo(Point startPoint, Point dragPoint) =>
+            Math.Atan2(dragPoint.Y - startPoint.Y, dragPoint.X - startPoint.X) * (180.0 / Math.PI);
+
+        /// <summary>
+        /// Entering with the button held starts a drag, and leaving with it held ends one. Where
+        /// the platform already turns stylus input into mouse events (stylusPromotedToMouse), the
+        /// stylus events are not listened to, so a pen drag is not seen twice. Each drag carries
+        /// the pressure samples of the event that produced it.
+        /// </summary>
+        public static IObservable<Tuple<Point, Point, FSharpOption<StylusPoint[]>, MouseUtils.DragState>> getDragObservableCrossPlatform<Keys, NativeBitmapImage>(Container<Keys, NativeBitmapImage> canvas, IObservable<bool> isShiftDown, IObservable<bool> eightWaySnap, bool stylusPromotedToMouse)
         {
-            var mouseDowns = canvas.mouseDown.Select(args => args.point)
-                .Merge(canvas.mouseEnter.Where(args => args.leftButtonDown).Select(args => args.point));
+            var mouseDowns = canvas.mouseDown
+                .Merge(canvas.mouseEnter.Where(args => args.leftButtonDown));
 
-            var stylusDowns = canvas.stylusDown.Select(args => args.point)
-                .Merge(canvas.stylusEnter.Where(args => args.leftButtonDown).Select(args => args.point));
+            var stylusDowns = stylusPromotedToMouse ? Observable.Empty<MouseArgs>() : canvas.stylusDown
+                .Merge(canvas.stylusEnter.Where(args => args.leftButtonDown));
 
-            var mouseUps = canvas.mouseUp.Select(args => args.point)
-                .Merge(canvas.mouseLeave.Where(args => args.leftButtonDown).Select(args => args.point));
+            var mouseUps = canvas.mouseUp
+                .Merge(canvas.mouseLeave.Where(args => args.leftButtonDown));
 
-            var stylusUps = canvas.stylusUp.Select(args => args.point)
-                .Merge(canvas.stylusLeave.Where(args => args.leftButtonDown).Select(args => args.point));
+            var stylusUps = stylusPromotedToMouse ? Observable.Empty<MouseArgs>() : canvas.stylusUp
+                .Merge(canvas.stylusLeave.Where(args => args.leftButtonDown));
 
             var startDrag = stylusDowns.Merge(mouseDowns);
 
             var stopDrag = stylusUps.Merge(mouseUps);
 
-            var continueDrag = canvas.mouseMove.Where(args => args.leftButtonDown).Select(args => args.point);
+            var continueDrag = canvas.mouseMove.Where(args => args.leftButtonDown);
 
             // This mutable cell is shared with the subscription below. It holds (0,0) until the
             // first start.
             FSharpRef<Point> lastDownPoint = new FSharpRef<Point>(new Point(0, 0));
 
-            var startDown = Utils.robustSubscribe(FuncConvert.FromAction(new Action<Point>(p => lastDownPoint.contents = p)), startDrag);
+            var startDown = EpicPenCommonUtils.Utils.robustSubscribe(FuncConvert.FromAction(new Action<MouseArgs>(args => lastDownPoint.contents = args.point)), startDrag);
 
             // Each end tuple pairs the release point with the most recent start point.
             var endDrag = stopDrag
-                .Select(args => Tuple.Create(args, MouseUtils.DragState.End))
-                .Select(tupledArg => Tuple.Create(lastDownPoint.contents, tupledArg.Item1, tupledArg.Item2));
+                .Select(args => Tuple.Create(lastDownPoint.contents, args.point, args.pressure, MouseUtils.DragState.End));
 
             FSharpRef<Point> lastMouseDownPoint = new FSharpRef<Point>(new Point(0, 0));
 
-            var mouseDown = Utils.robustSubscribe(FuncConvert.FromAction(new Action<Point>(p => lastMouseDownPoint.contents = p)), startDrag);
+            var mouseDown = EpicPenCommonUtils.Utils.robustSubscribe(FuncConvert.FromAction(new Action<MouseArgs>(args => lastMouseDownPoint.contents = args.point)), startDrag);
 
             // Start carries its own point twice, so it does not depend on the cell having been
             // updated first.
-            var drags = continueDrag.Select(dragPoint => Tuple.Create(lastMouseDownPoint.contents, dragPoint, MouseUtils.DragState.Dragging))
-                .Merge(startDrag.Select(p => Tuple.Create(p, p, MouseUtils.DragState.Start)))
+            var drags = continueDrag.Select(args => Tuple.Create(lastMouseDownPoint.contents, args.point, args.pressure, MouseUtils.DragState.Dragging))
+                .Merge(startDrag.Select(args => Tuple.Create(args.point, args.point, args.pressure, MouseUtils.DragState.Start)))
                 .Merge(endDrag);
 
             // Nothing is emitted until both flag streams and a drag have produced a value. A
@@ -161,7 +170,7 @@ namespace DraleRel
                      bool snapOn = argPair.Item1;
                      Point startPoint = argPair.Item2.Item2.Item1;
                      bool shiftDown = argPair.Item2.Item1;
-                     DragState dragState = argPair.Item2.Item2.Item3;
+                     DragState dragState = argPair.Item2.Item2.Item4;
                      Point dragPoint = argPair.Item2.Item2.Item2;
                      double angle = uo(startPoint, dragPoint);
                      // With the modifier held and snapping on, angles within 22.5 of 0 or of ±180
@@ -180,7 +189,7 @@ namespace DraleRel
                      snapEndX(snapOn, startPoint, dragPoint, angle) :
                      dragPoint.X;
 
-                     return Tuple.Create(startPoint, new Point(endX, endY), dragState);
+                     return Tuple.Create(startPoint, new Point(endX, endY), argPair.Item2.Item2.Item3, dragState);
                  });
         }
     }

@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Reactive;
+using Unit = Microsoft.FSharp.Core.Unit;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Reactive.Threading.Tasks;
@@ -74,7 +75,7 @@ public static partial class Intialise
                         var loadCount_digit = loadCount.contents+1;
                         loadCount.contents = loadCount_digit;
 
-                        Intialise.um(globalTraceStack,"loadAndResChange fired");
+                        Intialise.AddToTraceStack(globalTraceStack,"loadAndResChange fired");
                         
                         //get ink windows array
                         FSharpList<InkWindow.InkWindowInfo> origiInkWindows = currentInkWindows.contents;
@@ -89,7 +90,7 @@ public static partial class Intialise
                             // Each window built on the previous load or layout is handed an fq
                             // wrapping its own info before new windows are built, so old overlays
                             // are dealt with first and none outlive the layout change.
-                            matchValue.adn.Invoke(new Intialise.fq(matchValue));
+                            matchValue.dispatch.Invoke(new Intialise.fq(matchValue));
                             _origiInkWindows = l;
                             l = _origiInkWindows.TailOrNull;
                         }
@@ -97,14 +98,14 @@ public static partial class Intialise
                        // When this condition fails, the old windows have already been handled
                        // above but nothing is rebuilt and currentInkWindows is left pointing at
                        // the old list.
-                       if(pars.xu == null && pars.vv == EpicPenCommonUtils.Product.Lite)
+                       if(pars.installerMode == null || pars.product == EpicPenCommonUtils.Product.Lite)
                             {
-                    Intialise.um(globalTraceStack,"getScreenLayoutInfo() <- about to call");             
+                    Intialise.AddToTraceStack(globalTraceStack,"getScreenLayoutInfo() <- about to call");             
                         // Called once per rebuild; its Length feeds the numOfScreens telemetry and
                         // one window is made per entry below.
-                        var screenLayout = pars.wi.Invoke(null);
+                        var screenLayout = pars.getScreenLayoutInfo.Invoke(null);
                         
-                        Intialise.ul(pars, logger, initalSettings, sessionId, new Tuple<EpicPenCommonUtils.TelemetryEventType, string, FSharpMap<string, object>>(EpicPenCommonUtils.TelemetryEventType.Trace, "screenLayoutChanged", new FSharpMap<string, object>(FSharpList<Tuple<string, object>>.Cons(new Tuple<string, object>("screenLayout", SeqModule.ToArray(screenLayout)), FSharpList<Tuple<string, object>>.Cons(new Tuple<string, object>("numOfScreens", screenLayout.Length), FSharpList<Tuple<string, object>>.Empty)))));
+                        Intialise.LogTelemetry(pars, logger, initalSettings, sessionId, new Tuple<EpicPenCommonUtils.TelemetryEventType, string, FSharpMap<string, object>>(EpicPenCommonUtils.TelemetryEventType.Trace, "screenLayoutChanged", new FSharpMap<string, object>(FSharpList<Tuple<string, object>>.Cons(new Tuple<string, object>("screenLayout", SeqModule.ToArray(screenLayout)), FSharpList<Tuple<string, object>>.Cons(new Tuple<string, object>("numOfScreens", screenLayout.Length), FSharpList<Tuple<string, object>>.Empty)))));
                         
 
                         // MapIndexed passes each screen's position in the layout, so window
@@ -174,13 +175,13 @@ public static partial class Intialise
                         FSharpList<InkWindow.InkWindowInfo> l0 = _origiInkWindows0.TailOrNull;
                         while (l0 != null) {
                             InkWindow.InkWindowInfo matchValue = _origiInkWindows0.HeadOrDefault;
-                            matchValue.adq.Invoke(false);
+                            matchValue.clear.Invoke(false);
                             _origiInkWindows0 = l0;
                             l0 = _origiInkWindows0.TailOrNull;
                         }
                 // Runs after the windows are cleared, so history and visible state are reset
                 // together.
-                Intialise.ut(strokeHistory,strokeHistoryPlusHead,null);
+                Intialise.PushCurrentState(strokeHistory,strokeHistoryPlusHead,null);
                         return null;
                         }    }
 
@@ -202,8 +203,8 @@ public static partial class Intialise
 
         public override Unit Invoke(ViewModel.LicencingStatus status)
             {
-                // When not licenced, pro status falls back to pars.xk; any licence counts as pro.
-                toolbarViewModel.isPro.OnNext(status.IsNotLicenced ? pars.xk : true);
+                // When not licenced, pro status falls back to pars.forcePro; any licence counts as pro.
+                toolbarViewModel.isPro.OnNext(status.IsNotLicenced ? pars.forcePro : true);
                 // Trial is shown only for a licence whose trialInfo is present; an unlicenced
                 // state is never a trial.
                 toolbarViewModel.isTrial.OnNext(status.IsNotLicenced
@@ -236,7 +237,7 @@ public static partial class Intialise
 
         public override Unit Invoke(string arg00)
             {
-                Intialise.un(pars, logger, initalSettings, sessionId, arg00);
+                Intialise.WriteLog(pars, logger, initalSettings, sessionId, arg00);
                 return null;
             }
     }
@@ -277,7 +278,7 @@ public static partial class Intialise
                 else {
                     // Request failures and every other failure kind are reported with two fixed
                     // messages; any other tag is shown as a network error.
-                    ViewModel.DeactivationFailure e = result.ErrorValue; string msg = (e.Tag == ViewModel.DeactivationFailure.Tags.Request) ? "Deactivation Error" : "Network Error";
+                    ViewModel.DeactivationFailure e = result.ErrorValue; string msg = (e.Tag == ViewModel.DeactivationFailure.Tags.Unknown) ? "Deactivation Error" : "Network Error";
                     settingsViewModel.DeactivateError.OnNext(msg);
                     return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                 }
@@ -336,7 +337,7 @@ public static partial class Intialise
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
             settingsViewModel.DeactivationState.OnNext(ViewModel.DeactivationState.Deactivating);
-            FSharpAsync<FSharpResult<Unit, ViewModel.DeactivationFailure>> computation = this.activator.aes.Invoke(null);
+            FSharpAsync<FSharpResult<Unit, ViewModel.DeactivationFailure>> computation = this.activator.attemptDeactivation.Invoke(null);
             return AsyncPrimitives.MakeAsync<Unit>(new Intialise.gi(computation, new Intialise.gh<Key>(settingsViewModel, licencingStatus, currentLicence)));
         }
     }
@@ -397,7 +398,7 @@ public static partial class Intialise
             {
                 // Logged before the windows are handled, so the event is recorded even if closing
                 // a window throws.
-                Intialise.un(pars, logger, initalSettings, sessionId,"Epic Pen Quitting");
+                Intialise.WriteLog(pars, logger, initalSettings, sessionId,"Epic Pen Quitting");
                 
                 //get ink windows array
                 FSharpList<InkWindow.InkWindowInfo> origiInkWindows0 = currentInkWindows.contents;
@@ -408,7 +409,7 @@ public static partial class Intialise
                 FSharpList<InkWindow.InkWindowInfo> l0 = _origiInkWindows0.TailOrNull;
                 while (l0 != null) {
                     InkWindow.InkWindowInfo matchValue = _origiInkWindows0.HeadOrDefault;
-                    matchValue.adn.Invoke(matchValue.adm);
+                    matchValue.dispatch.Invoke(matchValue.hide);
                     _origiInkWindows0 = l0;
                     l0 = _origiInkWindows0.TailOrNull;
                 }

@@ -15,20 +15,20 @@ namespace MelriTra
             {
                 FSharpFunc<int[], FSharpFunc<int[], FSharpFunc<int, bool>>> compareVersions = lu.adb;
                 int[] latestVersionArray = versionToArray.Invoke(latestVersion.Value);
-                bool isOutdated = FSharpFunc<int[], int[]>.InvokeFast<int, bool>(compareVersions, latestVersionArray, versionToArray.Invoke(pars.vz), 0);
+                bool isOutdated = FSharpFunc<int[], int[]>.InvokeFast<int, bool>(compareVersions, latestVersionArray, versionToArray.Invoke(pars.appVersion), 0);
 
-                // Both conditions must hold to show the screen on its own. pars.wc alone also
+                // Both conditions must hold to show the screen on its own. pars.testMode alone also
                 // shows it, even when checks are off or the version is current.
                 bool shouldAutoUpdate = isOutdated && settingsViewModel.checkForUpdates.Value;
 
-                if (shouldAutoUpdate || pars.wc)
+                if (shouldAutoUpdate || pars.testMode)
                 {
                     // The '&' assumes the download link already has a query. For example, base?a=1
                     // with version 2.3.0 becomes base?a=1&clientVersion=2.3.0.
                     var message = new ViewModel.UpdateScreenInfo(
-                        pars.vz,
+                        pars.appVersion,
                         latestVersion.Value,
-                        string.Format("{0}&clientVersion={1}", latestVersionDownload.Value, pars.vz));
+                        string.Format("{0}&clientVersion={1}", latestVersionDownload.Value, pars.appVersion));
 
                     toolbarViewModel.ShowUpdateScreen.OnNext(message);
                 }
@@ -43,7 +43,7 @@ namespace MelriTra
         /// </summary>
         internal sealed class CheckRoadblock<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
-            public IntialiseMelriTraParams<Key, NativeBitmapImage> pars;
+            public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
             public ViewModel.ToolsViewModel toolbarViewModel;
             public ViewModel.SettingsViewModel<Key> settingsViewModel;
             public FSharpRef<string> latestVersion;
@@ -53,7 +53,7 @@ namespace MelriTra
             public Common.UpdateReponse updateResponse;
             public FSharpFunc<Tuple<string, string>, Unit> shutdown;
 
-            internal CheckRoadblock(IntialiseMelriTraParams<Key, NativeBitmapImage> pars, ViewModel.ToolsViewModel toolbarViewModel, ViewModel.SettingsViewModel<Key> settingsViewModel, FSharpRef<string> latestVersion, FSharpRef<string> latestVersionDownload, FSharpFunc<string, int[]> versionToArray, FSharpAsyncBuilder builder, Common.UpdateReponse updateResponse, FSharpFunc<Tuple<string, string>, Unit> shutdown)
+            internal CheckRoadblock(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ViewModel.ToolsViewModel toolbarViewModel, ViewModel.SettingsViewModel<Key> settingsViewModel, FSharpRef<string> latestVersion, FSharpRef<string> latestVersionDownload, FSharpFunc<string, int[]> versionToArray, FSharpAsyncBuilder builder, Common.UpdateReponse updateResponse, FSharpFunc<Tuple<string, string>, Unit> shutdown)
             {
                 this.pars = pars;
                 this.toolbarViewModel = toolbarViewModel;
@@ -68,12 +68,12 @@ namespace MelriTra
 
             public override FSharpAsync<Unit> Invoke(Unit unitVar)
             {
-                FSharpOption<Common.AxiomResponse> roadblock = updateResponse.akn;
+                FSharpOption<Common.AxiomResponse> roadblock = updateResponse.axiom;
                 // An F# option of None is null at runtime, so null here means the server sent no
                 // roadblock.
                 if (roadblock != null)
                 {
-                    shutdown.Invoke(Tuple.Create(roadblock.Value.akg, roadblock.Value.akh));
+                    shutdown.Invoke(Tuple.Create(roadblock.Value.mess, roadblock.Value.url));
                 }
                 FSharpAsync<Unit> roadblockCheck = builder.Zero();
 
@@ -87,7 +87,7 @@ namespace MelriTra
 
         internal sealed class ParseUpdateResponse<Key, NativeBitmapImage> : FSharpFunc<string, FSharpAsync<Unit>>
         {
-            public IntialiseMelriTraParams<Key, NativeBitmapImage> pars;
+            public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
             public ViewModel.ToolsViewModel toolbarViewModel;
             public ViewModel.SettingsViewModel<Key> settingsViewModel;
             public FSharpRef<string> mainWebsite;
@@ -96,7 +96,7 @@ namespace MelriTra
             public FSharpFunc<string, int[]> versionToArray;
             public FSharpAsyncBuilder builder;
 
-            internal ParseUpdateResponse(IntialiseMelriTraParams<Key, NativeBitmapImage> pars, ViewModel.ToolsViewModel toolbarViewModel, ViewModel.SettingsViewModel<Key> settingsViewModel, FSharpRef<string> mainWebsite, FSharpRef<string> latestVersion, FSharpRef<string> latestVersionDownload, FSharpFunc<string, int[]> versionToArray, FSharpAsyncBuilder builder)
+            internal ParseUpdateResponse(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ViewModel.ToolsViewModel toolbarViewModel, ViewModel.SettingsViewModel<Key> settingsViewModel, FSharpRef<string> mainWebsite, FSharpRef<string> latestVersion, FSharpRef<string> latestVersionDownload, FSharpFunc<string, int[]> versionToArray, FSharpAsyncBuilder builder)
             {
                 this.pars = pars;
                 this.toolbarViewModel = toolbarViewModel;
@@ -116,20 +116,20 @@ namespace MelriTra
 
                 // These refs are shared with CheckRoadblock and lx. They must be written before
                 // those steps run, because those steps read them.
-                mainWebsite.Value = updateResponse.akl;
-                latestVersion.Value = updateResponse.aki;
+                mainWebsite.Value = updateResponse.website;
+                latestVersion.Value = updateResponse.currentVersion;
                 // Pro users get the akk link and everyone else gets akj.
-                latestVersionDownload.Value = toolbarViewModel.isPro.Value ? updateResponse.akk : updateResponse.akj;
+                latestVersionDownload.Value = toolbarViewModel.isPro.Value ? updateResponse.proDownloadUrl : updateResponse.downloadUrl;
 
                 FSharpFunc<Tuple<string, string>, Unit> shutdown = new ls<Key, NativeBitmapImage>(pars, toolbarViewModel);
 
-                // Only when the server sends a beta list is the running version pars.vz matched
+                // Only when the server sends a beta list is the running version pars.appVersion matched
                 // against it. If there is no list, the check is skipped. If the list is empty,
                 // TryFind returns None, so every build is shut down.
-                FSharpOption<string[]> betaHashes = updateResponse.akm;
+                FSharpOption<string[]> betaHashes = updateResponse.validBuilds;
                 if (betaHashes != null)
                 {
-                    FSharpOption<string> match = SeqModule.TryFind(new lt(pars.vz), betaHashes.Value);
+                    FSharpOption<string> match = SeqModule.TryFind(new lt(pars.appVersion), betaHashes.Value);
                     if (match == null)
                     {
                         shutdown.Invoke(Tuple.Create(
@@ -147,7 +147,7 @@ namespace MelriTra
 
         internal sealed class ReadUpdateResponse<Key, NativeBitmapImage> : FSharpFunc<WebResponse, FSharpAsync<Unit>>
         {
-            public IntialiseMelriTraParams<Key, NativeBitmapImage> pars;
+            public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
             public ViewModel.ToolsViewModel toolbarViewModel;
             public ViewModel.SettingsViewModel<Key> settingsViewModel;
             public FSharpRef<string> mainWebsite;
@@ -156,7 +156,7 @@ namespace MelriTra
             public FSharpFunc<string, int[]> versionToArray;
             public FSharpAsyncBuilder builder;
 
-            internal ReadUpdateResponse(IntialiseMelriTraParams<Key, NativeBitmapImage> pars, ViewModel.ToolsViewModel toolbarViewModel, ViewModel.SettingsViewModel<Key> settingsViewModel, FSharpRef<string> mainWebsite, FSharpRef<string> latestVersion, FSharpRef<string> latestVersionDownload, FSharpFunc<string, int[]> versionToArray, FSharpAsyncBuilder builder)
+            internal ReadUpdateResponse(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ViewModel.ToolsViewModel toolbarViewModel, ViewModel.SettingsViewModel<Key> settingsViewModel, FSharpRef<string> mainWebsite, FSharpRef<string> latestVersion, FSharpRef<string> latestVersionDownload, FSharpFunc<string, int[]> versionToArray, FSharpAsyncBuilder builder)
             {
                 this.pars = pars;
                 this.toolbarViewModel = toolbarViewModel;
@@ -183,7 +183,7 @@ namespace MelriTra
         /// </summary>
         internal sealed class RequestUpdate<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
-            public IntialiseMelriTraParams<Key, NativeBitmapImage> pars;
+            public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
             public ViewModel.ToolsViewModel toolbarViewModel;
             public ViewModel.SettingsViewModel<Key> settingsViewModel;
             public FSharpRef<string> mainWebsite;
@@ -192,7 +192,7 @@ namespace MelriTra
             public FSharpFunc<string, int[]> versionToArray;
             public FSharpAsyncBuilder builder;
 
-            internal RequestUpdate(IntialiseMelriTraParams<Key, NativeBitmapImage> pars, ViewModel.ToolsViewModel toolbarViewModel, ViewModel.SettingsViewModel<Key> settingsViewModel, FSharpRef<string> mainWebsite, FSharpRef<string> latestVersion, FSharpRef<string> latestVersionDownload, FSharpFunc<string, int[]> versionToArray, FSharpAsyncBuilder builder)
+            internal RequestUpdate(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ViewModel.ToolsViewModel toolbarViewModel, ViewModel.SettingsViewModel<Key> settingsViewModel, FSharpRef<string> mainWebsite, FSharpRef<string> latestVersion, FSharpRef<string> latestVersionDownload, FSharpFunc<string, int[]> versionToArray, FSharpAsyncBuilder builder)
             {
                 this.pars = pars;
                 this.toolbarViewModel = toolbarViewModel;
@@ -210,13 +210,13 @@ namespace MelriTra
                 // The channel picks the path. Mac stable is "mac" and Mac beta is "mac/beta".
                 // Other systems use "beta" for beta, and "" for stable, which requests the bare
                 // root with a trailing slash.
-                if (pars.wj.Tag == ViewModel.OSType.Tags.Mac)
+                if (pars.OSType.Tag == ViewModel.OSType.Tags.Mac)
                 {
-                    channel = pars.wb ? "mac/beta" : "mac";
+                    channel = pars.releaseChannel != EpicPenCommonUtils.ReleaseChannel.Stable ? "mac/beta" : "mac";
                 }
                 else
                 {
-                    channel = pars.wb ? "beta" : "";
+                    channel = pars.releaseChannel != EpicPenCommonUtils.ReleaseChannel.Stable ? "beta" : "";
                 }
 
                 string url = string.Format("https://updates.vendor.example/{0}", channel);
@@ -230,9 +230,9 @@ namespace MelriTra
 
                 req.Accept = "*/*";
 
-                // The server receives the running version pars.vz under one of two header names,
-                // chosen by pars.wg.
-                req.Headers.Add(pars.wg ? "x-melritra-version" : "x-melritra--version", pars.vz);
+                // The server receives the running version pars.appVersion under one of two header names,
+                // chosen by pars.axiom.
+                req.Headers.Add(pars.axiom ? "x-melritra-version" : "x-melritra--version", pars.appVersion);
 
                 // For an error status code, HttpWebRequest raises WebException. In that case the
                 // body is never read and no parsing step runs.

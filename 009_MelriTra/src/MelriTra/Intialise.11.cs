@@ -1,37 +1,36 @@
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
-using Settings;
+using static Settings;
 using System;
 using System.Reactive.Subjects;
 using System.Threading;
-using ViewModel;
-
+using static ViewModel;
 namespace MelriTra {
     public static partial class Intialise {
         /// <summary>
-        /// A unit -&gt; unit callback that runs the vm function of the value in pars.xt, if there
+        /// A unit -&gt; unit callback that runs the vm function of the value in pars.RallaTraInfo, if there
         /// is one, and otherwise does nothing.
         /// </summary>
         [Serializable]
         internal sealed class hl<Key, NativeBitmapImage> : Microsoft.FSharp.Core.FSharpFunc<
                                                                Microsoft.FSharp.Core.Unit,
                                                                Microsoft.FSharp.Core.Unit> {
-            public Intialise.IntialiseMelriTraParams<Key, NativeBitmapImage> pars;
+            public Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
 
             [System.Diagnostics.DebuggerNonUserCode]
-            internal hl(Intialise.IntialiseMelriTraParams<Key, NativeBitmapImage> pars) {
+            internal hl(Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars) {
                 this.pars = pars;
             }
 
             public override Microsoft.FSharp.Core.Unit Invoke(Microsoft.FSharp.Core.Unit unitVar0) {
-                var rallaTraOption = pars.xt;
+                var rallaTraOption = pars.RallaTraInfo;
 
                 // F# represents None as null, so this null test is the Some check. With None
                 // nothing is invoked and unit (null) is returned.
                 if ((object)rallaTraOption != null) {
                     var rallaTraInfo = rallaTraOption.Value;
 
-                    return rallaTraInfo.vm.Invoke((Microsoft.FSharp.Core.Unit)null);
+                    return rallaTraInfo.show.Invoke((Microsoft.FSharp.Core.Unit)null);
                 }
 
                 return null;
@@ -92,7 +91,7 @@ namespace MelriTra {
         [Serializable]
         internal sealed class InitialiseUIOnContext<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>> {
             [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-            public Intialise.IntialiseMelriTraParams<Key, NativeBitmapImage> pars;
+            public Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
 
             public ToolsViewModel toolbarViewModel;
 
@@ -126,7 +125,7 @@ namespace MelriTra {
             public BehaviorSubject<double> toolbarUIScale;
 
             [System.Diagnostics.DebuggerNonUserCode]
-            internal InitialiseUIOnContext(Intialise.IntialiseMelriTraParams<Key, NativeBitmapImage> pars,
+            internal InitialiseUIOnContext(Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars,
                         ToolsViewModel toolbarViewModel, SettingsViewModel<Key> settingsViewModel, Lang systemLang,
                         string telemetryAnonymousDeviceIdSalt, FSharpRef<FSharpOption<DateTimeOffset>> trialExpirationDate,
                         FSharpRef<bool> trialExpiredUIShown, FSharpRef<FSharpOption<LicenceSettings>> currentLicence,
@@ -145,7 +144,7 @@ namespace MelriTra {
             public override FSharpAsync<Unit> Invoke(Unit _arg28) {
                 // This runs on the context reached in BindSwitchToContext. The quit step is bound
                 // after it, so the process stays up for as long as this computation runs.
-                FSharpAsync<Unit> initialiseUIAsync = Intialise.initialiseUIAsync(pars, toolbarViewModel, settingsViewModel, systemLang,
+                FSharpAsync<Unit> initialiseUIAsync = Intialise.vd(pars, toolbarViewModel, settingsViewModel, systemLang,
                     telemetryAnonymousDeviceIdSalt, trialExpirationDate, trialExpiredUIShown, currentLicence,
                     toolbarUIScale, null);
 
@@ -190,7 +189,7 @@ namespace MelriTra {
         [Serializable]
         internal sealed class SwitchToContextThenInitialiseUI<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>> {
             [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-            public Intialise.IntialiseMelriTraParams<Key, NativeBitmapImage> pars;
+            public Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
 
             public ToolsViewModel toolbarViewModel;
 
@@ -222,7 +221,7 @@ namespace MelriTra {
             public BehaviorSubject<double> toolbarUIScale;
 
             [System.Diagnostics.DebuggerNonUserCode]
-            internal SwitchToContextThenInitialiseUI(Intialise.IntialiseMelriTraParams<Key, NativeBitmapImage> pars,
+            internal SwitchToContextThenInitialiseUI(Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars,
                         ToolsViewModel toolbarViewModel, SettingsViewModel<Key> settingsViewModel, Lang systemLang,
                         string telemetryAnonymousDeviceIdSalt, FSharpRef<FSharpOption<DateTimeOffset>> trialExpirationDate,
                         FSharpRef<bool> trialExpiredUIShown, SynchronizationContext context,
@@ -289,7 +288,7 @@ namespace MelriTra {
         [Serializable]
         internal sealed class hs<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>> {
             [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-            public Intialise.IntialiseMelriTraParams<Key, NativeBitmapImage> pars;
+            public Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
 
             public ToolsViewModel toolbarViewModel;
 
@@ -317,7 +316,7 @@ namespace MelriTra {
             public BehaviorSubject<double> toolbarUIScale;
 
             [System.Diagnostics.DebuggerNonUserCode]
-            internal hs(Intialise.IntialiseMelriTraParams<Key, NativeBitmapImage> pars,
+            internal hs(Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars,
                         ToolsViewModel toolbarViewModel, SettingsViewModel<Key> settingsViewModel, Lang systemLang,
                         string telemetryAnonymousDeviceIdSalt, FSharpRef<FSharpOption<DateTimeOffset>> trialExpirationDate,
                         FSharpRef<bool> trialExpiredUIShown, SynchronizationContext context,
@@ -401,7 +400,7 @@ namespace MelriTra {
         /// </summary>
         [Serializable]
         internal sealed class hv<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>> {
-            public Intialise.IntialiseMelriTraParams<Key, NativeBitmapImage> pars;
+            public Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
 
             public ToolsViewModel toolbarViewModel;
 
@@ -420,7 +419,7 @@ namespace MelriTra {
             public BehaviorSubject<double> toolbarUIScale;
 
             [System.Diagnostics.DebuggerNonUserCode]
-            internal hv(Intialise.IntialiseMelriTraParams<Key, NativeBitmapImage> pars,
+            internal hv(Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars,
                         ToolsViewModel toolbarViewModel, SettingsViewModel<Key> settingsViewModel, Lang systemLang,
                         string telemetryAnonymousDeviceIdSalt, FSharpRef<FSharpOption<DateTimeOffset>> trialExpirationDate,
                         FSharpRef<bool> trialExpiredUIShown, FSharpRef<FSharpOption<LicenceSettings>> currentLicence,
@@ -439,7 +438,7 @@ namespace MelriTra {
             public override FSharpAsync<Unit> Invoke(Unit unitVar) {
                 // This has no pause and no context switch, so the UI build begins on whichever
                 // thread starts this async.
-                FSharpAsync<Unit> initialiseUIAsync = Intialise.initialiseUIAsync(pars, toolbarViewModel, settingsViewModel, systemLang,
+                FSharpAsync<Unit> initialiseUIAsync = Intialise.vd(pars, toolbarViewModel, settingsViewModel, systemLang,
                         telemetryAnonymousDeviceIdSalt, trialExpirationDate, trialExpiredUIShown, currentLicence, toolbarUIScale, null);
 
                 var binder = new QuitAfterDirectInitialiseUI(toolbarViewModel);
@@ -452,7 +451,7 @@ namespace MelriTra {
 
         [Serializable]
         internal sealed partial class hw<Key, NativeBitmapImage> : FSharpFunc<Unit, Unit> {
-            public Intialise.IntialiseMelriTraParams<Key, NativeBitmapImage> pars;
+            public Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
 
             public ToolsViewModel toolbarViewModel;
 

@@ -4,8 +4,7 @@ using System.Diagnostics;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 
-using ViewModel;
-
+using static ViewModel;
 namespace MelriTra
 {
     public static partial class Intialise
@@ -97,13 +96,13 @@ namespace MelriTra
         }
 
         [Serializable]
-        internal sealed class ReturnUnit : FSharpFunc<Unit, FSharpAsync<Unit>>
+        internal sealed class ReturnUnitFromBuilder : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public FSharpAsyncBuilder builder;
 
             [DebuggerNonUserCode()]
-            internal ReturnUnit(FSharpAsyncBuilder a)
+            internal ReturnUnitFromBuilder(FSharpAsyncBuilder a)
             {
                 this.builder = a;
             }
@@ -161,7 +160,7 @@ namespace MelriTra
                 // and has no fractional part, so the cast loses nothing. A wait of about 24.8 days
                 // or more would overflow the cast.
                 FSharpAsync<Unit> sleep = FSharpAsync.Sleep((int)milliseconds);
-                FSharpFunc<Unit, FSharpAsync<Unit>> next = new ReturnUnit(builder);
+                FSharpFunc<Unit, FSharpAsync<Unit>> next = new ReturnUnitFromBuilder(builder);
                 // This binds the sleep to an immediate unit return, so the round ends as soon as
                 // the sleep finishes.
                 return AsyncPrimitives.MakeAsync<Unit>(new BindActivation(sleep, next));
@@ -248,7 +247,7 @@ namespace MelriTra
             {
                 // The body is delayed so the update step is created fresh each round, inside the
                 // try/with, so errors raised while building it are also caught.
-                FSharpAsync<Unit> body = builder.Delay<Unit>(new mh<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel, mainWebsite, latestVersion, latestVersionDownload, versionToArray, builder));
+                FSharpAsync<Unit> body = builder.Delay<Unit>(new RequestUpdate<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel, mainWebsite, latestVersion, latestVersionDownload, versionToArray, builder));
                 FSharpFunc<Exception, FSharpAsync<Unit>> catchHandler = new IgnoreExceptionHandler(builder);
                 // This pairs the delayed body with the handler that ignores exceptions. That
                 // handler makes a failed check count the same as a successful one.
@@ -304,7 +303,7 @@ namespace MelriTra
 
         [Serializable]
         [CompilationMapping(SourceConstructFlags.ObjectType)]
-        public class EPExceptionHandler
+        public partial class EPExceptionHandler
         {
             /// <summary>
             /// This callback takes the unhandled-exception arguments and returns unit. It is not

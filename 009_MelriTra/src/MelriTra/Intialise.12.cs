@@ -1,5 +1,3 @@
-using EpicPenCommon;
-using EpicPenUI;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using System;

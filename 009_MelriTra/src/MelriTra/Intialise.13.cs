@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Reactive.Subjects;
-using MelriTra.ViewModel;
+using static ViewModel;
 using FSharp.Control.Reactive;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
@@ -10,7 +10,6 @@ using System.Runtime.CompilerServices;
 
 namespace MelriTra
 {
-    [CompilationMapping(SourceConstructFlags.Module)]
     public static partial class Intialise
     {
         /// <summary>
@@ -92,12 +91,12 @@ namespace MelriTra
         /// </summary>
         internal sealed class InitialiseAdvertisingStep<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
-            public IntialiseMelriTraParams<Key, NativeBitmapImage> pars;
+            public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
             public ToolsViewModel toolbarViewModel;
             public AdvertisingViewModel advertisingViewModel;
             public FSharpOption<int> daysLeftInTrial;
 
-            internal InitialiseAdvertisingStep(IntialiseMelriTraParams<Key, NativeBitmapImage> pars, ToolsViewModel toolbarViewModel, AdvertisingViewModel advertisingViewModel, FSharpOption<int> daysLeftInTrial)
+            internal InitialiseAdvertisingStep(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ToolsViewModel toolbarViewModel, AdvertisingViewModel advertisingViewModel, FSharpOption<int> daysLeftInTrial)
             {
                 this.pars = pars;
                 this.toolbarViewModel = toolbarViewModel;
@@ -109,7 +108,7 @@ namespace MelriTra
             {
                 // The language and pro flag are read from the toolbar view model when this step
                 // runs, after the delay, not when the licence was checked.
-                FSharpAsync<Unit> initialise = Advertising.initialiseAdvertising<Key>(toolbarViewModel.Lang, advertisingViewModel, toolbarViewModel.isPro, pars.vw, pars.vz, pars.we, daysLeftInTrial);
+                FSharpAsync<Unit> initialise = global::Advertising.initialiseAdvertising<Key>(toolbarViewModel.Lang, advertisingViewModel, toolbarViewModel.isPro, pars.appVersion, pars.testMode, pars.fileSystem, daysLeftInTrial);
                 return AsyncPrimitives.MakeAsync<Unit>(new BindAdvertisingActivation(initialise, ReturnUnit.Instance));
             }
         }
@@ -140,12 +139,12 @@ namespace MelriTra
         /// </summary>
         internal sealed class DelayedAdvertisingStart<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
-            public IntialiseMelriTraParams<Key, NativeBitmapImage> pars;
+            public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
             public ToolsViewModel toolbarViewModel;
             public AdvertisingViewModel advertisingViewModel;
             public FSharpOption<int> daysLeftInTrial;
 
-            internal DelayedAdvertisingStart(IntialiseMelriTraParams<Key, NativeBitmapImage> pars, ToolsViewModel toolbarViewModel, AdvertisingViewModel advertisingViewModel, FSharpOption<int> daysLeftInTrial)
+            internal DelayedAdvertisingStart(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ToolsViewModel toolbarViewModel, AdvertisingViewModel advertisingViewModel, FSharpOption<int> daysLeftInTrial)
             {
                 this.pars = pars;
                 this.toolbarViewModel = toolbarViewModel;
@@ -169,12 +168,12 @@ namespace MelriTra
         /// </summary>
         internal sealed class OnToolbarFirstVisible<Key, NativeBitmapImage> : FSharpFunc<bool, Unit>
         {
-            public IntialiseMelriTraParams<Key, NativeBitmapImage> pars;
+            public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
             public ToolsViewModel toolbarViewModel;
             public AdvertisingViewModel advertisingViewModel;
             public FSharpOption<int> daysLeftInTrial;
 
-            internal OnToolbarFirstVisible(IntialiseMelriTraParams<Key, NativeBitmapImage> pars, ToolsViewModel toolbarViewModel, AdvertisingViewModel advertisingViewModel, FSharpOption<int> daysLeftInTrial)
+            internal OnToolbarFirstVisible(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ToolsViewModel toolbarViewModel, AdvertisingViewModel advertisingViewModel, FSharpOption<int> daysLeftInTrial)
             {
                 this.pars = pars;
                 this.toolbarViewModel = toolbarViewModel;
@@ -289,12 +288,12 @@ namespace MelriTra
         /// </summary>
         internal sealed class StartAdvertisingIfUnlicensed<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<ActivationResult>>
         {
-            public IntialiseMelriTraParams<Key, NativeBitmapImage> pars;
+            public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
             public ToolsViewModel toolbarViewModel;
             public AdvertisingViewModel advertisingViewModel;
             public ActivationResult result;
 
-            internal StartAdvertisingIfUnlicensed(IntialiseMelriTraParams<Key, NativeBitmapImage> pars, ToolsViewModel toolbarViewModel, AdvertisingViewModel advertisingViewModel, ActivationResult result)
+            internal StartAdvertisingIfUnlicensed(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ToolsViewModel toolbarViewModel, AdvertisingViewModel advertisingViewModel, ActivationResult result)
             {
                 this.pars = pars;
                 this.toolbarViewModel = toolbarViewModel;
@@ -336,7 +335,7 @@ namespace MelriTra
                     // one, so onVisible runs at most once per subscription. Because Visible is a
                     // BehaviorSubject, a toolbar that is already visible at subscribe time fires
                     // at once.
-                    MelriTraCommonUtils.Utils.robustSubscribe<bool>(onVisible, System.Reactive.Linq.Observable.FirstAsync<bool>(ObservableModule.filter<bool>(IsTrue.Instance, visible)));
+                    EpicPenCommonUtils.Utils.robustSubscribe<bool>(onVisible, System.Reactive.Linq.Observable.FirstAsync<bool>(FSharp.Control.Reactive.ObservableModule.filter<bool>(IsTrue.Instance, visible)));
                 }
 
                 // The advertising subscription is set up synchronously above; this empty step does
@@ -376,7 +375,7 @@ namespace MelriTra
         /// </summary>
         internal sealed class ApplyLicenceStep<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<ActivationResult>>
         {
-            public IntialiseMelriTraParams<Key, NativeBitmapImage> pars;
+            public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
             public ToolsViewModel toolbarViewModel;
             public SettingsViewModel<Key> settingsViewModel;
             public AdvertisingViewModel advertisingViewModel;
@@ -388,7 +387,7 @@ namespace MelriTra
             public BehaviorSubject<double> toolbarUIScale;
             public ActivationResult result;
 
-            internal ApplyLicenceStep(IntialiseMelriTraParams<Key, NativeBitmapImage> pars, ToolsViewModel toolbarViewModel, SettingsViewModel<Key> settingsViewModel, AdvertisingViewModel advertisingViewModel, Lang systemLang, string telemetryAnonymousDeviceIdSalt, FSharpRef<FSharpOption<DateTimeOffset>> trialExpirationDate, FSharpRef<bool> trialExpiredUIShown, FSharpRef<FSharpOption<Settings.LicenceSettings>> currentLicence, BehaviorSubject<double> toolbarUIScale, ActivationResult result)
+            internal ApplyLicenceStep(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ToolsViewModel toolbarViewModel, SettingsViewModel<Key> settingsViewModel, AdvertisingViewModel advertisingViewModel, Lang systemLang, string telemetryAnonymousDeviceIdSalt, FSharpRef<FSharpOption<DateTimeOffset>> trialExpirationDate, FSharpRef<bool> trialExpiredUIShown, FSharpRef<FSharpOption<Settings.LicenceSettings>> currentLicence, BehaviorSubject<double> toolbarUIScale, ActivationResult result)
             {
                 this.pars = pars;
                 this.toolbarViewModel = toolbarViewModel;

@@ -2,12 +2,11 @@ using System;
 using System.Reactive.Subjects;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
-using ViewModel;
-
+using static ViewModel;
 namespace MelriTra {
   public static partial class Intialise {
 
-    internal sealed partial class jf : FSharpFunc<Unit, FSharpAsync<ActivationResult>> {
+    internal sealed partial class ReturnDelayedComputation : FSharpFunc<Unit, FSharpAsync<ActivationResult>> {
       public override FSharpAsync<ActivationResult> Invoke(Unit unitVar0) {
         return computation2;
       }
@@ -79,21 +78,21 @@ namespace MelriTra {
           // would throw InvalidCastException here.
           ActivationResult.Success success = (ActivationResult.Success)result;
           LicenceInfo licenceInfo = success.Item;
-          FSharpOption<RallaTraInfo> rallaTra = pars.xt;
+          FSharpOption<RallaTraInfo> rallaTra = pars.RallaTraInfo;
           if (rallaTra != null) {
             // This runs when the handler is invoked, not when the returned async is started.
             // Moving it into the async steps below would change when it happens relative to
             // storing the licence.
-            rallaTra.Value.vj.Invoke(null);
+            rallaTra.Value.stopPeer.Invoke(null);
           }
           // A no-op step keeps the success path in the same bind shape as the failure path, with
           // the licence storing step chained after it.
           FSharpAsync<Unit> rallaTraStep = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
           // Delay means the licence is only stored when the composed async runs. Building the
           // handler alone never touches currentLicence or licencingStatus.
-          FSharpAsync<Unit> storeLicence = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new il(trialExpirationDate, licencingStatus, currentLicence, activationCode, licenceInfo));
-          FSharpFunc<Unit, FSharpAsync<Unit>> storeLicenceStep = new im(storeLicence);
-          licenceUpdate = AsyncPrimitives.MakeAsync<Unit>(new io(rallaTraStep, storeLicenceStep));
+          FSharpAsync<Unit> storeLicence = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new StoreLicenceThenApplyTrial(trialExpirationDate, licencingStatus, currentLicence, activationCode, licenceInfo));
+          FSharpFunc<Unit, FSharpAsync<Unit>> storeLicenceStep = new ContinueWithComputation(storeLicence);
+          licenceUpdate = AsyncPrimitives.MakeAsync<Unit>(new BindLicenceThenTrial(rallaTraStep, storeLicenceStep));
         } else {
           ActivationFailure reason = failure.Item;
           // Only failure tags 2 and 3 drop the stored licence and publish NotLicenced. Every other
@@ -116,8 +115,8 @@ namespace MelriTra {
 
         // The continuation is built on both branches and is given the unchanged result, so it can
         // tell success from failure itself.
-        FSharpAsync<ActivationResult> continuation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<ActivationResult>(new je<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel, advertisingViewModel, systemLang, telemetryAnonymousDeviceIdSalt, trialExpirationDate, trialExpiredUIShown, currentLicence, toolbarUIScale, result));
-        FSharpFunc<Unit, FSharpAsync<ActivationResult>> continuationStep = new jf(continuation);
+        FSharpAsync<ActivationResult> continuation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<ActivationResult>(new ApplyLicenceStep<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel, advertisingViewModel, systemLang, telemetryAnonymousDeviceIdSalt, trialExpirationDate, trialExpiredUIShown, currentLicence, toolbarUIScale, result));
+        FSharpFunc<Unit, FSharpAsync<ActivationResult>> continuationStep = new ReturnDelayedComputation(continuation);
         // The licence update is bound first and the continuation second. The stored licence and
         // status are therefore settled before the code after activation runs. The continuation
         // gets the original result, success or failure, and not the outcome of the update.
@@ -182,7 +181,7 @@ namespace MelriTra {
       public override FSharpAsync<ActivationResult> Invoke(Unit unitVar) {
         // The code is passed as an option exactly as received. Callers that have no code can pass
         // None, and the activator decides what that means.
-        FSharpAsync<ActivationResult> activation = activator.aer.Invoke(activationCode);
+        FSharpAsync<ActivationResult> activation = activator.attemptActivation.Invoke(activationCode.Value);
         FSharpFunc<ActivationResult, FSharpAsync<ActivationResult>> handler = new ActivationResultHandler<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel, advertisingViewModel, systemLang, telemetryAnonymousDeviceIdSalt, trialExpirationDate, trialExpiredUIShown, licencingStatus, currentLicence, toolbarUIScale, activationCode);
         return AsyncPrimitives.MakeAsync<ActivationResult>(new ActivationBind(activation, handler));
       }

@@ -12,6 +12,7 @@ namespace MelriTra
 {
     public static partial class Intialise
     {
+#if OTHER_COPY // other copy of ShowLanguageWindowLater/BindUnit in Intialise.7.2.cs (AsyncBind)
         internal sealed partial class AsyncBind : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
         {
             public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
@@ -19,7 +20,9 @@ namespace MelriTra
                 return AsyncPrimitives.Bind<Unit, Unit>(ctxt, computation, binder);
             }
         }
+#endif
 
+#if OTHER_COPY // other copy of ShowLanguageWindowLater/BindUnit in Intialise.7.2.cs (DelayedLanguageWindowAction)
         internal sealed class DelayedLanguageWindowAction<Key> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
             public CrossPlatformUI.Window<Key> langWindow;
@@ -41,6 +44,7 @@ namespace MelriTra
                 return AsyncPrimitives.MakeAsync<Unit>(new AsyncBind(sleep, next));
             }
         }
+#endif
 
         internal sealed class RunAsyncSynchronously : FSharpFunc<FSharpAsync<Unit>, Unit>
         {
@@ -162,7 +166,7 @@ namespace MelriTra
             {
                 // A window is primary exactly when its ajh flag is true; IsSecondaryWindow uses
                 // the negation of the same flag.
-                return w.ajh;
+                return w.primary;
             }
 
             internal static readonly IsPrimaryWindow Instance = new IsPrimaryWindow();
@@ -204,7 +208,7 @@ namespace MelriTra
 
             public override bool Invoke(InkWindow.InkWindowInfo w)
             {
-                return !w.ajh;
+                return !w.primary;
             }
 
             internal static readonly IsSecondaryWindow Instance = new IsSecondaryWindow();
@@ -251,7 +255,7 @@ namespace MelriTra
                 {
                     // The content object captures this window so the save uses that window's
                     // strokes and text items; an empty list performs no saves.
-                    window.aja.Invoke(new SaveInkWindowContent<Key, NativeBitmapImage>(pars, globalTraceWriteLine, serializeInk, serializeTextItems, window));
+                    window.dispatch.Invoke(new SaveInkWindowContent<Key, NativeBitmapImage>(pars, globalTraceWriteLine, serializeInk, serializeTextItems, window));
                 }
                 return null;
             }
@@ -261,13 +265,13 @@ namespace MelriTra
         {
             public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
             public ViewModel.SettingsViewModel<Key> settingsViewModel;
-            public vf<FSharpFunc<Tuple<EpicPenCommonUtils.TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger;
+            public ry<FSharpFunc<Tuple<EpicPenCommonUtils.TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger;
             public FSharpFunc<string, Unit> globalTraceWriteLine;
             public string inkFileName;
             public string textFileName;
             public FSharpRef<FSharpList<InkWindow.InkWindowInfo>> currentInkWindows;
 
-            internal SaveOnExit(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ViewModel.SettingsViewModel<Key> settingsViewModel, vf<FSharpFunc<Tuple<EpicPenCommonUtils.TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, FSharpFunc<string, Unit> globalTraceWriteLine, string inkFileName, string textFileName, FSharpRef<FSharpList<InkWindow.InkWindowInfo>> currentInkWindows)
+            internal SaveOnExit(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ViewModel.SettingsViewModel<Key> settingsViewModel, ry<FSharpFunc<Tuple<EpicPenCommonUtils.TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, FSharpFunc<string, Unit> globalTraceWriteLine, string inkFileName, string textFileName, FSharpRef<FSharpList<InkWindow.InkWindowInfo>> currentInkWindows)
             {
                 this.pars = pars;
                 this.settingsViewModel = settingsViewModel;
@@ -284,15 +288,15 @@ namespace MelriTra
                 // logged during shutdown are sent even if a later save step throws.
                 RunAsyncSynchronously.Instance.Invoke(logger.tryFlush.Invoke(null));
 
-                FSharpOption<RallaTraInfo> rallaTra = pars.aaq;
+                FSharpOption<RallaTraInfo> rallaTra = pars.RallaTraInfo;
                 if (rallaTra != null)
                 {
                     RallaTraInfo info = rallaTra.Value;
                     // The service is stopped only when ym reports false; when ym returns true, yl
                     // is skipped.
-                    if (!info.ym.Invoke(null))
+                    if (!info.isServiceStopped.Invoke(null))
                     {
-                        info.yl.Invoke(null);
+                        info.stopService.Invoke(null);
                     }
                 }
 
@@ -309,18 +313,18 @@ namespace MelriTra
                     // window whose ajh flag is true before this runs.
                     InkWindow.InkWindowInfo primary = ListModule.Find(IsPrimaryWindow.Instance, currentInkWindows.Value);
 
-                    byte[] inkBytes = serializeInk.Invoke(primary.ajb.Invoke(null));
+                    byte[] inkBytes = serializeInk.Invoke(primary.getStrokes.Invoke(null));
                     // The first tuple element is passed as null, which F# reads as None for an
                     // option, so no directory or alternative location is supplied and only the
                     // file name is used.
-                    FSharpAsync<Unit> saveInk = pars.zb.aqp.Invoke(new Tuple<FSharpOption<string>, string, byte[]>(null, inkFileName, inkBytes));
+                    FSharpAsync<Unit> saveInk = pars.fileSystem.saveBinaryFile.Invoke(new Tuple<FSharpOption<string>, string, byte[]>(null, inkFileName, inkBytes));
                     // Each write is run to completion before the next starts, so the ink file is
                     // fully written before the text file and the process cannot exit with a save
                     // still pending.
                     RunSaveInkSynchronously.Instance.Invoke(saveInk);
 
-                    byte[] textBytes = serializeTextItems.Invoke(primary.ajc.Invoke(null));
-                    FSharpAsync<Unit> saveText = pars.zb.aqp.Invoke(new Tuple<FSharpOption<string>, string, byte[]>(null, textFileName, textBytes));
+                    byte[] textBytes = serializeTextItems.Invoke(primary.getText.Invoke(null));
+                    FSharpAsync<Unit> saveText = pars.fileSystem.saveBinaryFile.Invoke(new Tuple<FSharpOption<string>, string, byte[]>(null, textFileName, textBytes));
                     RunSaveTextSynchronously.Instance.Invoke(saveText);
 
                     // Secondary windows are every window whose ajh flag is false, so primary and
@@ -403,22 +407,22 @@ namespace MelriTra
             public override Unit Invoke(ViewModel.RallaTraMode prefferedMode)
             {
                 bool needsPeer = rallaTraModeNeedsPeer.Invoke(prefferedMode);
-                FSharpOption<RallaTraInfo> rallaTra = pars.aaq;
+                FSharpOption<RallaTraInfo> rallaTra = pars.RallaTraInfo;
                 if (rallaTra != null)
                 {
                     RallaTraInfo info = rallaTra.Value;
                     // A peer counts as active only in the Accepted state; any other state,
                     // including Declined, is treated as not a peer.
-                    bool isPeer = info.yg.Value.Tag == RallaTraPeerChoiceState.Tags.Accepted;
+                    bool isPeer = info.peerChoiceState.Value.Tag == RallaTraPeerChoiceState.Tags.Accepted;
                     // Peering is started only when the mode needs it and it is not already on, and
                     // stopped only in the opposite case, so repeating the same mode makes no call.
                     if (needsPeer && !isPeer)
                     {
-                        return info.yi.Invoke(null);
+                        return info.startPeer.Invoke(null);
                     }
                     if (!needsPeer && isPeer)
                     {
-                        return info.yh.Invoke(null);
+                        return info.stopPeer.Invoke(null);
                     }
                     // When the need and the current state already agree, nothing is changed.
                     return null;
@@ -455,7 +459,7 @@ namespace MelriTra
             {
                 // Maps every value of the subject, and because the source is a BehaviorSubject a
                 // new subscriber first receives the current state.
-                return ObservableModule.map<RallaTraPeerChoiceState, bool>(f, source);
+                return FSharp.Control.Reactive.ObservableModule.map<RallaTraPeerChoiceState, bool>(f, source);
             }
         }
 
@@ -499,10 +503,11 @@ namespace MelriTra
             {
                 // Passes the current value of the run-at-login setting, read at the moment of the
                 // call rather than when this object was built.
-                return pars.aal.Invoke(settingsViewModel.StartOnWindowsLogin.Value);
+                return pars.setRunOnStartupSet.Invoke(settingsViewModel.StartOnWindowsLogin.Value);
             }
         }
 
+#if OTHER_COPY // other copy of the save-settings function vd in Intialise.2.cs (LicenceCheck)
         internal sealed partial class LicenceCheck<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
             public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
@@ -515,5 +520,6 @@ namespace MelriTra
             public BehaviorSubject<double> toolbarUIScale;
             public FSharpFunc<Unit, Unit> saveRunOnStartupSetting;
         }
+#endif
     }
 }

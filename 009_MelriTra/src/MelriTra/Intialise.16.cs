@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Collections;
-using InkWindow;
-
+using static MelriTra.InkWindow;
 namespace MelriTra {
   public static partial class Intialise {
 
@@ -423,10 +422,10 @@ namespace MelriTra {
         DateTime now3 = DateTime.Now;
         obj3[2] = now3.Day;
         // The callback receives the folder, the file name and an array of lines. Exactly one line
-        // is sent, built as "<pars.wa> - <value>".
-        FSharpAsync<Unit> arg = owner.pars.wh.akw.Invoke(new Tuple<FSharpOption<string>, string, string[]>(fSharpOption, ExtraTopLevelOperators.PrintFormatToString<string>(new PrintfFormat<string, Unit, string, string, Tuple<int, int, int>>(format, obj, null)), new string[1] {
+        // is sent, built as "<pars.gitSHA> - <value>".
+        FSharpAsync<Unit> arg = owner.pars.fileSystem.log.Invoke(new Tuple<FSharpOption<string>, string, string[]>(fSharpOption, ExtraTopLevelOperators.PrintFormatToString<string>(new PrintfFormat<string, Unit, string, string, Tuple<int, int, int>>(format, obj, null)), new string[1] {
           ExtraTopLevelOperators.PrintFormatToString<string>(new PrintfFormat<string, Unit, string, string, Tuple<string, T>>("%P() - %P()", new object[2] {
-            owner.pars.wa,
+            owner.pars.gitSHA,
             str
           }, null))
         }));
@@ -459,7 +458,7 @@ namespace MelriTra {
         // Colons become hyphens in the name, and T stays literal. For example, time 13:05:07.042
         // ends the name with "T13-05-07-042Z.txt". The Z is literal text, and this code does not
         // convert timeStamp.
-        FSharpAsync<Unit> arg = pars.wh.aky.Invoke(new Tuple<FSharpOption<string>, string, object>(FSharpOption<string>.Some("crash dump"), ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<string, string>>(new PrintfFormat<FSharpFunc<string, string>, Unit, string, string, string>("%s.txt")).Invoke(timeStamp.ToString("yyyy'-'MM'-'ddTHH'-'mm'-'ss'-'fff'Z'")), crashDumStr));
+        FSharpAsync<Unit> arg = pars.fileSystem.saveFile.Invoke(new Tuple<FSharpOption<string>, string, object>(FSharpOption<string>.Some("crash dump"), ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<string, string>>(new PrintfFormat<FSharpFunc<string, string>, Unit, string, string, string>("%s.txt")).Invoke(timeStamp.ToString("yyyy'-'MM'-'ddTHH'-'mm'-'ss'-'fff'Z'")), crashDumStr));
         // The write finishes synchronously before Invoke returns, and a failure throws from this
         // point.
         FSharpAsync.RunSynchronously<Unit>(arg, null, null);
@@ -469,6 +468,7 @@ namespace MelriTra {
       }
     }
 
+#if OTHER_COPY // other copy of IgnoreExceptionHandler (Intialise.12.2.cs)
     [Serializable]
     internal sealed class IgnoreExceptionHandler : FSharpFunc<Exception, FSharpAsync<Unit>> {
       [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
@@ -483,6 +483,7 @@ namespace MelriTra {
         return builder.Zero();
       }
     }
+#endif
 
     [Serializable]
     internal sealed class CatchHandlerWrapper : FSharpFunc<Exception, FSharpOption<FSharpAsync<Unit>>> {
@@ -503,6 +504,7 @@ namespace MelriTra {
       }
     }
 
+#if OTHER_COPY // other copy of TryWithActivation (Intialise.12.2.cs)
     [Serializable]
     internal sealed class TryWithActivation : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
       [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
@@ -523,5 +525,6 @@ namespace MelriTra {
         return AsyncPrimitives.TryWith<Unit>(ctxt, computation, new CatchHandlerWrapper(catchHandler));
       }
     }
+#endif
   }
 }

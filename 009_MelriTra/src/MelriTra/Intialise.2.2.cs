@@ -30,6 +30,7 @@ namespace MelriTra
             }
         }
 
+#if OTHER_COPY // other copy of ReturnUnitActivation (Intialise.13.cs)
         internal sealed class ReturnUnit : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
         {
             internal ReturnUnit()
@@ -48,6 +49,7 @@ namespace MelriTra
             /// </summary>
             internal static readonly ReturnUnit Instance = new ReturnUnit();
         }
+#endif
 
         internal sealed class AfterErrorNotice : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
@@ -62,7 +64,7 @@ namespace MelriTra
             {
                 // Whatever the notice returns is discarded. The failure path then completes
                 // normally with unit, so the caller continues as if the send had succeeded.
-                return AsyncPrimitives.MakeAsync<Unit>(ReturnUnit.Instance);
+                return AsyncPrimitives.MakeAsync<Unit>(ReturnUnitActivation.Instance);
             }
         }
 
@@ -87,11 +89,11 @@ namespace MelriTra
 
         internal sealed class ReportFailed<Key, NativeBitmapImage> : FSharpFunc<Exception, FSharpAsync<Unit>>
         {
-            public IntialiseMelriTraParams<Key, NativeBitmapImage> pars;
+            public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
             public FSharpAsyncBuilder builder;
             public ViewModel.Lang lang;
 
-            internal ReportFailed(IntialiseMelriTraParams<Key, NativeBitmapImage> pars, FSharpAsyncBuilder builder, ViewModel.Lang lang)
+            internal ReportFailed(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, FSharpAsyncBuilder builder, ViewModel.Lang lang)
             {
                 this.pars = pars;
                 this.builder = builder;
@@ -102,7 +104,7 @@ namespace MelriTra
             {
                 // The notice text is looked up in the user's language. The tuple carries a title
                 // string, a message string and a true flag, passed to the host's notice function.
-                FSharpAsync<Unit> notice = pars.wn.Invoke(new Tuple<string, string, bool>(UIStrings.getString(lang, UIStrings.Strings.crash_therewasanerror),
+                FSharpAsync<Unit> notice = pars.infoMessageBox.Invoke(new Tuple<string, string, bool>(UIStrings.getString(lang, UIStrings.Strings.crash_therewasanerror),
                     UIStrings.getString(lang, UIStrings.Strings.crash_error), true));
                 FSharpFunc<Unit, FSharpAsync<Unit>> afterNotice = new AfterErrorNotice(builder);
                 // The notice is awaited before the failure path finishes, so the pause and
@@ -147,10 +149,10 @@ namespace MelriTra
 
         internal sealed class FinishStartup<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
-            public IntialiseMelriTraParams<Key, NativeBitmapImage> pars;
+            public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
             public FSharpAsyncBuilder builder;
 
-            internal FinishStartup(IntialiseMelriTraParams<Key, NativeBitmapImage> pars, FSharpAsyncBuilder builder)
+            internal FinishStartup(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, FSharpAsyncBuilder builder)
             {
                 this.pars = pars;
                 this.builder = builder;
@@ -161,7 +163,7 @@ namespace MelriTra
                 // The host callback runs only after the second pause. Unit is represented as null
                 // here. It is called exactly once per run of this sequence, on both the success
                 // and the failure path.
-                pars.xq.Invoke(null);
+                pars.environmentExit.Invoke(null);
                 return builder.Zero();
             }
         }
@@ -184,12 +186,13 @@ namespace MelriTra
             }
         }
 
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs (DelayedFinish)
         internal sealed class DelayedFinish<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
-            public IntialiseMelriTraParams<Key, NativeBitmapImage> pars;
+            public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
             public FSharpAsyncBuilder builder;
 
-            internal DelayedFinish(IntialiseMelriTraParams<Key, NativeBitmapImage> pars, FSharpAsyncBuilder builder)
+            internal DelayedFinish(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, FSharpAsyncBuilder builder)
             {
                 this.pars = pars;
                 this.builder = builder;
@@ -204,7 +207,9 @@ namespace MelriTra
                 return AsyncPrimitives.MakeAsync<Unit>(new SleepThenFinish(pause, finish));
             }
         }
+#endif
 
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs (ThenComputation)
         internal sealed class ThenComputation : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
             public FSharpAsync<Unit> computation2;
@@ -221,7 +226,9 @@ namespace MelriTra
                 return computation2;
             }
         }
+#endif
 
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs (SequenceSteps)
         internal sealed class SequenceSteps : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
         {
             public FSharpAsync<Unit> computation1;
@@ -240,16 +247,18 @@ namespace MelriTra
                 return AsyncPrimitives.Bind<Unit, Unit>(ctxt, computation1, part2);
             }
         }
+#endif
 
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs (AfterStartupCheck)
         internal sealed class AfterStartupCheck<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
-            public IntialiseMelriTraParams<Key, NativeBitmapImage> pars;
+            public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
             public FSharpAsyncBuilder builder;
             public ViewModel.Lang lang;
             public CrashReportInfo crashDumStr;
             public bool result;
 
-            internal AfterStartupCheck(IntialiseMelriTraParams<Key, NativeBitmapImage> pars, FSharpAsyncBuilder builder, ViewModel.Lang lang, CrashReportInfo crashDumStr, bool result)
+            internal AfterStartupCheck(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, FSharpAsyncBuilder builder, ViewModel.Lang lang, CrashReportInfo crashDumStr, bool result)
             {
                 this.pars = pars;
                 this.builder = builder;
@@ -286,7 +295,9 @@ namespace MelriTra
                 return AsyncPrimitives.MakeAsync<Unit>(new SequenceSteps(report, next));
             }
         }
+#endif
 
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs (SleepThenAfterCheck)
         internal sealed class SleepThenAfterCheck : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
         {
             public FSharpAsync<Unit> computation;
@@ -304,15 +315,17 @@ namespace MelriTra
                 return AsyncPrimitives.Bind<Unit, Unit>(ctxt, computation, binder);
             }
         }
+#endif
 
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs (OnStartupResult)
         internal sealed class OnStartupResult<Key, NativeBitmapImage> : FSharpFunc<bool, FSharpAsync<Unit>>
         {
-            public IntialiseMelriTraParams<Key, NativeBitmapImage> pars;
+            public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
             public FSharpAsyncBuilder builder;
             public ViewModel.Lang lang;
             public CrashReportInfo crashDumStr;
 
-            internal OnStartupResult(IntialiseMelriTraParams<Key, NativeBitmapImage> pars, FSharpAsyncBuilder builder, ViewModel.Lang lang, CrashReportInfo crashDumStr)
+            internal OnStartupResult(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, FSharpAsyncBuilder builder, ViewModel.Lang lang, CrashReportInfo crashDumStr)
             {
                 this.pars = pars;
                 this.builder = builder;
@@ -333,7 +346,9 @@ namespace MelriTra
                 return AsyncPrimitives.MakeAsync<Unit>(new SleepThenAfterCheck(pause, next));
             }
         }
+#endif
 
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs (AwaitStartupResult)
         internal sealed class AwaitStartupResult : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
         {
             public FSharpAsync<bool> computation;
@@ -351,15 +366,17 @@ namespace MelriTra
                 return AsyncPrimitives.Bind<Unit, bool>(ctxt, computation, binder);
             }
         }
+#endif
 
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs (bg)
         internal sealed partial class bg<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
-            public IntialiseMelriTraParams<Key, NativeBitmapImage> pars;
+            public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
             public FSharpAsyncBuilder zh;
             public ViewModel.Lang lang;
             public CrashReportInfo crashDumStr;
 
-            internal bg(IntialiseMelriTraParams<Key, NativeBitmapImage> pars, FSharpAsyncBuilder builder, ViewModel.Lang lang, CrashReportInfo crashDumStr)
+            internal bg(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, FSharpAsyncBuilder builder, ViewModel.Lang lang, CrashReportInfo crashDumStr)
             {
                 this.pars = pars;
                 zh = builder;
@@ -367,5 +384,6 @@ namespace MelriTra
                 this.crashDumStr = crashDumStr;
             }
         }
+#endif
     }
 }

@@ -6,8 +6,7 @@ using System.Text.Json;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
-using CrossPlatformUI;
-
+using static CrossPlatformUI;
 namespace MelriTra
 {
     public static partial class Intialise
@@ -25,12 +24,12 @@ namespace MelriTra
             System.Reactive.Subjects.BehaviorSubject<double> toolbarUIScale,
             Microsoft.FSharp.Core.Unit unitVar
         ){
-            FSharpFunc<Unit, Unit> window = new Intialise.gr(licencingStatus);
-            FSharpFunc<bool, Unit> licenceCallback = new Intialise.gs(licencingStatus);
+            FSharpFunc<Unit, Unit> window = new Intialise.SetNotLicenced(licencingStatus);
+            FSharpFunc<bool, Unit> licenceCallback = Intialise.gs.Instance;
             // The advert visibility is derived from the licencing status stream, so it changes
             // whenever the status is pushed.
             System.IObservable<bool> showAd = FSharp.Control.Reactive.ObservableModule.map<ViewModel.LicencingStatus, bool>(
-                Intialise.gt.zo,
+                Intialise.IsLicenced.Instance,
                 licencingStatus
             );
             Tuple<Content<Key, NativeBitmapImage>, Window<Key>> langWindowAndContent = LangWindow.createLangWindow<Key, NativeBitmapImage>(
@@ -42,22 +41,22 @@ namespace MelriTra
                 licenceCallback,
                 window,
                 showAd,
-                pars.xt != null ? FSharp.Control.Reactive.ObservableModule.map<Intialise.RallaTraPeerChoiceState, string>(Intialise.gu.zp, pars.xt.Value.vi) : new System.Reactive.Subjects.BehaviorSubject<string>("no data"),
-                pars.xt != null ? pars.xt.Value.vl : Intialise.gv.zq,
+                pars.RallaTraInfo != null ? FSharp.Control.Reactive.ObservableModule.map<Intialise.RallaTraPeerChoiceState, string>(Intialise.DescribePeerChoice.Instance, pars.RallaTraInfo.Value.peerChoiceState) : new System.Reactive.Subjects.BehaviorSubject<string>("no data"),
+                pars.RallaTraInfo != null ? pars.RallaTraInfo.Value.choosePeer : Intialise.NoAction.Instance,
                 toolbarViewModel.InkVisible,
                 isShiftKeyDown,
-                pars.xr
+                pars.isProcessTrusted
             );
             // createLangWindow returns the content first and the window second.
             Window<Key> langWindow = langWindowAndContent.Item2;
             Content<Key, NativeBitmapImage> langContent = langWindowAndContent.Item1;
             // The content goes to the host before the UI tasks start, so those tasks run against
             // content that is already attached.
-            pars.xh.Invoke(langContent);
+            pars.initialWindowToNativeWindow.Invoke(langContent);
 
             // Delay defers the work until Start, and Start runs it without waiting, so this method
             // returns before the window work finishes.
-            FSharpAsync<Unit> langUITasks = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new Intialise.gz<Key>(langWindow));
+            FSharpAsync<Unit> langUITasks = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new Intialise.ShowLanguageWindowLater<Key>(langWindow, ExtraTopLevelOperators.DefaultAsyncBuilder));
             FSharpAsync.Start(langUITasks, null);
         }
 
@@ -75,9 +74,9 @@ namespace MelriTra
         ){
             // Applies the start-on-login choice before the settings are built, so the system side
             // is updated even if the later write fails.
-            pars.xo.Invoke(settingsViewModel.StartOnWindowsLogin.Value);
+            pars.setRunOnStartupSet.Invoke(settingsViewModel.StartOnWindowsLogin.Value);
 
-            FSharpFunc<Settings.EPSettings<Key>, FSharpAsync<Unit>> writeSettings = pars.we.akq;
+            FSharpFunc<Settings.EPSettings<Key>, FSharpAsync<Unit>> writeSettings = pars.fileSystem.saveSettings;
 
             ViewModel.PenSize penSize = toolbarViewModel.PenSize.Value;
             ViewModel.PenSize textSizeValue = toolbarViewModel.TextSize.Value;
@@ -150,7 +149,7 @@ namespace MelriTra
             Tuple<Key, FSharpList<Key>, bool> miniColorPallet6Hotkey = settingsViewModel.MiniColorPallet6HotKey.Value;
             // The toolbar position is taken from the window callback at save time, not from the
             // view model.
-            Tuple<int, int> toolbarPositionValue = pars.xa.Invoke(null);
+            Tuple<int, int> toolbarPositionValue = pars.getVirtualDesktopSize.Invoke(null);
             FSharpOption<Tuple<int, int>> toolbarPosition = FSharpOption<Tuple<int, int>>.Some(toolbarPositionValue);
             // windowPosition is already an option in the view model and is saved as is, so None
             // stays None.
@@ -186,8 +185,8 @@ namespace MelriTra
             FSharpOption<bool> rectangleToolTipShown = FSharpOption<bool>.Some(toolbarViewModel.RectangleToolTipShown.Value);
             FSharpOption<bool> arrowToolTipShown = FSharpOption<bool>.Some(toolbarViewModel.ArrowToolTipShown.Value);
             FSharpOption<Settings.LangugaeMode> langSetting = languageModeSetting;
-            // pars.wl is saved unchanged alongside the other settings.
-            FSharpOption<string> stringSetting = FSharpOption<string>.Some(pars.wl);
+            // pars.installId is saved unchanged alongside the other settings.
+            FSharpOption<string> stringSetting = FSharpOption<string>.Some(pars.installId);
             CrossPlatformUI.Color miniColorPallet1Color = toolbarViewModel.MiniColorPallet1Color.Value;
             CrossPlatformUI.Color miniColorPallet2Color = toolbarViewModel.MiniColorPallet2Color.Value;
             CrossPlatformUI.Color miniColorPallet3Color = toolbarViewModel.MiniColorPallet3Color.Value;
@@ -341,7 +340,7 @@ namespace MelriTra
             FSharpOption<Tuple<ushort, ushort, ushort, ushort, ushort, ushort>> activationCode
         ){
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<ViewModel.ActivationResult>(
-                new Intialise.jj<Key, NativeBitmapImage>(
+                new Intialise.ActivateWithCode<Key, NativeBitmapImage>(
                     pars,
                     toolbarViewModel,
                     settingsViewModel,

@@ -16,24 +16,25 @@ using FSharp.Control.Reactive;
 using Microsoft.FSharp.Control;
 using EpicPenCommonUtils;
 using Newtonsoft.Json;
-using PemUtils;
-
 namespace MelriTra
 {
     public static partial class Intialise
     {
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs and Intialise.5.cs (bg)
         internal sealed partial class bg<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
             public override FSharpAsync<Unit> Invoke(Unit unitVar)
             {
                 // Both prompt strings are looked up in the language captured when the report was
                 // built. They are not looked up in the current setting.
-                FSharpAsync<bool> askUser = pars.wm.Invoke(new Tuple<string, string>(UIStrings.getString(lang, UIStrings.Strings.crash_wouldyouliketosendareport), UIStrings.getString(lang, UIStrings.Strings.crash_epicpenhascrashed)));
+                FSharpAsync<bool> askUser = pars.crashMessageBox.Invoke(new Tuple<string, string>(UIStrings.getString(lang, UIStrings.Strings.crash_wouldyouliketosendareport), UIStrings.getString(lang, UIStrings.Strings.crash_epicpenhascrashed)));
                 FSharpFunc<bool, FSharpAsync<Unit>> onAnswer = new Intialise.be<Key, NativeBitmapImage>(pars, zh, lang, crashDumStr);
                 return AsyncPrimitives.MakeAsync<Unit>(new Intialise.bf(askUser, onAnswer));
             }
         }
+#endif
 
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs and Intialise.5.cs (bh)
         [Serializable]
         internal sealed class bh : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
@@ -55,7 +56,9 @@ namespace MelriTra
                 return computation2;
             }
         }
+#endif
 
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs and Intialise.5.cs (bi)
         [Serializable]
         internal sealed class bi : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
         {
@@ -79,7 +82,9 @@ namespace MelriTra
                 return AsyncPrimitives.Bind<Unit, Unit>(ctxt, computation1, part2);
             }
         }
+#endif
 
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs and Intialise.5.cs (bj)
         [Serializable]
         internal sealed class bj<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
@@ -115,14 +120,14 @@ namespace MelriTra
                 // digits and a trailing "Z".
                 string timestamp = now.ToString("o");
                 // A Tag of 1 gives "mac", and every other tag value gives "windows".
-                string platform = pars.wj.Tag == 1 ? "mac" : "windows";
+                string platform = pars.OSType.Tag == 1 ? "mac" : "windows";
 
                 FSharpList<InkWindow.ScreenInfo> screens;
                 // Reading the screens must not stop a crash report. Any exception here falls back
                 // to an empty screen list, and the report still goes out.
                 try
                 {
-                    screens = pars.wl.Invoke(null);
+                    screens = pars.getScreenLayoutInfo.Invoke(null);
                 }
                 catch (Exception)
                 {
@@ -131,7 +136,7 @@ namespace MelriTra
 
                 // SeqModule.ToList copies the trace lines into an F# list at this moment. Lines
                 // added to globalTraceStack later do not change this report.
-                Intialise.CrashReportInfo report = new Intialise.CrashReportInfo(timestamp, pars.wa, pars.vz, platform, pars.wk, Environment.Is64BitOperatingSystem, pars.wb, pars.wg, screens, args, SeqModule.ToList(globalTraceStack));
+                Intialise.CrashReportInfo report = new Intialise.CrashReportInfo(timestamp, pars.gitSHA, pars.appVersion, platform, pars.OSBuildInfo, Environment.Is64BitOperatingSystem, pars.releaseChannel, pars.axiom, screens, args, SeqModule.ToList(globalTraceStack));
                 // The payload is serialized and traced before any sending. A failed send still
                 // leaves the full report in the trace output.
                 string payload = JsonConvert.SerializeObject(report);
@@ -151,7 +156,9 @@ namespace MelriTra
                 return AsyncPrimitives.MakeAsync<Unit>(new Intialise.bi(trySend, then));
             }
         }
+#endif
 
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs and Intialise.5.cs (bk)
         [Serializable]
         [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
         [CompilationMapping(SourceConstructFlags.Closure)]
@@ -183,7 +190,9 @@ namespace MelriTra
                 return FSharpAsync.RunSynchronously(computation, null, null);
             }
         }
+#endif
 
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs and Intialise.5.cs (bl)
         [Serializable]
         internal sealed class bl<Key, NativeBitmapImage> : FSharpFunc<object, Unit>
         {
@@ -215,7 +224,9 @@ namespace MelriTra
                 return null;
             }
         }
+#endif
 
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs and Intialise.5.cs (bm)
         [Serializable]
         internal sealed class bm : FSharpFunc<UnhandledExceptionEventHandler, Unit>
         {
@@ -239,7 +250,9 @@ namespace MelriTra
                 return null;
             }
         }
+#endif
 
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs and Intialise.5.cs (bn)
         [Serializable]
         internal sealed class bn : FSharpFunc<UnhandledExceptionEventHandler, Unit>
         {
@@ -259,7 +272,9 @@ namespace MelriTra
                 return null;
             }
         }
+#endif
 
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs and Intialise.5.cs (bo)
         [Serializable]
         [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
         [CompilationMapping(SourceConstructFlags.Closure)]
@@ -282,7 +297,9 @@ namespace MelriTra
                 FSharpFunc<object, UnhandledExceptionEventArgs>.InvokeFast(callback, delegateArg0, delegateArg1);
             }
         }
+#endif
 
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs and Intialise.5.cs (bp)
         [Serializable]
         internal sealed class bp : FSharpFunc<FSharpFunc<object, FSharpFunc<UnhandledExceptionEventArgs, Unit>>, UnhandledExceptionEventHandler>
         {
@@ -303,7 +320,9 @@ namespace MelriTra
             /// </summary>
             internal static readonly Intialise.bp zj = new Intialise.bp();
         }
+#endif
 
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs and Intialise.5.cs (bq)
         [Serializable]
         internal sealed class bq : FSharpFunc<UnhandledExceptionEventArgs, Unit>
         {
@@ -321,7 +340,9 @@ namespace MelriTra
                 return clo0.Invoke(arg00);
             }
         }
+#endif
 
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs and Intialise.5.cs (br)
         [Serializable]
         internal sealed class br : FSharpFunc<UnhandledExceptionEventArgs, Unit>
         {
@@ -341,7 +362,9 @@ namespace MelriTra
                 return null;
             }
         }
+#endif
 
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs and Intialise.5.cs (bs)
         [Serializable]
         internal sealed class bs : FSharpFunc<object, FSharpFunc<UnhandledExceptionEventArgs, Unit>>
         {
@@ -363,7 +386,9 @@ namespace MelriTra
                 return new Intialise.br(handler);
             }
         }
+#endif
 
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs and Intialise.5.cs (bt)
         [Serializable]
         [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
         [CompilationMapping(SourceConstructFlags.Closure)]
@@ -385,6 +410,7 @@ namespace MelriTra
                 FSharpFunc<object, UnhandledExceptionEventArgs>.InvokeFast(new Intialise.bs(handleException), delegateArg0, delegateArg1);
             }
         }
+#endif
 
         [Serializable]
         internal sealed class bu : FSharpFunc<EventHandler<UnobservedTaskExceptionEventArgs>, Unit>
@@ -554,10 +580,10 @@ namespace MelriTra
         internal sealed partial class cd : FSharpFunc<Unit, Unit>
         {
             [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
-            public Subject<Unit> objectArg;
+            public System.Reactive.Subjects.Subject<Unit> objectArg;
 
             [DebuggerNonUserCodeAttribute]
-            internal cd(Subject<Unit> objectArg)
+            internal cd(System.Reactive.Subjects.Subject<Unit> objectArg)
             {
                 this.objectArg = objectArg;
             }

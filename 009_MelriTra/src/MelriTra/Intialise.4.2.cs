@@ -40,6 +40,7 @@ namespace MelriTra
       public override bool Invoke(bool x) => Operators.Identity(x);
     }
 
+#if OTHER_COPY // other copy of the advert start closures of Intialise.13.cs (ReturnUnitAsync)
     [Serializable]
     internal sealed class ReturnUnitAsync : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
     {
@@ -55,7 +56,9 @@ namespace MelriTra
       /// </summary>
       public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncActivation<Unit>.Success(ctxt, null);
     }
+#endif
 
+#if OTHER_COPY // other copy of the advert start closures of Intialise.13.cs (ContinueWithUnit)
     [Serializable]
     internal sealed class ContinueWithUnit : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
@@ -76,7 +79,9 @@ namespace MelriTra
         return AsyncPrimitives.MakeAsync(ReturnUnitAsync.Instance)!;
       }
     }
+#endif
 
+#if OTHER_COPY // other copy of the advert start closures of Intialise.13.cs (AdvertisingBind)
     [Serializable]
     internal sealed class AdvertisingBind : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
     {
@@ -97,7 +102,9 @@ namespace MelriTra
       /// </summary>
       public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncPrimitives.Bind(ctxt, computation, binder)!;
     }
+#endif
 
+#if OTHER_COPY // other copy of the advert start closures of Intialise.13.cs (InitialiseAdvertisingStep)
     [Serializable]
     internal sealed class InitialiseAdvertisingStep<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
@@ -120,14 +127,16 @@ namespace MelriTra
       {
         // Lang and isPro are read here, after the delay, so later changes to the toolbar before
         // then are what advertising receives.
-        FSharpAsync<Unit> advertising = Advertising.initialiseAdvertising<Key>(toolbarViewModel.Lang, advertisingViewModel, toolbarViewModel.isPro, pars.vz, pars.wc, pars.wh, null);
+        FSharpAsync<Unit> advertising = global::Advertising.initialiseAdvertising<Key>(toolbarViewModel.Lang, advertisingViewModel, toolbarViewModel.isPro, pars.appVersion, pars.testMode, pars.fileSystem, null);
         // The continuation discards the result and completes with unit, so the whole chain yields
         // Unit.
         FSharpFunc<Unit, FSharpAsync<Unit>> continuation = new ContinueWithUnit(builder);
         return AsyncPrimitives.MakeAsync(new AdvertisingBind(advertising, continuation))!;
       }
     }
+#endif
 
+#if OTHER_COPY // other copy of the advert start closures of Intialise.13.cs (DelayBind)
     [Serializable]
     internal sealed class DelayBind : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
     {
@@ -148,7 +157,9 @@ namespace MelriTra
       /// </summary>
       public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncPrimitives.Bind(ctxt, computation, binder)!;
     }
+#endif
 
+#if OTHER_COPY // other copy of the advert start closures of Intialise.13.cs (DelayedAdvertisingStart)
     [Serializable]
     internal sealed class DelayedAdvertisingStart<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
@@ -178,7 +189,9 @@ namespace MelriTra
         return AsyncPrimitives.MakeAsync(new DelayBind(delay, continuation))!;
       }
     }
+#endif
 
+#if OTHER_COPY // other copy of the advert start closures of Intialise.13.cs (cl)
     [Serializable]
     internal sealed class cl<Key, NativeBitmapImage> : FSharpFunc<bool, Unit>
     {
@@ -209,6 +222,7 @@ namespace MelriTra
         return null;
       }
     }
+#endif
 
     [Serializable]
     internal sealed class cm : FSharpFunc<PrefferedRallaTraMode, RallaTraMode>
@@ -263,28 +277,28 @@ namespace MelriTra
       /// </summary>
       public override Unit Invoke(Unit unit)
       {
-        this.settingsViewModel.RememberContentWhenClosed.OnNext(pars.wi.amp);
-        this.settingsViewModel.EachToolHasOwnSize.OnNext(pars.wi.amq.Value);
-        this.settingsViewModel.GhostModeDisabled.OnNext(pars.wi.amr.Value);
-        this.settingsViewModel.showTooltipForCurrentTool.OnNext(pars.wi.ams.Value);
-        this.settingsViewModel.SendCrashDataToTANK.OnNext(pars.wi.ana);
-        this.settingsViewModel.mouseWheelAdjustPenSize.OnNext(pars.wi.amt.Value);
-        this.settingsViewModel.StartOnWindowsLogin.OnNext(pars.wi.amv.Value);
-        this.settingsViewModel.checkForUpdates.OnNext(pars.wi.amw.Value);
-        this.settingsViewModel.WhiteboardShowsOnSingleScreen.OnNext(pars.wi.amx.Value);
-        this.settingsViewModel.WhiteboardSingleScreenIndex.OnNext(pars.wi.amy.Value);
+        this.settingsViewModel.RememberContentWhenClosed.OnNext(pars.defaultSettings.rememberContentWhenClosed);
+        this.settingsViewModel.EachToolHasOwnSize.OnNext(pars.defaultSettings.eachToolHasOwnSize.Value);
+        this.settingsViewModel.GhostModeDisabled.OnNext(pars.defaultSettings.ghostModeDisabled.Value);
+        this.settingsViewModel.showTooltipForCurrentTool.OnNext(pars.defaultSettings.showTooltipForCurrentTool.Value);
+        this.settingsViewModel.SendCrashDataToTANK.OnNext(pars.defaultSettings.sendCrashDataToTANK.Value);
+        this.settingsViewModel.mouseWheelAdjustPenSize.OnNext(pars.defaultSettings.mouseWheelAdjustPenSize.Value);
+        this.settingsViewModel.StartOnWindowsLogin.OnNext(pars.defaultSettings.startOnWindowsLogin.Value);
+        this.settingsViewModel.checkForUpdates.OnNext(pars.defaultSettings.checkForUpdates.Value);
+        this.settingsViewModel.WhiteboardShowsOnSingleScreen.OnNext(pars.defaultSettings.whiteboardShowsOnSingleScreen.Value);
+        this.settingsViewModel.WhiteboardSingleScreenIndex.OnNext(pars.defaultSettings.whiteboardSingleScreenIndex.Value);
         // The stored preference type differs from the view-model type, so it goes through the
         // mapping held in prefferedRallaTraModeToViewModel.
         BehaviorSubject<RallaTraMode> rallaTraMode = this.settingsViewModel.RallaTraPrefferedMode;
-        PrefferedRallaTraMode preferredMode = pars.wi.apa.Value;
+        PrefferedRallaTraMode preferredMode = pars.defaultSettings.prefferedRallaTraMode.Value;
         rallaTraMode.OnNext(prefferedRallaTraModeToViewModel.Invoke(preferredMode));
         // Palette slots are paired by position: stored colour 1 goes to slot 1, and so on up to 6.
-        this.toolbarViewModel.MiniColorPallet1Color.OnNext(pars.wi.aot);
-        this.toolbarViewModel.MiniColorPallet2Color.OnNext(pars.wi.aou);
-        this.toolbarViewModel.MiniColorPallet3Color.OnNext(pars.wi.aov);
-        this.toolbarViewModel.MiniColorPallet4Color.OnNext(pars.wi.aow);
-        this.toolbarViewModel.MiniColorPallet5Color.OnNext(pars.wi.aox);
-        this.toolbarViewModel.MiniColorPallet6Color.OnNext(pars.wi.aoy);
+        this.toolbarViewModel.MiniColorPallet1Color.OnNext(pars.defaultSettings.miniColorPallet1Color);
+        this.toolbarViewModel.MiniColorPallet2Color.OnNext(pars.defaultSettings.miniColorPallet2Color);
+        this.toolbarViewModel.MiniColorPallet3Color.OnNext(pars.defaultSettings.miniColorPallet3Color);
+        this.toolbarViewModel.MiniColorPallet4Color.OnNext(pars.defaultSettings.miniColorPallet4Color);
+        this.toolbarViewModel.MiniColorPallet5Color.OnNext(pars.defaultSettings.miniColorPallet5Color);
+        this.toolbarViewModel.MiniColorPallet6Color.OnNext(pars.defaultSettings.miniColorPallet6Color);
         return null;
       }
     }
@@ -307,32 +321,32 @@ namespace MelriTra
       /// </summary>
       public override Unit Invoke(Unit unit)
       {
-        this.settingsViewModel.InkVisibleHotkey.OnNext(pars.wi.ane);
-        this.settingsViewModel.CursorHotkey.OnNext(pars.wi.anf);
-        this.settingsViewModel.ToggleFadingInkHotkey.OnNext(pars.wi.ang);
-        this.settingsViewModel.PencilHotkey.OnNext(pars.wi.anh);
-        this.settingsViewModel.TextHotKey.OnNext(pars.wi.ant);
-        this.settingsViewModel.LineHotKey.OnNext(pars.wi.anp);
-        this.settingsViewModel.EllipseHotKey.OnNext(pars.wi.anq);
-        this.settingsViewModel.RectangleHotKey.OnNext(pars.wi.anr);
-        this.settingsViewModel.ArrowHotKey.OnNext(pars.wi.ans);
-        this.settingsViewModel.WhiteboardHotKey.OnNext(pars.wi.anu);
-        this.settingsViewModel.BlackboardHotKey.OnNext(pars.wi.anv);
-        this.settingsViewModel.LastColorHotkey.OnNext(pars.wi.anw);
-        this.settingsViewModel.HighlighterHotkey.OnNext(pars.wi.ani);
-        this.settingsViewModel.EraserHotkey.OnNext(pars.wi.anj);
-        this.settingsViewModel.UndoHotkey.OnNext(pars.wi.ank);
-        this.settingsViewModel.ClearScreenHotkey.OnNext(pars.wi.anl);
-        this.settingsViewModel.TakeScreenshotHotkey.OnNext(pars.wi.anm);
-        this.settingsViewModel.StrokeSizeUpHotkey.OnNext(pars.wi.ann);
-        this.settingsViewModel.StrokeSizeDownHotkey.OnNext(pars.wi.ano);
-        this.settingsViewModel.ToggleToolbarVisibleHotKey.OnNext(pars.wi.anx);
-        this.settingsViewModel.MiniColorPallet1HotKey.OnNext(pars.wi.any);
-        this.settingsViewModel.MiniColorPallet2HotKey.OnNext(pars.wi.anz);
-        this.settingsViewModel.MiniColorPallet3HotKey.OnNext(pars.wi.aoa);
-        this.settingsViewModel.MiniColorPallet4HotKey.OnNext(pars.wi.aob);
-        this.settingsViewModel.MiniColorPallet5HotKey.OnNext(pars.wi.aoc);
-        this.settingsViewModel.MiniColorPallet6HotKey.OnNext(pars.wi.aod);
+        this.settingsViewModel.InkVisibleHotkey.OnNext(pars.defaultSettings.inkVisibleHotkey);
+        this.settingsViewModel.CursorHotkey.OnNext(pars.defaultSettings.cursorHotkey);
+        this.settingsViewModel.ToggleFadingInkHotkey.OnNext(pars.defaultSettings.toggleFadingInkHotkey);
+        this.settingsViewModel.PencilHotkey.OnNext(pars.defaultSettings.pencilHotkey);
+        this.settingsViewModel.TextHotKey.OnNext(pars.defaultSettings.textHotkey);
+        this.settingsViewModel.LineHotKey.OnNext(pars.defaultSettings.lineHotkey);
+        this.settingsViewModel.EllipseHotKey.OnNext(pars.defaultSettings.ellipseHotkey);
+        this.settingsViewModel.RectangleHotKey.OnNext(pars.defaultSettings.rectangleHotkey);
+        this.settingsViewModel.ArrowHotKey.OnNext(pars.defaultSettings.arrowHotkey);
+        this.settingsViewModel.WhiteboardHotKey.OnNext(pars.defaultSettings.whiteboardHotkey);
+        this.settingsViewModel.BlackboardHotKey.OnNext(pars.defaultSettings.blackboardHotkey);
+        this.settingsViewModel.LastColorHotkey.OnNext(pars.defaultSettings.lastColorHotkey);
+        this.settingsViewModel.HighlighterHotkey.OnNext(pars.defaultSettings.highlighterHotkey);
+        this.settingsViewModel.EraserHotkey.OnNext(pars.defaultSettings.eraserHotkey);
+        this.settingsViewModel.UndoHotkey.OnNext(pars.defaultSettings.undoHotkey);
+        this.settingsViewModel.ClearScreenHotkey.OnNext(pars.defaultSettings.clearScreenHotkey);
+        this.settingsViewModel.TakeScreenshotHotkey.OnNext(pars.defaultSettings.takeScreenshotHotkey);
+        this.settingsViewModel.StrokeSizeUpHotkey.OnNext(pars.defaultSettings.strokeSizeUpHotkey);
+        this.settingsViewModel.StrokeSizeDownHotkey.OnNext(pars.defaultSettings.strokeSizeDownHotkey);
+        this.settingsViewModel.ToggleToolbarVisibleHotKey.OnNext(pars.defaultSettings.toggleToolbarVisibleHotKey);
+        this.settingsViewModel.MiniColorPallet1HotKey.OnNext(pars.defaultSettings.miniColorPallet1HotKey);
+        this.settingsViewModel.MiniColorPallet2HotKey.OnNext(pars.defaultSettings.miniColorPallet2HotKey);
+        this.settingsViewModel.MiniColorPallet3HotKey.OnNext(pars.defaultSettings.miniColorPallet3HotKey);
+        this.settingsViewModel.MiniColorPallet4HotKey.OnNext(pars.defaultSettings.miniColorPallet4HotKey);
+        this.settingsViewModel.MiniColorPallet5HotKey.OnNext(pars.defaultSettings.miniColorPallet5HotKey);
+        this.settingsViewModel.MiniColorPallet6HotKey.OnNext(pars.defaultSettings.miniColorPallet6HotKey);
         return null;
       }
     }

@@ -30,8 +30,8 @@ namespace MelriTra
                 // A one-second wait, 1000 ms, before handing off to the continuation built from
                 // pars.
                 FSharpAsync<Unit> computation = FSharpAsync.Sleep(1000);
-                FSharpFunc<Unit, FSharpAsync<Unit>> binder = new au<Key, NativeBitmapImage>(pars);
-                return AsyncPrimitives.MakeAsync(new av(computation, binder));
+                FSharpFunc<Unit, FSharpAsync<Unit>> binder = new FinishStartup<Key, NativeBitmapImage>(pars, ExtraTopLevelOperators.DefaultAsyncBuilder);
+                return AsyncPrimitives.MakeAsync(new SleepThenFinish(computation, binder));
             }
         }
 
@@ -114,8 +114,8 @@ namespace MelriTra
                 // pause below.
                 if (result)
                 {
-                    FSharpAsync<Unit> delayed = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new an<Key, NativeBitmapImage>(pars, lang, crashDumStr));
-                    sendReport = AsyncPrimitives.MakeAsync(new at<Key, NativeBitmapImage>(pars, lang, delayed));
+                    FSharpAsync<Unit> delayed = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new ap<Key, NativeBitmapImage>(pars, ExtraTopLevelOperators.DefaultAsyncBuilder, lang, crashDumStr));
+                    sendReport = AsyncPrimitives.MakeAsync(new TryReport(delayed, new ReportFailed<Key, NativeBitmapImage>(pars, ExtraTopLevelOperators.DefaultAsyncBuilder, lang)));
                 }
                 else
                 {
@@ -213,7 +213,7 @@ namespace MelriTra
         }
 
         /// <summary>
-        /// Picks the prompt text for the current product and shows it through pars.wj.
+        /// Picks the prompt text for the current product and shows it through pars.crashMessageBox.
         /// </summary>
         [Serializable]
         internal sealed class AskForReportClosure<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
@@ -235,9 +235,9 @@ namespace MelriTra
             public override FSharpAsync<Unit> Invoke(Unit unitVar)
             {
                 // wj takes the pair (question, title) and completes with the user's yes or no.
-                FSharpFunc<Tuple<string, string>, FSharpAsync<bool>> invoke = pars.wj;
+                FSharpFunc<Tuple<string, string>, FSharpAsync<bool>> invoke = pars.crashMessageBox;
                 Tuple<string, string> arg;
-                switch (pars.vv)
+                switch (pars.product)
                 {
                     case Product.EpicPen:
                         // The first item is the question and the second is the title, matching the
@@ -346,14 +346,14 @@ namespace MelriTra
                 string timestamp = utcNow.ToString("o");
                 // Only a Tag of exactly 1 yields "mac". Every other tag, including any added
                 // later, is reported as "windows".
-                string os = (pars.wg.Tag != 1) ? "windows" : "mac";
+                string os = (pars.OSType.Tag != 1) ? "windows" : "mac";
 
                 FSharpList<InkWindow.ScreenInfo> screens;
                 // Reading the screens must not stop the crash report. Any exception leaves an
                 // empty list, so the report is still built and sent.
                 try
                 {
-                    screens = pars.wi.Invoke(null);
+                    screens = pars.getScreenLayoutInfo.Invoke(null);
                 }
                 catch
                 {
@@ -362,12 +362,12 @@ namespace MelriTra
 
                 // The trace stack is copied into an immutable list at this point. Entries added to
                 // globalTraceStack after the report is built do not appear in it.
-                CrashReportInfo crashReportInfo = new CrashReportInfo(timestamp, pars.vx, pars.vw, os, pars.wh, Environment.Is64BitOperatingSystem, pars.vy, pars.wd, screens, args, SeqModule.ToList(globalTraceStack));
+                CrashReportInfo crashReportInfo = new CrashReportInfo(timestamp, pars.gitSHA, pars.appVersion, os, pars.OSBuildInfo, Environment.Is64BitOperatingSystem, pars.releaseChannel != ReleaseChannel.Stable, pars.axiom, screens, args, SeqModule.ToList(globalTraceStack));
 
                 // The send happens before the user is asked. It does not depend on the answer, and
                 // the prompt only waits for it to finish.
-                FSharpAsync<Unit> delayedSend = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new m<Key, NativeBitmapImage>(pars, utcNow, crashReportInfo));
-                FSharpAsync<Unit> sendReport = AsyncPrimitives.MakeAsync(new r(delayedSend));
+                FSharpAsync<Unit> delayedSend = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new CrashDumpWriter<Key, NativeBitmapImage>(pars, ExtraTopLevelOperators.DefaultAsyncBuilder, utcNow, crashReportInfo));
+                FSharpAsync<Unit> sendReport = AsyncPrimitives.MakeAsync(new TryWithActivation(delayedSend, new IgnoreExceptionHandler(ExtraTopLevelOperators.DefaultAsyncBuilder)));
                 FSharpAsync<Unit> askForReport = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new AskForReportClosure<Key, NativeBitmapImage>(pars, lang, crashReportInfo));
                 FSharpFunc<Unit, FSharpAsync<Unit>> part2 = new AskForReportContinuation(askForReport);
                 // The prompt runs only after sendReport completes. If sendReport fails, the

@@ -4,19 +4,18 @@ using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using EpicPenCommonUtils;
-using ViewModel;
-
+using static ViewModel;
 namespace MelriTra
 {
   public static partial class Intialise
   {
-    internal sealed partial class BindAsync : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
+    internal sealed partial class bk : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
     {
       /// <summary>
       /// This binds the first computation and then the function that yields the next one. Both are
       /// of type unit, so only the ordering is carried, not any value.
       /// </summary>
-      internal BindAsync(FSharpAsync<Unit> computation1, FSharpFunc<Unit, FSharpAsync<Unit>> part2)
+      internal bk(FSharpAsync<Unit> computation1, FSharpFunc<Unit, FSharpAsync<Unit>> part2)
       {
         this.computation1 = computation1;
         this.part2 = part2;
@@ -34,12 +33,12 @@ namespace MelriTra
     {
       public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
       public List<string> globalTraceStack;
-      public LoggerWithFlush<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger;
+      public ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger;
       public ToolsViewModel toolbarViewModel;
       public FSharpRef<FSharpOption<FSharpFunc<object, Unit>>> logUnhandledException;
       public object args;
 
-      internal ReportThenRunHandler(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, LoggerWithFlush<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, ToolsViewModel toolbarViewModel, FSharpRef<FSharpOption<FSharpFunc<object, Unit>>> logUnhandledException, object args)
+      internal ReportThenRunHandler(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, ToolsViewModel toolbarViewModel, FSharpRef<FSharpOption<FSharpFunc<object, Unit>>> logUnhandledException, object args)
       {
         this.pars = pars;
         this.globalTraceStack = globalTraceStack;
@@ -70,9 +69,9 @@ namespace MelriTra
         // Delay keeps the handling body from running until the bind reaches it. Without it, the
         // handling work would start while the chain is still being built, outside the synchronous
         // run.
-        FSharpAsync<Unit> handling = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new RunExceptionHandling<Key, NativeBitmapImage>(pars, globalTraceStack, logger, toolbarViewModel, args));
-        FSharpFunc<Unit, FSharpAsync<Unit>> continuation = new ReturnComputation(handling);
-        return AsyncPrimitives.MakeAsync<Unit>(new BindAsync(reported, continuation));
+        FSharpAsync<Unit> handling = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new bi<Key, NativeBitmapImage>(pars, globalTraceStack, logger, toolbarViewModel, args));
+        FSharpFunc<Unit, FSharpAsync<Unit>> continuation = new bj(handling);
+        return AsyncPrimitives.MakeAsync<Unit>(new bk(reported, continuation));
       }
     }
 
@@ -80,12 +79,12 @@ namespace MelriTra
     {
       public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
       public List<string> globalTraceStack;
-      public LoggerWithFlush<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger;
+      public ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger;
       public ToolsViewModel toolbarViewModel;
       public FSharpRef<FSharpOption<FSharpFunc<object, Unit>>> logUnhandledException;
       public object args;
 
-      public RunHandlerSynchronously(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, LoggerWithFlush<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, ToolsViewModel toolbarViewModel, FSharpRef<FSharpOption<FSharpFunc<object, Unit>>> logUnhandledException, object args)
+      public RunHandlerSynchronously(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, ToolsViewModel toolbarViewModel, FSharpRef<FSharpOption<FSharpFunc<object, Unit>>> logUnhandledException, object args)
       {
         this.pars = pars;
         this.globalTraceStack = globalTraceStack;
@@ -187,11 +186,11 @@ namespace MelriTra
     {
       public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
       public List<string> globalTraceStack;
-      public LoggerWithFlush<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger;
+      public ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger;
       public FSharpRef<FSharpOption<FSharpFunc<object, Unit>>> logUnhandledException;
       public ToolsViewModel toolbarViewModel;
 
-      internal HandleUnhandledException(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, LoggerWithFlush<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, FSharpRef<FSharpOption<FSharpFunc<object, Unit>>> logUnhandledException, ToolsViewModel toolbarViewModel)
+      internal HandleUnhandledException(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, FSharpRef<FSharpOption<FSharpFunc<object, Unit>>> logUnhandledException, ToolsViewModel toolbarViewModel)
       {
         this.pars = pars;
         this.globalTraceStack = globalTraceStack;
@@ -204,7 +203,7 @@ namespace MelriTra
       {
         // All crash handling goes through onUnhandledException. This wrapper only adapts it to an
         // F# function of the event args.
-        onUnhandledException<Key, NativeBitmapImage>(pars, globalTraceStack, logger, toolbarViewModel, logUnhandledException, e);
+        LogUnhandledException<Key, NativeBitmapImage>(pars, globalTraceStack, logger, toolbarViewModel, logUnhandledException, e);
         return null;
       }
     }
@@ -230,11 +229,11 @@ namespace MelriTra
     {
       public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
       public List<string> globalTraceStack;
-      public LoggerWithFlush<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger;
+      public ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger;
       public FSharpRef<FSharpOption<FSharpFunc<object, Unit>>> logUnhandledException;
       public ToolsViewModel toolbarViewModel;
 
-      internal CreateExceptionHandler(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, LoggerWithFlush<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, FSharpRef<FSharpOption<FSharpFunc<object, Unit>>> logUnhandledException, ToolsViewModel toolbarViewModel)
+      internal CreateExceptionHandler(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, FSharpRef<FSharpOption<FSharpFunc<object, Unit>>> logUnhandledException, ToolsViewModel toolbarViewModel)
       {
         this.pars = pars;
         this.globalTraceStack = globalTraceStack;
@@ -257,11 +256,11 @@ namespace MelriTra
     {
       public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
       public List<string> globalTraceStack;
-      public LoggerWithFlush<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger;
+      public ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger;
       public FSharpRef<FSharpOption<FSharpFunc<object, Unit>>> logUnhandledException;
       public ToolsViewModel toolbarViewModel;
 
-      public UnhandledExceptionDelegate(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, LoggerWithFlush<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, FSharpRef<FSharpOption<FSharpFunc<object, Unit>>> logUnhandledException, ToolsViewModel toolbarViewModel)
+      public UnhandledExceptionDelegate(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, FSharpRef<FSharpOption<FSharpFunc<object, Unit>>> logUnhandledException, ToolsViewModel toolbarViewModel)
       {
         this.pars = pars;
         this.globalTraceStack = globalTraceStack;
@@ -281,11 +280,11 @@ namespace MelriTra
     internal sealed class LogWithSession<Key, NativeBitmapImage> : FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>>, Unit>
     {
       public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
-      public LoggerWithFlush<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger;
+      public ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger;
       public Settings.EPSettings<Key> initalSettings;
       public Guid sessionId;
 
-      internal LogWithSession(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, LoggerWithFlush<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, Settings.EPSettings<Key> initalSettings, Guid sessionId)
+      internal LogWithSession(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, Settings.EPSettings<Key> initalSettings, Guid sessionId)
       {
         this.pars = pars;
         this.logger = logger;
@@ -297,20 +296,20 @@ namespace MelriTra
       {
         // The settings and session id are the values captured when this logger was created. Each
         // event is tagged with them, and later changes to the settings are not picked up.
-        logTelemetryEvent<Key, NativeBitmapImage>(pars, logger, initalSettings, sessionId, telemetryEvent);
+        LogTelemetry<Key, NativeBitmapImage>(pars, logger, initalSettings, sessionId, telemetryEvent);
         return null;
       }
     }
 
-    internal sealed partial class ObjectLogger<Key, NativeBitmapImage> : FSharpFunc<object, Unit>
+    internal sealed partial class UnhandledExceptionLogger<Key, NativeBitmapImage> : FSharpFunc<object, Unit>
     {
       public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
       public List<string> globalTraceStack;
-      public LoggerWithFlush<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger;
+      public ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger;
       public Settings.EPSettings<Key> initalSettings;
       public Guid sessionId;
 
-      internal ObjectLogger(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, LoggerWithFlush<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, Settings.EPSettings<Key> initalSettings, Guid sessionId)
+      internal UnhandledExceptionLogger(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, Settings.EPSettings<Key> initalSettings, Guid sessionId)
       {
         this.pars = pars;
         this.globalTraceStack = globalTraceStack;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Reactive.Subjects;
-using MelriTraCommonUtils;
+using EpicPenCommonUtils;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
@@ -22,13 +22,13 @@ namespace MelriTra
                 // Copy the trace into an array first, so that lines appended while the report is
                 // being built do not change what gets sent.
                 string[] traceStack = SeqModule.ToArray<string>(globalTraceStack);
-                string osType = pars.osType.IsMac ? "mac" : "windows";
+                string osType = pars.OSType.IsMac ? "mac" : "windows";
                 object screens;
                 // Reading screens can itself throw while the app is already failing. The error is
                 // swallowed so the exception report is still sent.
                 try
                 {
-                    screens = pars.getScreens.Invoke(null);
+                    screens = pars.getScreenLayoutInfo.Invoke(null);
                 }
                 catch (Exception)
                 {
@@ -45,14 +45,14 @@ namespace MelriTra
                     new Tuple<string, object>("traceStack", traceStack),
                     new Tuple<string, object>("releaseChannel", pars.releaseChannel.ToString()),
                     new Tuple<string, object>("OSType", osType),
-                    new Tuple<string, object>("OSBuildInfo", (object)pars.osBuildInfo),
+                    new Tuple<string, object>("OSBuildInfo", (object)pars.OSBuildInfo),
                     new Tuple<string, object>("Is64BitOS", Environment.Is64BitOperatingSystem),
-                    new Tuple<string, object>("gitsha", (object)pars.gitSha),
+                    new Tuple<string, object>("gitsha", (object)pars.gitSHA),
                     new Tuple<string, object>("screens", screens)
                 });
                 // The exception object itself goes under "ex". The trace is sent as the snapshot
                 // array, not as the live list.
-                Intialise.logFinally<Key, NativeBitmapImage>(pars, logger, initalSettings, sessionId, new Tuple<TelemetryEventType, string, FSharpMap<string, object>>(TelemetryEventType.Exception, "unhandledException", properties));
+                Intialise.LogTelemetry<Key, NativeBitmapImage>(pars, logger, initalSettings, sessionId, new Tuple<TelemetryEventType, string, FSharpMap<string, object>>(TelemetryEventType.Exception, "unhandledException", properties));
                 // F# unit is represented as null on the .NET side.
                 return null;
             }
@@ -110,7 +110,7 @@ namespace MelriTra
             {
                 // Appends the line through the truncating helper, so the shared list is kept from
                 // growing without limit.
-                Intialise.log_forwardsTruncated(globalTraceStack, ln);
+                Intialise.AddToTraceStack(globalTraceStack, ln);
                 return null;
             }
         }
@@ -163,7 +163,7 @@ namespace MelriTra
             {
                 // Subscribes the handler to the observable and returns the subscription. Disposing
                 // it stops the handler from being called.
-                return Intialise.onEvent<T>(func).Invoke(obv);
+                return Intialise.SubscribeWith<T>(func).Invoke(obv);
             }
         }
 
@@ -205,6 +205,7 @@ namespace MelriTra
             }
         }
 
+#if OTHER_COPY // other copy of AsyncReturnUnit (Intialise.13.cs)
         [Serializable]
         internal sealed class AsyncReturnUnit : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
         {
@@ -221,7 +222,9 @@ namespace MelriTra
                 return AsyncActivation<Unit>.Success(ctxt, (Unit)null);
             }
         }
+#endif
 
+#if OTHER_COPY // other copy of ReturnUnitAsync (Intialise.13.cs)
         [Serializable]
         internal sealed class ReturnUnitAsync : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
@@ -238,7 +241,9 @@ namespace MelriTra
                 return AsyncPrimitives.MakeAsync<Unit>(Intialise.AsyncReturnUnit.Instance);
             }
         }
+#endif
 
+#if OTHER_COPY // other copy of BindAfterAdvertising (Intialise.13.cs)
         [Serializable]
         internal sealed class BindAfterAdvertising : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
         {
@@ -260,16 +265,18 @@ namespace MelriTra
                 return AsyncPrimitives.Bind(ctxt, computation, binder);
             }
         }
+#endif
 
+#if OTHER_COPY // other copy of InitialiseAdvertisingStep (Intialise.13.cs)
         [Serializable]
         internal sealed class InitialiseAdvertisingStep<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
-            public IntialiseMelriTraParams<Key, NativeBitmapImage> pars;
+            public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
             public ViewModel.ToolsViewModel toolbarViewModel;
-            public global::MelriTra.ViewModel.AdvertisingViewModel advertisingViewModel;
+            public ViewModel.AdvertisingViewModel advertisingViewModel;
 
             [DebuggerNonUserCode]
-            internal InitialiseAdvertisingStep(IntialiseMelriTraParams<Key, NativeBitmapImage> pars, ViewModel.ToolsViewModel toolbarViewModel, global::MelriTra.ViewModel.AdvertisingViewModel advertisingViewModel)
+            internal InitialiseAdvertisingStep(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ViewModel.ToolsViewModel toolbarViewModel, ViewModel.AdvertisingViewModel advertisingViewModel)
             {
                 this.pars = pars;
                 this.toolbarViewModel = toolbarViewModel;
@@ -285,7 +292,9 @@ namespace MelriTra
                 return AsyncPrimitives.MakeAsync<Unit>(new Intialise.BindAfterAdvertising(advertising, next));
             }
         }
+#endif
 
+#if OTHER_COPY // other copy of BindAfterDelay (Intialise.13.cs)
         [Serializable]
         internal sealed class BindAfterDelay : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
         {
@@ -306,16 +315,18 @@ namespace MelriTra
                 return AsyncPrimitives.Bind(ctxt, computation, binder);
             }
         }
+#endif
 
+#if OTHER_COPY // other copy of DelayedAdvertisingStart (Intialise.13.cs)
         [Serializable]
         internal sealed class DelayedAdvertisingStart<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
-            public IntialiseMelriTraParams<Key, NativeBitmapImage> pars;
+            public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
             public ViewModel.ToolsViewModel toolbarViewModel;
-            public global::MelriTra.ViewModel.AdvertisingViewModel advertisingViewModel;
+            public ViewModel.AdvertisingViewModel advertisingViewModel;
 
             [DebuggerNonUserCode]
-            internal DelayedAdvertisingStart(IntialiseMelriTraParams<Key, NativeBitmapImage> pars, ViewModel.ToolsViewModel toolbarViewModel, global::MelriTra.ViewModel.AdvertisingViewModel advertisingViewModel)
+            internal DelayedAdvertisingStart(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ViewModel.ToolsViewModel toolbarViewModel, ViewModel.AdvertisingViewModel advertisingViewModel)
             {
                 this.pars = pars;
                 this.toolbarViewModel = toolbarViewModel;
@@ -334,16 +345,18 @@ namespace MelriTra
                 return AsyncPrimitives.MakeAsync<Unit>(new Intialise.BindAfterDelay(delay, next));
             }
         }
+#endif
 
+#if OTHER_COPY // other copy of StartAdvertisingOnTrigger (OnToolbarFirstVisible in Intialise.13.cs)
         [Serializable]
         internal sealed class StartAdvertisingOnTrigger<Key, NativeBitmapImage> : FSharpFunc<bool, Unit>
         {
-            public IntialiseMelriTraParams<Key, NativeBitmapImage> pars;
+            public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
             public ViewModel.ToolsViewModel toolbarViewModel;
-            public global::MelriTra.ViewModel.AdvertisingViewModel advertisingViewModel;
+            public ViewModel.AdvertisingViewModel advertisingViewModel;
 
             [DebuggerNonUserCode]
-            internal StartAdvertisingOnTrigger(IntialiseMelriTraParams<Key, NativeBitmapImage> pars, ViewModel.ToolsViewModel toolbarViewModel, global::MelriTra.ViewModel.AdvertisingViewModel advertisingViewModel)
+            internal StartAdvertisingOnTrigger(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ViewModel.ToolsViewModel toolbarViewModel, ViewModel.AdvertisingViewModel advertisingViewModel)
             {
                 this.pars = pars;
                 this.toolbarViewModel = toolbarViewModel;
@@ -364,6 +377,7 @@ namespace MelriTra
                 return null;
             }
         }
+#endif
 
         [Serializable]
         internal sealed class Identity : FSharpFunc<bool, bool>
@@ -384,18 +398,19 @@ namespace MelriTra
             }
         }
 
+#if OTHER_COPY // other copy of RestoreDefaultSettings (cn in Intialise.4.2.cs)
         /// <summary>
         /// Resets the settings and palette colours to the defaults held in pars.
         /// </summary>
         [Serializable]
         internal sealed class RestoreDefaultSettings<Key, NativeBitmapImage> : FSharpFunc<Unit, Unit>
         {
-            public IntialiseMelriTraParams<Key, NativeBitmapImage> pars;
+            public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
             public ViewModel.ToolsViewModel toolbarViewModel;
             public ViewModel.SettingsViewModel<Key> settingsViewModel;
 
             [DebuggerNonUserCode]
-            internal RestoreDefaultSettings(IntialiseMelriTraParams<Key, NativeBitmapImage> pars, ViewModel.ToolsViewModel toolbarViewModel, ViewModel.SettingsViewModel<Key> settingsViewModel)
+            internal RestoreDefaultSettings(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ViewModel.ToolsViewModel toolbarViewModel, ViewModel.SettingsViewModel<Key> settingsViewModel)
             {
                 this.pars = pars;
                 this.toolbarViewModel = toolbarViewModel;
@@ -417,7 +432,7 @@ namespace MelriTra
                 settingsViewModel.WhiteboardShowsOnSingleScreen.OnNext(pars.defaultSettings.whiteboardShowsOnSingleScreen.Value);
                 settingsViewModel.WhiteboardSingleScreenIndex.OnNext(pars.defaultSettings.whiteboardSingleScreenIndex.Value);
                 // The stored preference is converted by toRallaTraMode before it is published.
-                settingsViewModel.RallaTraPrefferedMode.OnNext(Intialise.toRallaTraMode(pars.defaultSettings.rallaTraPreferredMode.Value));
+                settingsViewModel.RallaTraPrefferedMode.OnNext(Intialise.ToRallaTraMode(pars.defaultSettings.rallaTraPreferredMode.Value));
                 // The six mini palette colours live on the toolbar view model, not on the settings
                 // view model, and are reset after the settings.
                 toolbarViewModel.MiniColorPallet1Color.OnNext(pars.defaultSettings.miniColorPallet1Color);
@@ -429,19 +444,22 @@ namespace MelriTra
                 return null;
             }
         }
+#endif
 
+#if OTHER_COPY // other copy of ApplySettingsFromParams (co in Intialise.4.2.cs)
         [Serializable]
         internal sealed partial class ApplySettingsFromParams<Key, NativeBitmapImage> : FSharpFunc<Unit, Unit>
         {
-            public IntialiseMelriTraParams<Key, NativeBitmapImage> pars;
+            public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
             public ViewModel.SettingsViewModel<Key> settingsViewModel;
 
             [DebuggerNonUserCode]
-            internal ApplySettingsFromParams(IntialiseMelriTraParams<Key, NativeBitmapImage> pars, ViewModel.SettingsViewModel<Key> settingsViewModel)
+            internal ApplySettingsFromParams(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ViewModel.SettingsViewModel<Key> settingsViewModel)
             {
                 this.pars = pars;
                 this.settingsViewModel = settingsViewModel;
             }
         }
+#endif
     }
 }

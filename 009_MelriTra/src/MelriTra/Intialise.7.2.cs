@@ -1,16 +1,15 @@
-using CrossPlatformUI;
-using InkCanvas;
-using InkWindow;
+using static CrossPlatformUI;
+using static MelriTra.InkCanvas;
+using static MelriTra.InkWindow;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Newtonsoft.Json;
-using Settings;
+using static Settings;
 using System.Collections.Generic;
 using System.Reactive.Subjects;
 using System.Text;
-using ViewModel;
-
+using static ViewModel;
 namespace MelriTra
 {
     /// <summary>
@@ -18,6 +17,7 @@ namespace MelriTra
     /// </summary>
     public static partial class Intialise
     {
+#if OTHER_COPY // other copy of the deactivation closures gj/gk in Intialise.10.cs (hl)
         internal sealed partial class hl<Key> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
             internal hl(SettingsViewModel<Key> settingsViewModel, BehaviorSubject<LicencingStatus> licencingStatus, FSharpRef<FSharpOption<LicenceSettings>> currentLicence, Licensing.Activator activator, FSharpAsyncBuilder builder)
@@ -38,13 +38,14 @@ namespace MelriTra
                 // Publishes Deactivating before the request is even built, so anything bound to
                 // DeactivationState reacts right away rather than after the network call.
                 settingsViewModel.DeactivationState.OnNext(DeactivationState.Deactivating);
-                FSharpAsync<FSharpResult<Unit, DeactivationFailure>> computation = activator.agy.Invoke(null);
+                FSharpAsync<FSharpResult<Unit, DeactivationFailure>> computation = activator.attemptDeactivation.Invoke(null);
                 // hj receives the Result of the deactivation call and does the follow-up work on
                 // the view model, the licencing status and the current licence reference.
                 FSharpFunc<FSharpResult<Unit, DeactivationFailure>, FSharpAsync<Unit>> binder = new hj<Key>(settingsViewModel, licencingStatus, currentLicence, abc);
                 return AsyncPrimitives.MakeAsync<Unit>(new hk(computation, binder));
             }
         }
+#endif
 
         [System.Serializable]
         internal sealed class StartAsync : FSharpFunc<FSharpAsync<Unit>, Unit>
@@ -66,6 +67,7 @@ namespace MelriTra
             internal static readonly StartAsync Instance = new StartAsync();
         }
 
+#if OTHER_COPY // other copy of the deactivation closures gj/gk in Intialise.10.cs (Deactivate)
         [System.Serializable]
         internal sealed class Deactivate<Key> : FSharpFunc<Unit, Unit>
         {
@@ -95,7 +97,9 @@ namespace MelriTra
                 return StartAsync.Instance.Invoke(deactivation);
             }
         }
+#endif
 
+#if OTHER_COPY // other copy of the quit closure gl in Intialise.10.cs (CloseInkWindows)
         [System.Serializable]
         internal sealed class CloseInkWindows : FSharpFunc<FSharpList<InkWindowInfo>, Unit>
         {
@@ -108,13 +112,15 @@ namespace MelriTra
                 // Each window is closed through its own callback, in list order; an exception from
                 // one callback stops the loop, and the windows after it stay open.
                 foreach (InkWindowInfo inkWindow in list)
-                    inkWindow.age.Invoke(inkWindow.agd);
+                    inkWindow.dispatch.Invoke(inkWindow.hide);
                 return null;
             }
 
             internal static readonly CloseInkWindows Instance = new CloseInkWindows();
         }
+#endif
 
+#if OTHER_COPY // other copy of the quit closure gl in Intialise.10.cs (Quit)
         [System.Serializable]
         internal sealed class Quit : FSharpFunc<Unit, Unit>
         {
@@ -135,6 +141,7 @@ namespace MelriTra
                 return CloseInkWindows.Instance.Invoke(currentInkWindows.Value);
             }
         }
+#endif
 
         [System.Serializable]
         internal sealed class PushLicencingStatus : FSharpFunc<LicencingStatus, Unit>
@@ -167,7 +174,7 @@ namespace MelriTra
 
             public override Unit Invoke(Unit unitVar0)
             {
-                return bdi.vr.Invoke(null);
+                return bdi.startPeer.Invoke(null);
             }
         }
 
@@ -198,7 +205,7 @@ namespace MelriTra
 
             public override Unit Invoke(Unit unitVar0)
             {
-                return bdi.vq.Invoke(null);
+                return bdi.stopPeer.Invoke(null);
             }
         }
 
@@ -236,6 +243,7 @@ namespace MelriTra
             }
         }
 
+#if OTHER_COPY // debug action that fakes a licence; stays out, as no switch may pass the licence check (SimulateLicence)
         /// <summary>
         /// Simulate a licence being activated, either as a trial or as a paid licence
         /// </summary>
@@ -265,6 +273,7 @@ namespace MelriTra
                 return null;
             }
         }
+#endif
 
         [System.Serializable]
         internal sealed class IsLicenced : FSharpFunc<LicencingStatus, bool>
@@ -404,6 +413,7 @@ namespace MelriTra
             }
         }
 
+#if OTHER_COPY // other copy of SerializeStrokesToJson (Intialise.15.cs)
         [System.Serializable]
         internal sealed class SerializeStrokesToJson : FSharpFunc<IEnumerable<Stroke>, string>
         {
@@ -420,7 +430,9 @@ namespace MelriTra
 
             internal static readonly SerializeStrokesToJson Instance = new SerializeStrokesToJson();
         }
+#endif
 
+#if OTHER_COPY // other copy of the save-on-exit closures in Intialise.15.cs (EncodeStrokesJson)
         [System.Serializable]
         internal sealed class EncodeStrokesJson : FSharpFunc<string, byte[]>
         {
@@ -436,7 +448,9 @@ namespace MelriTra
                 return encoding.GetBytes(json);
             }
         }
+#endif
 
+#if OTHER_COPY // other copy of SerializeInk (Intialise.15.cs)
         [System.Serializable]
         internal sealed class SerializeInk : FSharpFunc<IEnumerable<Stroke>, byte[]>
         {
@@ -454,7 +468,9 @@ namespace MelriTra
 
             internal static readonly SerializeInk Instance = new SerializeInk();
         }
+#endif
 
+#if OTHER_COPY // other copy of SerializeTextItemsToJson (Intialise.15.cs)
         [System.Serializable]
         internal sealed class SerializeTextItemsToJson : FSharpFunc<IEnumerable<TextItem>, string>
         {
@@ -470,7 +486,9 @@ namespace MelriTra
 
             internal static readonly SerializeTextItemsToJson Instance = new SerializeTextItemsToJson();
         }
+#endif
 
+#if OTHER_COPY // other copy of the save-on-exit closures in Intialise.15.cs (EncodeTextItemsJson)
         [System.Serializable]
         internal sealed class EncodeTextItemsJson : FSharpFunc<string, byte[]>
         {
@@ -486,7 +504,9 @@ namespace MelriTra
                 return encoding.GetBytes(json);
             }
         }
+#endif
 
+#if OTHER_COPY // other copy of SerializeTextItems (Intialise.15.cs)
         [System.Serializable]
         internal sealed class SerializeTextItems : FSharpFunc<IEnumerable<TextItem>, byte[]>
         {
@@ -503,7 +523,9 @@ namespace MelriTra
 
             internal static readonly SerializeTextItems Instance = new SerializeTextItems();
         }
+#endif
 
+#if OTHER_COPY // other copy of the save-on-exit closures in Intialise.15.cs (IsFlaggedWindow)
         [System.Serializable]
         internal sealed class IsFlaggedWindow : FSharpFunc<InkWindowInfo, bool>
         {
@@ -515,12 +537,14 @@ namespace MelriTra
             {
                 // Used as a filter predicate together with IsNotFlaggedWindow to divide the
                 // windows into two groups on the agl flag.
-                return w.agl;
+                return w.primary;
             }
 
             internal static readonly IsFlaggedWindow Instance = new IsFlaggedWindow();
         }
+#endif
 
+#if OTHER_COPY // other copy of the save-on-exit closures in Intialise.15.cs (RunSynchronously)
         [System.Serializable]
         internal sealed class RunSynchronously : FSharpFunc<FSharpAsync<Unit>, Unit>
         {
@@ -538,7 +562,9 @@ namespace MelriTra
 
             internal static readonly RunSynchronously Instance = new RunSynchronously();
         }
+#endif
 
+#if OTHER_COPY // other copy of the save-on-exit closures in Intialise.15.cs (RunSynchronouslyOther)
         [System.Serializable]
         internal sealed class RunSynchronouslyOther : FSharpFunc<FSharpAsync<Unit>, Unit>
         {
@@ -555,7 +581,9 @@ namespace MelriTra
 
             internal static readonly RunSynchronouslyOther Instance = new RunSynchronouslyOther();
         }
+#endif
 
+#if OTHER_COPY // other copy of the save-on-exit closures in Intialise.15.cs (IsNotFlaggedWindow)
         [System.Serializable]
         internal sealed class IsNotFlaggedWindow : FSharpFunc<InkWindowInfo, bool>
         {
@@ -565,12 +593,14 @@ namespace MelriTra
 
             public override bool Invoke(InkWindowInfo w)
             {
-                return !w.agl;
+                return !w.primary;
             }
 
             internal static readonly IsNotFlaggedWindow Instance = new IsNotFlaggedWindow();
         }
+#endif
 
+#if OTHER_COPY // other copy of the save-on-exit closures in Intialise.15.cs (ir)
         [System.Serializable]
         internal sealed partial class ir<Key, NativeBitmapImage> : FSharpFunc<Unit, Unit>
         {
@@ -593,5 +623,6 @@ namespace MelriTra
                 this.w = w;
             }
         }
+#endif
     }
 }

@@ -5,7 +5,7 @@ using System.Reactive.Subjects;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Collections;
-using static InkWindow;
+using static MelriTra.InkWindow;
 using static ViewModel;
 using static Microsoft.FSharp.Core.ExtraTopLevelOperators;
 using static Microsoft.FSharp.Control.AsyncPrimitives;
@@ -101,7 +101,7 @@ public static partial class Intialise {
     }
 
     [Serializable]
-    internal sealed class dp<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>> {
+    internal sealed partial class dp<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>> {
         public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
 
         public bool clipboard;
@@ -196,7 +196,7 @@ public static partial class Intialise {
                 // step prompts for a location instead of writing to a missing path.
                 // Directory.Exists also returns false for a null or empty path, so an unset folder
                 // falls back to Ask too.
-                if (settingsViewModel.SaveScreenShotMode.Value.IsCustomLocation) {
+                if (settingsViewModel.SaveScreenShotMode.Value.IsPresetFolder) {
                     if (Directory.Exists(settingsViewModel.SaveScreenFolderPath.Value))
                         checkFolder = DefaultAsyncBuilder.Zero();
                     else {
@@ -272,7 +272,7 @@ public static partial class Intialise {
             // The optional rect is passed to getScreenShot as is, together with the clipboard flag
             // and both view models.
             FSharpAsync<FSharpResult<byte[], string>> screenShot =
-                pars.getScreenShot.Invoke(
+                pars.takeScreenshot.Invoke(
                     new Tuple<FSharpOption<Tuple<Rect, ScreenInfo>>, bool, SettingsViewModel<Key>, ToolsViewModel>(rect,
                         clipboard, settingsViewModel, toolbarViewModel));
 
@@ -306,16 +306,13 @@ public static partial class Intialise {
         /// selection is left to pars.selectScreenShotRegion.
         /// </summary>
         public override Unit Invoke(Unit unitVar0) {
-            if (pars.screenShotRegion) {
-                if (settingsViewModel.ScreenshotOfRegion.Value) {
-                    toolbarViewModel.BrushMode.OnNext(BrushMode.Screenshot);
-                    return null;
-                } else {
-                    ux<Key, NativeBitmapImage>(pars, null, false, settingsViewModel, toolbarViewModel);
-                    return null;
-                }
+            // The host draws the region selection itself through the Screenshot brush mode.
+            if (settingsViewModel.ScreenshotOfRegion.Value) {
+                toolbarViewModel.BrushMode.OnNext(BrushMode.Screenshot);
+                return null;
             } else {
-                return pars.selectScreenShotRegion.Invoke(null);
+                CaptureScreen<Key, NativeBitmapImage>(pars, null, false, settingsViewModel, toolbarViewModel);
+                return null;
             }
         }
     }

@@ -1,5 +1,5 @@
-using EpicPen.Settings;
-using EpicPen.ViewModel;
+using static Settings;
+using static ViewModel;
 using FSharp.Control.Reactive;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
@@ -37,8 +37,8 @@ namespace MelriTra
                 return null;
             });
 
-        internal static FSharpFunc<Unit, Unit> inkWindowAdk(InkWindowInfo w) =>
-            FSharpFunc<Unit, Unit>.FromConverter(_ => w.adk.Invoke(null));
+        internal static FSharpFunc<Unit, Unit> inkWindowClose(InkWindowInfo w) =>
+            FSharpFunc<Unit, Unit>.FromConverter(_ => w.close.Invoke(null));
 
         /// <summary>
         /// True when at least one entry is true; an empty list gives false.
@@ -46,7 +46,7 @@ namespace MelriTra
         internal static bool anyTrue(IList<bool> o) =>
             SeqModule.Exists(FSharpFunc<bool, bool>.FromConverter(x => x), SeqModule.Cast<bool>(o));
 
-        internal static IObservable<bool> inkWindowAdr(InkWindowInfo a) => a.adr;
+        internal static IObservable<bool> inkWindowIsDragging(InkWindowInfo a) => a.isDragging;
 
         /// <summary>
         /// Wraps the subject so a caller can push a new value into it from F# code; returns null as
@@ -70,7 +70,7 @@ namespace MelriTra
             EpicPenUIViewModel epicPenUIViewModel,
             BehaviorSubject<InkCanvas.Stroke[]> inkStrokes,
             IEnumerable<TextItem> initialTextItems,
-            Subject<FSharpMap<int, Tuple<InkCanvas.Stroke[], TextItem[]>>> newUndoStateObv,
+            System.Reactive.Subjects.Subject<FSharpMap<int, Tuple<InkCanvas.Stroke[], TextItem[]>>> newUndoStateObv,
             FSharpRef<FSharpList<FSharpMap<int, Tuple<InkCanvas.Stroke[], TextItem[]>>>> strokeHistory,
             FSharpRef<FSharpList<FSharpMap<int, Tuple<InkCanvas.Stroke[], TextItem[]>>>> strokeHistoryPlusHead,
             FSharpFunc<int, FSharpFunc<FSharpMap<int, Tuple<InkCanvas.Stroke[], TextItem[]>>, Tuple<InkCanvas.Stroke[], TextItem[]>>> getUndoStateFromMap,
@@ -87,7 +87,7 @@ namespace MelriTra
 
             // Records the screen index and the serialized screen info on the trace stack before
             // the window is created.
-            um(globalTraceStack, $"getScreenLayoutInfo() -> {i}, {JsonConvert.SerializeObject(screenInfo)}");
+            AddToTraceStack(globalTraceStack, $"getScreenLayoutInfo() -> {i}, {JsonConvert.SerializeObject(screenInfo)}");
 
             // With one entry or none in strokeHistoryPlusHead (TailOrNull is null), the windows
             // start from an empty map instead of the head; otherwise the head map supplies each
@@ -97,12 +97,12 @@ namespace MelriTra
                 : strokeHistoryPlusHead.contents.HeadOrDefault;
 
             //load preivous inks at boot if setting is enabled at correctwindow
-            var tuple = screenInfo.abb
+            var tuple = screenInfo.primary
                 ? (firstTimeLoad
                     ? new Tuple<InkCanvas.Stroke[], TextItem[]>(inkStrokes.Value, initialTextItems.ToArray())
                     : uv(i + 1, strokesAndTextItems))
                 : (firstTimeLoad
-                    ? (initalSettings.apz
+                    ? (initalSettings.rememberContentWhenClosed
                         ? va(pars, globalTraceStack, i, null)
                         : new Tuple<InkCanvas.Stroke[], TextItem[]>(new InkCanvas.Stroke[0], new TextItem[0]))
                     : uv(i + 1, strokesAndTextItems));
@@ -114,7 +114,7 @@ namespace MelriTra
 
             // Window keys into the undo map are i + 1, not i, so the same offset must be used for
             // getUndoStateFromMap, uu and uv or a window would read another window's history.
-            InkWindowInfo win = pars.wr.Invoke(
+            InkWindowInfo win = pars.loadInkWindow.Invoke(
                 new LoadInkWindowParams<Key, NativeBitmapImage>(
                     screenInfo,
                     toolbarViewModel,
@@ -126,7 +126,7 @@ namespace MelriTra
                     textItems,
                     ObservableModule.map(getUndoStateFromMap.Invoke(i + 1), newUndoStateObv),
                     false,
-                    uu(strokeHistory, strokeHistoryPlusHead, i + 1),
+                    MakeUndoStateHandler(strokeHistory, strokeHistoryPlusHead, i + 1),
                     FSharpFunc<Unit, Unit>.FromConverter(x => {
                         // The Unit argument is passed straight through to the toolbar subject.
                         toolbarViewModel.PenSizeDecreaseClick.OnNext(x);
@@ -138,21 +138,21 @@ namespace MelriTra
                     }),
                     whiteScreen,
                     FSharpFunc<Tuple<FSharpOption<Tuple<Rect, ScreenInfo>>, bool>, Unit>.FromConverter(tupledArg => {
-                        ux(pars, tupledArg.Item1, tupledArg.Item2, settingsViewModel, toolbarViewModel);
+                        CaptureScreen(pars, tupledArg.Item1, tupledArg.Item2, settingsViewModel, toolbarViewModel);
                         return null;
                     }),
                     isShiftKeyDown,
                     i,
-                    screenInfo.abb,
-                    pars.wa,
-                    pars.xf,
-                    pars.xg,
-                    pars.xh,
-                    pars.xi,
-                    pars.xj,
+                    screenInfo.primary,
+                    pars.debugMode,
+                    pars.createWPFInkCanvas,
+                    pars.createNativeCutout,
+                    pars.initialWindowToNativeWindow,
+                    pars.imageFormatConverter,
+                    pars.colorTintImage,
                     new BehaviorSubject<CrossPlatformUI.Color>(new CrossPlatformUI.Color(255, 51, 196, 237)),
                     epicPenUIViewModel.MakeInkWindowsTopMost,
-                    pars.wg,
+                    pars.OSType,
                     ObservableModule.map(FSharpFunc<bool, bool>.FromConverter(x => x), settingsViewModel.ShowMonitorIdentities),
                     ObservableModule.map(FSharpFunc<Tuple<int, bool>, FSharpOption<int>>.FromConverter(tupledArg => {
                         // The combined stream yields Some(index) only while the whiteboard is
@@ -165,19 +165,19 @@ namespace MelriTra
 
                         return null;
                     }), ObservableModule.combineLatest<int, bool>(settingsViewModel.WhiteboardSingleScreenIndex, settingsViewModel.WhiteboardShowsOnSingleScreen)),
-                    pars.xp,
-                    pars.vz,
+                    pars.createInkWindowHook,
+                    pars.appVersion,
                     ObservableModule.map(FSharpFunc<Tuple<double, double, string>, FSharpOption<Tuple<double, double>>>.FromConverter(tupledArg => {
                         // Only events whose third value matches this screen's aba are passed on as
                         // Some(first, second); all others become None, so each window sees only
                         // its own.
-                        if (string.Equals(tupledArg.Item3, screenInfo.aba))
+                        if (string.Equals(tupledArg.Item3, screenInfo.freindlyName))
                         {
                             return FSharpOption<Tuple<double, double>>.Some(new Tuple<double, double>(tupledArg.Item1, tupledArg.Item2));
                         }
                         return null;
-                    }), pars.xw),
-                    pars.xx,
+                    }), pars.globalMouseLocation),
+                    pars.globalMouseDownState,
                     previewFeatures,
                     log
                 )
@@ -185,7 +185,7 @@ namespace MelriTra
 
             // adl is invoked after the window is built and before it is returned, so it runs once
             // per loaded window.
-            win.adl.Invoke(null);
+            win.show.Invoke(null);
 
             return win;
         }

@@ -10,10 +10,10 @@ using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using System.Threading.Tasks;
 using EpicPenCommonUtils;
-using ViewModel;
-using InkWindow;
-using Settings;
-using Stroke = InkCanvas.Stroke;
+using static ViewModel;
+using static MelriTra.InkWindow;
+using static Settings;
+using Stroke = MelriTra.InkCanvas.Stroke;
 using static Microsoft.FSharp.Core.ExtraTopLevelOperators;
 using static Microsoft.FSharp.Core.Operators;
 using static Microsoft.FSharp.Core.PrintfModule;
@@ -81,27 +81,27 @@ namespace MelriTra
       int num1 = 0;
       // Fields are combined in reverse order with the golden-ratio constant and shift mixing. Null
       // strings hash to 0, so the result matches the field-wise equality below.
-      int num2 = -1640531527 + (@this.yi.GetHashCode(comp) + (num1 << 6) + (num1 >> 2));
-      int num3 = -1640531527 + ((int) LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<object>(comp, @this.yh) + (num2 << 6) + (num2 >> 2));
-      int num4 = -1640531527 + (@this.yg.GetHashCode(comp) + (num3 << 6) + (num3 >> 2));
-      int num5 = -1640531527 + ((@this.yf ? 1 : 0) + (num4 << 6) + (num4 >> 2));
-      int num6 = -1640531527 + ((int) @this.ye + (num5 << 6) + (num5 >> 2));
-      int num7 = -1640531527 + ((@this.yd ? 1 : 0) + (num6 << 6) + (num6 >> 2));
-      int num8 = -1640531527 + ((int) LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<object>(comp, @this.yc) + (num7 << 6) + (num7 >> 2));
+      int num2 = -1640531527 + (@this.traceStack.GetHashCode(comp) + (num1 << 6) + (num1 >> 2));
+      int num3 = -1640531527 + ((int) LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<object>(comp, @this.ex) + (num2 << 6) + (num2 >> 2));
+      int num4 = -1640531527 + (@this.screens.GetHashCode(comp) + (num3 << 6) + (num3 >> 2));
+      int num5 = -1640531527 + ((@this.axiom ? 1 : 0) + (num4 << 6) + (num4 >> 2));
+      int num6 = -1640531527 + ((@this.beta ? 1 : 0) + (num5 << 6) + (num5 >> 2));
+      int num7 = -1640531527 + ((@this.Is64BitOS ? 1 : 0) + (num6 << 6) + (num6 >> 2));
+      int num8 = -1640531527 + ((int) LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<object>(comp, @this.OSBuildInfo) + (num7 << 6) + (num7 >> 2));
       int num9 = -1640531527;
-      string str = @this.yb;
+      string str = @this.OSType;
       int num10 = (object) str != null ? ((object) str).GetHashCode() : 0;
       int num11 = num9 + (num10 + (num8 << 6) + (num8 >> 2));
       int num12 = -1640531527;
-      string ya = @this.ya;
+      string ya = @this.version;
       int num13 = (object) ya != null ? ((object) ya).GetHashCode() : 0;
       int num14 = num12 + (num13 + (num11 << 6) + (num11 >> 2));
       int num15 = -1640531527;
-      string xz = @this.xz;
+      string xz = @this.gitsha;
       int num16 = (object) xz != null ? ((object) xz).GetHashCode() : 0;
       int num17 = num15 + (num16 + (num14 << 6) + (num14 >> 2));
       int num18 = -1640531527;
-      string xy = @this.xy;
+      string xy = @this.timestamp;
       int num19 = (object) xy != null ? ((object) xy).GetHashCode() : 0;
       int num20 = num18 + (num19 + (num17 << 6) + (num17 >> 2));
       return num20;
@@ -111,23 +111,23 @@ namespace MelriTra
     {
       // Compares fields in a different order than the plain equality, but checks the same field
       // set apart from xz and ya.
-      if (!string.Equals(@this.yb, that.yb) || !LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<object>(comp, @this.yc, that.yc) || @this.yd != that.yd || @this.ye != that.ye || @this.yf != that.yf)
+      if (!string.Equals(@this.OSType, that.OSType) || !LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<object>(comp, @this.OSBuildInfo, that.OSBuildInfo) || @this.Is64BitOS != that.Is64BitOS || @this.beta != that.beta || @this.axiom != that.axiom)
         return false;
-      FSharpList<ScreenInfo> yg1 = @this.yg;
-      FSharpList<ScreenInfo> yg2 = that.yg;
-      return yg1.Equals((object) yg2, comp) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<object>(comp, @this.yh, that.yh) && @this.yi.Equals((object) that.yi, comp);
+      FSharpList<ScreenInfo> yg1 = @this.screens;
+      FSharpList<ScreenInfo> yg2 = that.screens;
+      return yg1.Equals((object) yg2, comp) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<object>(comp, @this.ex, that.ex) && @this.traceStack.Equals((object) that.traceStack, comp);
     }
 
     internal static bool CrashReportInfoEquals(Intialise.CrashReportInfo @this, Intialise.CrashReportInfo obj, Unit unitVar)
     {
-      return string.Equals(@this.xz, obj.xz) && string.Equals(@this.ya, obj.ya) && string.Equals(@this.yb, obj.yb) && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<object>(@this.yc, obj.yc) && @this.yd == obj.yd && @this.ye == obj.ye && @this.yf == obj.yf && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpList<ScreenInfo>>(@this.yg, obj.yg) && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<object>(@this.yh, obj.yh) && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpList<string>>(@this.yi, obj.yi);
+      return string.Equals(@this.gitsha, obj.gitsha) && string.Equals(@this.version, obj.version) && string.Equals(@this.OSType, obj.OSType) && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<object>(@this.OSBuildInfo, obj.OSBuildInfo) && @this.Is64BitOS == obj.Is64BitOS && @this.beta == obj.beta && @this.axiom == obj.axiom && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpList<ScreenInfo>>(@this.screens, obj.screens) && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<object>(@this.ex, obj.ex) && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpList<string>>(@this.traceStack, obj.traceStack);
     }
 
     internal static void LogUnhandledException<Key, NativeBitmapImage>(Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, ToolsViewModel toolbarViewModel, FSharpRef<FSharpOption<FSharpFunc<object, Unit>>> logUnhandledException, object args)
     {
       // Runs the handler on the thread pool and blocks until it finishes, so the report is sent
       // before the unhandled-exception path goes on.
-      _ = Task.Run<Unit>(new Func<Unit>(new Intialise.bm<Key, NativeBitmapImage>(pars, globalTraceStack, logger, toolbarViewModel, logUnhandledException, args).Invoke)).Result;
+      _ = Task.Run<Unit>(new Func<Unit>(new Intialise.RunHandlerSynchronously<Key, NativeBitmapImage>(pars, globalTraceStack, logger, toolbarViewModel, logUnhandledException, args).Invoke)).Result;
     }
 
     internal static void LogTelemetry<Key, NativeBitmapImage>(Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, EPSettings<Key> initalSettings, Guid sessionId, Tuple<TelemetryEventType, string, FSharpMap<string, object>> tupledArg)
@@ -137,8 +137,8 @@ namespace MelriTra
       FSharpMap<string, object> state = tupledArg.Item3;
       // Telemetry is sent only when this setting is on. The last tuple item is the setting's
       // negation, so it is always false whenever a send happens.
-      if (initalSettings.aqk.Value)
-        logger.log.Invoke(new Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>(eventType, message, state, pars.wv, sessionId, !initalSettings.aqk.Value));
+      if (initalSettings.sendCrashDataToTANK.Value)
+        logger.log.Invoke(new Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>(eventType, message, state, pars.installId, sessionId, !initalSettings.sendCrashDataToTANK.Value));
     }
 
     internal static void AddToTraceStack(List<string> globalTraceStack, string ln)
@@ -147,7 +147,7 @@ namespace MelriTra
       // "2021-03-04T10:15:00.0000000Z: message".
       string str = DateTime.UtcNow.ToString("o");
       FSharpFunc<string, FSharpFunc<string, string>> format = PrintFormatToStringThen<FSharpFunc<string, FSharpFunc<string, string>>>(new PrintfFormat<FSharpFunc<string, FSharpFunc<string, string>>, Unit, string, string, Tuple<string, string>>("%s: %s"));
-      globalTraceStack.Add(FSharpFunc<string, string>.InvokeFast<string>(new Intialise.ca(format), str, ln));
+      globalTraceStack.Add(FSharpFunc<string, string>.InvokeFast<string>(new Intialise.TwoArgFormatter(format), str, ln));
     }
 
     internal static void WriteLog<Key, NativeBitmapImage>(Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, EPSettings<Key> initalSettings, Guid sessionId, object str)
@@ -159,7 +159,7 @@ namespace MelriTra
 
     internal static FSharpFunc<IObservable<T>, IDisposable> SubscribeWith<T>(FSharpFunc<T, Unit> func)
     {
-      return new Intialise.cc<T>(func);
+      return new Intialise.EventSubscriber<T>(func);
     }
 
     internal static RallaTraMode ToRallaTraMode(PrefferedRallaTraMode mode)
@@ -265,7 +265,7 @@ namespace MelriTra
         FSharpFunc<string, FSharpFunc<string, FSharpFunc<string, string>>> format = PrintFormatToStringThen<FSharpFunc<string, FSharpFunc<string, FSharpFunc<string, string>>>>(new PrintfFormat<FSharpFunc<string, FSharpFunc<string, FSharpFunc<string, string>>>, Unit, string, string, Tuple<string, string, string>>("Screen Shot %s at %s%s.png"));
         // Date and time use the current culture's short formats, with "/" and ":" replaced because
         // they are not allowed in file names, e.g. "Screen Shot 3-4-2021 at 10.15 PM - 2.png".
-        str = FSharpFunc<string, string>.InvokeFast<string, string>(new Intialise.dn(format), now.ToString("d").Replace("/", "-"), now.ToString("t").Replace(":", "."), count == 1 ? "" : Microsoft.FSharp.Core.ExtraTopLevelOperators.StringFormat<FSharpFunc<int, string>>(new PrintfFormat<FSharpFunc<int, string>, Unit, string, string, int>(" - %i")).Invoke(count));
+        str = FSharpFunc<string, string>.InvokeFast<string, string>(new Intialise.dn(format), now.ToString("d").Replace("/", "-"), now.ToString("t").Replace(":", "."), count == 1 ? "" : Microsoft.FSharp.Core.ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<int, string>>(new PrintfFormat<FSharpFunc<int, string>, Unit, string, string, int>(" - %i")).Invoke(count));
         ++count;
       }
       while (File.Exists(Path.Combine(settingsViewModel.SaveScreenFolderPath.Value, str)));

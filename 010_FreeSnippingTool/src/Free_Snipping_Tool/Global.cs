@@ -1,4 +1,3 @@
-using Free_Snipping_Tool.Assets;
 using System;
 using System.Diagnostics;
 using System.Linq;
@@ -88,7 +87,9 @@ namespace Free_Snipping_Tool
         {
             try
             {
-                SetProcessDPIAware();
+                // user32 is Windows only; elsewhere the toolkit scales the windows itself.
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                    SetProcessDPIAware();
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);
                 MyGlobals.SerializableFormData = FormManager.readConfig();
@@ -96,6 +97,10 @@ namespace Free_Snipping_Tool
                 // Application.Run blocks until MainForm closes, so the single-instance App below
                 // is only built and run after that window has closed.
                 Application.Run(new Free_Snipping_Tool.MainForm(args));
+                // Closing the main window is the user's exit: the single-instance App below has no
+                // window left to run (its OnCreateMainForm sets none), so the program ends here.
+                if (FSTGlobals.appIsShuttingDown)
+                    return;
 
                 // Only once App.Run is called does the VisualBasic framework enforce
                 // IsSingleInstance and call OnCreateMainForm.

@@ -7,7 +7,6 @@ using Activatar;
 using Free_Snipipng_Tool.Classes;
 using Free_Snipping_Tool.Properties;
 using System.IO;
-using Svg;
 using Free_Snipping_Tool.Classes;
 
 namespace Free_Snipping_Tool
@@ -89,7 +88,7 @@ namespace Free_Snipping_Tool
 
                             g.DrawLine(sh.pen, sh.X, sh.Y, sh.Width, sh.Height);
                         }
-                        else if (sh.shape == ShapesTypes.ShapeTypes.Square)
+                        else if (sh.shape == ShapesTypes.ShapeTypes.Rectangle)
                         {
 
                             // Width and Height hold the second corner here, so Min and Abs give a

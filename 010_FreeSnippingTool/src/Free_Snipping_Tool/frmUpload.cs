@@ -27,7 +27,6 @@ using Newtonsoft.Json;
 using Free_Snipping_Tool.GUI;
 using System.Net.Http.Headers;
 using System.IO.Compression;
-using Free_Snipping_Tool.View_Models;
 using Activatar;
 using System.Media;
 
@@ -35,6 +34,7 @@ namespace Free_Snipping_Tool
 {
     public partial class frmUpload : Form
     {
+        private static NLog.Logger logger = NLog.LogManager.GetCurrentClassLogger();
         Image snip;
         private string ftpLink = "";
         private string dropboxLink = "";

@@ -9,6 +9,7 @@ namespace ScrollCapture
     using System.IO;
     using System.Linq;
     using System.Windows.Forms;
+    using Properties = Free_Snipping_Tool.Properties;
 
     public class CaptureEditorForm : Form
     {
@@ -125,11 +126,11 @@ namespace ScrollCapture
 
         private void numVerticalOffset_ValueChanged(object sender, EventArgs e)
         {
-            _adjustments.InitialVerticalOffset = (int)numVerticalOffset.Value;
+            _adjustments.Vertical = (int)numVerticalOffset.Value;
         }
         private void numFinalVerticalOffset_ValueChanged(object sender, EventArgs e)
         {
-            _adjustments.FinalVerticalOffset = (int)numFinalVerticalOffset.Value;
+            _adjustments.LastVertical = (int)numFinalVerticalOffset.Value;
         }
 
         #region Pictures

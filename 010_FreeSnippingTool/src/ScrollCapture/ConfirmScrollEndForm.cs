@@ -3,6 +3,7 @@ namespace ScrollCapture
     using System;
     using System.ComponentModel;
     using System.Windows.Forms;
+    using Properties = Free_Snipping_Tool.Properties;
 
     public class ConfirmScrollEndForm : Form
     {

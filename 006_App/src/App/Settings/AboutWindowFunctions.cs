@@ -3,13 +3,14 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
-using CrossPlatformUI;
+using static CrossPlatformUI;
 using EpicPenCommonUtils;
-using ViewModel;
+using static ViewModel;
 using SideWindows;
-using UIUtils;
+using static UIUtils;
 using System.Reactive.Subjects;
-using UIStrings;
+using static UIStrings;
+using Color = CrossPlatformUI.Color;
 
 namespace App.Settings
 {
@@ -22,6 +23,11 @@ namespace App.Settings
         [Serializable]
         internal sealed class HeaderMarginUpdater<Key, NativeBitmapImage> : FSharpFunc<Tuple<bool, Tuple<double, double>>, Unit>
         {
+            internal HeaderMarginUpdater(AboutSideWindow<Key, NativeBitmapImage> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public AboutSideWindow<Key, NativeBitmapImage> @this;
 
@@ -165,6 +171,11 @@ namespace App.Settings
         [Serializable]
         internal sealed class AboutTextUpdater<Key, NativeBitmapImage> : FSharpFunc<Tuple<ReleaseChannel, Tuple<bool, Tuple<bool, Tuple<LicencingStatus, Tuple<Tuple<int, int, int>, FSharpFunc<FSharpList<Tuple<Lang, string>>, string>>>>>>, Unit>
         {
+            internal AboutTextUpdater(AboutSideWindow<Key, NativeBitmapImage> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public AboutSideWindow<Key, NativeBitmapImage> @this;
 
@@ -232,7 +243,7 @@ namespace App.Settings
                                 minor, patch, channelSuffix)),
                             FSharpList<FSharpOption<string>>.Cons(
                                 (test)
-                                    ? FSharpOption<string>.Some(this.@this.pars.aea.bfm
+                                    ? FSharpOption<string>.Some(this.@this.pars.viewModel.GitSHA
                                         .Substring(0, 7))
                                     : null,
                                 FSharpList<FSharpOption<string>>.Cons((test)
@@ -249,7 +260,7 @@ namespace App.Settings
                     (PrintfModule.PrintFormatToStringThen<FSharpFunc<int, string>>
                             (new PrintfFormat<FSharpFunc<int, string>, Unit, string, string, int>
                                 ("©%i QuaneVio Limited")).Invoke
-                        (this.@this.pars.aea.bfn.Year));
+                        (this.@this.pars.viewModel.BuildDate.Year));
 
                 BehaviorSubject<string> behaviorSubject2 =
                     this.@this.getTextBlock("licencedToTextBlock").text;
@@ -265,14 +276,14 @@ namespace App.Settings
                 if (status is LicencingStatus.Licenced licenced)
                 {
                     LicenceInfo info = licenced.Item;
-                    FSharpOption<TrialLicenceInfo> trial = info.bfl;
+                    FSharpOption<TrialLicenceInfo> trial = info.trialInfo;
                     if (trial == null)
                     {
                         // For a full licence, the type comes from bfi's tag: 1 means academic and
                         // 2 means business. Any other tag, including 0, falls back to personal.
-                        licenceType = (info.bfi.Tag == 1)
+                        licenceType = (info.licenceType.Tag == 1)
                             ? getLiteral.Invoke(Strings.about_acedemiclicence)
-                            : ((info.bfi.Tag == 2)
+                            : ((info.licenceType.Tag == 2)
                                 ? getLiteral.Invoke(Strings.about_businesslicence)
                                 : getLiteral.Invoke(Strings.about_personallicence));
                     }
@@ -282,7 +293,7 @@ namespace App.Settings
                         // Example: 2.1 days until the trial end gives 3, and 0.2 days gives 1.
                         // Once the end has passed, the value is zero or negative, and it still
                         // goes through the plural string.
-                        int daysLeft = (int)Math.Ceiling((trial.Value.bfg - DateTimeOffset.UtcNow).TotalDays);
+                        int daysLeft = (int)Math.Ceiling((trial.Value.expirayDate - DateTimeOffset.UtcNow).TotalDays);
                         // Only exactly one day picks the singular string. Every other count,
                         // including 0 and negatives, uses the plural form. Each "%" in the chosen
                         // literal is replaced with the day count.
@@ -291,7 +302,7 @@ namespace App.Settings
                                 : Strings.about_daysleftintrial)
                             .Replace("%", daysLeft.ToString());
                     }
-                    licenceeName = info.bfj;
+                    licenceeName = info.licenceeName;
                 }
                 else
                 {
@@ -311,6 +322,11 @@ namespace App.Settings
         [Serializable]
         internal sealed class LogoTypeUpdater<Key, NativeBitmapImage> : FSharpFunc<LicencingStatus, Unit>
         {
+            internal LogoTypeUpdater(AboutSideWindow<Key, NativeBitmapImage> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public AboutSideWindow<Key, NativeBitmapImage> @this;
 
@@ -320,18 +336,18 @@ namespace App.Settings
                 // above. Tags 0 and 2 both show "pro" in cyan, any other licensed tag shows "edu"
                 // in magenta, and an unlicensed status shows "basic" in a fixed grey.
                 LicencingStatus.Licenced licenced = status as LicencingStatus.Licenced;
-                ((SubjectBase<string>)this.@this.getTextBlock("logoTypeTextBlock").text).OnNext((licenced == null) ? "basic" : ((licenced.Item.bfi.Tag == 0) ? "pro" : ((licenced.Item.bfi.Tag == 2) ? "pro" : "edu")));
-                ((SubjectBase<Color>)this.@this.getTextBlock("logoTypeTextBlock").color).OnNext((licenced == null) ? new Color(byte.MaxValue, 162, 170, 175) : ((licenced.Item.bfi.Tag == 0) ? UIColors.cyan : ((licenced.Item.bfi.Tag == 2) ? UIColors.cyan : UIColors.magenta)));
+                ((SubjectBase<string>)this.@this.getTextBlock("logoTypeTextBlock").text).OnNext((licenced == null) ? "basic" : ((licenced.Item.licenceType.Tag == 0) ? "pro" : ((licenced.Item.licenceType.Tag == 2) ? "pro" : "edu")));
+                ((SubjectBase<Color>)this.@this.getTextBlock("logoTypeTextBlock").color).OnNext((licenced == null) ? new Color(byte.MaxValue, 162, 170, 175) : ((licenced.Item.licenceType.Tag == 0) ? UIColors.cyan : ((licenced.Item.licenceType.Tag == 2) ? UIColors.cyan : UIColors.magenta)));
                 // Without a licence, the "licensed to" label and the name are always hidden. With
-                // one, both follow the inverse of pars.aej.
+                // one, both follow the inverse of pars.hideProRelatedUI.
                 if (licenced == null)
                 {
                     ((SubjectBase<bool>)this.@this.getContainer.Invoke("licencedToTextBlock").visible).OnNext(false);
                     ((SubjectBase<bool>)this.@this.getContainer.Invoke("LicenceeNameTextBlock").visible).OnNext(false);
                     return null;
                 }
-                ((SubjectBase<bool>)this.@this.getContainer.Invoke("licencedToTextBlock").visible).OnNext(!this.@this.pars.aej);
-                ((SubjectBase<bool>)this.@this.getContainer.Invoke("LicenceeNameTextBlock").visible).OnNext(!this.@this.pars.aej);
+                ((SubjectBase<bool>)this.@this.getContainer.Invoke("licencedToTextBlock").visible).OnNext(!this.@this.pars.hideProRelatedUI);
+                ((SubjectBase<bool>)this.@this.getContainer.Invoke("LicenceeNameTextBlock").visible).OnNext(!this.@this.pars.hideProRelatedUI);
                 return null;
             }
         }
@@ -339,6 +355,11 @@ namespace App.Settings
         [Serializable]
         internal sealed class PrivacyLinkColorUpdater<Key, NativeBitmapImage> : FSharpFunc<ButtonState, Unit>
         {
+            internal PrivacyLinkColorUpdater(AboutSideWindow<Key, NativeBitmapImage> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public AboutSideWindow<Key, NativeBitmapImage> @this;
 
@@ -352,14 +373,19 @@ namespace App.Settings
         [Serializable]
         internal sealed class PrivacyPolicyClickHandler<Key, NativeBitmapImage> : FSharpFunc<MouseArgs, Unit>
         {
+            internal PrivacyPolicyClickHandler(AboutSideWindow<Key, NativeBitmapImage> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public AboutSideWindow<Key, NativeBitmapImage> @this;
 
             public override Unit Invoke(MouseArgs args)
             {
-                // The privacy page is opened through the pars.aeh callback, with the URL tagged by
+                // The privacy page is opened through the pars.openURL callback, with the URL tagged by
                 // a fixed referrer so these visits can be told apart from the social links.
-                this.@this.pars.aeh.Invoke
+                this.@this.pars.openURL.Invoke
                     (global::EpicPenCommonUtils.Utils.URLs.AddRefToURL
                         ("epicpen_client_about", "https://product.example/privacy"));
                 return null;
@@ -369,6 +395,11 @@ namespace App.Settings
         [Serializable]
         internal sealed class ContentMarginUpdater<Key, NativeBitmapImage> : FSharpFunc<bool, Unit>
         {
+            internal ContentMarginUpdater(AboutSideWindow<Key, NativeBitmapImage> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public AboutSideWindow<Key, NativeBitmapImage> @this;
 
@@ -382,6 +413,12 @@ namespace App.Settings
         [Serializable]
         internal sealed class SocialLinkClickHandler<Key, NativeBitmapImage> : FSharpFunc<MouseArgs, Unit>
         {
+            internal SocialLinkClickHandler(AboutSideWindow<Key, NativeBitmapImage> @this, string url)
+            {
+                this.@this = @this;
+                this.url = url;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public AboutSideWindow<Key, NativeBitmapImage> @this;
 
@@ -391,7 +428,7 @@ namespace App.Settings
             {
                 // Social links share one handler type, with the target held in url. They use a
                 // referrer separate from the privacy link.
-                this.@this.pars.aeh.Invoke
+                this.@this.pars.openURL.Invoke
                     (global::EpicPenCommonUtils.Utils.URLs.AddRefToURL
                         ("epicpen_client_about_social", this.url));
                 return null;
@@ -401,6 +438,14 @@ namespace App.Settings
         [Serializable]
         internal sealed class ButtonImageUpdater<Key, NativeBitmapImage> : FSharpFunc<Tuple<bool, ButtonState>, Unit>
         {
+            internal ButtonImageUpdater(AboutSideWindow<Key, NativeBitmapImage> @this, string elemName, BitmapImage<NativeBitmapImage> DefaultImage, BitmapImage<NativeBitmapImage> ActiveImage)
+            {
+                this.@this = @this;
+                this.elemName = elemName;
+                this.DefaultImage = DefaultImage;
+                this.ActiveImage = ActiveImage;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public AboutSideWindow<Key, NativeBitmapImage> @this;
 
@@ -449,7 +494,7 @@ namespace App.Settings
             {
                 // Fades opacity from 0 to 1 with a linear ease. The optional and required TimeSpan
                 // slots are both one second, and no completion callback is given.
-                return Tuple.Create<Container<Key, NativeBitmapImage>, AnimationType, FSharpOption<double>, double, FSharpOption<TimeSpan>, TimeSpan, AnimationEase, Tuple<FSharpOption<FSharpFunc<Unit, Unit>>>>(elem, AnimationType.Opacity, FSharpOption<double>.Some(0.0), 1.0, FSharpOption<TimeSpan>.Some(TimeSpan.FromMilliseconds(1000.0 * (double)1)), TimeSpan.FromMilliseconds(1000.0), AnimationEase.Linear, Tuple.Create<FSharpOption<FSharpFunc<Unit, Unit>>>(null));
+                return new Tuple<Container<Key, NativeBitmapImage>, AnimationType, FSharpOption<double>, double, FSharpOption<TimeSpan>, TimeSpan, AnimationEase, Tuple<FSharpOption<FSharpFunc<Unit, Unit>>>>(elem, AnimationType.Opacity, FSharpOption<double>.Some(0.0), 1.0, FSharpOption<TimeSpan>.Some(TimeSpan.FromMilliseconds(1000.0 * (double)1)), TimeSpan.FromMilliseconds(1000.0), AnimationEase.Linear, Tuple.Create<FSharpOption<FSharpFunc<Unit, Unit>>>(null));
             }
 
             internal static readonly FadeInAnimationFactory<Key, NativeBitmapImage> Instance;

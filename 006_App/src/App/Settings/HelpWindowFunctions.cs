@@ -11,6 +11,11 @@ namespace App.Settings
     {
         internal sealed class HelpTextLocalizer<Key, NativeBitmapImage> : FSharpFunc<FSharpFunc<FSharpList<Tuple<ViewModel.Lang, string>>, string>, Unit>
         {
+            internal HelpTextLocalizer(HelpSideWindow<Key, NativeBitmapImage> owner)
+            {
+                this.owner = owner;
+            }
+
             public HelpSideWindow<Key, NativeBitmapImage> owner;
 
             public override Unit Invoke(FSharpFunc<FSharpList<Tuple<ViewModel.Lang, string>>, string> getStr)
@@ -33,6 +38,15 @@ namespace App.Settings
 
         internal sealed class HelpWindowMarginSetter<Key, NativeBitmapImage> : FSharpFunc<bool, Unit>
         {
+
+            internal HelpWindowMarginSetter(HelpSideWindow<Key, NativeBitmapImage> owner)
+
+            {
+
+                this.owner = owner;
+
+            }
+
             public HelpSideWindow<Key, NativeBitmapImage> owner;
 
             /// <summary>
@@ -53,6 +67,12 @@ namespace App.Settings
             {
             }
 
+            public override double Invoke(IList<double> widths)
+            {
+                // The widest label sets the width of every button.
+                return SeqModule.Max(widths);
+            }
+
             internal static readonly DoubleListSelector DoubleListSelectorInstance = new DoubleListSelector();
         }
 
@@ -65,7 +85,7 @@ namespace App.Settings
             public override bool Invoke(IList<double> x)
             {
                 // Filters out empty width lists so the selector never gets an empty list.
-                return !isEmpty(x);
+                return !SeqModule.IsEmpty(x);
             }
 
             internal static readonly ListNotEmptyTest ListNotEmptyTestInstance = new ListNotEmptyTest();
@@ -102,6 +122,15 @@ namespace App.Settings
 
         internal sealed class ContentTextBlockSelector<Key, NativeBitmapImage> : FSharpFunc<Tuple<string, string, string>, CrossPlatformUI.TextBlock>
         {
+
+            internal ContentTextBlockSelector(HelpSideWindow<Key, NativeBitmapImage> owner)
+
+            {
+
+                this.owner = owner;
+
+            }
+
             public HelpSideWindow<Key, NativeBitmapImage> owner;
 
             public override CrossPlatformUI.TextBlock Invoke(Tuple<string, string, string> tupledArg)
@@ -181,13 +210,26 @@ namespace App.Settings
             {
                 // Gray while the button is up and cyan otherwise, so the button shows cyan only
                 // while pressed.
-                getContainer.Invoke(name).background.OnNext(FSharpOption<CrossPlatformUI.Color>.Some(state.IsButtonUp ? UIUtils.UIColors.gray : UIUtils.UIColors.cyan));
+                getContainer.Invoke(name).background.OnNext(FSharpOption<CrossPlatformUI.Color>.Some(!state.IsMouseDown ? UIUtils.UIColors.gray : UIUtils.UIColors.cyan));
                 return null;
             }
         }
 
         internal sealed class CloseHelpWindowHandler<Key, NativeBitmapImage> : FSharpFunc<CrossPlatformUI.MouseArgs, Unit>
         {
+
+            internal CloseHelpWindowHandler(HelpSideWindow<Key, NativeBitmapImage> owner, CreateHelpSideWindowParam pars, string url)
+
+            {
+
+                this.owner = owner;
+
+                this.pars = pars;
+
+                this.url = url;
+
+            }
+
             public HelpSideWindow<Key, NativeBitmapImage> owner;
             public CreateHelpSideWindowParam pars;
             public string url;
@@ -220,6 +262,19 @@ namespace App.Settings
 
         internal sealed class ContentWidthUpdater<Key, NativeBitmapImage> : FSharpFunc<double, Unit>
         {
+
+            internal ContentWidthUpdater(HelpSideWindow<Key, NativeBitmapImage> owner, FSharpFunc<string, CrossPlatformUI.Container<Key, NativeBitmapImage>> getContainer, FSharpList<Tuple<string, string, string>> buttonData)
+
+            {
+
+                this.owner = owner;
+
+                this.getContainer = getContainer;
+
+                this.buttonData = buttonData;
+
+            }
+
             public HelpSideWindow<Key, NativeBitmapImage> owner;
             public FSharpFunc<string, CrossPlatformUI.Container<Key, NativeBitmapImage>> getContainer;
             public FSharpList<Tuple<string, string, string>> buttonData;

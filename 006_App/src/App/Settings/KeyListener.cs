@@ -73,6 +73,27 @@ public static partial class Images
 
         internal FSharpRef<bool> highRes;
 
+        /// <summary>
+        /// Loads every image of the embedded archive at once; each holds both its normal and its
+        /// double-resolution bitmap.
+        /// </summary>
+        public ImageLibrary(FSharpFunc<global::System.Tuple<string, global::System.IO.Stream>, NativeBitmapImage> imageFormatConverter, bool highRes)
+        {
+            this.imageFormatConverter = imageFormatConverter;
+            this.loadedImages = new FSharpRef<FSharpMap<string, CrossPlatformUI.BitmapImage<NativeBitmapImage>>>(MapModule.Empty<string, CrossPlatformUI.BitmapImage<NativeBitmapImage>>());
+            this.highRes = new FSharpRef<bool>(highRes);
+            this.loadAllImages(highRes);
+        }
+
+        /// <summary>
+        /// The image by its file name without "@2x" and ".png". A name the archive lacks throws
+        /// KeyNotFoundException.
+        /// </summary>
+        public CrossPlatformUI.BitmapImage<NativeBitmapImage> getImageSource(string name)
+        {
+            return this.loadedImages.contents[name];
+        }
+
         public FSharpFunc<global::Microsoft.FSharp.Core.Unit, byte[]> Blank()
         {
             return Images.EmptyBytesFunc.Instance;
@@ -91,6 +112,22 @@ public static partial class Images
             // name in different folders leave only the later one.
             loadedImages.contents = MapModule.OfSeq(SeqModule.Map(pairBuilder, SeqModule.Filter(new Images.HighResFilter(highRes), entries)));
         }
+    }
+
+    /// <summary>
+    /// The entry's bitmap, made by the library's converter from the entry's name and a stream of
+    /// its bytes.
+    /// </summary>
+    internal static NativeBitmapImage loadImage<NativeBitmapImage>(ImageLibrary<NativeBitmapImage> library, ZipArchiveEntry entry)
+    {
+        // The converter may read the stream lazily, so it gets a copy that stays open.
+        global::System.IO.MemoryStream copy = new global::System.IO.MemoryStream();
+        using (global::System.IO.Stream stream = entry.Open())
+        {
+            stream.CopyTo(copy);
+        }
+        copy.Position = 0;
+        return library.imageFormatConverter.Invoke(new global::System.Tuple<string, global::System.IO.Stream>(entry.Name, copy));
     }
 
     [Serializable]
@@ -135,6 +172,11 @@ public static partial class Images
     [Serializable]
     internal sealed partial class HighResPairBuilder<NativeBitmapImage> : FSharpFunc<ZipArchiveEntry, global::System.Tuple<string, CrossPlatformUI.BitmapImage<NativeBitmapImage>>>
     {
+        internal HighResPairBuilder(ImageLibrary<NativeBitmapImage> @this)
+        {
+            this.@this = @this;
+        }
+
         [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
         public ImageLibrary<NativeBitmapImage> @this;
 

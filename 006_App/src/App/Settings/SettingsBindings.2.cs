@@ -106,7 +106,7 @@ namespace App.Settings
 						Utils.robustSubscribe(new ScrollOffsetMarginSetter<NativeBitmapImage, Key>(labelContainer), label.expectedSize);
 						// The label's visibility or style depends on isPro together with the adm
 						// flag.
-						Utils.robustSubscribe(new BoolTextVisibilityObserver(isPro, label), @this.pars.adm);
+						Utils.robustSubscribe(new BoolTextVisibilityObserver(isPro, label), @this.pars.isPro);
 						label.fontSize.OnNext(14d);
 						labelContainer.horizontalAlignment.OnNext(CrossPlatformUI.HorizontalAlignment.Left);
 						labelContainer.cursor.OnNext(FSharpOption<CrossPlatformUI.Cursor>.Some(CrossPlatformUI.Cursor.Hand));
@@ -123,7 +123,7 @@ namespace App.Settings
 						if (isPro)
 						{
 							proTag = FSharpList<CrossPlatformUI.Content<Key, NativeBitmapImage>>.Cons(
-								@this.createProTag<Key, NativeBitmapImage>(0d, @this.pars.adm),
+								@this.createProTag<Key, NativeBitmapImage>(0d, @this.pars.isPro),
 								FSharpList<CrossPlatformUI.Content<Key, NativeBitmapImage>>.Empty);
 						}
 						else
@@ -136,7 +136,7 @@ namespace App.Settings
 						SeqModule.Iterate(addToRow, SeqModule.Append(proTag, contents));
 						// Re-sets the label each time the language changes, choosing from
 						// titleTexts.
-						Utils.robustSubscribe(new LanguageTextUpdater(titleTexts, label), UIUtils.langMap(@this.pars.adk));
+						Utils.robustSubscribe(new LanguageTextUpdater(titleTexts, label), UIUtils.langMap(@this.pars.lang));
 						Utils.robustSubscribe(new ContainerOffsetUpdater<NativeBitmapImage, Key>(rowContainer), offsetAccum);
 						// setUpCheckBox connects the box and the label to the isChecked setting.
 						// It receives initialChecked and isPro as well.
@@ -177,7 +177,7 @@ namespace App.Settings
 						FSharpFunc<bool, Unit> setCornerVisible = new BoolSubjectSetter(corner.visible);
 						var cornerVisibility = new BoolDelegateObserver(setCornerVisible);
 						// The corner triangle is shown or hidden by adm, and only on changes.
-						Utils.robustSubscribe(cornerVisibility, Observable.DistinctUntilChanged<bool>(@this.pars.adm));
+						Utils.robustSubscribe(cornerVisibility, Observable.DistinctUntilChanged<bool>(@this.pars.isPro));
 						corner.verticalAlignment.OnNext(CrossPlatformUI.VerticalAlignment.Top);
 						corner.horizontalAlignment.OnNext(CrossPlatformUI.HorizontalAlignment.Left);
 						// A left margin of 22 - 8 = 14 puts the 8×8 corner flush with the right
@@ -205,7 +205,7 @@ namespace App.Settings
 						var label = CrossPlatformUI.createNewTextBlock();
 						var labelContainer = CrossPlatformUI.createNewContainer<Key, NativeBitmapImage>();
 						Utils.robustSubscribe(new TextBlockMarginSetter<NativeBitmapImage, Key>(labelContainer), label.expectedSize);
-						Utils.robustSubscribe(new BoolTextVisibilityBinder(label), @this.pars.adm);
+						Utils.robustSubscribe(new BoolTextVisibilityBinder(label), @this.pars.isPro);
 						label.fontSize.OnNext(14d);
 						labelContainer.horizontalAlignment.OnNext(CrossPlatformUI.HorizontalAlignment.Left);
 						labelContainer.cursor.OnNext(FSharpOption<CrossPlatformUI.Cursor>.Some(CrossPlatformUI.Cursor.Hand));
@@ -231,7 +231,7 @@ namespace App.Settings
 							// The colour row places its pro tag with a 2 offset, where the
 							// checkbox row uses 0.
 							proTag = FSharpList<CrossPlatformUI.Content<Key, NativeBitmapImage>>.Cons(
-								@this.createProTag<Key, NativeBitmapImage>(2d, @this.pars.adm),
+								@this.createProTag<Key, NativeBitmapImage>(2d, @this.pars.isPro),
 								FSharpList<CrossPlatformUI.Content<Key, NativeBitmapImage>>.Empty);
 						}
 						else
@@ -240,7 +240,7 @@ namespace App.Settings
 						}
 
 						SeqModule.Iterate(addToRow, SeqModule.Append(proTag, contents));
-						Utils.robustSubscribe(new LanguageTextUpdaterSecond(titleTexts, label), UIUtils.langMap(@this.pars.adk));
+						Utils.robustSubscribe(new LanguageTextUpdaterSecond(titleTexts, label), UIUtils.langMap(@this.pars.lang));
 						Utils.robustSubscribe(new ContainerOffsetBinder<NativeBitmapImage, Key>(rowContainer), offsetAccum);
 						// The row's visibility follows the row's own visible flag.
 						Utils.robustSubscribe(new BoolSubjectSetterAlt(rowContainer.visible), visible);
@@ -282,7 +282,7 @@ namespace App.Settings
 						// The container takes its size from the measured text, and its height in
 						// turn feeds the offset below.
 						Utils.robustSubscribe(new ContainerSizeObserver<NativeBitmapImage, Key>(container), textBlock.expectedSize);
-						Utils.robustSubscribe(new LanguageTextUpdaterThird(text, textBlock), UIUtils.langMap(@this.pars.adk));
+						Utils.robustSubscribe(new LanguageTextUpdaterThird(text, textBlock), UIUtils.langMap(@this.pars.lang));
 						Utils.robustSubscribe(new ContainerOffsetSubscriber<NativeBitmapImage, Key>(container), offsetAccum);
 						// The advance is the scaled container height plus 7, so a longer wrapped
 						// description pushes the later rows down.
@@ -322,7 +322,7 @@ namespace App.Settings
 						buttonText.fontSize.OnNext(18d);
 						buttonTextContainer.horizontalAlignment.OnNext(CrossPlatformUI.HorizontalAlignment.Left);
 						buttonTextContainer.verticalAlignment.OnNext(CrossPlatformUI.VerticalAlignment.Top);
-						Utils.robustSubscribe(new ButtonTextLocalizer(text, buttonText), UIUtils.langMap(@this.pars.adk));
+						Utils.robustSubscribe(new ButtonTextLocalizer(text, buttonText), UIUtils.langMap(@this.pars.lang));
 						CrossPlatformUI.addChild(buttonChildren, CrossPlatformUI.Content<Key, NativeBitmapImage>.NewTextBlock(buttonTextContainer, buttonText));
 						CrossPlatformUI.addChild(rowChildren, CrossPlatformUI.Content<Key, NativeBitmapImage>.NewGrid(button, buttonChildren));
 						// The button's size is recomputed from the caption's measured size. Its
@@ -375,7 +375,7 @@ namespace App.Settings
 							label.fontSize.OnNext(14d);
 							labelContainer.horizontalAlignment.OnNext(CrossPlatformUI.HorizontalAlignment.Left);
 							labelContainer.cursor.OnNext(FSharpOption<CrossPlatformUI.Cursor>.Some(CrossPlatformUI.Cursor.Hand));
-							Utils.robustSubscribe(new LanguageTextSetterSecond(checkBoxTitle, label), UIUtils.langMap(@this.pars.adk));
+							Utils.robustSubscribe(new LanguageTextSetterSecond(checkBoxTitle, label), UIUtils.langMap(@this.pars.lang));
 							CrossPlatformUI.addChild(checkBoxChildren, CrossPlatformUI.Content<Key, NativeBitmapImage>.NewGrid(box, boxChildren));
 							CrossPlatformUI.addChild(checkBoxChildren, CrossPlatformUI.Content<Key, NativeBitmapImage>.NewTextBlock(labelContainer, label));
 							CrossPlatformUI.addChild(rowChildren, CrossPlatformUI.Content<Key, NativeBitmapImage>.NewGrid(checkBoxContainer, checkBoxChildren));
@@ -486,7 +486,7 @@ namespace App.Settings
 						label.fontSize.OnNext(14d);
 						labelContainer.horizontalAlignment.OnNext(CrossPlatformUI.HorizontalAlignment.Left);
 						labelContainer.cursor.OnNext(FSharpOption<CrossPlatformUI.Cursor>.Some(CrossPlatformUI.Cursor.Hand));
-						Utils.robustSubscribe(new LanguageTextSetterThird(text, label), UIUtils.langMap(@this.pars.adk));
+						Utils.robustSubscribe(new LanguageTextSetterThird(text, label), UIUtils.langMap(@this.pars.lang));
 						CrossPlatformUI.addChild(rowChildren, CrossPlatformUI.Content<Key, NativeBitmapImage>.NewTextBlock(labelContainer, label));
 						var dot = CrossPlatformUI.createNewContainer<Key, NativeBitmapImage>();
 						dot.height.OnNext(FSharpOption<double>.Some(12d));
@@ -560,7 +560,7 @@ namespace App.Settings
 						labelContainer.height.OnNext(FSharpOption<double>.Some(24d));
 						CrossPlatformUI.addChild(rowChildren, CrossPlatformUI.Content<Key, NativeBitmapImage>.NewGrid(button, buttonChildren));
 						CrossPlatformUI.addChild(buttonChildren, CrossPlatformUI.Content<Key, NativeBitmapImage>.NewTextBlock(labelContainer, label));
-						var saveMode = @this.pars.adg.bez;
+						var saveMode = @this.pars.settingsViewModel.SaveScreenShotMode;
 						var presetMode = ViewModel.SaveScreenShotMode.PresetFolder;
 						// True only while the save mode is PresetFolder. It is observed on the
 						// synchronization context current when this runs.
@@ -574,7 +574,7 @@ namespace App.Settings
 						// The label is rebuilt whenever the language or the folder changes.
 						// Nothing shows until both have emitted.
 						Utils.robustSubscribe(new DesktopFolderLabelSetter(label),
-							ObservableModule.combineLatest<FSharpFunc<FSharpList<Tuple<ViewModel.Lang, string>>, string>, string>(UIUtils.langMap(@this.pars.adk), folder));
+							ObservableModule.combineLatest<FSharpFunc<FSharpList<Tuple<ViewModel.Lang, string>>, string>, string>(UIUtils.langMap(@this.pars.lang), folder));
 						Utils.robustSubscribe(new GridTopMarginWide<NativeBitmapImage, Key>(rowContainer), offsetAccum);
 						// A fixed 24 + 12 = 36 advance, the same as a combo box row.
 						var rowHeight = 24d + 12d;
@@ -661,17 +661,17 @@ namespace App.Settings
 						// message size are known, and again whenever either changes.
 						Utils.robustSubscribe(layout, ObservableModule.combineLatest<FSharpOption<double>, Tuple<double, double>>(button.height, message.expectedSize));
 						Utils.robustSubscribe(new ButtonStateColorUpdater<NativeBitmapImage, Key>(buttonInner, buttonText), UIUtils.UIElementToButtonsStateObv<Key, NativeBitmapImage>(button));
-						Utils.robustSubscribe(new CallToActionLabelUpdater(title, message), UIUtils.langMap(@this.pars.adk));
-						Utils.robustSubscribe(new ButtonTextUpdater(buttonLabel, buttonText), UIUtils.langMap(@this.pars.adk));
+						Utils.robustSubscribe(new CallToActionLabelUpdater(title, message), UIUtils.langMap(@this.pars.lang));
+						Utils.robustSubscribe(new ButtonTextUpdater(buttonLabel, buttonText), UIUtils.langMap(@this.pars.lang));
 						Utils.robustSubscribe(new CallToActionOffsetUpdater<NativeBitmapImage, Key>(panel), offsetAccum);
 						// The banner's visibility follows adm.
-						Utils.robustSubscribe(new CallToActionVisibilityObserver<NativeBitmapImage, Key>(panel), @this.pars.adm);
+						Utils.robustSubscribe(new CallToActionVisibilityObserver<NativeBitmapImage, Key>(panel), @this.pars.isPro);
 						Utils.robustSubscribe(new ButtonClickHandler(action), button.mouseUp);
 						var heightAndOffset = ObservableModule.combineLatest<double, double>(ObservableModule.map(OptionOffsetScaler.Instance, panel.height), offsetAccum);
 						// The next offset depends on adm as well as on panel height and the
 						// current offset, so the banner's slot can collapse when it is hidden.
 						var nextOffset = ObservableModule.map(ButtonStateOffsetMapper.Instance,
-							ObservableModule.combineLatest<bool, Tuple<double, double>>(@this.pars.adm, heightAndOffset));
+							ObservableModule.combineLatest<bool, Tuple<double, double>>(@this.pars.isPro, heightAndOffset));
 						uiList = FSharpList<Tuple<CrossPlatformUI.Content<Key, NativeBitmapImage>, IObservable<double>>>.Cons(
 							Tuple.Create(CrossPlatformUI.Content<Key, NativeBitmapImage>.NewGrid(panel, panelChildren), offsetAccum), uiList);
 						offsetAccum = nextOffset;
@@ -720,17 +720,17 @@ namespace App.Settings
 						CrossPlatformUI.addChild(rowChildren, CrossPlatformUI.Content<Key, NativeBitmapImage>.NewGrid(button, buttonChildren));
 						CrossPlatformUI.addChild(buttonChildren, CrossPlatformUI.Content<Key, NativeBitmapImage>.NewTextBlock(hotkeyTextContainer, hotkeyText));
 						Utils.robustSubscribe(new HotkeyClickHandler<NativeBitmapImage, Key>(@this, isEnabled), button.mouseUp);
-						Utils.robustSubscribe(new HotkeyLabelUpdater(text, label), UIUtils.langMap(@this.pars.adk));
+						Utils.robustSubscribe(new HotkeyLabelUpdater(text, label), UIUtils.langMap(@this.pars.lang));
 						// The label's font size is switched by language, using smallFontLangs.
-						Utils.robustSubscribe(new FontSizeUpdater(smallFontLangs, label), @this.pars.adk);
+						Utils.robustSubscribe(new FontSizeUpdater(smallFontLangs, label), @this.pars.lang);
 						var styleButton = new HotkeyStateCombiner<NativeBitmapImage, Key>(button, hotkeyText);
 						// adi turns each hotkey value into the text shown on the button.
-						var hotkeyName = ObservableModule.map(@this.pars.adi, hotkey);
+						var hotkeyName = ObservableModule.map(@this.pars.hotkeyToStr, hotkey);
 						var enabledAndName = ObservableModule.combineLatest<bool, string>(isEnabled, hotkeyName);
-						var langAndName = ObservableModule.combineLatest<ViewModel.Lang, Tuple<bool, string>>(@this.pars.adk, enabledAndName);
+						var langAndName = ObservableModule.combineLatest<ViewModel.Lang, Tuple<bool, string>>(@this.pars.lang, enabledAndName);
 						var buttonState = UIUtils.UIElementToButtonsStateObv<Key, NativeBitmapImage>(button);
 						var stateAndLang = ObservableModule.combineLatest<UIUtils.ButtonState, Tuple<ViewModel.Lang, Tuple<bool, string>>>(buttonState, langAndName);
-						var hotkeysActive = @this.pars.adg.beu;
+						var hotkeysActive = @this.pars.settingsViewModel.HotkeysEnabled;
 						// The button is restyled only when hotkeysActive, button state, language,
 						// enabled flag or hotkey name actually changes. Nothing appears until all
 						// of these have emitted.

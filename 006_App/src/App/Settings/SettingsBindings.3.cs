@@ -1,5 +1,5 @@
 using System;
-using CrossPlatformUI;
+using static CrossPlatformUI;
 using EpicPenCommonUtils;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
@@ -8,8 +8,9 @@ using System.Diagnostics;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
-using ViewModel;
-using FSharp.Control.Reactive;
+using static ViewModel;
+using Color = CrossPlatformUI.Color;
+using ObservableModule = FSharp.Control.Reactive.ObservableModule;
 
 namespace App.Settings
 {

@@ -2,10 +2,11 @@ using System;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
-using CrossPlatformUI;
-using UIStrings;
-using UIUtils;
-using ViewModel;
+using static CrossPlatformUI;
+using static UIStrings;
+using static UIUtils;
+using static ViewModel;
+using Color = CrossPlatformUI.Color;
 
 namespace App.Settings
 {
@@ -150,7 +151,7 @@ namespace App.Settings
           switch (state.Tag)
           {
             case ButtonState.Tags.Hover:
-            case ButtonState.Tags.Pressed:
+            case ButtonState.Tags.MouseDown:
               color = new Color(255, 204, 204, 204);
               break;
             default:
@@ -311,7 +312,7 @@ namespace App.Settings
               background = UIColors.veryLightGray;
               foreground = UIColors.cyan;
               break;
-            case ButtonState.Tags.Pressed:
+            case ButtonState.Tags.MouseDown:
               background = UIColors.darkGray;
               foreground = UIColors.white;
               break;
@@ -333,6 +334,11 @@ namespace App.Settings
     [Serializable]
     internal sealed partial class SavedFolderApplier<NativeBitmapImage, Key> : FSharpFunc<FSharpOption<string>, FSharpAsync<Unit>>
     {
+        internal SavedFolderApplier(SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this)
+        {
+            this.@this = @this;
+        }
+
       public SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this;
 
       public override FSharpAsync<Unit> Invoke(FSharpOption<string> selectedFolder)
@@ -341,7 +347,7 @@ namespace App.Settings
         // was.
         if (selectedFolder != null)
         {
-          @this.pars.adg.bfa.OnNext(selectedFolder.Value);
+          @this.pars.settingsViewModel.SaveScreenFolderPath.OnNext(selectedFolder.Value);
         }
         // The workflow ends here with nothing more to run once the choice has been stored.
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
@@ -371,12 +377,17 @@ namespace App.Settings
     [Serializable]
     internal sealed partial class AsyncLoadFolderWorkflow<NativeBitmapImage, Key> : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
+        internal AsyncLoadFolderWorkflow(SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this)
+        {
+            this.@this = @this;
+        }
+
       public SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this;
 
       public override FSharpAsync<Unit> Invoke(Unit unitVar)
       {
         // The picker is called once for each click and gives back the chosen folder as an option.
-        FSharpAsync<FSharpOption<string>> pickFolder = @this.pars.adt.Invoke(null);
+        FSharpAsync<FSharpOption<string>> pickFolder = @this.pars.userChooseFolderPath.Invoke(null);
         FSharpFunc<FSharpOption<string>, FSharpAsync<Unit>> applyFolder = new SavedFolderApplier<NativeBitmapImage, Key>(@this);
         return AsyncPrimitives.MakeAsync<Unit>(new AsyncBindContinuation(pickFolder, applyFolder));
       }
@@ -385,6 +396,11 @@ namespace App.Settings
     [Serializable]
     internal sealed class ClickStartsLoad<NativeBitmapImage, Key> : FSharpFunc<MouseArgs, Unit>
     {
+        internal ClickStartsLoad(SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this)
+        {
+            this.@this = @this;
+        }
+
       public SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this;
 
       public override Unit Invoke(MouseArgs args)
@@ -402,12 +418,17 @@ namespace App.Settings
     [Serializable]
     internal sealed class IsPresetFolderCheck<NativeBitmapImage, Key> : FSharpFunc<MouseArgs, bool>
     {
+        internal IsPresetFolderCheck(SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this)
+        {
+            this.@this = @this;
+        }
+
       public SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this;
 
       public override bool Invoke(MouseArgs args)
       {
         // .Value reads the current save mode at the time of the click.
-        SaveScreenShotMode mode = @this.pars.adg.bez.Value;
+        SaveScreenShotMode mode = @this.pars.settingsViewModel.SaveScreenShotMode.Value;
         return mode.Equals(SaveScreenShotMode.PresetFolder, LanguagePrimitives.GenericEqualityComparer);
       }
     }

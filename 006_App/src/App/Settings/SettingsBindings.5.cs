@@ -1,6 +1,6 @@
 using System;
-using CrossPlatformUI;
-using ViewModel;
+using static CrossPlatformUI;
+using static ViewModel;
 
 namespace App.Settings
 {
@@ -266,6 +266,12 @@ namespace App.Settings
         [global::System.Serializable]
         internal sealed class HotkeyClickHandler<NativeBitmapImage, Key> : global::Microsoft.FSharp.Core.FSharpFunc<CrossPlatformUI.MouseArgs, global::Microsoft.FSharp.Core.Unit>
         {
+            internal HotkeyClickHandler(global::SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this, global::System.Reactive.Subjects.BehaviorSubject<bool> showPressKeyCombo)
+            {
+                this.@this = @this;
+                this.showPressKeyCombo = showPressKeyCombo;
+            }
+
             [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
             public global::SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this;
 
@@ -275,7 +281,7 @@ namespace App.Settings
             {
                 // The key-combo prompt opens only when this flag is set. Otherwise the click does
                 // nothing.
-                if (@this.pars.adg.beu.Value)
+                if (@this.pars.settingsViewModel.HotkeysEnabled.Value)
                 {
                     ((global::System.Reactive.Subjects.SubjectBase<bool>)(object)showPressKeyCombo).OnNext(true);
                     return null;
@@ -526,6 +532,17 @@ namespace App.Settings
         [global::System.Serializable]
         internal sealed class SettingsLayoutBuilder<NativeBitmapImage, Key> : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Microsoft.FSharp.Collections.FSharpList<global::System.Tuple<SideWindows.SettingsWindowRow<Key>, bool>>, global::System.IObservable<double>, global::Microsoft.FSharp.Collections.FSharpList<global::System.Tuple<CrossPlatformUI.Content<Key, NativeBitmapImage>, global::System.IObservable<double>>>, global::System.Tuple<global::System.IObservable<double>, global::Microsoft.FSharp.Collections.FSharpList<global::System.Tuple<CrossPlatformUI.Content<Key, NativeBitmapImage>, global::System.IObservable<double>>>>>
         {
+            internal SettingsLayoutBuilder(global::SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this, global::System.Reactive.Subjects.BehaviorSubject<double> colorPickerTopMargin, global::System.Reactive.Subjects.BehaviorSubject<double> colorPickerArrorVerticalOffset, global::Microsoft.FSharp.Core.FSharpRef<global::Microsoft.FSharp.Core.FSharpFunc<global::CrossPlatformUI.Color, global::Microsoft.FSharp.Core.Unit>> colorPickerColorSetter, global::ColorPickerControl.ColourPickerController<Key, NativeBitmapImage> picker, global::CrossPlatformUI.Container<Key, NativeBitmapImage> standardGeneralGridContainer, global::Microsoft.FSharp.Core.FSharpFunc<global::System.IObservable<double>, global::Microsoft.FSharp.Core.FSharpFunc<bool, global::Microsoft.FSharp.Core.FSharpFunc<global::System.IObservable<double>, global::System.IObservable<double>>>> offsetAdder)
+            {
+                this.@this = @this;
+                this.colorPickerTopMargin = colorPickerTopMargin;
+                this.colorPickerArrorVerticalOffset = colorPickerArrorVerticalOffset;
+                this.colorPickerColorSetter = colorPickerColorSetter;
+                this.picker = picker;
+                this.standardGeneralGridContainer = standardGeneralGridContainer;
+                this.offsetAdder = offsetAdder;
+            }
+
             [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
             public global::SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this;
 

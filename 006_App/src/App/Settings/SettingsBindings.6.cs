@@ -5,11 +5,11 @@ using System.Reactive.Subjects;
 using System.Diagnostics;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
-using FSharp.Control.Reactive;
-using CrossPlatformUI;
-using UIUtils;
+using static CrossPlatformUI;
+using static UIUtils;
 using Strs = UIStrings.Strings;
 using Lang = ViewModel.Lang;
+using ObservableModule = FSharp.Control.Reactive.ObservableModule;
 
 namespace App.Settings
 {
@@ -40,6 +40,11 @@ namespace App.Settings
 		[Serializable]
 		internal sealed class GeneralGridHeightSetter<NativeBitmapImage, Key> : FSharpFunc<double, Unit>
 		{
+		    internal GeneralGridHeightSetter(SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this)
+		    {
+		        this.@this = @this;
+		    }
+
 			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 			public SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this;
 
@@ -80,6 +85,12 @@ namespace App.Settings
 			[DebuggerNonUserCode]
 			internal EmptyKeyListPairHandler () 
 			{
+			}
+
+			public override Unit Invoke(Tuple<FSharpList<Key>, FSharpList<Key>> keys)
+			{
+				// Ignores the keys; the subscription only keeps the key listener running.
+				return null;
 			}
 
 			internal static readonly EmptyKeyListPairHandler<Key> Instance = new EmptyKeyListPairHandler<Key>();
@@ -124,6 +135,11 @@ namespace App.Settings
 		[Serializable]
 		internal sealed class ValidHotKeyPredicate<NativeBitmapImage, Key> : FSharpFunc<Key, bool>
 		{
+		    internal ValidHotKeyPredicate(SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this)
+		    {
+		        this.@this = @this;
+		    }
+
 			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 			public SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this;
 
@@ -138,6 +154,11 @@ namespace App.Settings
 		[Serializable]
 		internal sealed class ValidHotKeyComboPredicate<NativeBitmapImage, Key> : FSharpFunc<Key, bool>
 		{
+		    internal ValidHotKeyComboPredicate(SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this)
+		    {
+		        this.@this = @this;
+		    }
+
 			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 			public SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this;
 
@@ -150,6 +171,12 @@ namespace App.Settings
 		[Serializable]
 		internal sealed class PressedKeysUpdater<NativeBitmapImage, Key> : FSharpFunc<Tuple<Key[], Key[]>, Unit>
 		{
+		    internal PressedKeysUpdater(SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this, BehaviorSubject<Tuple<FSharpList<Key>, FSharpList<Key>>> pressedKeys)
+		    {
+		        this.@this = @this;
+		        this.pressedKeys = pressedKeys;
+		    }
+
 			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 			public SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this;
 
@@ -216,13 +243,18 @@ namespace App.Settings
 		internal sealed class PressModKeyTextUpdater<NativeBitmapImage, Key> : FSharpFunc<FSharpFunc<FSharpList<Tuple<Lang, string>>, string>
 						 , Unit>
 		{
+		    internal PressModKeyTextUpdater(SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this)
+		    {
+		        this.@this = @this;
+		    }
+
 			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 			public SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this;
 
 			public override Unit Invoke(FSharpFunc<FSharpList<Tuple<Lang, string>>, string> getStr)
 			{
 				this.@this.getTextBlock("pressModKeyTextBlock").
-							text.OnNext(getStr.Invoke(this.@this.pars.adv.Tag == 1 ? Strs.settings_presscontroloptionshift :
+							text.OnNext(getStr.Invoke(this.@this.pars.osType.Tag == 1 ? Strs.settings_presscontroloptionshift :
  Strs.settings_pressctrlaltshift));
 				this.@this.getTextBlock("pressKeyCombinationTextBlock").
 							text.OnNext(getStr.Invoke(Strs.settings_presskeycombination));
@@ -339,6 +371,13 @@ namespace App.Settings
 		internal sealed class HotKeyDisplayUpdater<NativeBitmapImage, Key> : FSharpFunc<Tuple<Tuple<FSharpList<Key>, FSharpList<Key>>
 						 , Tuple<Key, FSharpList<Key>, bool>>, Unit>
 		{
+		    internal HotKeyDisplayUpdater(SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this, bool hotKeyEnabled, FSharpRef<Tuple<Key, FSharpList<Key>, bool>> newHotkey)
+		    {
+		        this.@this = @this;
+		        this.newHotkey = newHotkey;
+		        this.hotKeyEnabled = hotKeyEnabled;
+		    }
+
 			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 			public SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this;
 
@@ -368,7 +407,7 @@ namespace App.Settings
 							(
 								new PrintfFormat<FSharpFunc<string, string>, Unit, string, string, string>
 								("%s +")).Invoke(string.Join(" + ", FSharpList<FSharpList<Key>>.Cons(mods, FSharpList<FSharpList<Key>>.Cons(normals, FSharpList<FSharpList<Key>>.Empty)).
-								SelectMany<FSharpList<Key>, Key>(keys => keys).Select<Key, string>(this.@this.pars.adj.Invoke))) : this.@this.pars.adi.Invoke
+								SelectMany<FSharpList<Key>, Key>(keys => keys).Select<Key, string>(this.@this.pars.keyToStr.Invoke))) : this.@this.pars.hotkeyToStr.Invoke
 								(new Tuple<Key, FSharpList<Key>, bool>(key, hs, true)));
 
 				this.@this.getTextBlock("hotKeyButtonsTextBlock").
@@ -426,6 +465,15 @@ namespace App.Settings
 		[Serializable]
 		internal sealed class HotKeyConfirmHandler<NativeBitmapImage, Key> : FSharpFunc<MouseArgs, Unit>
 		{
+		    internal HotKeyConfirmHandler(SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this, BehaviorSubject<Tuple<Key, FSharpList<Key>, bool>> hotKey, FSharpFunc<Unit, Unit> dismiss, FSharpRef<bool> needsModRef, FSharpRef<Tuple<Key, FSharpList<Key>, bool>> newHotkey)
+		    {
+		        this.needsModRef = needsModRef;
+		        this.@this = @this;
+		        this.newHotkey = newHotkey;
+		        this.hotKey = hotKey;
+		        this.dismiss = dismiss;
+		    }
+
 			public FSharpRef<bool> needsModRef;
 
 			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -440,12 +488,12 @@ namespace App.Settings
 			public override Unit Invoke(MouseArgs _arg29)
 			{
 				// Confirming does nothing while needsModRef is true; otherwise the candidate is
-				// saved, the flag on pars.adg.bev is cleared and the picker is closed, in that
+				// saved, the flag on pars.settingsViewModel.HotkeysTemporailySuspended is cleared and the picker is closed, in that
 				// order.
 				if (!this.needsModRef.contents)
 				{
 					this.hotKey.OnNext(this.newHotkey.contents);
-					this.@this.pars.adg.bev.OnNext(false);
+					this.@this.pars.settingsViewModel.HotkeysTemporailySuspended.OnNext(false);
 
 					return this.dismiss.Invoke(null);
 				}
@@ -459,6 +507,12 @@ namespace App.Settings
 		[Serializable]
 		internal sealed partial class HotKeyNameHolder<NativeBitmapImage, Key> : FSharpFunc<FSharpFunc<FSharpList<Tuple<Lang, string>>, string>, Unit>
 		{
+		    internal HotKeyNameHolder(SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this, FSharpList<Tuple<Lang, string>> name)
+		    {
+		        this.name = name;
+		        this.@this = @this;
+		    }
+
 			public FSharpList<Tuple<Lang, string>> name;
 
 			[DebuggerBrowsable(DebuggerBrowsableState.Never)]

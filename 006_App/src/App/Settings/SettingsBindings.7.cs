@@ -19,6 +19,15 @@ namespace App.Settings
 
         internal sealed class OkayButtonStateUpdater<NativeBitmapImage, Key> : FSharpFunc<Tuple<bool, UIUtils.ButtonState>, Unit>
         {
+
+            internal OkayButtonStateUpdater(SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this)
+
+            {
+
+                this.@this = @this;
+
+            }
+
             public SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this;
 
             public override Unit Invoke(Tuple<bool, UIUtils.ButtonState> tupledArg)
@@ -101,6 +110,19 @@ namespace App.Settings
 
         internal sealed class HotkeyPickerOpener<NativeBitmapImage, Key> : FSharpFunc<FSharpOption<Tuple<FSharpList<Tuple<ViewModel.Lang, string>>, BehaviorSubject<Tuple<Key, FSharpList<Key>, bool>>, FSharpFunc<Unit, Unit>>>, FSharpList<IDisposable>>
         {
+
+            internal HotkeyPickerOpener(SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this, BehaviorSubject<Tuple<FSharpList<Key>, FSharpList<Key>>> pressedKeys, Subject<Tuple<FSharpList<Key>, Key>> validKeyComboPressed)
+
+            {
+
+                this.@this = @this;
+
+                this.pressedKeys = pressedKeys;
+
+                this.validKeyComboPressed = validKeyComboPressed;
+
+            }
+
             public SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this;
             public BehaviorSubject<Tuple<FSharpList<Key>, FSharpList<Key>>> pressedKeys;
             public Subject<Tuple<FSharpList<Key>, Key>> validKeyComboPressed;
@@ -118,7 +140,7 @@ namespace App.Settings
 
                     // Raised before any subscription is made, so whatever reads this flag sees the
                     // picker as open by the time the first key or button event arrives.
-                    this.@this.pars.adg.bev.OnNext(true);
+                    this.@this.pars.settingsViewModel.HotkeysTemporailySuspended.OnNext(true);
 
                     // Read once at open time; later changes to the hotkey's flag do not reach the
                     // display updater.
@@ -150,7 +172,7 @@ namespace App.Settings
                     FSharpFunc<FSharpFunc<FSharpList<Tuple<ViewModel.Lang, string>>, string>, Unit> drawLangMap = new HotKeyNameHolder<NativeBitmapImage, Key>(this.@this, name);
                     // The title is redrawn each time the language map emits, so switching language
                     // while the picker is open updates it.
-                    IDisposable subscribeLangMap = EpicPenCommonUtils.Utils.robustSubscribe<FSharpFunc<FSharpList<Tuple<ViewModel.Lang, string>>, string>>(drawLangMap, UIUtils.langMap(this.@this.pars.adk));
+                    IDisposable subscribeLangMap = EpicPenCommonUtils.Utils.robustSubscribe<FSharpFunc<FSharpList<Tuple<ViewModel.Lang, string>>, string>>(drawLangMap, UIUtils.langMap(this.@this.pars.lang));
 
                     OkayButtonStateUpdater<NativeBitmapImage, Key> okayButtonStateUpdater = new OkayButtonStateUpdater<NativeBitmapImage, Key>(this.@this);
                     BehaviorSubject<UIUtils.ButtonState> btnState = UIUtils.UIElementToButtonsStateObv<Key, NativeBitmapImage>(this.@this.getContainer.Invoke("setHotkeyOkayButton"));
@@ -170,7 +192,7 @@ namespace App.Settings
                 }
                 // Only the None path reaches here, so the flag written true on open is written
                 // back false on close and no subscriptions are returned.
-                this.@this.pars.adg.bev.OnNext(false);
+                this.@this.pars.settingsViewModel.HotkeysTemporailySuspended.OnNext(false);
                 return FSharpList<IDisposable>.Empty;
             }
         }
@@ -217,6 +239,15 @@ namespace App.Settings
 
         internal sealed class ContentMarginSetter<NativeBitmapImage, Key> : FSharpFunc<bool, Unit>
         {
+
+            internal ContentMarginSetter(SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this)
+
+            {
+
+                this.@this = @this;
+
+            }
+
             public SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this;
 
             /// <summary>
@@ -314,6 +345,17 @@ namespace App.Settings
 
         internal sealed class ProEnabledPredicate<NativeBitmapImage, Key> : FSharpFunc<CrossPlatformUI.MouseArgs, bool>
         {
+
+            internal ProEnabledPredicate(SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this, bool proOnly)
+
+            {
+
+                this.@this = @this;
+
+                this.proOnly = proOnly;
+
+            }
+
             public SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this;
             public bool proOnly;
 
@@ -325,7 +367,7 @@ namespace App.Settings
             {
                 if (proOnly)
                 {
-                    return this.@this.pars.adm.Value;
+                    return this.@this.pars.isPro.Value;
                 }
                 return true;
             }

@@ -5,6 +5,7 @@ using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using System;
 using System.Reactive.Subjects;
+using ObservableModule = FSharp.Control.Reactive.ObservableModule;
 
 namespace App.Settings
 {
@@ -44,7 +45,7 @@ namespace App.Settings
             SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this, CrossPlatformUI.Container<Key, NativeBitmapImage> container)
         {
             SideWindows.SettingsSideWindow<NativeBitmapImage, Key> window = @this;
-            BehaviorSubject<bool> proState = window.pars.adm;
+            BehaviorSubject<bool> proState = window.pars.isPro;
             // The returned subscription is not kept, so the visibility binding stays for the life
             // of the pro-state subject.
             IDisposable subscription = Utils.robustSubscribe<bool>(new ContainerVisibilitySetter<NativeBitmapImage, Key>(container), proState);
@@ -58,7 +59,7 @@ namespace App.Settings
             // the pro state and offset have each produced a value.
             if (hideIfPro)
             {
-                BehaviorSubject<bool> proState = window.pars.adm;
+                BehaviorSubject<bool> proState = window.pars.isPro;
                 return ObservableModule.map<Tuple<double, Tuple<bool, double>>, double>(
                     OffsetAccumulator.Instance,
                     ObservableModule.combineLatest<double, Tuple<bool, double>>(toAdd, ObservableModule.combineLatest<bool, double>(proState, offset)));

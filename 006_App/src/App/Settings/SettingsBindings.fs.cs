@@ -4,14 +4,15 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Reactive.Subjects;
 using System.Reflection;
-using CrossPlatformUI;
+using static CrossPlatformUI;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Reflection;
 using SideWindows;
-using UIStrings;
-using ViewModel;
+using static UIStrings;
+using static ViewModel;
 using static Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions;
+using Color = CrossPlatformUI.Color;
 
 namespace App.Settings
 {
@@ -54,6 +55,11 @@ namespace App.Settings
     [Serializable]
     internal sealed class LangChangeFilter<NativeBitmapImage, Key> : FSharpFunc<UnionCaseInfo, bool>
     {
+        internal LangChangeFilter(SettingsSideWindow<NativeBitmapImage, Key> @this)
+        {
+            this.@this = @this;
+        }
+
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public SettingsSideWindow<NativeBitmapImage, Key> @this;
 
@@ -61,9 +67,9 @@ namespace App.Settings
       {
         // Same construction as in LangNameMapper: every Lang case must have no fields.
         Lang lang = UnboxGeneric<Lang>((object) FSharpValue.MakeUnion(info, new object[0], (FSharpOption<BindingFlags>) null));
-        // In evaluation mode every language case is offered. Otherwise only Lang.T0 is hidden from
+        // In test mode every language case is offered. Otherwise only Lang.T0 is hidden from
         // the list.
-        if (this.@this.pars.IsEvaluation)
+        if (this.@this.pars.testMode)
           return true;
         Lang t0 = Lang.T0;
         // Uses F# structural equality, so any Lang value equal to T0 is filtered out, not just the
@@ -134,6 +140,11 @@ namespace App.Settings
     [Serializable]
     internal sealed class LangToKeyLookup<NativeBitmapImage, Key> : FSharpFunc<Lang, FSharpOption<string>>
     {
+        internal LangToKeyLookup(SettingsSideWindow<NativeBitmapImage, Key> @this)
+        {
+            this.@this = @this;
+        }
+
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public SettingsSideWindow<NativeBitmapImage, Key> @this;
 
@@ -157,6 +168,12 @@ namespace App.Settings
       [DebuggerNonUserCode]
       internal StringOptionFromIndex()
       {
+      }
+
+      public override FSharpOption<string> Invoke(int index)
+      {
+        // The screen combo box keys its items by the index as text.
+        return FSharpOption<string>.Some(index.ToString());
       }
 
       internal static readonly SettingsBindings.StringOptionFromIndex Instance = new SettingsBindings.StringOptionFromIndex();
@@ -187,7 +204,44 @@ namespace App.Settings
       {
       }
 
+      public override FSharpList<Tuple<string, string>> Invoke(Tuple<FSharpFunc<FSharpList<Tuple<Lang, string>>, string>, Tuple<FSharpOption<string>, int>> tupledArg)
+      {
+        FSharpFunc<FSharpList<Tuple<Lang, string>>, string> getStr = tupledArg.Item1;
+        int count = tupledArg.Item2.Item2;
+        // No current selection counts as index 0.
+        int selected = int.Parse(OptionModule.DefaultValue("0", tupledArg.Item2.Item1));
+        // Entries 0 to count-1 are the screens there are; a selected screen beyond them is
+        // appended as unavailable, so the setting stays visible.
+        FSharpList<Tuple<int, bool>> items = SeqModule.ToList(SeqModule.Initialize(count, SettingsBindings.IntToTrueTuple.Instance));
+        FSharpList<Tuple<int, bool>> entries = ListModule.Contains(new Tuple<int, bool>(selected, true), items)
+          ? items
+          : ListModule.Append(items, FSharpList<Tuple<int, bool>>.Cons(new Tuple<int, bool>(selected, false), FSharpList<Tuple<int, bool>>.Empty));
+        return ListModule.Map(new SettingsBindings.ScreenIndexLabel(getStr), entries);
+      }
+
       internal static readonly SettingsBindings.MenuItemsBuilder Instance = new SettingsBindings.MenuItemsBuilder();
+    }
+
+    [Serializable]
+    internal sealed class ScreenIndexLabel : FSharpFunc<Tuple<int, bool>, Tuple<string, string>>
+    {
+      public FSharpFunc<FSharpList<Tuple<Lang, string>>, string> getStr;
+
+      internal ScreenIndexLabel(FSharpFunc<FSharpList<Tuple<Lang, string>>, string> getStr)
+      {
+        this.getStr = getStr;
+      }
+
+      /// <summary>
+      /// (index, available) to the combo box item (key, label): (2, true) gives ("2", "Screen 3").
+      /// </summary>
+      public override Tuple<string, string> Invoke(Tuple<int, bool> tupledArg)
+      {
+        string label = this.getStr.Invoke(UIStrings.Strings.settings_screennum) + " " + (tupledArg.Item1 + 1).ToString();
+        if (!tupledArg.Item2)
+          label = label + " (" + this.getStr.Invoke(UIStrings.Strings.settings_screenunavailable) + ")";
+        return new Tuple<string, string>(tupledArg.Item1.ToString(), label);
+      }
     }
 
     [Serializable]
@@ -288,6 +342,11 @@ namespace App.Settings
     [Serializable]
     internal sealed class LangValueChangedHandler<NativeBitmapImage, Key> : FSharpFunc<FSharpOption<string>, Unit>
     {
+        internal LangValueChangedHandler(SettingsSideWindow<NativeBitmapImage, Key> @this)
+        {
+            this.@this = @this;
+        }
+
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public SettingsSideWindow<NativeBitmapImage, Key> @this;
 
@@ -497,12 +556,17 @@ namespace App.Settings
     [Serializable]
     internal sealed class IndexToSubjectSetter<NativeBitmapImage, Key> : FSharpFunc<FSharpOption<string>, Unit>
     {
+        internal IndexToSubjectSetter(SettingsSideWindow<NativeBitmapImage, Key> @this)
+        {
+            this.@this = @this;
+        }
+
       [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
       public SettingsSideWindow<NativeBitmapImage, Key> @this;
 
       public override Unit Invoke(FSharpOption<string> index)
       {
-        ((SubjectBase<int>) this.@this.pars.settingsPars.privateThemeId).OnNext(int.Parse(index == null ? "0" : index.Value));
+        this.@this.pars.settingsViewModel.WhiteboardSingleScreenIndex.OnNext(int.Parse(index == null ? "0" : index.Value));
         return (Unit) null;
       }
     }

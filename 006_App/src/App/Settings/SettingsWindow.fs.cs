@@ -12,6 +12,11 @@ namespace App.Settings
     [System.Serializable]
     internal sealed class HeaderMarginUpdater<NativeBitmapImage, Key> : FSharpFunc<Tuple<bool, Tuple<double, double>>, Unit>
     {
+        internal HeaderMarginUpdater(SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this)
+        {
+            this.@this = @this;
+        }
+
       [System.Diagnostics.DebuggerBrowsableAttribute(
       System.Diagnostics.DebuggerBrowsableState.Never)]
       public SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this;
@@ -35,6 +40,11 @@ namespace App.Settings
     [System.Serializable]
     internal sealed class HeaderTextUpdater<NativeBitmapImage, Key> : FSharpFunc<FSharpFunc<FSharpList<Tuple<ViewModel.Lang, string>>, string>, Unit>
     {
+        internal HeaderTextUpdater(SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this)
+        {
+            this.@this = @this;
+        }
+
       [System.Diagnostics.DebuggerBrowsableAttribute(
       System.Diagnostics.DebuggerBrowsableState.Never)]
       public SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this;
@@ -108,6 +118,11 @@ namespace App.Settings
     [System.Serializable]
     internal sealed class OffsetCombiner<NativeBitmapImage, Key> : OptimizedClosures.FSharpFunc<IObservable<double>, bool, IObservable<double>, IObservable<double>>
     {
+        internal OffsetCombiner(SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this)
+        {
+            this.@this = @this;
+        }
+
       [System.Diagnostics.DebuggerBrowsableAttribute(
       System.Diagnostics.DebuggerBrowsableState.Never)]
       public SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this;
@@ -462,6 +477,17 @@ namespace App.Settings
     [System.Serializable]
     internal sealed class CheckBoxMouseHandler<NativeBitmapImage, Key> : FSharpFunc<CrossPlatformUI.MouseArgs, Unit>
     {
+        internal CheckBoxMouseHandler(BehaviorSubject<double> colorPickerTopMargin, BehaviorSubject<double> colorPickerArrorVerticalOffset, FSharpRef<FSharpFunc<CrossPlatformUI.Color, Unit>> colorPickerColorSetter, ColorPickerControl.ColourPickerController<Key, NativeBitmapImage> picker, SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this, BehaviorSubject<CrossPlatformUI.Color> color, FSharpRef<double> offsetAcuRef)
+        {
+            this.colorPickerTopMargin = colorPickerTopMargin;
+            this.colorPickerArrorVerticalOffset = colorPickerArrorVerticalOffset;
+            this.colorPickerColorSetter = colorPickerColorSetter;
+            this.picker = picker;
+            this.@this = @this;
+            this.color = color;
+            this.offsetAcuRef = offsetAcuRef;
+        }
+
       public BehaviorSubject<double> colorPickerTopMargin;
       public BehaviorSubject<double> colorPickerArrorVerticalOffset;
       public FSharpRef<FSharpFunc<CrossPlatformUI.Color, Unit>> colorPickerColorSetter;
@@ -512,13 +538,18 @@ namespace App.Settings
     [System.Serializable]
     internal sealed class MouseDownFilterHandler<NativeBitmapImage, Key> : FSharpFunc<CrossPlatformUI.MouseArgs, bool>
     {
+        internal MouseDownFilterHandler(SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this)
+        {
+            this.@this = @this;
+        }
+
       [System.Diagnostics.DebuggerBrowsableAttribute(
       System.Diagnostics.DebuggerBrowsableState.Never)]
       public SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this;
       public override bool Invoke(CrossPlatformUI.MouseArgs args)
       {
         // The result is only the current adm value, and the mouse arguments are ignored.
-        return this.@this.pars.adm.Value;
+        return this.@this.pars.isPro.Value;
       }
     }
 

@@ -8,16 +8,19 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using EpicPenCommonUtils;
 using FSharp.Control.Reactive;
-using Images;
+using static Images;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
-using ViewModel;
+using static ViewModel;
 using static CrossPlatformUI;
-using static CrossPlatformUI.EpicPenUIImplementationUtils;
+using static EpicPenUIImplementationUtils;
 using static EpicPenCommonUtils.Utils;
 using static Microsoft.FSharp.Core.ExtraTopLevelOperators;
 using URLs = EpicPenCommonUtils.Utils.URLs;
+using ObservableModule = FSharp.Control.Reactive.ObservableModule;
+using Color = CrossPlatformUI.Color;
+using Unit = Microsoft.FSharp.Core.Unit;
 
 namespace App.Settings
 {
@@ -29,7 +32,7 @@ namespace App.Settings
         /// </summary>
         internal static int CompareItems<NativeBitmapImage>(SideWindows.CaroselItem<NativeBitmapImage> @this, SideWindows.CaroselItem<NativeBitmapImage> obj, Unit unitVar)
         {
-            int num = @this.aen.CompareTo(obj.aen, LanguagePrimitives.GenericComparer);
+            int num = @this.inactiveIcon.CompareTo(obj.inactiveIcon, LanguagePrimitives.GenericComparer);
             if (num < 0)
             {
                 return num;
@@ -38,7 +41,7 @@ namespace App.Settings
             {
                 return num;
             }
-            int num2 = @this.aeo.CompareTo(obj.aeo, LanguagePrimitives.GenericComparer);
+            int num2 = @this.activeIcon.CompareTo(obj.activeIcon, LanguagePrimitives.GenericComparer);
             if (num2 < 0)
             {
                 return num2;
@@ -47,7 +50,7 @@ namespace App.Settings
             {
                 return num2;
             }
-            int num3 = @this.aep.CompareTo(obj.aep, LanguagePrimitives.GenericComparer);
+            int num3 = @this.hoverIcon.CompareTo(obj.hoverIcon, LanguagePrimitives.GenericComparer);
             if (num3 < 0)
             {
                 return num3;
@@ -56,7 +59,7 @@ namespace App.Settings
             {
                 return num3;
             }
-            return @this.aeq.CompareTo(obj.aeq, LanguagePrimitives.GenericComparer);
+            return @this.clickIcon.CompareTo(obj.clickIcon, LanguagePrimitives.GenericComparer);
         }
 
         /// <summary>
@@ -74,7 +77,7 @@ namespace App.Settings
             {
                 return n;
             }
-            int n2 = @this.aen.CompareTo(objTemp.aen, comp);
+            int n2 = @this.inactiveIcon.CompareTo(objTemp.inactiveIcon, comp);
             if (n2 < 0)
             {
                 return n2;
@@ -83,7 +86,7 @@ namespace App.Settings
             {
                 return n2;
             }
-            int n3 = @this.aeo.CompareTo(objTemp.aeo, comp);
+            int n3 = @this.activeIcon.CompareTo(objTemp.activeIcon, comp);
             if (n3 < 0)
             {
                 return n3;
@@ -92,7 +95,7 @@ namespace App.Settings
             {
                 return n3;
             }
-            int n4 = @this.aep.CompareTo(objTemp.aep, comp);
+            int n4 = @this.hoverIcon.CompareTo(objTemp.hoverIcon, comp);
             if (n4 < 0)
             {
                 return n4;
@@ -101,7 +104,7 @@ namespace App.Settings
             {
                 return n4;
             }
-            return @this.aeq.CompareTo(objTemp.aeq, comp);
+            return @this.clickIcon.CompareTo(objTemp.clickIcon, comp);
         }
 
         /// <summary>
@@ -114,13 +117,13 @@ namespace App.Settings
             Unit unitVar)
         {
             int num = 0;
-            num = -1640531527 + (@this.aeq.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (@this.aep.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (@this.aeo.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (@this.aen.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (@this.aem.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (@this.ael.GetHashCode(comp) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + ((!object.ReferenceEquals(@this.aek, null) ? @this.aek.GetHashCode() : 0) + ((num << 6) + (num >> 2)));
+            num = -1640531527 + (@this.clickIcon.GetHashCode(comp) + ((num << 6) + (num >> 2)));
+            num = -1640531527 + (@this.hoverIcon.GetHashCode(comp) + ((num << 6) + (num >> 2)));
+            num = -1640531527 + (@this.activeIcon.GetHashCode(comp) + ((num << 6) + (num >> 2)));
+            num = -1640531527 + (@this.inactiveIcon.GetHashCode(comp) + ((num << 6) + (num >> 2)));
+            num = -1640531527 + (@this.text.GetHashCode(comp) + ((num << 6) + (num >> 2)));
+            num = -1640531527 + (@this.title.GetHashCode(comp) + ((num << 6) + (num >> 2)));
+            num = -1640531527 + ((!object.ReferenceEquals(@this.video, null) ? @this.video.GetHashCode() : 0) + ((num << 6) + (num >> 2)));
             return num;
         }
 
@@ -134,24 +137,24 @@ namespace App.Settings
             System.Collections.IEqualityComparer comp,
             Unit unitVar)
         {
-            if (string.Equals(@this.aek, that.aek))
+            if (string.Equals(@this.video, that.video))
             {
-                var flag = @this.ael.Equals(that.ael, comp);
+                var flag = @this.title.Equals(that.title, comp);
                 if (flag)
                 {
-                    var flag2 = @this.aem.Equals(that.aem, comp);
+                    var flag2 = @this.text.Equals(that.text, comp);
                     if (flag2)
                     {
-                        var bitmapImage = @this.aen.Equals(that.aen, comp);
+                        var bitmapImage = @this.inactiveIcon.Equals(that.inactiveIcon, comp);
                         if (bitmapImage)
                         {
-                            var bitmapImage2 = @this.aeo.Equals(that.aeo, comp);
+                            var bitmapImage2 = @this.activeIcon.Equals(that.activeIcon, comp);
                             if (bitmapImage2)
                             {
-                                var bitmapImage3 = @this.aep.Equals(that.aep, comp);
+                                var bitmapImage3 = @this.hoverIcon.Equals(that.hoverIcon, comp);
                                 if (bitmapImage3)
                                 {
-                                    return @this.aeq.Equals(that.aeq, comp);
+                                    return @this.clickIcon.Equals(that.clickIcon, comp);
                                 }
 
                                 return false;
@@ -394,6 +397,13 @@ namespace App.Settings
         [Serializable]
         internal sealed class CarouselIndexSetter<NativeBitmapImage, Key> : FSharpFunc<MouseArgs, Unit>
         {
+            internal CarouselIndexSetter(FSharpList<SideWindows.CaroselItem<NativeBitmapImage>> videoItems, SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this, int index)
+            {
+                this.videoItems = videoItems;
+                this.@this = @this;
+                this.index = index;
+            }
+
             public FSharpList<SideWindows.CaroselItem<NativeBitmapImage>> videoItems;
 
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -451,7 +461,7 @@ namespace App.Settings
                 BitmapImage<NativeBitmapImage> next;
                 if (primary)
                 {
-                    next = UpgradeWindowFunctions.Identity<BitmapImage<NativeBitmapImage>>().Invoke(this.item.aeo);
+                    next = UpgradeWindowFunctions.Identity<BitmapImage<NativeBitmapImage>>().Invoke(this.item.activeIcon);
                 }
                 else
                 {
@@ -459,17 +469,17 @@ namespace App.Settings
                     {
                         case 0:
                         {
-                            next = UpgradeWindowFunctions.Identity<BitmapImage<NativeBitmapImage>>().Invoke(this.item.aen);
+                            next = UpgradeWindowFunctions.Identity<BitmapImage<NativeBitmapImage>>().Invoke(this.item.inactiveIcon);
                             break;
                         }
                         case 1:
                         {
-                            next = UpgradeWindowFunctions.Identity<BitmapImage<NativeBitmapImage>>().Invoke(this.item.aep);
+                            next = UpgradeWindowFunctions.Identity<BitmapImage<NativeBitmapImage>>().Invoke(this.item.hoverIcon);
                             break;
                         }
                         default:
                         {
-                            next = UpgradeWindowFunctions.Identity<BitmapImage<NativeBitmapImage>>().Invoke(this.item.aeq);
+                            next = UpgradeWindowFunctions.Identity<BitmapImage<NativeBitmapImage>>().Invoke(this.item.clickIcon);
                             break;
                         }
                     }
@@ -585,6 +595,12 @@ namespace App.Settings
         [Serializable]
         internal sealed class ToolTextUpdater<NativeBitmapImage, Key> : FSharpFunc<Tuple<Lang, int>, Unit>
         {
+            internal ToolTextUpdater(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this, FSharpList<SideWindows.CaroselItem<NativeBitmapImage>> videoItems)
+            {
+                this.@this = @this;
+                this.videoItems = videoItems;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
@@ -598,9 +614,9 @@ namespace App.Settings
                 // carousel setters keep it there.
                 var caroselItem = videoItems[item2];
                 var value = @this.getTextBlock("toolNameTextBlock").text;
-                value.OnNext(UIStrings.getString(item, caroselItem.ael));
+                value.OnNext(UIStrings.getString(item, caroselItem.title));
                 var value2 = @this.getTextBlock("toolDescriptionTextBlock").text;
-                value2.OnNext(UIStrings.getString(item, caroselItem.aem));
+                value2.OnNext(UIStrings.getString(item, caroselItem.text));
                 return null;
             }
         }
@@ -645,6 +661,11 @@ namespace App.Settings
         [Serializable]
         internal sealed class ShowTextToolVideo<NativeBitmapImage, Key> : FSharpFunc<Unit, Unit>
         {
+            internal ShowTextToolVideo(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
@@ -658,12 +679,17 @@ namespace App.Settings
         [Serializable]
         internal sealed class ShowTextToolAsyncStep<NativeBitmapImage, Key> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
+            internal ShowTextToolAsyncStep(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
             public override FSharpAsync<Unit> Invoke(Unit _arg1)
             {
-                var value = @this.pars.aez.dispatch;
+                var value = @this.pars.window.dispatch;
                 value.OnNext(new ShowTextToolVideo<NativeBitmapImage, Key> (@this));
                 return DefaultAsyncBuilder.Zero();
             }
@@ -694,6 +720,11 @@ namespace App.Settings
         [Serializable]
         internal sealed class DelayedAsyncStep<NativeBitmapImage, Key> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
+            internal DelayedAsyncStep(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
@@ -708,6 +739,12 @@ namespace App.Settings
         [Serializable]
         internal sealed class VideoSelectionHandler<NativeBitmapImage, Key> : FSharpFunc<Tuple<bool, Tuple<bool, int>>, Unit>
         {
+            internal VideoSelectionHandler(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this, FSharpList<SideWindows.CaroselItem<NativeBitmapImage>> videoItems)
+            {
+                this.@this = @this;
+                this.videoItems = videoItems;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
@@ -726,17 +763,17 @@ namespace App.Settings
                 var caroselItem = videoItems[item4];
                 var value = @this.getContainer.Invoke("headerDragGrid").dragWindowOnMouseDown;
                 value.OnNext(true);
-                switch (@this.pars.afd.Tag)
+                switch (@this.pars.Mode.Tag)
                 {
                     case 0:
                     {
                         var value2 = @this.getVideo("textToolVideo").source;
                         FSharpOption<string> next;
-                        // The source is set only when afd has tag 0. When the first flag is false
+                        // The source is set only when Mode has tag 0. When the first flag is false
                         // the source becomes None, which clears it.
                         if (item)
                         {
-                            next = FSharpOption<string>.Some(UpgradeWindowFunctions.BuildVideoPath(item3, caroselItem.aek));
+                            next = FSharpOption<string>.Some(UpgradeWindowFunctions.BuildVideoPath(item3, caroselItem.video));
                         }
                         else
                         {
@@ -761,6 +798,12 @@ namespace App.Settings
         [Serializable]
         internal sealed class CarouselAdvance<NativeBitmapImage, Key> : FSharpFunc<Unit, Unit>
         {
+            internal CarouselAdvance(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this, FSharpList<SideWindows.CaroselItem<NativeBitmapImage>> videoItems)
+            {
+                this.@this = @this;
+                this.videoItems = videoItems;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
@@ -777,6 +820,11 @@ namespace App.Settings
         [Serializable]
         internal sealed class CloseButtonColorUpdater<NativeBitmapImage, Key> : FSharpFunc<UIUtils.ButtonState, Unit>
         {
+            internal CloseButtonColorUpdater(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
@@ -814,6 +862,11 @@ namespace App.Settings
         [Serializable]
         internal sealed class CloseAndQuitHandler<NativeBitmapImage, Key> : FSharpFunc<MouseArgs, Unit>
         {
+            internal CloseAndQuitHandler(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
@@ -827,11 +880,16 @@ namespace App.Settings
         [Serializable]
         internal sealed class ContentMarginUpdater<NativeBitmapImage, Key> : FSharpFunc<bool, Unit>
         {
+            internal ContentMarginUpdater(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
             /// <summary>
-            /// The log message reads the flag, but the margins depend only on afd. Tags 1 and 2
+            /// The log message reads the flag, but the margins depend only on Mode. Tags 1 and 2
             /// give no side margins and every other tag gives 12 on the left and right.
             /// </summary>
             public override Unit Invoke(bool showOnRight)
@@ -840,7 +898,7 @@ namespace App.Settings
                     .Invoke(showOnRight));
                 var value = CrossPlatformUI.getContentContainer(@this.upgradeWindow).margin;
                 double item;
-                switch (@this.pars.afd.Tag)
+                switch (@this.pars.Mode.Tag)
                 {
                     case 1:
                     case 2:
@@ -857,7 +915,7 @@ namespace App.Settings
                 }
 
                 double item2;
-                switch (@this.pars.afd.Tag)
+                switch (@this.pars.Mode.Tag)
                 {
                     case 1:
                     case 2:
@@ -881,6 +939,12 @@ namespace App.Settings
         [Serializable]
         internal sealed class ContainerBackgroundUpdater<NativeBitmapImage, Key> : FSharpFunc<UIUtils.ButtonState, Unit>
         {
+            internal ContainerBackgroundUpdater(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this, string containerName)
+            {
+                this.@this = @this;
+                this.containerName = containerName;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
@@ -919,6 +983,11 @@ namespace App.Settings
         [Serializable]
         internal sealed class ContainerButtonSubscriber<NativeBitmapImage, Key> : FSharpFunc<string, Unit>
         {
+            internal ContainerButtonSubscriber(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
@@ -934,26 +1003,36 @@ namespace App.Settings
         [Serializable]
         internal sealed class TryForFreeClickHandler<NativeBitmapImage, Key> : FSharpFunc<MouseArgs, Unit>
         {
+            internal TryForFreeClickHandler(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
             public override Unit Invoke(MouseArgs _arg6)
             {
-                return @this.pars.aey.Invoke(URLs.AddRefToURL("epicpen_client_try_for_free", "https://product.example/payment"));
+                return @this.pars.openURL.Invoke(URLs.AddRefToURL("epicpen_client_try_for_free", "https://product.example/payment"));
             }
         }
 
         [Serializable]
         internal sealed class CloseOrActivateClickHandler<NativeBitmapImage, Key> : FSharpFunc<MouseArgs, Unit>
         {
+            internal CloseOrActivateClickHandler(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
             public override Unit Invoke(MouseArgs _arg7)
             {
-                // When afa is set and the flag in aer.bfw is false, the other screen is shown
+                // When rallaTraEnabled is set and the flag in viewModel.IsRallaTraPeer is false, the other screen is shown
                 // instead of closing the window.
-                if (@this.pars.afa && !@this.pars.aer.bfw.Value)
+                if (@this.pars.rallaTraEnabled && !@this.pars.viewModel.IsRallaTraPeer.Value)
                 {
                     var value = @this.getContainer.Invoke("activatingScreenGrid").visible;
                     value.OnNext(false);
@@ -971,20 +1050,25 @@ namespace App.Settings
         [Serializable]
         internal sealed class CloseOrDismissClickHandler<NativeBitmapImage, Key> : FSharpFunc<MouseArgs, Unit>
         {
+            internal CloseOrDismissClickHandler(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
             public override Unit Invoke(MouseArgs _arg8)
             {
-                // When afd has tag 1 the value is pushed to aer.bfv. In every other case afb is
+                // When Mode has tag 1 the value is pushed to viewModel.quit. In every other case rallaTraRequestPeer is
                 // invoked. The window closes after either.
-                if (@this.pars.afd.Tag == 1)
+                if (@this.pars.Mode.Tag == 1)
                 {
-                    @this.pars.aer.bfv.OnNext(null);
+                    @this.pars.viewModel.quit.OnNext(null);
                 }
                 else
                 {
-                    @this.pars.afb.Invoke(null);
+                    @this.pars.rallaTraRequestPeer.Invoke(null);
                 }
 
                 @this.closeAndQuit();
@@ -995,14 +1079,19 @@ namespace App.Settings
         [Serializable]
         internal sealed class CloseWithAfcHandler<NativeBitmapImage, Key> : FSharpFunc<MouseArgs, Unit>
         {
+            internal CloseWithAfcHandler(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
             public override Unit Invoke(MouseArgs _arg9)
             {
-                if (@this.pars.afd.Tag != 1)
+                if (@this.pars.Mode.Tag != 1)
                 {
-                    @this.pars.afc.Invoke(null);
+                    @this.pars.rallaTraRequestNoPeer.Invoke(null);
                 }
 
                 @this.closeAndQuit();
@@ -1013,6 +1102,11 @@ namespace App.Settings
         [Serializable]
         internal sealed class MoreInfoColorUpdater<NativeBitmapImage, Key> : FSharpFunc<UIUtils.ButtonState, Unit>
         {
+            internal MoreInfoColorUpdater(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
@@ -1049,18 +1143,28 @@ namespace App.Settings
         [Serializable]
         internal sealed class ProMoreInfoClickHandler<NativeBitmapImage, Key> : FSharpFunc<MouseArgs, Unit>
         {
+            internal ProMoreInfoClickHandler(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
             public override Unit Invoke(MouseArgs _arg10)
             {
-                return @this.pars.aey.Invoke(URLs.AddRefToURL("epicpen_client_pro_more_info", "https://product.example/pro"));
+                return @this.pars.openURL.Invoke(URLs.AddRefToURL("epicpen_client_pro_more_info", "https://product.example/pro"));
             }
         }
 
         [Serializable]
         internal sealed class EnterCodeColorUpdater<NativeBitmapImage, Key> : FSharpFunc<UIUtils.ButtonState, Unit>
         {
+            internal EnterCodeColorUpdater(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
@@ -1097,13 +1201,18 @@ namespace App.Settings
         [Serializable]
         internal sealed class LocalizedTextUpdater<NativeBitmapImage, Key> : FSharpFunc<FSharpFunc<FSharpList<Tuple<Lang, string>>, string>, Unit>
         {
+            internal LocalizedTextUpdater(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
             public override Unit Invoke(FSharpFunc<FSharpList<Tuple<Lang, string>>, string> getStr)
             {
                 var text = @this.getTextBlock("headerTextBlock").text;
-                text.OnNext(getStr.Invoke(@this.pars.afd.Tag == 1 ? UIStrings.Strings.menu_epicpensetup : UIStrings.Strings.menu_upgrade));
+                text.OnNext(getStr.Invoke(@this.pars.Mode.Tag == 1 ? UIStrings.Strings.menu_epicpensetup : UIStrings.Strings.menu_upgrade));
                 var clo1 = @this.getTextBlock("yourEpicPenProTrialHasExpiredGridTextBlock").text;
                 clo1.OnNext(getStr.Invoke(UIStrings.Strings.upgrade_yourepicpenprotrialhasexpired));
                 var clo2 = @this.getTextBlock("enterYourActivationCodeTextBlock").text;
@@ -1149,6 +1258,11 @@ namespace App.Settings
         [Serializable]
         internal sealed class FontSizeUpdater<NativeBitmapImage, Key> : FSharpFunc<Lang, Unit>
         {
+            internal FontSizeUpdater(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
@@ -1233,6 +1347,11 @@ namespace App.Settings
         [Serializable]
         internal sealed class ActivationResultUpdater<NativeBitmapImage, Key> : FSharpFunc<Tuple<SideWindows.ActivationResultState, FSharpFunc<FSharpList<Tuple<Lang, string>>, string>>, Unit>
         {
+            internal ActivationResultUpdater(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
@@ -1286,6 +1405,12 @@ namespace App.Settings
         [Serializable]
         internal sealed class SocialLogoUpdater<NativeBitmapImage, Key> : FSharpFunc<FSharpFunc<Tuple<object, object>, object>, Unit>
         {
+            internal SocialLogoUpdater(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this, ImageLibrary<NativeBitmapImage> Images)
+            {
+                this.@this = @this;
+                this.Images = Images;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
@@ -1304,6 +1429,11 @@ namespace App.Settings
         [Serializable]
         internal sealed class FacebookButtonColorUpdater<NativeBitmapImage, Key> : FSharpFunc<UIUtils.ButtonState, Unit>
         {
+            internal FacebookButtonColorUpdater(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
@@ -1328,6 +1458,11 @@ namespace App.Settings
         [Serializable]
         internal sealed class TwitterButtonColorUpdater<NativeBitmapImage, Key> : FSharpFunc<UIUtils.ButtonState, Unit>
         {
+            internal TwitterButtonColorUpdater(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
@@ -1352,24 +1487,34 @@ namespace App.Settings
         [Serializable]
         internal sealed class FacebookClickHandler<NativeBitmapImage, Key> : FSharpFunc<MouseArgs, Unit>
         {
+            internal FacebookClickHandler(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
             public override Unit Invoke(MouseArgs _arg11)
             {
-                return @this.pars.aey.Invoke("https://www.facebook.com/exampleapp");
+                return @this.pars.openURL.Invoke("https://www.facebook.com/exampleapp");
             }
         }
 
         [Serializable]
         internal sealed class TwitterClickHandler<NativeBitmapImage, Key> : FSharpFunc<MouseArgs, Unit>
         {
+            internal TwitterClickHandler(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
             public override Unit Invoke(MouseArgs _arg12)
             {
-                return @this.pars.aey.Invoke("https://twitter.com/exampleapp");
+                return @this.pars.openURL.Invoke("https://twitter.com/exampleapp");
             }
         }
 
@@ -1401,6 +1546,11 @@ namespace App.Settings
         [Serializable]
         internal sealed class EnterActivationCodeClickHandler<NativeBitmapImage, Key> : FSharpFunc<MouseArgs, Unit>
         {
+            internal EnterActivationCodeClickHandler(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
@@ -1521,6 +1671,12 @@ namespace App.Settings
         [Serializable]
         internal sealed class ResetErrorHandler<NativeBitmapImage, Key> : FSharpFunc<Unit, Unit>
         {
+            internal ResetErrorHandler(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this, BehaviorSubject<FSharpOption<FSharpList<Tuple<Lang, string>>>> errorString)
+            {
+                this.@this = @this;
+                this.errorString = errorString;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
@@ -1542,6 +1698,11 @@ namespace App.Settings
         internal sealed class
             ErrorTextUpdater<NativeBitmapImage, Key> : FSharpFunc<Tuple<Lang, FSharpOption<FSharpList<Tuple<Lang, string>>>>, Unit>
         {
+            internal ErrorTextUpdater(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
@@ -1572,6 +1733,11 @@ namespace App.Settings
         internal sealed class LicenceTypeTextUpdater<NativeBitmapImage, Key> :
             FSharpFunc<Tuple<Lang, FSharpList<Tuple<Lang, string>>>, Unit>
         {
+            internal LicenceTypeTextUpdater(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
@@ -1604,6 +1770,11 @@ namespace App.Settings
         [Serializable]
         internal sealed class ActivateClickStep<NativeBitmapImage, Key> : FSharpFunc<Unit, Unit>
         {
+            internal ActivateClickStep(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
@@ -1641,6 +1812,12 @@ namespace App.Settings
         internal sealed class
             ActivationSuccessStep<NativeBitmapImage, Key> : FSharpFunc<Unit, Unit>
         {
+            internal ActivationSuccessStep(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this, BehaviorSubject<SideWindows.ActivationResultState> activationBoxState)
+            {
+                this.@this = @this;
+                this.activationBoxState = activationBoxState;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
@@ -1657,12 +1834,17 @@ namespace App.Settings
         internal sealed class
             TryAgainStep<NativeBitmapImage, Key> : FSharpFunc<Unit, Unit>
         {
+            internal TryAgainStep(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
             public override Unit Invoke(Unit unitVar0)
             {
-                return @this.pars.aey.Invoke("https://accounts.product.example/");
+                return @this.pars.openURL.Invoke("https://accounts.product.example/");
             }
         }
 
@@ -1671,6 +1853,12 @@ namespace App.Settings
             ActivationFailureStep<NativeBitmapImage, Key> :
                 FSharpFunc<Unit, Unit>
         {
+            internal ActivationFailureStep(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this, BehaviorSubject<SideWindows.ActivationResultState> activationBoxState)
+            {
+                this.@this = @this;
+                this.activationBoxState = activationBoxState;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
@@ -1688,6 +1876,17 @@ namespace App.Settings
             ActivationResultHandler<NativeBitmapImage, Key> :
                 FSharpFunc<Unit, Unit>
         {
+            internal ActivationResultHandler(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this, BehaviorSubject<SideWindows.ActivationResultState> activationBoxState, BehaviorSubject<FSharpOption<FSharpList<Tuple<Lang, string>>>> errorString, BehaviorSubject<FSharpList<Tuple<Lang, string>>> licenceString, FSharpFunc<Unit, Unit> resultToReadyTransition, FSharpRef<FSharpFunc<Unit, Unit>> tryAgainButtonGridClick, ActivationResult result)
+            {
+                this.@this = @this;
+                this.activationBoxState = activationBoxState;
+                this.errorString = errorString;
+                this.licenceString = licenceString;
+                this.resultToReadyTransition = resultToReadyTransition;
+                this.tryAgainButtonGridClick = tryAgainButtonGridClick;
+                this.result = result;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
@@ -1788,7 +1987,7 @@ namespace App.Settings
                     // The error animation and text are set before the failure state is dispatched,
                     // so the result screen opens with them already in place.
                     UpgradeWindowFunctions.ShowErrorContainer(@this, null);
-                    @this.pars.aez.dispatch.OnNext(new ActivationFailureStep<NativeBitmapImage, Key>(@this, activationBoxState));
+                    @this.pars.window.dispatch.OnNext(new ActivationFailureStep<NativeBitmapImage, Key>(@this, activationBoxState));
                     return null;
                 }
 
@@ -1796,7 +1995,7 @@ namespace App.Settings
                 var item2 = success.item;
                 // Tags 1 and 2 select the academic and business texts. Any other tag shows the
                 // personal licence.
-                switch (item2.bfi.Tag)
+                switch (item2.licenceType.Tag)
                 {
                     case 1:
                     {
@@ -1820,7 +2019,7 @@ namespace App.Settings
                 // Clearing the error here empties both error text blocks through ErrorTextUpdater.
                 errorString.OnNext(null);
                 var licenceeNameTextBlock2 = @this.getTextBlock("licenceeNameTextBlock").text;
-                licenceeNameTextBlock2.OnNext(item2.bfj);
+                licenceeNameTextBlock2.OnNext(item2.licenceeName);
                 var licenceTypeTextBlock2 = @this.getContainer.Invoke("licenceTypeTextBlock").visible;
                 licenceTypeTextBlock2.OnNext(false);
                 var licencedToTextBlock2 = @this.getContainer.Invoke("licencedToTextBlock").visible;
@@ -1831,7 +2030,7 @@ namespace App.Settings
                 errorContainerGrid.OnNext(false);
                 var tryAgainButtonGridTextBlock3 = @this.getContainer.Invoke("tryAgainButtonGrid").visible;
                 tryAgainButtonGridTextBlock3.OnNext(false);
-                @this.pars.aez.dispatch.OnNext(new ActivationSuccessStep<NativeBitmapImage, Key>(@this, activationBoxState));
+                @this.pars.window.dispatch.OnNext(new ActivationSuccessStep<NativeBitmapImage, Key>(@this, activationBoxState));
                 return null;
             }
         }
@@ -1841,6 +2040,17 @@ namespace App.Settings
             ActivationResultAsyncStep<NativeBitmapImage, Key> :
                 FSharpFunc<Unit, FSharpAsync<Unit>>
         {
+            internal ActivationResultAsyncStep(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this, BehaviorSubject<SideWindows.ActivationResultState> activationBoxState, BehaviorSubject<FSharpOption<FSharpList<Tuple<Lang, string>>>> errorString, BehaviorSubject<FSharpList<Tuple<Lang, string>>> licenceString, FSharpFunc<Unit, Unit> resultToReadyTransition, FSharpRef<FSharpFunc<Unit, Unit>> tryAgainButtonGridClick, ActivationResult result)
+            {
+                this.@this = @this;
+                this.activationBoxState = activationBoxState;
+                this.errorString = errorString;
+                this.licenceString = licenceString;
+                this.resultToReadyTransition = resultToReadyTransition;
+                this.tryAgainButtonGridClick = tryAgainButtonGridClick;
+                this.result = result;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
@@ -1860,7 +2070,7 @@ namespace App.Settings
             {
                 // The result handling is dispatched, not run directly, because this continuation
                 // may not be on the thread that owns the UI.
-                this.@this.pars.aez.dispatch.OnNext(new ActivationResultHandler<NativeBitmapImage, Key> (this.@this, this.activationBoxState, this.errorString, this.licenceString, this.resultToReadyTransition, this.tryAgainButtonGridClick, this.result));
+                this.@this.pars.window.dispatch.OnNext(new ActivationResultHandler<NativeBitmapImage, Key> (this.@this, this.activationBoxState, this.errorString, this.licenceString, this.resultToReadyTransition, this.tryAgainButtonGridClick, this.result));
                 return DefaultAsyncBuilder.Zero();
             }
         }
@@ -1892,6 +2102,16 @@ namespace App.Settings
             ActivationDelayedHandler<NativeBitmapImage, Key> :
                 FSharpFunc<ActivationResult, FSharpAsync<Unit>>
         {
+            internal ActivationDelayedHandler(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this, BehaviorSubject<SideWindows.ActivationResultState> activationBoxState, BehaviorSubject<FSharpOption<FSharpList<Tuple<Lang, string>>>> errorString, BehaviorSubject<FSharpList<Tuple<Lang, string>>> licenceString, FSharpFunc<Unit, Unit> resultToReadyTransition, FSharpRef<FSharpFunc<Unit, Unit>> tryAgainButtonGridClick)
+            {
+                this.@this = @this;
+                this.activationBoxState = activationBoxState;
+                this.errorString = errorString;
+                this.licenceString = licenceString;
+                this.resultToReadyTransition = resultToReadyTransition;
+                this.tryAgainButtonGridClick = tryAgainButtonGridClick;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
@@ -1942,6 +2162,18 @@ namespace App.Settings
         [Serializable]
         internal sealed class ActivationRequestStep<NativeBitmapImage, Key> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
+            internal ActivationRequestStep(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this, UpgradeViewModel viewModel, BehaviorSubject<SideWindows.ActivationResultState> activationBoxState, BehaviorSubject<FSharpOption<FSharpList<Tuple<Lang, string>>>> errorString, BehaviorSubject<FSharpList<Tuple<Lang, string>>> licenceString, FSharpFunc<Unit, Unit> resultToReadyTransition, FSharpRef<FSharpFunc<Unit, Unit>> tryAgainButtonGridClick, Tuple<ushort, ushort, ushort, ushort, ushort, ushort> code)
+            {
+                this.@this = @this;
+                this.viewModel = viewModel;
+                this.activationBoxState = activationBoxState;
+                this.errorString = errorString;
+                this.licenceString = licenceString;
+                this.resultToReadyTransition = resultToReadyTransition;
+                this.tryAgainButtonGridClick = tryAgainButtonGridClick;
+                this.code = code;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
@@ -1963,10 +2195,10 @@ namespace App.Settings
             {
                 // The activating screen is dispatched before the request starts, so it is already
                 // showing while the request waits.
-                @this.pars.aez.dispatch.OnNext(new ActivateClickStep<NativeBitmapImage, Key> (@this));
+                @this.pars.window.dispatch.OnNext(new ActivateClickStep<NativeBitmapImage, Key> (@this));
                 var computation = FSharpFunc<FSharpRef<
                         FSharpFunc<Tuple<ushort, ushort, ushort, ushort, ushort, ushort>, FSharpAsync<ActivationResult>>>,
-                    Tuple<ushort, ushort, ushort, ushort, ushort, ushort>>.InvokeFast(DereferenceActivationFunc.Instance, viewModel.bft, code);
+                    Tuple<ushort, ushort, ushort, ushort, ushort, ushort>>.InvokeFast(DereferenceActivationFunc.Instance, viewModel.Activate, code);
                 FSharpFunc<ActivationResult, FSharpAsync<Unit>> binder = new ActivationDelayedHandler<NativeBitmapImage, Key> (@this, activationBoxState,
                     errorString, licenceString, resultToReadyTransition, tryAgainButtonGridClick);
                 return AsyncPrimitives.MakeAsync(new ActivationResultBindStep(computation, binder));
@@ -1978,6 +2210,17 @@ namespace App.Settings
             ActivateButtonClickHandler<NativeBitmapImage, Key> :
                 FSharpFunc<MouseArgs, Unit>
         {
+            internal ActivateButtonClickHandler(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this, UpgradeViewModel viewModel, BehaviorSubject<SideWindows.ActivationResultState> activationBoxState, BehaviorSubject<FSharpOption<FSharpList<Tuple<Lang, string>>>> errorString, BehaviorSubject<FSharpList<Tuple<Lang, string>>> licenceString, FSharpFunc<Unit, Unit> resultToReadyTransition, FSharpRef<FSharpFunc<Unit, Unit>> tryAgainButtonGridClick)
+            {
+                this.@this = @this;
+                this.viewModel = viewModel;
+                this.activationBoxState = activationBoxState;
+                this.errorString = errorString;
+                this.licenceString = licenceString;
+                this.resultToReadyTransition = resultToReadyTransition;
+                this.tryAgainButtonGridClick = tryAgainButtonGridClick;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
@@ -2030,12 +2273,17 @@ namespace App.Settings
             FreeTrialClickHandler<NativeBitmapImage, Key> :
                 FSharpFunc<MouseArgs, Unit>
         {
+            internal FreeTrialClickHandler(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
             public override Unit Invoke(MouseArgs _arg18)
             {
-                return @this.pars.aey.Invoke(URLs.AddRefToURL("epicpen_client_activate_free_trial",
+                return @this.pars.openURL.Invoke(URLs.AddRefToURL("epicpen_client_activate_free_trial",
                     "https://product.example/trial"));
             }
         }
@@ -2109,6 +2357,11 @@ namespace App.Settings
             CancelSliderColorUpdater<NativeBitmapImage, Key> :
                 FSharpFunc<UIUtils.ButtonState, Unit>
         {
+            internal CancelSliderColorUpdater(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
@@ -2147,6 +2400,11 @@ namespace App.Settings
             FreeTrialOptOutColorUpdater<NativeBitmapImage, Key> :
                 FSharpFunc<UIUtils.ButtonState, Unit>
         {
+            internal FreeTrialOptOutColorUpdater(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
@@ -2209,6 +2467,11 @@ namespace App.Settings
             RallaTraOptOutColorUpdater<NativeBitmapImage, Key> :
                 FSharpFunc<UIUtils.ButtonState, Unit>
         {
+            internal RallaTraOptOutColorUpdater(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
@@ -2288,6 +2551,15 @@ namespace App.Settings
             UpgradeWindowSetup<NativeBitmapImage, Key> :
                 FSharpFunc<Unit, Unit>
         {
+            internal UpgradeWindowSetup(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this, UpgradeViewModel viewModel, BehaviorSubject<Lang> lang, ImageLibrary<NativeBitmapImage> Images, BehaviorSubject<SideWindows.ActivationResultState> activationBoxState)
+            {
+                this.@this = @this;
+                this.viewModel = viewModel;
+                this.lang = lang;
+                this.Images = Images;
+                this.activationBoxState = activationBoxState;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 
@@ -2403,6 +2675,11 @@ namespace App.Settings
         [Serializable]
         internal sealed class ContentVisibilityHandler<NativeBitmapImage, Key> : FSharpFunc<bool, Unit>
         {
+            internal ContentVisibilityHandler(SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this)
+            {
+                this.@this = @this;
+            }
+
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> @this;
 

@@ -22,7 +22,7 @@ namespace Free_Snipping_Tool.Classes
                 bitmap.Save(ms, ImageFormat.Png);
                 iTextSharp.text.Image image = iTextSharp.text.Image.GetInstance(ms.ToArray());
                 // Stretches the image to the full A4 size whatever its aspect ratio.
-                image.ScaleAbsolute(PageSize.A4);
+                image.ScaleAbsolute(PageSize.A4.Width, PageSize.A4.Height);
                 document.Add(image);
             }
             catch (DocumentException de)
@@ -52,7 +52,7 @@ namespace Free_Snipping_Tool.Classes
             doc.AddCreationDate();
 
             iTextSharp.text.Image img = iTextSharp.text.Image.GetInstance(imagePath);
-            img.ScaleAbsolute(PageSize.A4);
+            img.ScaleAbsolute(PageSize.A4.Width, PageSize.A4.Height);
             img.Border = iTextSharp.text.Rectangle.BOX;//Border
             img.BorderWidth = 10f;
             img.BorderColor = new BaseColor(System.Drawing.Color.White);//Border color

@@ -8,6 +8,34 @@ namespace Free_Snipping_Tool.Classes
     public class ImageHelper
     {
         /// <summary>
+        /// Where each clip art was put (by its screen position), so a second rotation starts from
+        /// its place.
+        /// </summary>
+        public System.Collections.Generic.Dictionary<Point, Point> AngleMap = new System.Collections.Generic.Dictionary<Point, Point>();
+
+        public Image RotateImageByAngle(Image image, float angle)
+        {
+            return image == null ? null : RotateImage(new Bitmap(image), angle);
+        }
+
+        /// <summary>
+        /// Scales the image to fit within width by height, keeping its proportions.
+        /// </summary>
+        public Image ResizeImage(Image image, int width, int height)
+        {
+            if (image == null)
+                return null;
+            float scale = Math.Min((float)width / image.Width, (float)height / image.Height);
+            var resized = new Bitmap(Math.Max(1, (int)(image.Width * scale)), Math.Max(1, (int)(image.Height * scale)));
+            using (Graphics g = Graphics.FromImage(resized))
+            {
+                g.InterpolationMode = InterpolationMode.HighQualityBicubic;
+                g.DrawImage(image, 0, 0, resized.Width, resized.Height);
+            }
+            return resized;
+        }
+
+        /// <summary>
         /// Returns a new bitmap that is just large enough to hold the source rotated by theta
         /// degrees about its center. Integer halving means a width of 101 shifts by -50.
         /// </summary>

@@ -1,4 +1,5 @@
 using Activatar;
+using Free_Snipping_Tool.Properties;
 using System;
 using System.Windows.Forms;
 namespace Free_Snipping_Tool.Classes

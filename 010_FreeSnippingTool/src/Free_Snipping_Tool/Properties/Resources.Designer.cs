@@ -4,7 +4,7 @@ namespace Free_Snipping_Tool.Properties;
 [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
 [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
 [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-internal class Resources
+internal partial class Resources
 {
     private static global::System.Resources.ResourceManager resourceMan;
     private static global::System.Globalization.CultureInfo resourceCulture;

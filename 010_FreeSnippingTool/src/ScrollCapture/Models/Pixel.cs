@@ -10,9 +10,9 @@ namespace ScrollCapture.Models
     {
         private readonly int _y;
 
-        private readonly List<BGRA> _pixels;
+        private readonly List<ColorBgra> _pixels;
 
-        public PixelsRow(int y, List<BGRA> pixels)
+        public PixelsRow(int y, List<ColorBgra> pixels)
         {
             if (pixels == null)
             {
@@ -26,7 +26,7 @@ namespace ScrollCapture.Models
 
         public int Y { get { return _y; } }
 
-        public List<BGRA> Pixels { get { return _pixels; } }
+        public List<ColorBgra> Pixels { get { return _pixels; } }
 
         /// <summary>
         /// Equality is by reference only, so two rows with the same Y and pixels are not equal.

@@ -87,8 +87,9 @@ namespace Free_Snipping_Tool.Classes.Controls
 
                 switch (m.Msg)
                 {
+                    // The PRF_ flags belong to WM_PRINT; a WM_PAINT carries none and goes to the
+                    // base through the default case.
                     case WM.PRINT:
-                    case WM.PAINT:
                         if (((int)m.LParam & LayeredWindowDrawingExtension.PRF_CHILDREN) != LayeredWindowDrawingExtension.PRF_CHILDREN
                             && ((int)m.LParam & LayeredWindowDrawingExtension.PRF_CLIENT) != LayeredWindowDrawingExtension.PRF_CLIENT)
                             base.WndProc(ref m);
@@ -172,8 +173,9 @@ namespace Free_Snipping_Tool.Classes.Controls
                 {
                     var cp = base.CreateParams;
 
-                    // The base style is replaced outright, not combined with these bits.
-                    cp.Style = 0x00000008 | 0x20000 | 0x8000000 |
+                    // The base style is replaced outright, keeping only WS_CHILD | WS_VISIBLE of it,
+                    // so the control stays a shown window on the canvas.
+                    cp.Style = 0x40000000 | 0x10000000 | 0x00000008 | 0x20000 | 0x8000000 |
                     0x00020000 | 0x00010000 | 0x00080000 | 0x00040000 | 0x400000;
                     cp.ExStyle |= 0x00000200 | 0x00000008; // WS_EX_CLIENTEDGE | WS_EX_TOPMOST
 
@@ -210,7 +212,7 @@ namespace Free_Snipping_Tool.Classes.Controls
         private Size rectangleSize;
         private int originalExStyle = -1;
         private bool enableFormLevelDoubleBuffering = true;
-        private SnippingTool main;
+        private MainForm main;
         private ImageHelper imgHelper = new ImageHelper();
         private Bitmap RotatedBitmap;
         private System.Drawing.PointF ImageCenter;
@@ -228,7 +230,7 @@ namespace Free_Snipping_Tool.Classes.Controls
         private bool DragInProgress;
         private System.ComponentModel.IContainer components;
 
-        public Clipart(Size rectangleSize_, SnippingTool main_, int angle_  = 0)
+        public Clipart(Size rectangleSize_, MainForm main_, int angle_  = 0)
         {
             // This style must be set before BackColor becomes Transparent, or WinForms rejects the
             // transparent colour.
@@ -282,8 +284,8 @@ namespace Free_Snipping_Tool.Classes.Controls
         {
             try
             {
-                ((SnippingTool)main).Controls_.Remove(this);
-                ((SnippingTool)main).pbCanvas.Invalidate();
+                ((MainForm)main).Controls_.Remove(this);
+                ((MainForm)main).pbCanvas.Invalidate();
                 this.Dispose();
             }
             catch (Exception ex)

@@ -1,0 +1,857 @@
+using System;
+using System.Collections;
+using System.Diagnostics;
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Core;
+
+// The saved user settings and the small types they hold. The compare and hash members of
+// EPSettings stand in Settings.cs, Settings.5.cs and Settings.7.cs; this file holds its fields.
+public static partial class Settings
+{
+    /// <summary>
+    /// The user's saved settings, written to settings.json. Fields are stored under their
+    /// compiled names (arw..aup, the names Settings.cs compares) and read through the
+    /// properties, whose names are the JSON keys and the constructor's parameter names.
+    /// </summary>
+    [CompilationMapping(SourceConstructFlags.RecordType)]
+    public sealed partial class EPSettings<Key> : IEquatable<EPSettings<Key>>, IStructuralEquatable, IComparable<EPSettings<Key>>, IComparable, IStructuralComparable
+    {
+        internal readonly ViewModel.PenSize arw;
+        internal readonly FSharpOption<ViewModel.PenSize> arx;
+        internal readonly FSharpOption<ViewModel.PenSize> ary;
+        internal readonly FSharpOption<ViewModel.PenSize> arz;
+        internal readonly FSharpOption<ViewModel.PenSize> asa;
+        internal readonly FSharpOption<ViewModel.PenSize> asb;
+        internal readonly FSharpOption<ViewModel.PenSize> asc;
+        internal readonly FSharpOption<ViewModel.FadingInkMode> asd;
+        internal readonly bool ase;
+        internal readonly FSharpOption<bool> asf;
+        internal readonly FSharpOption<bool> asg;
+        internal readonly FSharpOption<bool> ash;
+        internal readonly FSharpOption<bool> asi;
+        internal readonly FSharpOption<bool> asj;
+        internal readonly FSharpOption<bool> ask;
+        internal readonly FSharpOption<bool> asl;
+        internal readonly FSharpOption<bool> asm;
+        internal readonly FSharpOption<int> asn;
+        internal readonly FSharpOption<bool> aso;
+        internal readonly FSharpOption<bool> asp;
+        internal readonly bool asq;
+        internal readonly FSharpOption<ViewModel.Color> asr;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> ass;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> ast;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> asu;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> asv;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> asw;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> asx;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> asy;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> asz;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> ata;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> atb;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> atc;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> atd;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> ate;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> atf;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> atg;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> ath;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> ati;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> atj;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> atk;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> atl;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> atm;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> atn;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> ato;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> atp;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> atq;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> atr;
+        internal readonly FSharpOption<Tuple<int, int>> ats;
+        internal readonly FSharpOption<Tuple<int, int>> att;
+        internal readonly double atu;
+        internal readonly FSharpOption<Settings.LicenceSettings> atv;
+        internal readonly FSharpOption<DateTimeOffset> atw;
+        internal readonly FSharpOption<bool> atx;
+        internal readonly FSharpOption<ViewModel.SaveScreenShotMode> aty;
+        internal readonly FSharpOption<string> atz;
+        internal readonly FSharpOption<bool> aua;
+        internal readonly FSharpOption<bool> aub;
+        internal readonly FSharpOption<bool> auc;
+        internal readonly FSharpOption<bool> aud;
+        internal readonly FSharpOption<bool> aue;
+        internal readonly FSharpOption<Settings.LangugaeMode> auf;
+        internal readonly FSharpOption<string> aug;
+        internal readonly CrossPlatformUI.Color auh;
+        internal readonly CrossPlatformUI.Color aui;
+        internal readonly CrossPlatformUI.Color auj;
+        internal readonly CrossPlatformUI.Color auk;
+        internal readonly CrossPlatformUI.Color aul;
+        internal readonly CrossPlatformUI.Color aum;
+        internal readonly FSharpOption<bool> aun;
+        internal readonly FSharpOption<Settings.PrefferedRallaTraMode> auo;
+        internal readonly FSharpOption<string> aup;
+
+        [CompilationMapping(SourceConstructFlags.Field, 0)]
+        public ViewModel.PenSize penSize => arw;
+        [CompilationMapping(SourceConstructFlags.Field, 1)]
+        public FSharpOption<ViewModel.PenSize> textSize => arx;
+        [CompilationMapping(SourceConstructFlags.Field, 2)]
+        public FSharpOption<ViewModel.PenSize> highlighterSize => ary;
+        [CompilationMapping(SourceConstructFlags.Field, 3)]
+        public FSharpOption<ViewModel.PenSize> lineSize => arz;
+        [CompilationMapping(SourceConstructFlags.Field, 4)]
+        public FSharpOption<ViewModel.PenSize> arrowSize => asa;
+        [CompilationMapping(SourceConstructFlags.Field, 5)]
+        public FSharpOption<ViewModel.PenSize> ellipseSize => asb;
+        [CompilationMapping(SourceConstructFlags.Field, 6)]
+        public FSharpOption<ViewModel.PenSize> rectangleSize => asc;
+        [CompilationMapping(SourceConstructFlags.Field, 7)]
+        public FSharpOption<ViewModel.FadingInkMode> fadingInkMode => asd;
+        [CompilationMapping(SourceConstructFlags.Field, 8)]
+        public bool rememberContentWhenClosed => ase;
+        [CompilationMapping(SourceConstructFlags.Field, 9)]
+        public FSharpOption<bool> eachToolHasOwnSize => asf;
+        [CompilationMapping(SourceConstructFlags.Field, 10)]
+        public FSharpOption<bool> ghostModeDisabled => asg;
+        [CompilationMapping(SourceConstructFlags.Field, 11)]
+        public FSharpOption<bool> showTooltipForCurrentTool => ash;
+        [CompilationMapping(SourceConstructFlags.Field, 12)]
+        public FSharpOption<bool> mouseWheelAdjustPenSize => asi;
+        [CompilationMapping(SourceConstructFlags.Field, 13)]
+        public FSharpOption<bool> toolbarDoesNotMoveWhenSystemTrayIconUsed => asj;
+        [CompilationMapping(SourceConstructFlags.Field, 14)]
+        public FSharpOption<bool> startOnWindowsLogin => ask;
+        [CompilationMapping(SourceConstructFlags.Field, 15)]
+        public FSharpOption<bool> checkForUpdates => asl;
+        [CompilationMapping(SourceConstructFlags.Field, 16)]
+        public FSharpOption<bool> whiteboardShowsOnSingleScreen => asm;
+        [CompilationMapping(SourceConstructFlags.Field, 17)]
+        public FSharpOption<int> whiteboardSingleScreenIndex => asn;
+        [CompilationMapping(SourceConstructFlags.Field, 18)]
+        public FSharpOption<bool> expandedColors => aso;
+        [CompilationMapping(SourceConstructFlags.Field, 19)]
+        public FSharpOption<bool> sendCrashDataToTANK => asp;
+        [CompilationMapping(SourceConstructFlags.Field, 20)]
+        public bool hotKeysEnabled => asq;
+        [CompilationMapping(SourceConstructFlags.Field, 21)]
+        public FSharpOption<ViewModel.Color> currentColor => asr;
+        [CompilationMapping(SourceConstructFlags.Field, 22)]
+        public Tuple<Key, FSharpList<Key>, bool> inkVisibleHotkey => ass;
+        [CompilationMapping(SourceConstructFlags.Field, 23)]
+        public Tuple<Key, FSharpList<Key>, bool> cursorHotkey => ast;
+        [CompilationMapping(SourceConstructFlags.Field, 24)]
+        public Tuple<Key, FSharpList<Key>, bool> toggleFadingInkHotkey => asu;
+        [CompilationMapping(SourceConstructFlags.Field, 25)]
+        public Tuple<Key, FSharpList<Key>, bool> pencilHotkey => asv;
+        [CompilationMapping(SourceConstructFlags.Field, 26)]
+        public Tuple<Key, FSharpList<Key>, bool> highlighterHotkey => asw;
+        [CompilationMapping(SourceConstructFlags.Field, 27)]
+        public Tuple<Key, FSharpList<Key>, bool> eraserHotkey => asx;
+        [CompilationMapping(SourceConstructFlags.Field, 28)]
+        public Tuple<Key, FSharpList<Key>, bool> undoHotkey => asy;
+        [CompilationMapping(SourceConstructFlags.Field, 29)]
+        public Tuple<Key, FSharpList<Key>, bool> clearScreenHotkey => asz;
+        [CompilationMapping(SourceConstructFlags.Field, 30)]
+        public Tuple<Key, FSharpList<Key>, bool> takeScreenshotHotkey => ata;
+        [CompilationMapping(SourceConstructFlags.Field, 31)]
+        public Tuple<Key, FSharpList<Key>, bool> strokeSizeUpHotkey => atb;
+        [CompilationMapping(SourceConstructFlags.Field, 32)]
+        public Tuple<Key, FSharpList<Key>, bool> strokeSizeDownHotkey => atc;
+        [CompilationMapping(SourceConstructFlags.Field, 33)]
+        public Tuple<Key, FSharpList<Key>, bool> lineHotkey => atd;
+        [CompilationMapping(SourceConstructFlags.Field, 34)]
+        public Tuple<Key, FSharpList<Key>, bool> ellipseHotkey => ate;
+        [CompilationMapping(SourceConstructFlags.Field, 35)]
+        public Tuple<Key, FSharpList<Key>, bool> rectangleHotkey => atf;
+        [CompilationMapping(SourceConstructFlags.Field, 36)]
+        public Tuple<Key, FSharpList<Key>, bool> arrowHotkey => atg;
+        [CompilationMapping(SourceConstructFlags.Field, 37)]
+        public Tuple<Key, FSharpList<Key>, bool> textHotkey => ath;
+        [CompilationMapping(SourceConstructFlags.Field, 38)]
+        public Tuple<Key, FSharpList<Key>, bool> whiteboardHotkey => ati;
+        [CompilationMapping(SourceConstructFlags.Field, 39)]
+        public Tuple<Key, FSharpList<Key>, bool> blackboardHotkey => atj;
+        [CompilationMapping(SourceConstructFlags.Field, 40)]
+        public Tuple<Key, FSharpList<Key>, bool> lastColorHotkey => atk;
+        [CompilationMapping(SourceConstructFlags.Field, 41)]
+        public Tuple<Key, FSharpList<Key>, bool> toggleToolbarVisibleHotKey => atl;
+        [CompilationMapping(SourceConstructFlags.Field, 42)]
+        public Tuple<Key, FSharpList<Key>, bool> miniColorPallet1HotKey => atm;
+        [CompilationMapping(SourceConstructFlags.Field, 43)]
+        public Tuple<Key, FSharpList<Key>, bool> miniColorPallet2HotKey => atn;
+        [CompilationMapping(SourceConstructFlags.Field, 44)]
+        public Tuple<Key, FSharpList<Key>, bool> miniColorPallet3HotKey => ato;
+        [CompilationMapping(SourceConstructFlags.Field, 45)]
+        public Tuple<Key, FSharpList<Key>, bool> miniColorPallet4HotKey => atp;
+        [CompilationMapping(SourceConstructFlags.Field, 46)]
+        public Tuple<Key, FSharpList<Key>, bool> miniColorPallet5HotKey => atq;
+        [CompilationMapping(SourceConstructFlags.Field, 47)]
+        public Tuple<Key, FSharpList<Key>, bool> miniColorPallet6HotKey => atr;
+        [CompilationMapping(SourceConstructFlags.Field, 48)]
+        public FSharpOption<Tuple<int, int>> windowPositionOpt => ats;
+        [CompilationMapping(SourceConstructFlags.Field, 49)]
+        public FSharpOption<Tuple<int, int>> toolbarPosition => att;
+        [CompilationMapping(SourceConstructFlags.Field, 50)]
+        public double toolbarUIScale => atu;
+        [CompilationMapping(SourceConstructFlags.Field, 51)]
+        public FSharpOption<Settings.LicenceSettings> licenceSettings => atv;
+        [CompilationMapping(SourceConstructFlags.Field, 52)]
+        public FSharpOption<DateTimeOffset> trialExpirationDate => atw;
+        [CompilationMapping(SourceConstructFlags.Field, 53)]
+        public FSharpOption<bool> trialExpiredUIShown => atx;
+        [CompilationMapping(SourceConstructFlags.Field, 54)]
+        public FSharpOption<ViewModel.SaveScreenShotMode> saveScreenShotMode => aty;
+        [CompilationMapping(SourceConstructFlags.Field, 55)]
+        public FSharpOption<string> savedScreenFolderPath => atz;
+        [CompilationMapping(SourceConstructFlags.Field, 56)]
+        public FSharpOption<bool> screenshotOfRegion => aua;
+        [CompilationMapping(SourceConstructFlags.Field, 57)]
+        public FSharpOption<bool> lineToolTipShown => aub;
+        [CompilationMapping(SourceConstructFlags.Field, 58)]
+        public FSharpOption<bool> ellipseToolTipShown => auc;
+        [CompilationMapping(SourceConstructFlags.Field, 59)]
+        public FSharpOption<bool> rectangleToolTipShown => aud;
+        [CompilationMapping(SourceConstructFlags.Field, 60)]
+        public FSharpOption<bool> arrowToolTipShown => aue;
+        [CompilationMapping(SourceConstructFlags.Field, 61)]
+        public FSharpOption<Settings.LangugaeMode> langugaeMode => auf;
+        [CompilationMapping(SourceConstructFlags.Field, 62)]
+        public FSharpOption<string> inkFileLocation => aug;
+        [CompilationMapping(SourceConstructFlags.Field, 63)]
+        public CrossPlatformUI.Color miniColorPallet1Color => auh;
+        [CompilationMapping(SourceConstructFlags.Field, 64)]
+        public CrossPlatformUI.Color miniColorPallet2Color => aui;
+        [CompilationMapping(SourceConstructFlags.Field, 65)]
+        public CrossPlatformUI.Color miniColorPallet3Color => auj;
+        [CompilationMapping(SourceConstructFlags.Field, 66)]
+        public CrossPlatformUI.Color miniColorPallet4Color => auk;
+        [CompilationMapping(SourceConstructFlags.Field, 67)]
+        public CrossPlatformUI.Color miniColorPallet5Color => aul;
+        [CompilationMapping(SourceConstructFlags.Field, 68)]
+        public CrossPlatformUI.Color miniColorPallet6Color => aum;
+        [CompilationMapping(SourceConstructFlags.Field, 69)]
+        public FSharpOption<bool> runningInBackgroundNotificationAlreadyBeenShown => aun;
+        [CompilationMapping(SourceConstructFlags.Field, 70)]
+        public FSharpOption<Settings.PrefferedRallaTraMode> prefferedRallaTraMode => auo;
+        [CompilationMapping(SourceConstructFlags.Field, 71)]
+        public FSharpOption<string> telemetryAnonymousDeviceIdSalt => aup;
+
+        public EPSettings(
+            ViewModel.PenSize penSize,
+            FSharpOption<ViewModel.PenSize> textSize,
+            FSharpOption<ViewModel.PenSize> highlighterSize,
+            FSharpOption<ViewModel.PenSize> lineSize,
+            FSharpOption<ViewModel.PenSize> arrowSize,
+            FSharpOption<ViewModel.PenSize> ellipseSize,
+            FSharpOption<ViewModel.PenSize> rectangleSize,
+            FSharpOption<ViewModel.FadingInkMode> fadingInkMode,
+            bool rememberContentWhenClosed,
+            FSharpOption<bool> eachToolHasOwnSize,
+            FSharpOption<bool> ghostModeDisabled,
+            FSharpOption<bool> showTooltipForCurrentTool,
+            FSharpOption<bool> mouseWheelAdjustPenSize,
+            FSharpOption<bool> toolbarDoesNotMoveWhenSystemTrayIconUsed,
+            FSharpOption<bool> startOnWindowsLogin,
+            FSharpOption<bool> checkForUpdates,
+            FSharpOption<bool> whiteboardShowsOnSingleScreen,
+            FSharpOption<int> whiteboardSingleScreenIndex,
+            FSharpOption<bool> expandedColors,
+            FSharpOption<bool> sendCrashDataToTANK,
+            bool hotKeysEnabled,
+            FSharpOption<ViewModel.Color> currentColor,
+            Tuple<Key, FSharpList<Key>, bool> inkVisibleHotkey,
+            Tuple<Key, FSharpList<Key>, bool> cursorHotkey,
+            Tuple<Key, FSharpList<Key>, bool> toggleFadingInkHotkey,
+            Tuple<Key, FSharpList<Key>, bool> pencilHotkey,
+            Tuple<Key, FSharpList<Key>, bool> highlighterHotkey,
+            Tuple<Key, FSharpList<Key>, bool> eraserHotkey,
+            Tuple<Key, FSharpList<Key>, bool> undoHotkey,
+            Tuple<Key, FSharpList<Key>, bool> clearScreenHotkey,
+            Tuple<Key, FSharpList<Key>, bool> takeScreenshotHotkey,
+            Tuple<Key, FSharpList<Key>, bool> strokeSizeUpHotkey,
+            Tuple<Key, FSharpList<Key>, bool> strokeSizeDownHotkey,
+            Tuple<Key, FSharpList<Key>, bool> lineHotkey,
+            Tuple<Key, FSharpList<Key>, bool> ellipseHotkey,
+            Tuple<Key, FSharpList<Key>, bool> rectangleHotkey,
+            Tuple<Key, FSharpList<Key>, bool> arrowHotkey,
+            Tuple<Key, FSharpList<Key>, bool> textHotkey,
+            Tuple<Key, FSharpList<Key>, bool> whiteboardHotkey,
+            Tuple<Key, FSharpList<Key>, bool> blackboardHotkey,
+            Tuple<Key, FSharpList<Key>, bool> lastColorHotkey,
+            Tuple<Key, FSharpList<Key>, bool> toggleToolbarVisibleHotKey,
+            Tuple<Key, FSharpList<Key>, bool> miniColorPallet1HotKey,
+            Tuple<Key, FSharpList<Key>, bool> miniColorPallet2HotKey,
+            Tuple<Key, FSharpList<Key>, bool> miniColorPallet3HotKey,
+            Tuple<Key, FSharpList<Key>, bool> miniColorPallet4HotKey,
+            Tuple<Key, FSharpList<Key>, bool> miniColorPallet5HotKey,
+            Tuple<Key, FSharpList<Key>, bool> miniColorPallet6HotKey,
+            FSharpOption<Tuple<int, int>> windowPositionOpt,
+            FSharpOption<Tuple<int, int>> toolbarPosition,
+            double toolbarUIScale,
+            FSharpOption<Settings.LicenceSettings> licenceSettings,
+            FSharpOption<DateTimeOffset> trialExpirationDate,
+            FSharpOption<bool> trialExpiredUIShown,
+            FSharpOption<ViewModel.SaveScreenShotMode> saveScreenShotMode,
+            FSharpOption<string> savedScreenFolderPath,
+            FSharpOption<bool> screenshotOfRegion,
+            FSharpOption<bool> lineToolTipShown,
+            FSharpOption<bool> ellipseToolTipShown,
+            FSharpOption<bool> rectangleToolTipShown,
+            FSharpOption<bool> arrowToolTipShown,
+            FSharpOption<Settings.LangugaeMode> langugaeMode,
+            FSharpOption<string> inkFileLocation,
+            CrossPlatformUI.Color miniColorPallet1Color,
+            CrossPlatformUI.Color miniColorPallet2Color,
+            CrossPlatformUI.Color miniColorPallet3Color,
+            CrossPlatformUI.Color miniColorPallet4Color,
+            CrossPlatformUI.Color miniColorPallet5Color,
+            CrossPlatformUI.Color miniColorPallet6Color,
+            FSharpOption<bool> runningInBackgroundNotificationAlreadyBeenShown,
+            FSharpOption<Settings.PrefferedRallaTraMode> prefferedRallaTraMode,
+            FSharpOption<string> telemetryAnonymousDeviceIdSalt)
+        {
+            this.arw = penSize;
+            this.arx = textSize;
+            this.ary = highlighterSize;
+            this.arz = lineSize;
+            this.asa = arrowSize;
+            this.asb = ellipseSize;
+            this.asc = rectangleSize;
+            this.asd = fadingInkMode;
+            this.ase = rememberContentWhenClosed;
+            this.asf = eachToolHasOwnSize;
+            this.asg = ghostModeDisabled;
+            this.ash = showTooltipForCurrentTool;
+            this.asi = mouseWheelAdjustPenSize;
+            this.asj = toolbarDoesNotMoveWhenSystemTrayIconUsed;
+            this.ask = startOnWindowsLogin;
+            this.asl = checkForUpdates;
+            this.asm = whiteboardShowsOnSingleScreen;
+            this.asn = whiteboardSingleScreenIndex;
+            this.aso = expandedColors;
+            this.asp = sendCrashDataToTANK;
+            this.asq = hotKeysEnabled;
+            this.asr = currentColor;
+            this.ass = inkVisibleHotkey;
+            this.ast = cursorHotkey;
+            this.asu = toggleFadingInkHotkey;
+            this.asv = pencilHotkey;
+            this.asw = highlighterHotkey;
+            this.asx = eraserHotkey;
+            this.asy = undoHotkey;
+            this.asz = clearScreenHotkey;
+            this.ata = takeScreenshotHotkey;
+            this.atb = strokeSizeUpHotkey;
+            this.atc = strokeSizeDownHotkey;
+            this.atd = lineHotkey;
+            this.ate = ellipseHotkey;
+            this.atf = rectangleHotkey;
+            this.atg = arrowHotkey;
+            this.ath = textHotkey;
+            this.ati = whiteboardHotkey;
+            this.atj = blackboardHotkey;
+            this.atk = lastColorHotkey;
+            this.atl = toggleToolbarVisibleHotKey;
+            this.atm = miniColorPallet1HotKey;
+            this.atn = miniColorPallet2HotKey;
+            this.ato = miniColorPallet3HotKey;
+            this.atp = miniColorPallet4HotKey;
+            this.atq = miniColorPallet5HotKey;
+            this.atr = miniColorPallet6HotKey;
+            this.ats = windowPositionOpt;
+            this.att = toolbarPosition;
+            this.atu = toolbarUIScale;
+            this.atv = licenceSettings;
+            this.atw = trialExpirationDate;
+            this.atx = trialExpiredUIShown;
+            this.aty = saveScreenShotMode;
+            this.atz = savedScreenFolderPath;
+            this.aua = screenshotOfRegion;
+            this.aub = lineToolTipShown;
+            this.auc = ellipseToolTipShown;
+            this.aud = rectangleToolTipShown;
+            this.aue = arrowToolTipShown;
+            this.auf = langugaeMode;
+            this.aug = inkFileLocation;
+            this.auh = miniColorPallet1Color;
+            this.aui = miniColorPallet2Color;
+            this.auj = miniColorPallet3Color;
+            this.auk = miniColorPallet4Color;
+            this.aul = miniColorPallet5Color;
+            this.aum = miniColorPallet6Color;
+            this.aun = runningInBackgroundNotificationAlreadyBeenShown;
+            this.auo = prefferedRallaTraMode;
+            this.aup = telemetryAnonymousDeviceIdSalt;
+        }
+
+        public bool Equals(EPSettings<Key> obj)
+        {
+            return Equals(obj, LanguagePrimitives.GenericEqualityERComparer);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is EPSettings<Key> settings && Equals(settings);
+        }
+
+        /// <summary>
+        /// Field by field, each through the given comparer; a null argument or one of another
+        /// type is unequal.
+        /// </summary>
+        public bool Equals(object obj, IEqualityComparer comp)
+        {
+            if (!(obj is EPSettings<Key> that))
+            {
+                return false;
+            }
+            bool Same<T>(T left, T right) => LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<T>(comp, left, right);
+            return
+                Same(arw, that.arw)
+                && Same(arx, that.arx)
+                && Same(ary, that.ary)
+                && Same(arz, that.arz)
+                && Same(asa, that.asa)
+                && Same(asb, that.asb)
+                && Same(asc, that.asc)
+                && Same(asd, that.asd)
+                && Same(ase, that.ase)
+                && Same(asf, that.asf)
+                && Same(asg, that.asg)
+                && Same(ash, that.ash)
+                && Same(asi, that.asi)
+                && Same(asj, that.asj)
+                && Same(ask, that.ask)
+                && Same(asl, that.asl)
+                && Same(asm, that.asm)
+                && Same(asn, that.asn)
+                && Same(aso, that.aso)
+                && Same(asp, that.asp)
+                && Same(asq, that.asq)
+                && Same(asr, that.asr)
+                && Same(ass, that.ass)
+                && Same(ast, that.ast)
+                && Same(asu, that.asu)
+                && Same(asv, that.asv)
+                && Same(asw, that.asw)
+                && Same(asx, that.asx)
+                && Same(asy, that.asy)
+                && Same(asz, that.asz)
+                && Same(ata, that.ata)
+                && Same(atb, that.atb)
+                && Same(atc, that.atc)
+                && Same(atd, that.atd)
+                && Same(ate, that.ate)
+                && Same(atf, that.atf)
+                && Same(atg, that.atg)
+                && Same(ath, that.ath)
+                && Same(ati, that.ati)
+                && Same(atj, that.atj)
+                && Same(atk, that.atk)
+                && Same(atl, that.atl)
+                && Same(atm, that.atm)
+                && Same(atn, that.atn)
+                && Same(ato, that.ato)
+                && Same(atp, that.atp)
+                && Same(atq, that.atq)
+                && Same(atr, that.atr)
+                && Same(ats, that.ats)
+                && Same(att, that.att)
+                && Same(atu, that.atu)
+                && Same(atv, that.atv)
+                && Same(atw, that.atw)
+                && Same(atx, that.atx)
+                && Same(aty, that.aty)
+                && Same(atz, that.atz)
+                && Same(aua, that.aua)
+                && Same(aub, that.aub)
+                && Same(auc, that.auc)
+                && Same(aud, that.aud)
+                && Same(aue, that.aue)
+                && Same(auf, that.auf)
+                && Same(aug, that.aug)
+                && Same(auh, that.auh)
+                && Same(aui, that.aui)
+                && Same(auj, that.auj)
+                && Same(auk, that.auk)
+                && Same(aul, that.aul)
+                && Same(aum, that.aum)
+                && Same(aun, that.aun)
+                && Same(auo, that.auo)
+                && Same(aup, that.aup);
+        }
+
+        /// <summary>
+        /// Combines the field hashes from the last field to the first, as F# records do, so
+        /// records that are equal field by field hash the same.
+        /// </summary>
+        public int GetHashCode(IEqualityComparer comp)
+        {
+            int num = 0;
+            void Add<T>(T value) => num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<T>(comp, value) + ((num << 6) + (num >> 2)));
+            Add(aup);
+            Add(auo);
+            Add(aun);
+            Add(aum);
+            Add(aul);
+            Add(auk);
+            Add(auj);
+            Add(aui);
+            Add(auh);
+            Add(aug);
+            Add(auf);
+            Add(aue);
+            Add(aud);
+            Add(auc);
+            Add(aub);
+            Add(aua);
+            Add(atz);
+            Add(aty);
+            Add(atx);
+            Add(atw);
+            Add(atv);
+            Add(atu);
+            Add(att);
+            Add(ats);
+            Add(atr);
+            Add(atq);
+            Add(atp);
+            Add(ato);
+            Add(atn);
+            Add(atm);
+            Add(atl);
+            Add(atk);
+            Add(atj);
+            Add(ati);
+            Add(ath);
+            Add(atg);
+            Add(atf);
+            Add(ate);
+            Add(atd);
+            Add(atc);
+            Add(atb);
+            Add(ata);
+            Add(asz);
+            Add(asy);
+            Add(asx);
+            Add(asw);
+            Add(asv);
+            Add(asu);
+            Add(ast);
+            Add(ass);
+            Add(asr);
+            Add(asq);
+            Add(asp);
+            Add(aso);
+            Add(asn);
+            Add(asm);
+            Add(asl);
+            Add(ask);
+            Add(asj);
+            Add(asi);
+            Add(ash);
+            Add(asg);
+            Add(asf);
+            Add(ase);
+            Add(asd);
+            Add(asc);
+            Add(asb);
+            Add(asa);
+            Add(arz);
+            Add(ary);
+            Add(arx);
+            Add(arw);
+            return num;
+        }
+
+        /// <summary>
+        /// The structural comparison: the typed CompareTo in Settings.cs with its own comparer.
+        /// </summary>
+        public int CompareTo(object obj, IComparer comp)
+        {
+            return CompareTo((EPSettings<Key>)obj);
+        }
+    }
+
+    /// <summary>
+    /// A stored licence: the activation code as typed (six groups), the licence the server
+    /// returned for it, and that licence's signature.
+    /// </summary>
+    [Serializable]
+    [CompilationMapping(SourceConstructFlags.RecordType)]
+    public sealed class LicenceSettings : IEquatable<LicenceSettings>, IStructuralEquatable
+    {
+        internal readonly Tuple<ushort, ushort, ushort, ushort, ushort, ushort> _activationCode;
+        internal readonly ViewModel.LicenceInfo _licenceInfo;
+        internal readonly FSharpOption<string> _signature;
+
+        [CompilationMapping(SourceConstructFlags.Field, 0)]
+        public Tuple<ushort, ushort, ushort, ushort, ushort, ushort> activationCode => _activationCode;
+
+        [CompilationMapping(SourceConstructFlags.Field, 1)]
+        public ViewModel.LicenceInfo licenceInfo => _licenceInfo;
+
+        [CompilationMapping(SourceConstructFlags.Field, 2)]
+        public FSharpOption<string> signature => _signature;
+
+        public LicenceSettings(Tuple<ushort, ushort, ushort, ushort, ushort, ushort> activationCode, ViewModel.LicenceInfo licenceInfo, FSharpOption<string> signature)
+        {
+            _activationCode = activationCode;
+            _licenceInfo = licenceInfo;
+            _signature = signature;
+        }
+
+        public bool Equals(LicenceSettings obj)
+        {
+            return Equals(obj, LanguagePrimitives.GenericEqualityERComparer);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is LicenceSettings that && Equals(that);
+        }
+
+        public bool Equals(object obj, IEqualityComparer comp)
+        {
+            return obj is LicenceSettings that
+                && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, _activationCode, that._activationCode)
+                && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, _licenceInfo, that._licenceInfo)
+                && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, _signature, that._signature);
+        }
+
+        public int GetHashCode(IEqualityComparer comp)
+        {
+            int num = 0;
+            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, _signature) + ((num << 6) + (num >> 2)));
+            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, _licenceInfo) + ((num << 6) + (num >> 2)));
+            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, _activationCode) + ((num << 6) + (num >> 2)));
+            return num;
+        }
+
+        public override int GetHashCode()
+        {
+            return GetHashCode(LanguagePrimitives.GenericEqualityComparer);
+        }
+    }
+
+    /// <summary>
+    /// The saved language choice: follow the system language, or a language the user picked.
+    /// </summary>
+    [Serializable]
+    [DebuggerDisplay("{__DebugDisplay(),nq}")]
+    [CompilationMapping(SourceConstructFlags.SumType)]
+    public class LangugaeMode : IEquatable<LangugaeMode>, IStructuralEquatable, IComparable<LangugaeMode>, IComparable, IStructuralComparable
+    {
+        public static class Tags
+        {
+            public const int System = 0;
+            public const int Specified = 1;
+        }
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal readonly int _tag;
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal static readonly LangugaeMode _unique_System = new LangugaeMode(0);
+
+        internal LangugaeMode(int _tag)
+        {
+            this._tag = _tag;
+        }
+
+        public int Tag => _tag;
+
+        [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
+        public static LangugaeMode System => _unique_System;
+
+        public bool IsSystem => _tag == 0;
+
+        [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
+        public static LangugaeMode NewSpecified(ViewModel.Lang item)
+        {
+            return new Specified(item);
+        }
+
+        public bool IsSpecified => _tag == 1;
+
+        [Serializable]
+        [DebuggerDisplay("{__DebugDisplay(),nq}")]
+        public class Specified : LangugaeMode
+        {
+            internal readonly ViewModel.Lang item;
+
+            internal Specified(ViewModel.Lang item) : base(1)
+            {
+                this.item = item;
+            }
+
+            [CompilationMapping(SourceConstructFlags.Field, 1, 0)]
+            public ViewModel.Lang Item => item;
+        }
+
+        internal object __DebugDisplay()
+        {
+            return ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<LangugaeMode, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);
+        }
+
+        public override string ToString()
+        {
+            return ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<LangugaeMode, string>, Unit, string, string, LangugaeMode>("%+A")).Invoke(this);
+        }
+
+        public int CompareTo(LangugaeMode obj)
+        {
+            return CompareTo(obj, LanguagePrimitives.GenericComparer);
+        }
+
+        public int CompareTo(object obj)
+        {
+            return CompareTo((LangugaeMode)obj);
+        }
+
+        /// <summary>Tags decide first; two Specified values then compare their languages.</summary>
+        public int CompareTo(object obj, IComparer comp)
+        {
+            LangugaeMode that = (LangugaeMode)obj;
+            if (that == null)
+            {
+                return 1;
+            }
+            if (_tag != that._tag)
+            {
+                return _tag - that._tag;
+            }
+            if (_tag == 1)
+            {
+                return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic(comp, ((Specified)this).item, ((Specified)that).item);
+            }
+            return 0;
+        }
+
+        public int GetHashCode(IEqualityComparer comp)
+        {
+            if (_tag == 1)
+            {
+                int num = 1;
+                return -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, ((Specified)this).item) + ((num << 6) + (num >> 2)));
+            }
+            return _tag;
+        }
+
+        public override int GetHashCode()
+        {
+            return GetHashCode(LanguagePrimitives.GenericEqualityComparer);
+        }
+
+        public bool Equals(object obj, IEqualityComparer comp)
+        {
+            if (!(obj is LangugaeMode that) || _tag != that._tag)
+            {
+                return false;
+            }
+            return _tag != 1 || LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, ((Specified)this).item, ((Specified)that).item);
+        }
+
+        public bool Equals(LangugaeMode obj)
+        {
+            return Equals(obj, LanguagePrimitives.GenericEqualityERComparer);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is LangugaeMode that && Equals(that);
+        }
+    }
+
+    /// <summary>
+    /// The saved peer-mode preference: off, on for the text tool, or on for the whiteboard.
+    /// </summary>
+    [Serializable]
+    [DebuggerDisplay("{__DebugDisplay(),nq}")]
+    [CompilationMapping(SourceConstructFlags.SumType)]
+    public sealed class PrefferedRallaTraMode : IEquatable<PrefferedRallaTraMode>, IStructuralEquatable, IComparable<PrefferedRallaTraMode>, IComparable, IStructuralComparable
+    {
+        public static class Tags
+        {
+            public const int Disabled = 0;
+            public const int TextTool = 1;
+            public const int Whiteboard = 2;
+        }
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal readonly int _tag;
+
+        internal static readonly PrefferedRallaTraMode _unique_Disabled = new PrefferedRallaTraMode(0);
+        internal static readonly PrefferedRallaTraMode _unique_TextTool = new PrefferedRallaTraMode(1);
+        internal static readonly PrefferedRallaTraMode _unique_Whiteboard = new PrefferedRallaTraMode(2);
+
+        internal PrefferedRallaTraMode(int _tag)
+        {
+            this._tag = _tag;
+        }
+
+        public int Tag => _tag;
+
+        [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
+        public static PrefferedRallaTraMode Disabled => _unique_Disabled;
+
+        [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
+        public static PrefferedRallaTraMode TextTool => _unique_TextTool;
+
+        [CompilationMapping(SourceConstructFlags.UnionCase, 2)]
+        public static PrefferedRallaTraMode Whiteboard => _unique_Whiteboard;
+
+        public bool IsDisabled => _tag == 0;
+
+        public bool IsTextTool => _tag == 1;
+
+        public bool IsWhiteboard => _tag == 2;
+
+        internal object __DebugDisplay()
+        {
+            return ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<PrefferedRallaTraMode, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);
+        }
+
+        public override string ToString()
+        {
+            return ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<PrefferedRallaTraMode, string>, Unit, string, string, PrefferedRallaTraMode>("%+A")).Invoke(this);
+        }
+
+        public int CompareTo(PrefferedRallaTraMode obj)
+        {
+            return obj == null ? 1 : _tag - obj._tag;
+        }
+
+        public int CompareTo(object obj)
+        {
+            return CompareTo((PrefferedRallaTraMode)obj);
+        }
+
+        public int CompareTo(object obj, IComparer comp)
+        {
+            return CompareTo((PrefferedRallaTraMode)obj);
+        }
+
+        public int GetHashCode(IEqualityComparer comp)
+        {
+            return _tag;
+        }
+
+        public override int GetHashCode()
+        {
+            return _tag;
+        }
+
+        public bool Equals(object obj, IEqualityComparer comp)
+        {
+            return obj is PrefferedRallaTraMode that && _tag == that._tag;
+        }
+
+        public bool Equals(PrefferedRallaTraMode obj)
+        {
+            return obj != null && _tag == obj._tag;
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is PrefferedRallaTraMode that && Equals(that);
+        }
+    }
+}
