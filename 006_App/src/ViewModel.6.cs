@@ -316,6 +316,8 @@ public static partial class ViewModel
 
             public int Tag { [DebuggerNonUserCode] get { return this is Video ? 1 : 0; } }
 
+            public override string ToString() { return ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<Media, string>, Unit, string, string, Media>("%+A")).Invoke(this); }
+
             public int GetHashCode(IEqualityComparer comp)
             {
                 if (this is Video video)

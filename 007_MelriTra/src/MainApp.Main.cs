@@ -62,6 +62,19 @@ public static partial class MainApp {
         }
     }
 
+    /// <summary>
+    /// The installer starts the program with its own arguments (the wizard's window, the setup
+    /// program, its choices and the activation code typed into it); the core then shows the
+    /// installer's panel instead of the ink windows. A start without them is no installer start.
+    /// </summary>
+    internal static FSharpOption<MelriTra.Intialise.InstallerMode> InstallerModeOfArgs(string[] args) {
+        string[] installerKeys = new[] { "-wizard_hwnd", "-setup_exe_path", "-silent_mode", "-run_on_startup", "-send_anonymous_usage_telemetry", "-ac" };
+        if (Array.Exists(installerKeys, key => Array.IndexOf(args, key) >= 0)) {
+            return MainApp.ParseInstallerMode(args, null);
+        }
+        return null;
+    }
+
     internal static void Run(string[] args) {
         Subject<Unit> processKillRequested = new Subject<Unit>();
         Subject<Unit> showMainToolbar = new Subject<Unit>();
@@ -150,7 +163,7 @@ public static partial class MainApp {
             MainApp.AlwaysTrue.Instance,
             MainApp.NoOpUnit.Instance,
             null,
-            MainApp.ParseInstallerMode(args, null),
+            MainApp.InstallerModeOfArgs(args),
             processKillRequested,
             globalMouseLocation,
             globalMouseDownState);
