@@ -99,6 +99,7 @@ namespace Free_Snipping_Tool
             toolBar.LayoutStyle = ToolStripLayoutStyle.Flow;
             more.DropDownItems.Add(strings.sniptool_more_qr, null, (s, e) => ShowQr());
             more.DropDownItems.Add(strings.sniptool_more_scrolling, null, (s, e) => ScrollingCapture());
+            more.DropDownItems.Add(strings.tray_about, null, (s, e) => new Opensource().ShowDialog(this));
             toolBar.Items.Add(more);
             Button(strings.sniptool_goPro, (s, e) => GoPro());
             Button(strings.sniptool_exit, (s, e) => Close());
@@ -146,10 +147,12 @@ namespace Free_Snipping_Tool
         }
 
         /// <summary>
-        /// Started with one argument (a capture target), the window takes a snip at once.
+        /// Started with one argument (a capture target), the window takes a snip at once (on its
+        /// first showing only: the snip hides and shows it again).
         /// </summary>
         private void MainForm_Shown(object sender, EventArgs e)
         {
+            Shown -= MainForm_Shown;
             if (args.Length == 1)
             {
                 MyGlobals.Slug = args[0];
