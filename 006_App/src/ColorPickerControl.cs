@@ -14,6 +14,7 @@ using static CrossPlatformUI;
 /// </summary>
 public static partial class ColorPickerControl {
     [Serializable]
+    [CompilationMapping(SourceConstructFlags.RecordType)]
     public sealed class ColorPickerLayoutParams : IEquatable<ColorPickerLayoutParams>, IStructuralEquatable, IComparable<ColorPickerLayoutParams>, IComparable, IStructuralComparable {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal double leftMarginValue;
@@ -356,6 +357,7 @@ public static partial class ColorPickerControl {
     }
 
     [Serializable]
+    [CompilationMapping(SourceConstructFlags.RecordType)]
     public sealed class ColourPickerController<Key, NativeBitmapImage> {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal Content<Key, NativeBitmapImage> colorPickerContent;
@@ -397,6 +399,7 @@ public static partial class ColorPickerControl {
     }
 
     [Serializable]
+    [CompilationMapping(SourceConstructFlags.RecordType)]
     public sealed class CreateColorPickerParams : IEquatable<CreateColorPickerParams>, IStructuralEquatable {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal IObservable<ColorPickerLayoutParams> paramsObvSource;

@@ -56,6 +56,7 @@ public static partial class ToolbarButtonUtils
         }
     }
 
+    [CompilationMapping(SourceConstructFlags.RecordType)]
     public sealed partial class ProButtonParams<NativeBitmapImage>
     {
         public bool Equals(ProButtonParams<NativeBitmapImage> obj)

@@ -9,6 +9,7 @@ using Microsoft.FSharp.Core;
 // button identity that the toolbar's buttonPressed/buttonHovered subjects carry.
 public static partial class ToolbarButtonUtils
 {
+    [CompilationMapping(SourceConstructFlags.SumType)]
     public sealed partial class MenuGridTypes
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]

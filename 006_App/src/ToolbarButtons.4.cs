@@ -38,8 +38,8 @@ public static partial class ToolbarButtons
                 tooltipFor(UIStrings.Strings.settings_miniColorPallet2, settingsViewModel.MiniColorPallet2HotKey),
                 tooltipFor(UIStrings.Strings.settings_miniColorPallet3, settingsViewModel.MiniColorPallet3HotKey),
                 tooltipFor(UIStrings.Strings.settings_miniColorPallet4, settingsViewModel.MiniColorPallet4HotKey),
-                tooltipFor(UIStrings.Strings.settings_miniColorPallet3, settingsViewModel.MiniColorPallet5HotKey),
-                tooltipFor(UIStrings.Strings.settings_miniColorPallet4, settingsViewModel.MiniColorPallet6HotKey)
+                tooltipFor(UIStrings.Strings.settings_miniColorPallet5, settingsViewModel.MiniColorPallet5HotKey),
+                tooltipFor(UIStrings.Strings.settings_miniColorPallet6, settingsViewModel.MiniColorPallet6HotKey)
             };
 
             // Each observable is kept next to the tooltip element built from it, so the builder

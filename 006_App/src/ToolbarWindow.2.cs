@@ -161,10 +161,10 @@ public static partial class ToolbarWindow {
         }
 
         public override Unit Invoke(Unit unitVar0) {
-            // Clears hover and pressed state by sending OtherButton, but only when no pen stroke is
+            // Clears hover and pressed state by sending OtherButton, but only when no batch is
             // running and the toolbar window is not active. Otherwise both subjects are left
             // unchanged.
-            if (!toolsViewModel.InkWindowPressed.Value && !toolBarWindow.active.Value) {
+            if (!toolsViewModel.batchMode && !toolBarWindow.active.Value) {
               // Hover is cleared before pressed, so observers of pressed already see no hovered
               // button.
               buttonHovered.OnNext(ToolbarButtonUtils.MenuButtons.OtherButton);
@@ -190,7 +190,7 @@ public static partial class ToolbarWindow {
         public override Unit Invoke(Unit x) {
             // Hides the panels before the background notice is shown. The click counter is then
             // set to 0 so counting starts again from this move to the background.
-            toolsViewModel.Visible.OnNext(false);
+            toolsViewModel.panelsVisible.OnNext(false);
             // Reads the function from the ref cell at call time, so any replacement stored in the
             // cell after construction is the one that runs.
             showRunningBackgroundNotification.contents.Invoke(null);

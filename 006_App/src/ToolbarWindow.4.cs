@@ -130,9 +130,9 @@ public static partial class ToolbarWindow
 
         internal void Invoke(CrossPlatformUI.MouseArgs args)
         {
-            // This flips the current value. The current value is read right before each click, so
-            // two clicks in a row return the panel to its starting state.
-            toolsViewModel.isExpanded.OnNext(!toolsViewModel.isExpanded.Value);
+            // This flips ink visibility. The current value is read right before each click, so
+            // two clicks in a row return the ink to its starting state.
+            toolsViewModel.InkVisible.OnNext(!toolsViewModel.InkVisible.Value);
         }
     }
 

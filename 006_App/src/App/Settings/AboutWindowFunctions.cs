@@ -279,7 +279,7 @@ namespace App.Settings
                     FSharpOption<TrialLicenceInfo> trial = info.trialInfo;
                     if (trial == null)
                     {
-                        // For a full licence, the type comes from bfi's tag: 1 means academic and
+                        // For a full licence, the type comes from licenceType's tag: 1 means academic and
                         // 2 means business. Any other tag, including 0, falls back to personal.
                         licenceType = (info.licenceType.Tag == 1)
                             ? getLiteral.Invoke(Strings.about_acedemiclicence)

@@ -104,7 +104,7 @@ namespace App.Settings
 						// The label's margin is recomputed from its measured size each time the
 						// text is re-measured.
 						Utils.robustSubscribe(new ScrollOffsetMarginSetter<NativeBitmapImage, Key>(labelContainer), label.expectedSize);
-						// The label's visibility or style depends on isPro together with the adm
+						// The label's visibility or style depends on isPro together with the isPro
 						// flag.
 						Utils.robustSubscribe(new BoolTextVisibilityObserver(isPro, label), @this.pars.isPro);
 						label.fontSize.OnNext(14d);
@@ -176,7 +176,7 @@ namespace App.Settings
 						corner.width.OnNext(FSharpOption<double>.Some(8d));
 						FSharpFunc<bool, Unit> setCornerVisible = new BoolSubjectSetter(corner.visible);
 						var cornerVisibility = new BoolDelegateObserver(setCornerVisible);
-						// The corner triangle is shown or hidden by adm, and only on changes.
+						// The corner triangle is shown or hidden by isPro, and only on changes.
 						Utils.robustSubscribe(cornerVisibility, Observable.DistinctUntilChanged<bool>(@this.pars.isPro));
 						corner.verticalAlignment.OnNext(CrossPlatformUI.VerticalAlignment.Top);
 						corner.horizontalAlignment.OnNext(CrossPlatformUI.HorizontalAlignment.Left);
@@ -467,7 +467,7 @@ namespace App.Settings
 						CrossPlatformUI.addChild(rowChildren, CrossPlatformUI.Content<Key, NativeBitmapImage>.NewGrid(circle, circleChildren));
 						if (isPro)
 						{
-							// The radio tag follows the row's own proEnabled flag, not adm. It
+							// The radio tag follows the row's own proEnabled flag, not isPro. It
 							// goes between the circle and the label.
 							CrossPlatformUI.addChild(rowChildren, @this.createProTag<Key, NativeBitmapImage>(0d, proEnabled));
 						}
@@ -664,11 +664,11 @@ namespace App.Settings
 						Utils.robustSubscribe(new CallToActionLabelUpdater(title, message), UIUtils.langMap(@this.pars.lang));
 						Utils.robustSubscribe(new ButtonTextUpdater(buttonLabel, buttonText), UIUtils.langMap(@this.pars.lang));
 						Utils.robustSubscribe(new CallToActionOffsetUpdater<NativeBitmapImage, Key>(panel), offsetAccum);
-						// The banner's visibility follows adm.
+						// The banner's visibility follows isPro.
 						Utils.robustSubscribe(new CallToActionVisibilityObserver<NativeBitmapImage, Key>(panel), @this.pars.isPro);
 						Utils.robustSubscribe(new ButtonClickHandler(action), button.mouseUp);
 						var heightAndOffset = ObservableModule.combineLatest<double, double>(ObservableModule.map(OptionOffsetScaler.Instance, panel.height), offsetAccum);
-						// The next offset depends on adm as well as on panel height and the
+						// The next offset depends on isPro as well as on panel height and the
 						// current offset, so the banner's slot can collapse when it is hidden.
 						var nextOffset = ObservableModule.map(ButtonStateOffsetMapper.Instance,
 							ObservableModule.combineLatest<bool, Tuple<double, double>>(@this.pars.isPro, heightAndOffset));
@@ -724,7 +724,7 @@ namespace App.Settings
 						// The label's font size is switched by language, using smallFontLangs.
 						Utils.robustSubscribe(new FontSizeUpdater(smallFontLangs, label), @this.pars.lang);
 						var styleButton = new HotkeyStateCombiner<NativeBitmapImage, Key>(button, hotkeyText);
-						// adi turns each hotkey value into the text shown on the button.
+						// hotkeyToStr turns each hotkey value into the text shown on the button.
 						var hotkeyName = ObservableModule.map(@this.pars.hotkeyToStr, hotkey);
 						var enabledAndName = ObservableModule.combineLatest<bool, string>(isEnabled, hotkeyName);
 						var langAndName = ObservableModule.combineLatest<ViewModel.Lang, Tuple<bool, string>>(@this.pars.lang, enabledAndName);

@@ -548,7 +548,7 @@ namespace App.Settings
       public SideWindows.SettingsSideWindow<NativeBitmapImage, Key> @this;
       public override bool Invoke(CrossPlatformUI.MouseArgs args)
       {
-        // The result is only the current adm value, and the mouse arguments are ignored.
+        // The result is only the current isPro value, and the mouse arguments are ignored.
         return this.@this.pars.isPro.Value;
       }
     }

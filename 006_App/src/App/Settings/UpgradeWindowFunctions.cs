@@ -27,7 +27,7 @@ namespace App.Settings
     internal static class UpgradeWindowFunctions
     {
         /// <summary>
-        /// Orders items by aen, then aeo, then aep, then aeq, and returns at the first field that
+        /// Orders items by inactiveIcon, then activeIcon, then hoverIcon, then clickIcon, and returns at the first field that
         /// differs.
         /// </summary>
         internal static int CompareItems<NativeBitmapImage>(SideWindows.CaroselItem<NativeBitmapImage> @this, SideWindows.CaroselItem<NativeBitmapImage> obj, Unit unitVar)
@@ -108,8 +108,8 @@ namespace App.Settings
         }
 
         /// <summary>
-        /// Folds the fields from aeq back to aek into one hash, mixing in the previous value at
-        /// each step. A null aek adds 0.
+        /// Folds the fields from clickIcon back to video into one hash, mixing in the previous value at
+        /// each step. A null video adds 0.
         /// </summary>
         internal static int HashItem<NativeBitmapImage>(
             System.Collections.IEqualityComparer comp,
@@ -128,7 +128,7 @@ namespace App.Settings
         }
 
         /// <summary>
-        /// Items are equal only when aek and every later field match. The first field that differs
+        /// Items are equal only when video and every later field match. The first field that differs
         /// stops the check.
         /// </summary>
         internal static bool EqualItems<NativeBitmapImage>(
