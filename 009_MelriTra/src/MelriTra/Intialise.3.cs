@@ -15,7 +15,7 @@ namespace MelriTra
         /// server's reply as the report number. Send failures are only logged, but response
         /// failures and non-OK status throw to the caller.
         /// </summary>
-        internal static async Task SendCrashReport<Key, NativeBitmapImage>(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ViewModel.Lang lang, CrashReportInfo crashDumStr)
+        internal static async Task SendCrashReport<Key, NativeBitmapImage>(IntialiseMelriTraParams<Key, NativeBitmapImage> pars, ViewModel.Lang lang, CrashReportInfo crashDumStr)
         {
             HttpWebRequest request = WebRequest.CreateHttp("https://licensing.pentool.example/reporterror");
             request.Method = "POST";
@@ -62,7 +62,7 @@ namespace MelriTra
             }
         }
 
-        internal static async Task RunWithCrashReport<Key, NativeBitmapImage>(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ViewModel.Lang lang, FSharpAsync<Unit> computation)
+        internal static async Task RunWithCrashReport<Key, NativeBitmapImage>(IntialiseMelriTraParams<Key, NativeBitmapImage> pars, ViewModel.Lang lang, FSharpAsync<Unit> computation)
         {
             try
             {
@@ -76,7 +76,7 @@ namespace MelriTra
             }
         }
 
-        internal static void EmptyCache<Key, NativeBitmapImage>(IntialiseEpicPenParams<Key, NativeBitmapImage> pars)
+        internal static void EmptyCache<Key, NativeBitmapImage>(IntialiseMelriTraParams<Key, NativeBitmapImage> pars)
         {
             pars.xn.Invoke(null);
         }

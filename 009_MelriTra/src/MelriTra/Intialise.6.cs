@@ -58,6 +58,7 @@ namespace MelriTra
             }
         }
 
+#if OTHER_COPY // other copy of TwoArgFormatter/SecondArgFormatter in Intialise.16.cs (ForwardingStringFunc)
         [Serializable]
         internal sealed class ForwardingStringFunc : FSharpFunc<string, string>
         {
@@ -75,7 +76,9 @@ namespace MelriTra
                 return func.Invoke(value);
             }
         }
+#endif
 
+#if OTHER_COPY // other copy of TwoArgFormatter/SecondArgFormatter in Intialise.16.cs (ForwardingCurriedStringFunc)
         [Serializable]
         internal sealed class ForwardingCurriedStringFunc : FSharpFunc<string, FSharpFunc<string, string>>
         {
@@ -95,7 +98,9 @@ namespace MelriTra
                 return new Intialise.ForwardingStringFunc(inner);
             }
         }
+#endif
 
+#if OTHER_COPY // other copy of TraceStackAppender in Intialise.16.cs (TraceLogAppender)
         [Serializable]
         internal sealed class TraceLogAppender : FSharpFunc<string, Unit>
         {
@@ -114,6 +119,7 @@ namespace MelriTra
                 return null;
             }
         }
+#endif
 
         [Serializable]
         internal sealed partial class EventSubscriber<T> : FSharpFunc<IObservable<T>, IDisposable>
@@ -167,6 +173,7 @@ namespace MelriTra
             }
         }
 
+#if OTHER_COPY // other copy of cc in Intialise.3.2.cs (BehaviorSubjectPublisher)
         [Serializable]
         internal sealed class BehaviorSubjectPublisher : FSharpFunc<Unit, Unit>
         {
@@ -185,7 +192,9 @@ namespace MelriTra
                 return null;
             }
         }
+#endif
 
+#if OTHER_COPY // other copy of cd in Intialise.3.2.cs and Intialise.4.2.cs (SubjectPublisher)
         [Serializable]
         internal sealed class SubjectPublisher : FSharpFunc<Unit, Unit>
         {
@@ -204,6 +213,7 @@ namespace MelriTra
                 return null;
             }
         }
+#endif
 
 #if OTHER_COPY // other copy of AsyncReturnUnit (Intialise.13.cs)
         [Serializable]
@@ -379,6 +389,7 @@ namespace MelriTra
         }
 #endif
 
+#if OTHER_COPY // other copy of ce in Intialise.4.2.cs (Identity)
         [Serializable]
         internal sealed class Identity : FSharpFunc<bool, bool>
         {
@@ -397,6 +408,7 @@ namespace MelriTra
                 return x;
             }
         }
+#endif
 
 #if OTHER_COPY // other copy of RestoreDefaultSettings (cn in Intialise.4.2.cs)
         /// <summary>

@@ -47,6 +47,7 @@ namespace MelriTra
         }
 #endif
 
+#if OTHER_COPY // other copy of the deactivation closures gj/gk in Intialise.10.cs (StartAsync)
         [System.Serializable]
         internal sealed class StartAsync : FSharpFunc<FSharpAsync<Unit>, Unit>
         {
@@ -66,6 +67,7 @@ namespace MelriTra
 
             internal static readonly StartAsync Instance = new StartAsync();
         }
+#endif
 
 #if OTHER_COPY // other copy of the deactivation closures gj/gk in Intialise.10.cs (Deactivate)
         [System.Serializable]

@@ -214,15 +214,11 @@ namespace MelriTra
             AboutViewModel aboutViewModel = new AboutViewModel(pars.gitSHA, pars.buildDate, pars.testMode, pars.debugMode, pars.releaseChannel, new Tuple<int, int, int>(version[0], version[1], version[2]), licencingStatus.Value);
 
             // Crash handling: unhandled exceptions are logged, reported if the user agrees, and end
-            // the program; exceptions of unobserved tasks are handled the same way.
+            // the program. The unobserved-task hook (bu..bz) is not subscribed: under Mono a web
+            // request that failed, and was handled, leaves a faulted task whose finalizer raises
+            // it, and the blocking report would then hold the finalizer thread at exit.
             FSharpRef<FSharpOption<FSharpFunc<object, Unit>>> logUnhandledException = new FSharpRef<FSharpOption<FSharpFunc<object, Unit>>>(FSharpOption<FSharpFunc<object, Unit>>.Some(new UnhandledExceptionLogger<Key, NativeBitmapImage>(pars, globalTraceStack, logger, initalSettings, sessionId)));
             new AddUnhandledExceptionHandler(AppDomain.CurrentDomain).Invoke(new UnhandledExceptionEventHandler(new UnhandledExceptionDelegate<Key, NativeBitmapImage>(pars, globalTraceStack, logger, logUnhandledException, toolbarViewModel).Invoke));
-            FSharpFunc<object, Unit> handleException = FSharpFunc<object, Unit>.FromConverter(args =>
-            {
-                Intialise.LogUnhandledException<Key, NativeBitmapImage>(pars, globalTraceStack, logger, toolbarViewModel, logUnhandledException, args);
-                return null;
-            });
-            bu.zk.Invoke(bx.zm.Invoke(FSharpFunc<object, FSharpFunc<UnobservedTaskExceptionEventArgs, Unit>>.FromConverter(sender => new bz(handleException))));
 
             // The settings into the view models; the licence and trial into their refs.
             applySettings(initalSettings, systemLang, toolbarViewModel, settingsViewModel);
