@@ -88,8 +88,10 @@ public static partial class MainApp {
         app.ShutdownMode = System.Windows.ShutdownMode.OnExplicitShutdown;
 
         // The hidden parent window: its handle anchors the hot keys and receives the session-end
-        // message.
+        // message. Its Initialized event is held back (BeginInit) until its handle exists, since
+        // the session-end hook is added to that handle.
         System.Windows.Window parentWindow = new System.Windows.Window();
+        parentWindow.BeginInit();
         parentWindow.WindowStyle = System.Windows.WindowStyle.None;
         parentWindow.ResizeMode = System.Windows.ResizeMode.NoResize;
         parentWindow.ShowInTaskbar = false;
@@ -100,6 +102,8 @@ public static partial class MainApp {
         CommonExtensions.AddToObservable<EventArgs>(
             RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new MainApp.AddInitializedHandler(parentWindow), new MainApp.RemoveInitializedHandler(parentWindow), MainApp.ToEventArgsHandler.Instance),
             new MainApp.AddSessionEndingHook(parentWindow, sessionEnding));
+        new System.Windows.Interop.WindowInteropHelper(parentWindow).EnsureHandle();
+        parentWindow.EndInit();
 
         // Screens added, removed or resized, and a session switch (which can change the screens).
         IObservable<Unit> displaySettingsChanged = System.Reactive.Linq.Observable.Merge<Unit>(
@@ -204,13 +208,21 @@ public static partial class MainApp {
     }
 
     /// <summary>
+    /// Where the installer leaves values for the program, in HKEY_CURRENT_USER.
+    /// </summary>
+    internal static string InstallerKeyPath {
+        get {
+            return "Software\\QuaneVio\\" + (MainApp.product == EpicPenCommonUtils.Product.Tokyo ? "Tokyo" : "EpicPen");
+        }
+    }
+
+    /// <summary>
     /// A value the installer left for the program (the activation code, the install id) under the
     /// product's key in HKEY_CURRENT_USER; None where it left none.
     /// </summary>
     internal static FSharpOption<string> TryGetInstallerValue(string name) {
-        string productKey = MainApp.product == EpicPenCommonUtils.Product.Tokyo ? "Tokyo" : "EpicPen";
         try {
-            using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software\\QuaneVio\\" + productKey)) {
+            using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(MainApp.InstallerKeyPath)) {
                 string value = key == null ? null : key.GetValue(name) as string;
                 return string.IsNullOrEmpty(value) ? null : FSharpOption<string>.Some(value);
             }
@@ -244,6 +256,18 @@ public static partial class MainApp {
         encoder.Save(stream);
         stream.Position = 0L;
         return MainApp.LoadBitmapFromStream.Instance.Invoke(new Tuple<string, Stream>("tinted.png", stream));
+    }
+
+    internal static string ReadOrCreateInstallId() {
+        FSharpOption<string> recorded = MainApp.TryGetInstallerValue("installId");
+        if (recorded != null) {
+            return recorded.Value;
+        }
+        string installId = Guid.NewGuid().ToString();
+        using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(MainApp.InstallerKeyPath)) {
+            key.SetValue("installId", installId);
+        }
+        return installId;
     }
 
     internal static Guid NewCallSessionGuid(Unit unitVar) {

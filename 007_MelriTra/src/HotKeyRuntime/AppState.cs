@@ -83,9 +83,10 @@ namespace HotKeyRuntime
                 : new Tuple<bool, FSharpOption<DateTime>>(false, null);
 
         /// <summary>
-        /// MainApp.InstallId: the id the installer recorded; a new one where none was recorded.
+        /// MainApp.InstallId: the id the installer recorded; on a first start without one, a new
+        /// id, recorded in the same place for the next starts.
         /// </summary>
-        internal static readonly string Culture = OptionModule.DefaultValue(Guid.NewGuid().ToString(), MainApp.TryGetInstallerValue("installId"));
+        internal static readonly string Culture = MainApp.ReadOrCreateInstallId();
 
         /// <summary>
         /// MainApp.SignatureResults: for each of the product's own binaries beside the program, its
@@ -103,9 +104,10 @@ namespace HotKeyRuntime
         internal static readonly IEnumerator<FSharpOption<DateTime>> ExpiryDateCursor = ExpiryDateSource.GetEnumerator();
 
         /// <summary>
-        /// MainApp.axiom: every product binary carries a valid signature with a timestamp.
+        /// MainApp.axiom: the product's binaries were found beside the program and each carries a
+        /// valid signature with a timestamp.
         /// </summary>
-        internal static readonly bool IsVerified = !ArrayModule.Exists(MainApp.IsSignatureChecked.Instance, SignatureResults) && AllTimestamped();
+        internal static readonly bool IsVerified = SignatureResults.Length > 0 && !ArrayModule.Exists(MainApp.IsSignatureChecked.Instance, SignatureResults) && AllTimestamped();
 
         private static bool AllTimestamped()
         {
@@ -141,29 +143,38 @@ namespace HotKeyRuntime
 
         private static readonly HotKey NoHotKey = new HotKey(Keys.None, FSharpList<Keys>.Empty, false);
 
+        private static FSharpOption<T> Some<T>(T value) => FSharpOption<T>.Some(value);
+
         /// <summary>
-        /// Medium pen, fading off, ink kept across runs, hot keys on but none bound (the user binds
-        /// them in the settings panel), toolbar at scale 1, and the six mini-palette colours.
-        /// Everything optional starts unset.
+        /// A medium pen (every tool too), black ink, fading off, ink kept across runs, region
+        /// screenshots saved where the user is asked, the system language, hot keys on but none
+        /// bound (the user binds them in the settings panel), the toolbar at scale 1 where Windows
+        /// puts it, the six mini-palette colours; run at login, crash reports and peer mode off;
+        /// the update check on. No licence, trial or position is stored yet.
         /// </summary>
         private static Settings.EPSettings<Keys> DefaultSettings()
         {
+            FSharpOption<ViewModel.PenSize> medium = Some(ViewModel.PenSize.Medium);
             return new Settings.EPSettings<Keys>(
-                ViewModel.PenSize.Medium, null, null, null, null, null, null,
-                FSharpOption<ViewModel.FadingInkMode>.Some(ViewModel.FadingInkMode.Off),
+                ViewModel.PenSize.Medium, medium, medium, medium, medium, medium, medium,
+                Some(ViewModel.FadingInkMode.Off),
                 true,
-                null, null, null, null, null, null, null, null, null, null, null,
+                Some(false), Some(false), Some(true), Some(true), Some(false), Some(false), Some(true),
+                Some(false), Some(0), Some(false), Some(false),
                 true,
-                null,
+                Some(new ViewModel.Color(0, 0, 0)),
                 NoHotKey, NoHotKey, NoHotKey, NoHotKey, NoHotKey, NoHotKey, NoHotKey, NoHotKey, NoHotKey, NoHotKey,
                 NoHotKey, NoHotKey, NoHotKey, NoHotKey, NoHotKey, NoHotKey, NoHotKey, NoHotKey, NoHotKey, NoHotKey,
                 NoHotKey, NoHotKey, NoHotKey, NoHotKey, NoHotKey, NoHotKey,
                 null, null,
                 1.0,
-                null, null, null, null, null, null, null, null, null, null, null, null,
+                null, null, Some(false),
+                Some(ViewModel.SaveScreenShotMode.Ask), null, Some(true),
+                Some(false), Some(false), Some(false), Some(false),
+                Some(Settings.LangugaeMode.System), null,
                 CrossPlatformUI.Colors.red, CrossPlatformUI.Colors.green, CrossPlatformUI.Colors.cyan,
                 CrossPlatformUI.Colors.magenta, CrossPlatformUI.Colors.black, CrossPlatformUI.Colors.white,
-                null, null, null);
+                Some(false), Some(Settings.PrefferedRallaTraMode.Disabled), null);
         }
     }
 }
