@@ -2550,13 +2550,13 @@ public static class UIStrings
             Volatile.Write(ref InitState, 154);
             MarketingBlackboarddescriptionItems = EnglishOnly("Draw on a black background.");
             Volatile.Write(ref InitState, 155);
-            ShapesurfaceHoldshiftlineItems = EnglishOnly("Hold Shift to snap the line");
+            ShapesurfaceHoldshiftlineItems = EnglishOnly("Hold *Shift* to snap the line");
             Volatile.Write(ref InitState, 156);
-            ShapesurfaceHoldshiftellipseItems = EnglishOnly("Hold Shift to draw a circle");
+            ShapesurfaceHoldshiftellipseItems = EnglishOnly("Hold *Shift* to draw a circle");
             Volatile.Write(ref InitState, 157);
-            ShapesurfaceHoldshiftrectangleItems = EnglishOnly("Hold Shift to draw a square");
+            ShapesurfaceHoldshiftrectangleItems = EnglishOnly("Hold *Shift* to draw a square");
             Volatile.Write(ref InitState, 158);
-            ShapesurfaceHoldshiftarrowItems = EnglishOnly("Hold Shift to snap the arrow");
+            ShapesurfaceHoldshiftarrowItems = EnglishOnly("Hold *Shift* to snap the arrow");
             Volatile.Write(ref InitState, 159);
             UpdateUpdateavailableItems = EnglishOnly("Update available");
             Volatile.Write(ref InitState, 160);

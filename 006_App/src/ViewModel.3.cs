@@ -286,6 +286,7 @@ public static partial class ViewModel {
     }
   }
   [Serializable()]
+  [CompilationMapping(SourceConstructFlags.SumType)]
   public sealed class LicenceType: IEquatable<LicenceType>, IStructuralEquatable, IComparable<LicenceType>,
     IComparable, IStructuralComparable {
     internal readonly int _tag;
@@ -302,6 +303,7 @@ public static partial class ViewModel {
       this._tag = _tag;
     }
 
+    [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
     public static LicenceType Personal {
       get { return _unique_Personal; }
     }
@@ -310,6 +312,7 @@ public static partial class ViewModel {
       get { return Tag == 0; }
     }
 
+    [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
     public static LicenceType Acedemic {
       get { return _unique_Acedemic; }
     }
@@ -318,6 +321,7 @@ public static partial class ViewModel {
       get { return Tag == 1; }
     }
 
+    [CompilationMapping(SourceConstructFlags.UnionCase, 2)]
     public static LicenceType Business {
       get { return _unique_Business; }
     }
