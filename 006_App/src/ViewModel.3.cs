@@ -303,8 +303,8 @@ public static partial class ViewModel {
       this._tag = _tag;
     }
 
-    [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
     public static LicenceType Personal {
+      [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
       get { return _unique_Personal; }
     }
 
@@ -312,8 +312,8 @@ public static partial class ViewModel {
       get { return Tag == 0; }
     }
 
-    [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
     public static LicenceType Acedemic {
+      [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
       get { return _unique_Acedemic; }
     }
 
@@ -321,8 +321,8 @@ public static partial class ViewModel {
       get { return Tag == 1; }
     }
 
-    [CompilationMapping(SourceConstructFlags.UnionCase, 2)]
     public static LicenceType Business {
+      [CompilationMapping(SourceConstructFlags.UnionCase, 2)]
       get { return _unique_Business; }
     }
 

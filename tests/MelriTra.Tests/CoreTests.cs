@@ -60,6 +60,25 @@ namespace MelriTra.Tests
         }
 
         [Fact]
+        public void AStoredLicenceLoadsWithTheOtherSettingsAndIsCheckedAgain()
+        {
+            CoreHost first = new CoreHost(folder, proxy.Port).Start();
+            first.Tools.PenSize.OnNext(ViewModel.PenSize.Large);
+            CoreHost.WaitFor(() => File.Exists(SettingsFile) && File.ReadAllText(SettingsFile).Contains("Large"), "the settings to be saved");
+
+            Settings.LicenceSettings licence = new Settings.LicenceSettings(
+                new Tuple<ushort, ushort, ushort, ushort, ushort, ushort>(1, 2, 3, 4, 5, 6),
+                new ViewModel.LicenceInfo(ViewModel.LicenceType.Business, "name", "", null), null);
+            Newtonsoft.Json.Linq.JObject saved = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(SettingsFile));
+            saved["licenceSettings"] = Newtonsoft.Json.Linq.JToken.Parse(Newtonsoft.Json.JsonConvert.SerializeObject(licence, new Common.OptionConverter()));
+            File.WriteAllText(SettingsFile, saved.ToString());
+
+            CoreHost second = new CoreHost(folder, proxy.Port).Start();
+            Assert.Equal(ViewModel.PenSize.Large, second.Tools.PenSize.Value);
+            Assert.False(second.Tools.isPro.Value);
+        }
+
+        [Fact]
         public void UndoTakesBackTheLastStrokeAndClearRemovesThemAll()
         {
             CoreHost host = new CoreHost(folder, proxy.Port).Start();
