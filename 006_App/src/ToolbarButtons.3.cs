@@ -223,8 +223,9 @@ public static partial class ToolbarButtons
 
         public override Unit Invoke(Unit unitVar0)
         {
-            // The screenshot button starts the region screenshot mode.
-            toolsViewModel.BrushMode.OnNext(BrushMode.Screenshot);
+            // The screenshot button asks for a screenshot: a region or, as the settings choose,
+            // the whole desktop.
+            toolsViewModel.TakeScreenshotClicked.OnNext(null);
             return null;
         }
     }

@@ -37,7 +37,7 @@ public class SidePanelTests
 
     static string English(FSharpList<Tuple<ViewModel.Lang, string>> text) => UIStrings.getString(ViewModel.Lang.EN, text);
 
-    static IEnumerable<Content> All(Content content)
+    internal static IEnumerable<Content> All(Content content)
     {
         yield return content;
         IEnumerable<Content> children;

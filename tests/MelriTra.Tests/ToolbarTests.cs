@@ -21,13 +21,26 @@ public class ToolbarCollection
 }
 
 /// <summary>
-/// Runs posted work at once, on the calling thread, as the toolbar's UI thread would run it.
+/// Runs posted work at once, on the calling thread, as the toolbar's UI thread would run it: as
+/// that thread's current context, the way the UI thread runs under its own.
 /// </summary>
 internal sealed class ImmediateSynchronizationContext : SynchronizationContext
 {
-    public override void Post(SendOrPostCallback d, object state) => d(state);
+    public override void Post(SendOrPostCallback d, object state) => Send(d, state);
 
-    public override void Send(SendOrPostCallback d, object state) => d(state);
+    public override void Send(SendOrPostCallback d, object state)
+    {
+        SynchronizationContext previous = Current;
+        SetSynchronizationContext(this);
+        try
+        {
+            d(state);
+        }
+        finally
+        {
+            SetSynchronizationContext(previous);
+        }
+    }
 }
 
 internal static class ToolbarTree

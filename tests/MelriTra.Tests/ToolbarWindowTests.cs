@@ -67,6 +67,17 @@ public class ToolbarWindowTests
     }
 
     [Fact]
+    public void CameraButtonAsksTheProgramForAScreenshot()
+    {
+        int asked = 0;
+        tools.TakeScreenshotClicked.Subscribe(_ => asked++);
+
+        Button(UIStrings.Strings.tooltips_screenshot).mouseUp.OnNext(ToolbarTree.Click);
+
+        Assert.Equal(1, asked);
+    }
+
+    [Fact]
     public void EyeTogglesInkVisible()
     {
         bool before = tools.InkVisible.Value;
@@ -137,5 +148,21 @@ public class ToolbarWindowTests
         SpinWait.SpinUntil(() => Named("windowContainer").visible.Value, 2000);
 
         Assert.True(Named("windowContainer").visible.Value);
+    }
+
+    [Fact]
+    public void SettingsMenuEntryOpensTheSettingsPanelOverTheToolbarsSettings()
+    {
+        Named("menuSettingsTextBlockParent").mouseUp.OnNext(ToolbarTree.Click);
+        SpinWait.SpinUntil(() => Named("windowContainer").visible.Value, 5000);
+        Assert.True(Named("windowContainer").visible.Value);
+
+        string remember = UIStrings.getString(tools.Lang.Value, UIStrings.Strings.settings_rememberwhenclosed);
+        Func<Content.TextBlock> row = () => SidePanelTests.All(root).OfType<Content.TextBlock>().FirstOrDefault(t => t.Item2.text.Value == remember);
+        SpinWait.SpinUntil(() => row() != null, 5000);
+        bool before = settings.RememberContentWhenClosed.Value;
+        row().Item1.mouseUp.OnNext(ToolbarTree.Click);
+
+        Assert.Equal(!before, settings.RememberContentWhenClosed.Value);
     }
 }

@@ -208,10 +208,11 @@ namespace MelriTra
             AdvertisingViewModel advertisingViewModel = new AdvertisingViewModel();
             UpgradeViewModel upgradeViewModel = new UpgradeViewModel();
             EpicPenUIViewModel epicPenUIViewModel = new EpicPenUIViewModel();
-            BehaviorSubject<LicencingStatus> licencingStatus = new BehaviorSubject<LicencingStatus>(LicencingStatus.NotLicenced);
             Lang systemLang = toolbarViewModel.SystemLang.Value;
             int[] version = Intialise.ParseVersion(pars.appVersion);
-            AboutViewModel aboutViewModel = new AboutViewModel(pars.gitSHA, pars.buildDate, pars.testMode, pars.debugMode, pars.releaseChannel, new Tuple<int, int, int>(version[0], version[1], version[2]), licencingStatus.Value);
+            AboutViewModel aboutViewModel = new AboutViewModel(pars.gitSHA, pars.buildDate, pars.testMode, pars.debugMode, pars.releaseChannel, new Tuple<int, int, int>(version[0], version[1], version[2]), LicencingStatus.NotLicenced);
+            // The about panel shows the licence state the program sets.
+            BehaviorSubject<LicencingStatus> licencingStatus = aboutViewModel.LicencingStatus;
 
             // Crash handling: unhandled exceptions are logged, reported if the user agrees, and end
             // the program. The unobserved-task hook (bu..bz) is not subscribed: under Mono a web
