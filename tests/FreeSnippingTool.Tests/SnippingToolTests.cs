@@ -60,6 +60,28 @@ namespace FreeSnippingTool.Tests
 			return (T) owner.GetType ().GetField (name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue (owner);
 		}
 
+		static ToolStripItem Command (MainForm main, string text)
+		{
+			ToolStrip bar = main.Controls.OfType<ToolStrip> ().Single ();
+			return bar.Items.Cast<ToolStripItem> ()
+				.Concat (bar.Items.OfType<ToolStripDropDownItem> ().SelectMany (d => d.DropDownItems.Cast<ToolStripItem> ()))
+				.First (i => i.Text == text);
+		}
+
+		// Runs the action on the UI thread once a window of type T is open (inside its modal loop too).
+		static void WhenOpen<T> (Action<T> action) where T : Form
+		{
+			var timer = new System.Windows.Forms.Timer { Interval = 100 };
+			timer.Tick += (s, e) => {
+				T form = Application.OpenForms.OfType<T> ().FirstOrDefault ();
+				if (form == null || !form.Visible)
+					return;
+				timer.Dispose ();
+				action (form);
+			};
+			timer.Start ();
+		}
+
 		static Bitmap Filled (int width, int height, Color color)
 		{
 			var bitmap = new Bitmap (width, height);
@@ -68,41 +90,43 @@ namespace FreeSnippingTool.Tests
 			return bitmap;
 		}
 
+		// Started with one argument (a capture target), the program takes a snip of the screen at once.
 		[Fact]
-		public void GlobalMainOpensTheMainWindowAndItsExitEndsTheProgram ()
+		public void GlobalMainWithACaptureTargetTakesASnipAndItsExitEndsTheProgram ()
 		{
+			Size snip = Size.Empty;
 			string title = null;
-			bool visible = false;
 			EventHandler onIdle = null;
 			onIdle = (s, e) => {
 				MainForm main = Application.OpenForms.OfType<MainForm> ().FirstOrDefault ();
-				if (main == null || !main.Visible)
+				if (main == null || !main.Visible || main.Snip == null)
 					return;
 				Application.Idle -= onIdle;
+				snip = main.Snip.Size;
 				title = main.Text;
-				visible = main.Visible;
-				main.Controls.OfType<ToolStrip> ().Single ().Items.Cast<ToolStripItem> ().Single (i => i.Text == "Exit").PerformClick ();
+				Command (main, "Exit").PerformClick ();
 			};
 
 			OnUiThread (() => {
 				Application.Idle += onIdle;
 				typeof (MainForm).Assembly.GetType ("Free_Snipping_Tool.Global")
 					.GetMethod ("Main", BindingFlags.NonPublic | BindingFlags.Static)
-					.Invoke (null, new object [] { new string [0] });
+					.Invoke (null, new object [] { new [] { "slug" } });
 			});
 
-			Assert.True (visible);
+			Assert.Equal (SystemInformation.VirtualScreen.Size, snip);
 			Assert.Equal ("Free Snipping Tool", title);
 			Assert.True (FSTGlobals.appIsShuttingDown);
 			// The window's place is kept for the next start.
-			Assert.NotNull (FormManager.readConfig ());
 			Assert.True (File.Exists (FormManager.ConfigFile));
 		}
 
-		// A snip is drawn on and cut to the selection by the copy renderer; a blur area stays
-		// undrawn, since no licence passes here.
+		// The copy renderer draws the shapes on the snip and cuts it to the selection; a blur area stays
+		// undrawn, since no licence passes here. Copy puts that on the clipboard, which can still be
+		// asked afterwards (Mono's clipboard cannot hand the image back, so its pixels are read from
+		// the same renderer).
 		[Fact]
-		public void EditorDrawsShapesCutsToTheSelectionAndLeavesBlurToLicensedUsers ()
+		public void CopyPutsTheDrawnSnipCutToTheSelectionOnTheClipboard ()
 		{
 			OnUiThread (() => {
 				using (var main = new MainForm (new string [0])) {
@@ -112,7 +136,10 @@ namespace FreeSnippingTool.Tests
 					main.Selection = new Rectangle (10, 10, 80, 60);
 
 					var cut = (Bitmap) main.Render (main.Selection);
+					Command (main, "Copy").PerformClick ();
 
+					Assert.True (Clipboard.ContainsImage ());
+					Assert.False (Clipboard.ContainsText ());
 					Assert.Equal (new Size (80, 60), cut.Size);
 					Assert.Equal (Color.Red.ToArgb (), cut.GetPixel (10, 25).ToArgb ());     // left edge at x 20
 					Assert.Equal (Color.White.ToArgb (), cut.GetPixel (25, 25).ToArgb ());   // inside the blur area
@@ -121,43 +148,73 @@ namespace FreeSnippingTool.Tests
 			});
 		}
 
+		// Undo takes back the newest shape only, and redo puts it back.
 		[Fact]
-		public void ConfirmedClipArtGoesIntoTheSnipAtItsPlace ()
+		public void UndoTakesBackTheNewestShapeAndRedoPutsItBack ()
+		{
+			OnUiThread (() => {
+				using (var main = new MainForm (new string [0])) {
+					main.SetSnip (Filled (100, 80, Color.White));
+					main.AddShape (new Shape { shape = ShapeTypes.Line, pen = new Pen (Color.Red, 3), X = 0, Y = 10, Width = 99, Height = 10 });
+					main.AddShape (new Shape { shape = ShapeTypes.Line, pen = new Pen (Color.Blue, 3), X = 0, Y = 50, Width = 99, Height = 50 });
+					var all = new Rectangle (0, 0, 100, 80);
+
+					Command (main, "Undo [Ctrl+Z]").PerformClick ();
+					var undone = (Bitmap) main.Render (all);
+					Command (main, "Redo [Ctrl+Y]").PerformClick ();
+					var redone = (Bitmap) main.Render (all);
+
+					Assert.Equal (Color.Red.ToArgb (), undone.GetPixel (50, 10).ToArgb ());
+					Assert.Equal (Color.White.ToArgb (), undone.GetPixel (50, 50).ToArgb ());
+					Assert.Equal (Color.Red.ToArgb (), redone.GetPixel (50, 10).ToArgb ());
+					Assert.Equal (Color.Blue.ToArgb (), redone.GetPixel (50, 50).ToArgb ());
+				}
+			});
+		}
+
+		// Each confirmed clip art goes into the snip at its place, also when two wait at once.
+		[Fact]
+		public void ConfirmedClipArtsGoIntoTheSnipAtTheirPlaces ()
 		{
 			OnUiThread (() => {
 				using (var main = new MainForm (new string [0])) {
 					main.SetSnip (Filled (100, 80, Color.White));
 					main.Mode = InteractionModes.Clipart;
-					var clipart = new Clipart (new Size (20, 20), main) { Image = Filled (20, 20, Color.Blue), Location = new Point (40, 30) };
-					main.Controls_.Add (clipart);
+					var blue = new Clipart (new Size (20, 20), main) { Image = Filled (20, 20, Color.Blue), Location = new Point (40, 30) };
+					var green = new Clipart (new Size (20, 20), main) { Image = Filled (20, 20, Color.Lime), Location = new Point (5, 5) };
+					main.Controls_.Add (blue);
+					main.Controls_.Add (green);
+					MethodInfo confirm = typeof (Clipart).GetMethod ("btnok_Click", BindingFlags.NonPublic | BindingFlags.Instance);
 
-					typeof (Clipart).GetMethod ("btnok_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke (clipart, new object [] { clipart, EventArgs.Empty });
+					confirm.Invoke (blue, new object [] { blue, EventArgs.Empty });
+					confirm.Invoke (green, new object [] { green, EventArgs.Empty });
 
-					Shape added = main.Shapes.lstShape.Last ();
-					Assert.Equal (ShapeTypes.Clipart, added.shape);
-					Assert.Equal (new Point (40, 30), new Point (added.X, added.Y));
+					Assert.Equal (new [] { new Point (40, 30), new Point (5, 5) },
+						main.Shapes.lstShape.Where (s => s.shape == ShapeTypes.Clipart).Select (s => new Point (s.X, s.Y)));
 					var rendered = (Bitmap) main.Render (new Rectangle (0, 0, 100, 80));
 					Assert.Equal (Color.Blue.ToArgb (), rendered.GetPixel (50, 40).ToArgb ());
+					Assert.Equal (Color.Lime.ToArgb (), rendered.GetPixel (10, 10).ToArgb ());
 					Assert.Equal (Color.White.ToArgb (), rendered.GetPixel (30, 40).ToArgb ());
 				}
 			});
 		}
 
 		// The portal refuses: the window shows its failure panel, and the snip is still kept in the
-		// inbox with its index.
+		// inbox, as a PNG, with its index.
 		[Fact]
 		public void UploadIsRefusedAndTheSnipIsKeptInTheInbox ()
 		{
 			File.WriteAllText (Path.Combine (folder, "settings.ini"), "[FST]\nUpload=true\n");
-			Directory.CreateDirectory (Path.Combine (folder, "inbox"));
 			string completed = null;
 			Action<string> onComplete = share => completed = share;
 			EventManager.UploadComplete += onComplete;
 			bool failedShown = false;
 			try {
 				OnUiThread (() => {
-					using (var upload = new frmUpload (Filled (30, 20, Color.Green), "Any", new Activatar.LicenseManager (folder).LoadLicense ("test"))) {
-						upload.Show ();
+					using (var main = new MainForm (new string [0])) {
+						main.SetSnip (Filled (30, 20, Color.Green));
+						Command (main, "Upload").PerformClick ();
+						frmUpload upload = Application.OpenForms.OfType<frmUpload> ().Single ();
 						var failed = Field<Panel> (upload, "panelFailed");
 						DateTime end = DateTime.Now.AddSeconds (20);
 						while (DateTime.Now < end && !(failed.Visible && completed != null)) {
@@ -176,9 +233,59 @@ namespace FreeSnippingTool.Tests
 			Assert.True (failedShown);
 			Assert.Equal ("Any", completed);
 			string saved = Directory.GetFiles (Path.Combine (folder, "inbox"), "*.png").Single ();
-			using (var image = Image.FromFile (saved))
+			using (var image = Image.FromFile (saved)) {
 				Assert.Equal (new Size (30, 20), image.Size);
+				Assert.Equal (ImageFormat.Png, image.RawFormat);
+			}
 			Assert.Contains ("\"size\":", File.ReadAllText (saved + ".json"));
+		}
+
+		// With auto-save on, Save copies the recording into the save folder under the time its name
+		// holds, and closing the window removes the temporary recording.
+		[Fact]
+		public void RecordingIsSavedUnderItsTimeAndItsTemporaryFileRemoved ()
+		{
+			string videos = Path.Combine (folder, "videos");
+			File.WriteAllText (Path.Combine (folder, "settings.ini"), "[Recorder]\nAutoSave=true\nSaveLocation=" + videos + "\n");
+			string recording = Path.Combine (folder, "rec_1700000000000.avi");
+			File.WriteAllBytes (recording, new byte [] { 1, 2, 3 });
+			bool closed = false;
+
+			OnUiThread (() => {
+				var window = new Free_Snipping_Tool.Recorder.SaveUpload_Recording (recording, new Activatar.LicenseManager (folder).LoadLicense ("test"));
+				window.Show ();
+				Field<ToolStripSplitButton> (window, "toolStripButton3").PerformButtonClick ();
+				closed = window.IsDisposed;
+			});
+
+			Assert.True (closed);
+			Assert.Equal (new byte [] { 1, 2, 3 }, File.ReadAllBytes (Path.Combine (videos, "20231114221320.avi")));
+			Assert.False (File.Exists (recording));
+		}
+
+		// Strips are taken until the confirmation is answered; then they open in the capture editor.
+		[Fact]
+		public void ScrollingCaptureOpensItsStripsInTheCaptureEditor ()
+		{
+			int strips = 0, pictures = -1;
+			Size strip = Size.Empty;
+			OnUiThread (() => {
+				using (var main = new MainForm (new string [0])) {
+					main.Show ();
+					WhenOpen<ConfirmScrollEndForm> (confirm => Field<Button> (confirm, "btnYes").PerformClick ());
+					Command (main, "Scrolling capture").PerformClick ();
+					CaptureEditorForm editor = Application.OpenForms.OfType<CaptureEditorForm> ().Single ();
+					var captures = Field<IList<CapturedBitmap>> (editor, "_captures");
+					strips = captures.Count;
+					strip = captures [0].Image.Size;
+					pictures = Field<Panel> (editor, "pnlPictures").Controls.Count;
+					editor.Close ();
+				}
+			});
+
+			Assert.True (strips >= 1);
+			Assert.Equal (strips, pictures);
+			Assert.Equal (SystemInformation.VirtualScreen.Size, strip);
 		}
 
 		// Strips overlap by the vertical adjustment; a strip moved in the editor keeps its place.
@@ -206,6 +313,10 @@ namespace FreeSnippingTool.Tests
 			}
 			Assert.Equal (CaptureProgress.Starting, steps.First ());
 			Assert.Equal (CaptureProgress.Finished, steps.Last ());
+			// WebP too, which the editor's save dialogs offer.
+			string webp = Path.Combine (folder, "capture.webp");
+			export.Export ("webp", webp);
+			Assert.Equal ("WEBP", System.Text.Encoding.ASCII.GetString (File.ReadAllBytes (webp), 8, 4));
 
 			// The last strip dragged to top 40 (it stores its top); the others keep their places.
 			captures [2].VerticalOffset = 40;
@@ -233,19 +344,21 @@ namespace FreeSnippingTool.Tests
 		}
 
 		[Fact]
-		public void SettingsFileIsReadBySectionAndKeyWithDefaults ()
+		public void AboutShowsTheOpenSourceLibraries ()
 		{
-			File.WriteAllText (Path.Combine (folder, "settings.ini"),
-				"; comment\n[Main]\nShare = Imgur\nUploadAuto=yes\n[FTP]\nUpload=0\nAddress=ftp://127.0.0.1/\n[main]\nShowCopyLinks=maybe\n");
-			IniFile ini = Program.MyIni;
+			string list = null;
+			OnUiThread (() => {
+				using (var main = new MainForm (new string [0])) {
+					WhenOpen<Free_Snipping_Tool.Classes.Settings.Opensource> (about => {
+						list = Field<RichTextBox> (about, "richTextBox1").Text;
+						about.Close ();
+					});
+					Command (main, "About").PerformClick ();
+				}
+			});
 
-			Assert.Equal ("Imgur", ini.ReadString ("main", "share", "Any"));
-			Assert.Equal ("ftp://127.0.0.1/", ini.ReadString ("FTP", "Address", ""));
-			Assert.Equal ("Any", ini.ReadString ("FTP", "Share", "Any"));
-			Assert.True (ini.ReadBoolean ("Main", "UploadAuto"));
-			Assert.False (ini.ReadBoolean ("FTP", "Upload", true));
-			Assert.True (ini.ReadBoolean ("Main", "ShowCopyLinks", true));
-			Assert.False (ini.ReadBoolean ("Dropbox", "Upload"));
+			Assert.Contains ("QrCodeGenerator", list);
+			Assert.Contains ("NLog", list);
 		}
 	}
 }

@@ -492,7 +492,6 @@ namespace Free_Snipping_Tool
         public void AddHistoryItem(Image image, InteractionModes mode, Point location)
         {
             main.AddShape(new Shape { shape = ShapesTypes.ShapeTypes.Clipart, Image = image, X = location.X, Y = location.Y, Width = image.Width, Height = image.Height });
-            main.Mode = InteractionModes.Draw;
         }
     }
 }

@@ -204,8 +204,9 @@ namespace Free_Snipping_Tool
                     try
                     {
                         // The image is disposed right after copying, so snip must not be used
-                        // afterwards when isCopying is true.
-                        Clipboard.SetImage(snip);
+                        // afterwards when isCopying is true. The clipboard gets its own copy, since
+                        // some clipboards (Mono's) keep the image given and read it later.
+                        Clipboard.SetImage(new Bitmap(snip));
                         snip.Dispose();
                     }
                     catch (Exception ex)

@@ -294,6 +294,7 @@ namespace Free_Snipping_Tool
             this.uploadAuto = Program.MyIni.ReadBoolean("Main", "UploadAuto");
             this.filenameFormat = Program.MyIni.ReadString("Main", "FilenameFormat", "TIMESTAMP");
             this.saveAs = Program.MyIni.ReadString("Main", "SaveAs", "PNG");
+            this.extension = "." + this.saveAs;
             this.outputFolder = Program.MyIni.ReadString("Main", "OutputFolder", StaticHelper.DefaultFolders);
             this.ftpUpload = Program.MyIni.ReadBoolean("FTP", "Upload", false);
             this.dropboxUpload = Program.MyIni.ReadBoolean("Dropbox", "Upload", false);

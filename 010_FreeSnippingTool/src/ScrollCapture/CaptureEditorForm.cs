@@ -337,7 +337,7 @@ namespace ScrollCapture
                         filePath = Path.GetDirectoryName(dialog.FileName);
                         var expCapture = new ExportCapture(_captures, _adjustments, license);
                         expCapture.Progress += OnProgress;
-                        expCapture.Export(extt, filePath + "\\" + fileName);
+                        expCapture.Export(extt, Path.Combine(filePath, fileName));
                         expCapture.Progress -= OnProgress;
 
                         // The folder opens only if the saved setting allows it.
@@ -389,7 +389,7 @@ namespace ScrollCapture
                     filePath = Path.GetDirectoryName(fileDialog.FileName);
                     var expCapture = new ExportCapture(_captures, _adjustments, license);
                     expCapture.Progress += OnProgress;
-                    expCapture.Export(extt, filePath + "\\" + fileName);
+                    expCapture.Export(extt, Path.Combine(filePath, fileName));
                     expCapture.Progress -= OnProgress;
                     if (Properties.Settings.Default.OpenFileLocation)
                     {
@@ -468,7 +468,7 @@ namespace ScrollCapture
                         filePath = Path.GetDirectoryName(dialog.FileName);
                         var expCapture = new ExportCapture(_captures, _adjustments, license);
                         expCapture.Progress += OnProgress;
-                        expCapture.Export(extt, filePath + "\\" + fileName);
+                        expCapture.Export(extt, Path.Combine(filePath, fileName));
                         expCapture.Progress -= OnProgress;
 
                         if (Properties.Settings.Default.OpenFileLocation)
@@ -512,7 +512,7 @@ namespace ScrollCapture
                         filePath = Path.GetDirectoryName(dialog.FileName);
                         var expCapture = new ExportCapture(_captures, _adjustments, license);
                         expCapture.Progress += OnProgress;
-                        expCapture.Export(Constants.Pdf, filePath + "\\" + fileName);
+                        expCapture.Export(Constants.Pdf, Path.Combine(filePath, fileName));
                         expCapture.Progress -= OnProgress;
 
                         if (Properties.Settings.Default.OpenFileLocation)

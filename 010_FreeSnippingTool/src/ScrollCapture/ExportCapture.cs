@@ -88,7 +88,8 @@ namespace ScrollCapture
         }
 
         /// <summary>
-        /// Writes the stitched image to path as ext (png, jpg, gif, tiff or pdf).
+        /// Writes the stitched image to path as ext (png, jpg, gif, tiff, pdf or webp; WebP through
+        /// ImageSharp, since GDI+ has no WebP encoder).
         /// </summary>
         public void Export(string ext, string path)
         {
@@ -103,12 +104,21 @@ namespace ScrollCapture
                     case "jpg": format = ImageFormat.Jpeg; break;
                     case "gif": format = ImageFormat.Gif; break;
                     case "tiff": format = ImageFormat.Tiff; break;
+                    case "webp": format = ImageFormat.Png; break;
                     case Constants.Pdf: format = null; break;
                     default: throw new NotSupportedException("Export as " + ext + " is not supported.");
                 }
                 Report(CaptureProgress.Saving);
                 if (format == null)
                     new Free_Snipping_Tool.Classes.ExportImage().AsPDF(image, path);
+                else if (ext == "webp")
+                    using (var png = new MemoryStream())
+                    {
+                        image.Save(png, format);
+                        png.Position = 0;
+                        using (var webp = SixLabors.ImageSharp.Image.Load(png))
+                            SixLabors.ImageSharp.ImageExtensions.SaveAsWebp(webp, path);
+                    }
                 else
                     image.Save(path, format);
             }

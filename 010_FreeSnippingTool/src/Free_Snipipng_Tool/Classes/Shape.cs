@@ -10,6 +10,9 @@ namespace Free_Snipipng_Tool.Classes
     public class Shape
     {
         public ShapesTypes.ShapeTypes shape;
+        // The editor's mark on the shape, apart from what is drawn (shape); undo clears it on the
+        // shape that becomes the newest.
+        public ShapesTypes.ShapeTypes Type;
         public Pen pen;
         public Brush brush;
         public int X, Y, Width, Height;

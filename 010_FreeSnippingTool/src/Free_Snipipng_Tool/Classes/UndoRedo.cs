@@ -42,7 +42,7 @@ namespace Free_Snipipng_Tool.Classes
                 if (lstShape.Count != 0)
                 {
                     // The shape that becomes newest has its Type overwritten with None.
-                    lstShape[lstShape.Count - 1].shape = ShapesTypes.ShapeTypes.None;
+                    lstShape[lstShape.Count - 1].Type = ShapesTypes.ShapeTypes.None;
                 }
             }
         }

@@ -6,9 +6,13 @@ namespace Free_Snipping_Tool.Properties;
 /// </summary>
 internal partial class Resources
 {
+    // A plain grey square, so the buttons that show it can still be found.
     private static global::System.Drawing.Bitmap Blank(int width, int height)
     {
-        return new global::System.Drawing.Bitmap(width, height);
+        var image = new global::System.Drawing.Bitmap(width, height);
+        using (var g = global::System.Drawing.Graphics.FromImage(image))
+            g.Clear(global::System.Drawing.Color.Gray);
+        return image;
     }
 
     internal static global::System.Drawing.Bitmap Check => Blank(16, 16);
