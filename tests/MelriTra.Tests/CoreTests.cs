@@ -34,12 +34,14 @@ namespace MelriTra.Tests
             Assert.Equal(ViewModel.PenSize.Medium, first.Tools.PenSize.Value);
 
             first.Tools.PenSize.OnNext(ViewModel.PenSize.Large);
+            first.Tools.WindowPosition.OnNext(FSharpOption<Tuple<int, int>>.Some(new Tuple<int, int>(10, 20)));
             first.SettingsModel.RememberContentWhenClosed.OnNext(true);
             CoreHost.WaitFor(() => File.Exists(SettingsFile) && File.ReadAllText(SettingsFile).Contains("\"rememberContentWhenClosed\": true"), "the settings to be saved");
 
             CoreHost second = new CoreHost(folder, proxy.Port).Start();
             Assert.Equal(ViewModel.PenSize.Large, second.Tools.PenSize.Value);
             Assert.True(second.SettingsModel.RememberContentWhenClosed.Value);
+            Assert.Equal(new Tuple<int, int>(10, 20), second.Tools.StartUpPosition.Value.Value);
         }
 
         [Fact]

@@ -135,6 +135,8 @@ namespace MelriTra
             if (settings.toolbarPosition != null)
             {
                 toolbarViewModel.WindowPosition.OnNext(settings.toolbarPosition);
+                // The toolbar window opens where it was left.
+                toolbarViewModel.StartUpPosition.OnNext(settings.toolbarPosition);
             }
             setIfSome(settingsViewModel.SaveScreenShotMode, settings.saveScreenShotMode);
             setIfSome(settingsViewModel.SaveScreenFolderPath, settings.savedScreenFolderPath);
