@@ -32,14 +32,6 @@ namespace EpicPenCommonUtils
         Exception
     }
 
-    /// <summary>
-    /// Two-dimensional helpers. No caller uses a member of it yet.
-    /// </summary>
-    [CompilationMapping(SourceConstructFlags.Module)]
-    public static class TwoDOps
-    {
-    }
-
     [CompilationMapping(SourceConstructFlags.Module)]
     public static class Utils
     {

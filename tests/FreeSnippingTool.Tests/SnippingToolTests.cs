@@ -320,7 +320,13 @@ namespace FreeSnippingTool.Tests
 
 			// The last strip dragged to top 40 (it stores its top); the others keep their places.
 			captures [2].VerticalOffset = 40;
-			Assert.Equal (new [] { 0, 15, 40 }, new ExportCapture (captures, adjustments, null).Tops ());
+			string moved = Path.Combine (folder, "moved.png");
+			new ExportCapture (captures, adjustments, null).Export ("png", moved);
+			using (var image = new Bitmap (moved)) {
+				Assert.Equal (new Size (10, 60), image.Size);
+				Assert.Equal (Color.Lime.ToArgb (), image.GetPixel (5, 30).ToArgb ());
+				Assert.Equal (Color.Blue.ToArgb (), image.GetPixel (5, 45).ToArgb ());
+			}
 
 			string project = Path.Combine (folder, "capture.fstp");
 			ProjectHelper.UpdateProject (project, new CaptureProjectModel { Captures = captures, Adjustments = adjustments, Date = new DateTime (2024, 5, 6, 7, 8, 9, DateTimeKind.Utc) });

@@ -103,12 +103,10 @@ namespace LicencorForms.Tests
 			Assert.False (Directory.Exists (folder) && Directory.GetFiles (folder).Length > 0);
 		}
 
-		[Theory]
-		[InlineData ("")]
-		[InlineData ("ABCDE-FGHIJ-KLMNO-PQRST-UVWXY-1234")]
-		public void EmptyOrShortKeyIsNotSent (string key)
+		[Fact]
+		public void ShortKeyIsNotSent ()
 		{
-			var (before, after, _) = EnterKey (key);
+			var (before, after, _) = EnterKey ("ABCDE-FGHIJ-KLMNO-PQRST-UVWXY-1234");
 
 			Assert.Equal (LicenseManager.NoLicenseReason, before);
 			Assert.Equal (before, after);

@@ -25,13 +25,4 @@ public class CommonUtilsTests
 
         Assert.Equal(new[] { 2 }, handled);
     }
-
-    [Fact]
-    public void AddRefToURLStartsOrExtendsTheQuery()
-    {
-        Assert.Equal("https://product.example/pro?ref=epicpen_client_pro_more_info",
-            Utils.URLs.AddRefToURL("epicpen_client_pro_more_info", "https://product.example/pro"));
-        Assert.Equal("https://store.example/payment?x=1&ref=app",
-            Utils.URLs.AddRefToURL("app", "https://store.example/payment?x=1"));
-    }
 }

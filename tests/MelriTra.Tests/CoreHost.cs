@@ -92,11 +92,9 @@ namespace MelriTra.Tests
         public ToolbarWindow.EpicPenUI.IntialiseEpicPenUIParams<string, object> UI;
         public readonly List<TestWindow> Windows = new List<TestWindow>();
         public int ExitCalls;
-        public readonly string Folder;
 
         public CoreHost(string folder, int proxyPort)
         {
-            Folder = folder;
             Common.EPFileSystem<string> fileSystem = Common.createFileSystem<string>(new Common.OpenFileParams<string>(
                 FSharpFunc<object, string>.FromConverter(o => o.ToString()),
                 FSharpFunc<object, string>.FromConverter(o => o.ToString()),

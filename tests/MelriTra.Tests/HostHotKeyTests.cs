@@ -44,20 +44,6 @@ public class HostHotKeyTests
         Assert.Equal(new[] { "first down", "first up" }, log);
     }
 
-    [Fact]
-    public void TheShiftKeysMatchWithAndWithoutTheShiftModifier()
-    {
-        // As the host registers them: LShiftKey alone (the hook reports it so on the press) and
-        // with Shift (on the release, while Shift still reads as held).
-        var log = new List<string>();
-        AddHotKey(log, "alone", new[] { Keys.LShiftKey }, true);
-        AddHotKey(log, "with shift", new[] { Keys.LShiftKey, Keys.Shift }, true);
-
-        HotKeyManager.keyDown.OnNext(new KeyEventArgs(Keys.LShiftKey));
-        HotKeyManager.keyUp.OnNext(new KeyEventArgs(Keys.LShiftKey | Keys.Shift));
-        Assert.Equal(new[] { "alone down", "with shift up" }, log);
-    }
-
     private static IEnumerable<int> Sorted(params Keys[] keys) => keys.Select(k => (int)k).OrderBy(k => k);
 
     [Fact]

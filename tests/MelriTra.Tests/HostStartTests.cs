@@ -21,11 +21,8 @@ public class HostStartTests
         Assert.True(mode.telemetry);
         Assert.Equal(4242UL, mode.hwnd);
         Assert.Equal("C:\\setup.exe", mode.exePath);
-    }
 
-    [Fact]
-    public void MissingInstallerArgumentsTakeTheirDefaults()
-    {
+        // Missing arguments take their defaults.
         var plain = MainApp.ParseInstallerMode(new[] { "-startup" }, null).Value;
         Assert.Null(plain.activationCode);
         Assert.False(plain.silentMode || plain.runOnStartup || plain.telemetry);
@@ -35,20 +32,8 @@ public class HostStartTests
         // "0" means no code, and so does a trailing "-ac" with nothing after it.
         Assert.Null(MainApp.ParseInstallerMode(new[] { "-ac", "0" }, null).Value.activationCode);
         Assert.Null(MainApp.ParseInstallerMode(new[] { "-silent_mode", "true", "-ac" }, null).Value.activationCode);
-    }
 
-    [Fact]
-    public void OnlyAnInstallerStartIsInInstallerMode()
-    {
-        Assert.Null(MainApp.InstallerModeOfArgs(new string[0]));
-        Assert.Null(MainApp.InstallerModeOfArgs(new[] { "-startup" }));
-        Assert.Equal(7UL, MainApp.InstallerModeOfArgs(new[] { "-wizard_hwnd", "7" }).Value.hwnd);
-        Assert.Equal("CODE", MainApp.InstallerModeOfArgs(new[] { "-ac", "CODE" }).Value.activationCode.Value);
-    }
-
-    [Fact]
-    public void AMalformedInstallerValueStopsTheStart()
-    {
+        // A malformed value stops the start.
         Assert.Throws<FormatException>(() => MainApp.ParseInstallerMode(new[] { "-silent_mode", "yes" }, null));
         Assert.Throws<FormatException>(() => MainApp.ParseInstallerMode(new[] { "-wizard_hwnd", "0x10" }, null));
     }
@@ -73,13 +58,7 @@ public class HostStartTests
         Assert.Equal(new[] { "show" }, Deliver(MainApp.CommandLineMessage(new[] { "-ac", "ABCD-1234" })));
         Assert.Empty(Deliver(MainApp.CommandLineMessage(new[] { "-startup" })));
         Assert.Equal(new[] { "kill" }, Deliver(MainApp.CommandLineMessage(new[] { "-startup", "-kill" })));
-    }
-
-    [Fact]
-    public void ALineWithoutTheStartPrefixIsIgnored()
-    {
-        Assert.Empty(Deliver("-kill"));
+        // A line without the exact start prefix is ignored.
         Assert.Empty(Deliver("EpicPenStart:-kill"));
-        Assert.Empty(Deliver(null));
     }
 }

@@ -20,7 +20,6 @@ namespace MelriTra.Tests
     internal sealed class TestInkCanvas
     {
         public readonly List<Stroke> Strokes = new List<Stroke>();
-        public readonly List<Tuple<Stroke, TimeSpan, TimeSpan>> FadingStrokes = new List<Tuple<Stroke, TimeSpan, TimeSpan>>();
         private readonly Subject<Unit> collected = new Subject<Unit>();
         private readonly Subject<Unit> erased = new Subject<Unit>();
         private readonly Subject<Unit> replaced = new Subject<Unit>();
@@ -38,8 +37,8 @@ namespace MelriTra.Tests
             FuncConvert.FromAction<StandardInkCanvasEditMode>(_ => { }),
             FuncConvert.FromAction<bool>(_ => { }),
             FuncConvert.FromAction<Stroke>(stroke => Strokes.Add(stroke)),
-            FuncConvert.FromAction<Tuple<Stroke, TimeSpan, TimeSpan>>(fading => FadingStrokes.Add(fading)),
-            FuncConvert.FromAction<Unit>(_ => FadingStrokes.Clear()),
+            FuncConvert.FromAction<Tuple<Stroke, TimeSpan, TimeSpan>>(_ => { }),
+            FuncConvert.FromAction<Unit>(_ => { }),
             FuncConvert.FromFunc<Unit, Stroke[]>(_ => Strokes.ToArray()),
             collected, erased, replaced,
             FuncConvert.FromAction<Unit>(_ => { }));
@@ -62,7 +61,6 @@ namespace MelriTra.Tests
         public readonly List<UndoState> UndoStates = new List<UndoState>();
         public readonly Subject<Tuple<Stroke[], TextItem[]>> NewUndoState = new Subject<Tuple<Stroke[], TextItem[]>>();
         public readonly List<Tuple<FSharpOption<Tuple<Rect, ScreenInfo>>, bool>> Screenshots = new List<Tuple<FSharpOption<Tuple<Rect, ScreenInfo>>, bool>>();
-        public readonly BehaviorSubject<bool> ScreenshotOfRegion = new BehaviorSubject<bool>(true);
         public readonly BehaviorSubject<bool> ShiftDown = new BehaviorSubject<bool>(false);
         public readonly BehaviorSubject<FSharpOption<int>> SingleScreenWhiteboard = new BehaviorSubject<FSharpOption<int>>(null);
         public readonly BehaviorSubject<FSharpOption<Tuple<double, double>>> MouseLocation = new BehaviorSubject<FSharpOption<Tuple<double, double>>>(null);
@@ -76,7 +74,7 @@ namespace MelriTra.Tests
             SynchronizationContext.SetSynchronizationContext(null);
             var pars = new LoadInkWindowParams<object, object>(
                 Screen, Tools,
-                new BehaviorSubject<bool>(true), new BehaviorSubject<bool>(true), new BehaviorSubject<bool>(false), ScreenshotOfRegion,
+                new BehaviorSubject<bool>(true), new BehaviorSubject<bool>(true), new BehaviorSubject<bool>(false), new BehaviorSubject<bool>(true),
                 new Stroke[0], new TextItem[0], NewUndoState, false,
                 FuncConvert.FromAction<UndoState>(state => UndoStates.Add(state)),
                 FuncConvert.FromAction<Unit>(_ => { }), FuncConvert.FromAction<Unit>(_ => { }),

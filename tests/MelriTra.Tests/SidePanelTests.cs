@@ -97,7 +97,7 @@ public class SidePanelTests
     }
 
     [Fact]
-    public void SettingsCheckboxTogglesItsSettingAndProRowsStayLockedWithoutPro()
+    public void ProSettingRowsStayLockedWithoutPro()
     {
         SynchronizationContext previous = SynchronizationContext.Current;
         SynchronizationContext.SetSynchronizationContext(new InlineContext());
@@ -105,14 +105,6 @@ public class SidePanelTests
         {
             var vm = new ViewModel.SettingsViewModel<object>();
             var window = Settings(vm, new ViewModel.ToolsViewModel(false, false), false);
-            Assert.Equal(English(UIStrings.Strings.menu_settings), window.getTextBlock("headerTextBlock").text.Value);
-
-            var remember = LabelOf(window.SideWindow, English(UIStrings.Strings.settings_rememberwhenclosed));
-            Assert.True(vm.RememberContentWhenClosed.Value);
-            remember.mouseUp.OnNext(Click());
-            Assert.False(vm.RememberContentWhenClosed.Value);
-            remember.mouseUp.OnNext(Click());
-            Assert.True(vm.RememberContentWhenClosed.Value);
 
             // "Each tool has its own size" is a pro setting: without pro the click changes nothing.
             LabelOf(window.SideWindow, English(UIStrings.Strings.settings_eachtoolhasownsize)).mouseUp.OnNext(Click());

@@ -88,15 +88,52 @@ public class ToolbarWindowTests
     }
 
     [Fact]
-    public void ProToolWhenNotProOpensTheMarketingPopup()
+    public void ProToolWhenNotProOpensTheMarketingPopupAndWhenProIsSelected()
     {
         tools.isPro.OnNext(false);
         Container popup = Named("proToolMarketingPopup");
         Assert.False(popup.visible.Value);
+        ViewModel.BrushMode before = tools.BrushMode.Value;
 
         Button(UIStrings.Strings.tooltips_rectangle).mouseUp.OnNext(ToolbarTree.Click);
 
         Assert.True(popup.visible.Value);
+        Assert.Equal(before, tools.BrushMode.Value);
+
+        tools.isPro.OnNext(true);
+        Button(UIStrings.Strings.tooltips_rectangle).mouseUp.OnNext(ToolbarTree.Click);
+
+        Assert.True(tools.BrushMode.Value.IsRectangle);
+    }
+
+    [Fact]
+    public void TooltipShowsTheHotkeyOnlyWhileHotkeysAreOn()
+    {
+        settings.EraserHotkey.OnNext(Tuple.Create<object, FSharpList<object>, bool>("E", FSharpList<object>.Empty, true));
+        var shown = new List<Tuple<string, FSharpOption<string>>>();
+        Button(UIStrings.Strings.tooltips_eraser).tooltip.Value.Value.Item1.Subscribe(shown.Add);
+
+        settings.HotkeysEnabled.OnNext(true);
+        settings.HotkeysEnabled.OnNext(false);
+
+        Assert.Contains("E", shown[shown.Count - 2].Item2.Value);
+        Assert.Null(shown.Last().Item2);
+    }
+
+    [Fact]
+    public void PaletteSquareClickPicksThatPaletteColour()
+    {
+        int fifth = 0, others = 0;
+        tools.MiniColorPallet5Clicked.Subscribe(_ => fifth++);
+        foreach (var other in new[] { tools.MiniColorPallet1Clicked, tools.MiniColorPallet2Clicked, tools.MiniColorPallet3Clicked, tools.MiniColorPallet4Clicked, tools.MiniColorPallet6Clicked })
+        {
+            other.Subscribe(_ => others++);
+        }
+
+        Button(UIStrings.Strings.settings_miniColorPallet5).mouseDown.OnNext(ToolbarTree.Click);
+
+        Assert.Equal(1, fifth);
+        Assert.Equal(0, others);
     }
 
     [Fact]

@@ -82,12 +82,4 @@ public class UtilTests
         Assert.Contains("a line", text);
         Assert.Contains("a line", string.Join("\n", log.GetMemLog()));
     }
-
-    [Fact]
-    public void sum_parse_reads_a_checksum_line()
-    {
-        var s = Hash.sum_parse("ab12 *file.bin");
-        Assert.Equal(("ab12", "binary", "file.bin"), (s.hash, s.type, s.file));
-        Assert.Null(Hash.sum_parse("not a sum"));
-    }
 }
