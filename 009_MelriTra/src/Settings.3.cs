@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Diagnostics;
-using CrossPlatformUI;
+using static CrossPlatformUI;
 using Microsoft.FSharp.Collections;
 using static Microsoft.FSharp.Core.LanguagePrimitives;
 
@@ -10,7 +10,7 @@ public static partial class Settings
     public sealed partial class EPSettings<Key> : IEquatable<EPSettings<Key>>, IStructuralEquatable, IComparable<EPSettings<Key>>, IComparable, IStructuralComparable
     {
         /// <summary>
-        /// Orders two pen colour key bindings by the first key, then by the key list, then by the
+        /// Orders two hotkey bindings by the first key, then by the key list, then by the
         /// flag. The first difference decides, so swapping these steps changes how bindings sort. A
         /// null tuple or a null list throws NullReferenceException instead of sorting.
         /// </summary>
@@ -63,9 +63,9 @@ public static partial class Settings
                 return 1;
             }
 
-            // PenSize has the highest priority and uses its own structural comparison with the
+            // penSize has the highest priority and uses its own structural comparison with the
             // same comparer. Every later field only matters when all earlier ones are equal.
-            int num = x.PenSize.CompareTo(y.PenSize, comp);
+            int num = x.arw.CompareTo(y.arw, comp);
             if (num < 0)
             {
                 return num;
@@ -76,10 +76,10 @@ public static partial class Settings
                 return num;
             }
 
-            // The six numbered pen sizes are compared in index order after PenSize. A difference
-            // in PenSize1 outweighs any difference in PenSize2 to PenSize6.
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.PenSize1,
-                y.PenSize1);
+            // The six tool sizes are compared in order after penSize. A difference in textSize
+            // outweighs any difference in highlighterSize to rectangleSize.
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.arx,
+                y.arx);
             if (num < 0)
             {
                 return num;
@@ -90,8 +90,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.PenSize2,
-                y.PenSize2);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.ary,
+                y.ary);
             if (num < 0)
             {
                 return num;
@@ -102,8 +102,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.PenSize3,
-                y.PenSize3);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.arz,
+                y.arz);
             if (num < 0)
             {
                 return num;
@@ -114,8 +114,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.PenSize4,
-                y.PenSize4);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.asa,
+                y.asa);
             if (num < 0)
             {
                 return num;
@@ -126,8 +126,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.PenSize5,
-                y.PenSize5);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.asb,
+                y.asb);
             if (num < 0)
             {
                 return num;
@@ -138,8 +138,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.PenSize6,
-                y.PenSize6);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.asc,
+                y.asc);
             if (num < 0)
             {
                 return num;
@@ -150,9 +150,9 @@ public static partial class Settings
                 return num;
             }
 
-            // FadingInkMode is placed between the pen sizes and the lock settings. A difference
-            // here outranks every lock field.
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.FadingInkMode, y.FadingInkMode);
+            // fadingInkMode is placed between the tool sizes and the option flags. A difference
+            // here outranks every flag below.
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.asd, y.asd);
             if (num < 0)
             {
                 return num;
@@ -163,10 +163,10 @@ public static partial class Settings
                 return num;
             }
 
-            // The lock flag is compared as 0 or 1, giving the same false-before-true order as the
-            // helper above.
-            bool pen1Locked = x.PenSize1Locked;
-            bool penSize1Locked = y.PenSize1Locked;
+            // rememberContentWhenClosed is compared as 0 or 1, giving the same false-before-true
+            // order as the helper above.
+            bool pen1Locked = x.ase;
+            bool penSize1Locked = y.ase;
             num = (pen1Locked ? 1 : 0) - (penSize1Locked ? 1 : 0);
             if (num < 0)
             {
@@ -178,10 +178,10 @@ public static partial class Settings
                 return num;
             }
 
-            // The eight size locks are compared in index order. P1SizeLock decides before
-            // P2SizeLock, and so on.
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.P1SizeLock,
-                y.P1SizeLock);
+            // The eight option flags are compared in order. eachToolHasOwnSize decides before
+            // ghostModeDisabled, and so on.
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.asf,
+                y.asf);
             if (num < 0)
             {
                 return num;
@@ -192,8 +192,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.P2SizeLock,
-                y.P2SizeLock);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.asg,
+                y.asg);
             if (num < 0)
             {
                 return num;
@@ -204,8 +204,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.P3SizeLock,
-                y.P3SizeLock);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.ash,
+                y.ash);
             if (num < 0)
             {
                 return num;
@@ -216,8 +216,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.P4SizeLock,
-                y.P4SizeLock);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.asi,
+                y.asi);
             if (num < 0)
             {
                 return num;
@@ -228,8 +228,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.P5SizeLock,
-                y.P5SizeLock);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.asj,
+                y.asj);
             if (num < 0)
             {
                 return num;
@@ -240,8 +240,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.P6SizeLock,
-                y.P6SizeLock);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.ask,
+                y.ask);
             if (num < 0)
             {
                 return num;
@@ -252,8 +252,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.P7SizeLock,
-                y.P7SizeLock);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.asl,
+                y.asl);
             if (num < 0)
             {
                 return num;
@@ -264,8 +264,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.P8SizeLock,
-                y.P8SizeLock);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.asm,
+                y.asm);
             if (num < 0)
             {
                 return num;
@@ -276,8 +276,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.BrushOpacity,
-                y.BrushOpacity);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.asn,
+                y.asn);
             if (num < 0)
             {
                 return num;
@@ -288,8 +288,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.HideUIOnStartup,
-                y.HideUIOnStartup);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.aso,
+                y.aso);
             if (num < 0)
             {
                 return num;
@@ -300,8 +300,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.DrawShadowWhenHideUI,
-                y.DrawShadowWhenHideUI);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.asp,
+                y.asp);
             if (num < 0)
             {
                 return num;
@@ -312,10 +312,10 @@ public static partial class Settings
                 return num;
             }
 
-            // ReverseDrawingOrder is compared as 0 or 1, so a record with false sorts before one
+            // hotKeysEnabled is compared as 0 or 1, so a record with false sorts before one
             // with true.
-            bool reverseDrawingOrder = x.ReverseDrawingOrder;
-            bool reverseDrawingOrder2 = y.ReverseDrawingOrder;
+            bool reverseDrawingOrder = x.asq;
+            bool reverseDrawingOrder2 = y.asq;
             num = (reverseDrawingOrder ? 1 : 0) - (reverseDrawingOrder2 ? 1 : 0);
             if (num < 0)
             {
@@ -327,10 +327,10 @@ public static partial class Settings
                 return num;
             }
 
-            // DefaultPenColor is ranked before all colour key bindings, so it is not the same step
-            // as DefaultPenColor1 to DefaultPenColor5 further down.
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.DefaultPenColor,
-                y.DefaultPenColor);
+            // currentColor is ranked before all hotkey bindings, so it is not the same step as the
+            // palette colours further down.
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.asr,
+                y.asr);
             if (num < 0)
             {
                 return num;
@@ -341,9 +341,9 @@ public static partial class Settings
                 return num;
             }
 
-            // The twenty-six colour key bindings are compared in slot order through the shared
-            // helper. A difference in slot 1 outweighs any difference in slots 2 to 26.
-            num = ComparePenColorKey(comp, x.PenColor1Key, y.PenColor1Key);
+            // The twenty-six hotkey bindings are compared in order through the shared helper. A
+            // difference in the first outweighs any difference in the other 25.
+            num = ComparePenColorKey(comp, x.ass, y.ass);
             if (num < 0)
             {
                 return num;
@@ -354,7 +354,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.PenColor2Key, y.PenColor2Key);
+            num = ComparePenColorKey(comp, x.ast, y.ast);
             if (num < 0)
             {
                 return num;
@@ -365,7 +365,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.PenColor3Key, y.PenColor3Key);
+            num = ComparePenColorKey(comp, x.asu, y.asu);
             if (num < 0)
             {
                 return num;
@@ -376,7 +376,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.PenColor4Key, y.PenColor4Key);
+            num = ComparePenColorKey(comp, x.asv, y.asv);
             if (num < 0)
             {
                 return num;
@@ -387,7 +387,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.PenColor5Key, y.PenColor5Key);
+            num = ComparePenColorKey(comp, x.asw, y.asw);
             if (num < 0)
             {
                 return num;
@@ -398,7 +398,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.PenColor6Key, y.PenColor6Key);
+            num = ComparePenColorKey(comp, x.asx, y.asx);
             if (num < 0)
             {
                 return num;
@@ -409,7 +409,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.PenColor7Key, y.PenColor7Key);
+            num = ComparePenColorKey(comp, x.asy, y.asy);
             if (num < 0)
             {
                 return num;
@@ -420,7 +420,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.PenColor8Key, y.PenColor8Key);
+            num = ComparePenColorKey(comp, x.asz, y.asz);
             if (num < 0)
             {
                 return num;
@@ -431,7 +431,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.PenColor9Key, y.PenColor9Key);
+            num = ComparePenColorKey(comp, x.ata, y.ata);
             if (num < 0)
             {
                 return num;
@@ -442,7 +442,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.PenColor10Key, y.PenColor10Key);
+            num = ComparePenColorKey(comp, x.atb, y.atb);
             if (num < 0)
             {
                 return num;
@@ -453,7 +453,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.PenColor11Key, y.PenColor11Key);
+            num = ComparePenColorKey(comp, x.atc, y.atc);
             if (num < 0)
             {
                 return num;
@@ -464,7 +464,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.PenColor12Key, y.PenColor12Key);
+            num = ComparePenColorKey(comp, x.atd, y.atd);
             if (num < 0)
             {
                 return num;
@@ -475,7 +475,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.PenColor13Key, y.PenColor13Key);
+            num = ComparePenColorKey(comp, x.ate, y.ate);
             if (num < 0)
             {
                 return num;
@@ -486,7 +486,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.PenColor14Key, y.PenColor14Key);
+            num = ComparePenColorKey(comp, x.atf, y.atf);
             if (num < 0)
             {
                 return num;
@@ -497,7 +497,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.PenColor15Key, y.PenColor15Key);
+            num = ComparePenColorKey(comp, x.atg, y.atg);
             if (num < 0)
             {
                 return num;
@@ -508,7 +508,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.PenColor16Key, y.PenColor16Key);
+            num = ComparePenColorKey(comp, x.ath, y.ath);
             if (num < 0)
             {
                 return num;
@@ -519,7 +519,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.PenColor17Key, y.PenColor17Key);
+            num = ComparePenColorKey(comp, x.ati, y.ati);
             if (num < 0)
             {
                 return num;
@@ -530,7 +530,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.PenColor18Key, y.PenColor18Key);
+            num = ComparePenColorKey(comp, x.atj, y.atj);
             if (num < 0)
             {
                 return num;
@@ -541,7 +541,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.PenColor19Key, y.PenColor19Key);
+            num = ComparePenColorKey(comp, x.atk, y.atk);
             if (num < 0)
             {
                 return num;
@@ -552,7 +552,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.PenColor20Key, y.PenColor20Key);
+            num = ComparePenColorKey(comp, x.atl, y.atl);
             if (num < 0)
             {
                 return num;
@@ -563,7 +563,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.PenColor21Key, y.PenColor21Key);
+            num = ComparePenColorKey(comp, x.atm, y.atm);
             if (num < 0)
             {
                 return num;
@@ -574,7 +574,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.PenColor22Key, y.PenColor22Key);
+            num = ComparePenColorKey(comp, x.atn, y.atn);
             if (num < 0)
             {
                 return num;
@@ -585,7 +585,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.PenColor23Key, y.PenColor23Key);
+            num = ComparePenColorKey(comp, x.ato, y.ato);
             if (num < 0)
             {
                 return num;
@@ -596,7 +596,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.PenColor24Key, y.PenColor24Key);
+            num = ComparePenColorKey(comp, x.atp, y.atp);
             if (num < 0)
             {
                 return num;
@@ -607,7 +607,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.PenColor25Key, y.PenColor25Key);
+            num = ComparePenColorKey(comp, x.atq, y.atq);
             if (num < 0)
             {
                 return num;
@@ -618,7 +618,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.PenColor26Key, y.PenColor26Key);
+            num = ComparePenColorKey(comp, x.atr, y.atr);
             if (num < 0)
             {
                 return num;
@@ -629,9 +629,9 @@ public static partial class Settings
                 return num;
             }
 
-            // The font margins and DefaultFont rank below every pen and colour key field.
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.FontWeightMargin,
-                y.FontWeightMargin);
+            // The window and toolbar positions and toolbarUIScale rank below every hotkey field.
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.ats,
+                y.ats);
             if (num < 0)
             {
                 return num;
@@ -642,8 +642,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.FontSizeMargin,
-                y.FontSizeMargin);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.att,
+                y.att);
             if (num < 0)
             {
                 return num;
@@ -654,8 +654,8 @@ public static partial class Settings
                 return num;
             }
 
-            double defaultFont = x.DefaultFont;
-            double result = y.DefaultFont;
+            double defaultFont = x.atu;
+            double result = y.atu;
             // The direct <, > and == tests settle every pair of ordinary numbers. When none of
             // them holds, at least one value is NaN, and only then is the generic comparer asked.
             // For example, 12.0 against 14.0 gives -1 without calling the comparer, while NaN
@@ -677,10 +677,10 @@ public static partial class Settings
                 return num;
             }
 
-            // The licence fields are compared in this order: the last licence, then its check
-            // time, then whether checking is enabled.
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.LastLicence,
-                y.LastLicence);
+            // The licence fields are compared in this order: the stored licence, then the trial
+            // expiration date, then whether the trial-expired notice was shown.
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.atv,
+                y.atv);
             if (num < 0)
             {
                 return num;
@@ -691,8 +691,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.LastLicenceCheckTime,
-                y.LastLicenceCheckTime);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.atw,
+                y.atw);
             if (num < 0)
             {
                 return num;
@@ -703,8 +703,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.LicenceCheckEnabled,
-                y.LicenceCheckEnabled);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.atx,
+                y.atx);
             if (num < 0)
             {
                 return num;
@@ -715,9 +715,9 @@ public static partial class Settings
                 return num;
             }
 
-            // The save mode is compared before the file name, so two records with different modes
-            // are ordered by mode whatever their file names are.
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.saveMode, y.saveMode);
+            // The screenshot save mode is compared before the save folder, so two records with
+            // different modes are ordered by mode whatever their folders are.
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.aty, y.aty);
             if (num < 0)
             {
                 return num;
@@ -728,8 +728,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.saveFileName,
-                y.saveFileName);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.atz,
+                y.atz);
             if (num < 0)
             {
                 return num;
@@ -740,8 +740,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.autoHideModeOn,
-                y.autoHideModeOn);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.aua,
+                y.aua);
             if (num < 0)
             {
                 return num;
@@ -752,8 +752,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.confirmClose,
-                y.confirmClose);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.aub,
+                y.aub);
             if (num < 0)
             {
                 return num;
@@ -764,7 +764,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.okTake, y.okTake);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.auc, y.auc);
             if (num < 0)
             {
                 return num;
@@ -775,8 +775,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.showBackground,
-                y.showBackground);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.aud,
+                y.aud);
             if (num < 0)
             {
                 return num;
@@ -787,8 +787,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.autoCheckUpdate,
-                y.autoCheckUpdate);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.aue,
+                y.aue);
             if (num < 0)
             {
                 return num;
@@ -799,10 +799,10 @@ public static partial class Settings
                 return num;
             }
 
-            // The language mode is compared before LanguageStr, so LanguageStr only decides
-            // between records whose mode is equal.
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.langLugaeMode,
-                y.langLugaeMode);
+            // The language mode is compared before inkFileLocation, so inkFileLocation only
+            // decides between records whose mode is equal.
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.auf,
+                y.auf);
             if (num < 0)
             {
                 return num;
@@ -813,8 +813,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.LanguageStr,
-                y.LanguageStr);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.aug,
+                y.aug);
             if (num < 0)
             {
                 return num;
@@ -825,10 +825,10 @@ public static partial class Settings
                 return num;
             }
 
-            // Colours use their own structural comparison with the same comparer. TransparentColor
-            // ranks before the five default pen colours, which follow in index order.
-            Color transparentColor = x.TransparentColor;
-            Color transparentColor2 = y.TransparentColor;
+            // Colours use their own structural comparison with the same comparer. The six palette
+            // colours follow in index order.
+            Color transparentColor = x.auh;
+            Color transparentColor2 = y.auh;
             num = transparentColor.CompareTo(transparentColor2, comp);
             if (num < 0)
             {
@@ -840,10 +840,10 @@ public static partial class Settings
                 return num;
             }
 
-            // This variable pair is reused for each default pen colour. Each pair is reassigned
+            // This variable pair is reused for each palette colour. Each pair is reassigned
             // before its comparison, so no value from a previous step leaks into the next.
-            transparentColor = x.DefaultPenColor1;
-            transparentColor2 = y.DefaultPenColor1;
+            transparentColor = x.aui;
+            transparentColor2 = y.aui;
             num = transparentColor.CompareTo(transparentColor2, comp);
             if (num < 0)
             {
@@ -855,8 +855,8 @@ public static partial class Settings
                 return num;
             }
 
-            transparentColor = x.DefaultPenColor2;
-            transparentColor2 = y.DefaultPenColor2;
+            transparentColor = x.auj;
+            transparentColor2 = y.auj;
             num = transparentColor.CompareTo(transparentColor2, comp);
             if (num < 0)
             {
@@ -868,8 +868,8 @@ public static partial class Settings
                 return num;
             }
 
-            transparentColor = x.DefaultPenColor3;
-            transparentColor2 = y.DefaultPenColor3;
+            transparentColor = x.auk;
+            transparentColor2 = y.auk;
             num = transparentColor.CompareTo(transparentColor2, comp);
             if (num < 0)
             {
@@ -881,8 +881,8 @@ public static partial class Settings
                 return num;
             }
 
-            transparentColor = x.DefaultPenColor4;
-            transparentColor2 = y.DefaultPenColor4;
+            transparentColor = x.aul;
+            transparentColor2 = y.aul;
             num = transparentColor.CompareTo(transparentColor2, comp);
             if (num < 0)
             {
@@ -894,8 +894,8 @@ public static partial class Settings
                 return num;
             }
 
-            transparentColor = x.DefaultPenColor5;
-            transparentColor2 = y.DefaultPenColor5;
+            transparentColor = x.aum;
+            transparentColor2 = y.aum;
             num = transparentColor.CompareTo(transparentColor2, comp);
             if (num < 0)
             {
@@ -907,9 +907,9 @@ public static partial class Settings
                 return num;
             }
 
-            // perf is the second-to-last field, so it only decides between records that are equal
-            // in everything above.
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.perf, y.perf);
+            // runningInBackgroundNotificationAlreadyBeenShown is the second-to-last field, so it
+            // only decides between records that are equal in everything above.
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.aun, y.aun);
             if (num < 0)
             {
                 return num;
@@ -923,8 +923,8 @@ public static partial class Settings
             // The last field's result is returned as it is. Records equal in every field therefore
             // compare as 0, and a difference here is the lowest-priority way two records can
             // differ.
-            return HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.prefferedBrigtModel,
-                y.prefferedBrigtModel);
+            return HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.auo,
+                y.auo);
         }
     }
 }

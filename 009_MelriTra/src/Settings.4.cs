@@ -2,23 +2,19 @@ using System;
 using System.Collections.Generic;
 
 
-using FSharpUtils.Library;
-using FSharpUtils.Newtonsoft;
 
 using FSharp.Control.Reactive;
 
-using ViewModel;
+using static ViewModel;
 using System.Net.Http;
 
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 using static Microsoft.FSharp.Core.ExtraTopLevelOperators;
-using UI = ViewModel.AppStateModule;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
-using System.ComponentModel.DataAnnotations;
 using System.Reactive.Linq;
 using System.Security.Cryptography;
 
@@ -57,86 +53,87 @@ public static partial class Settings {
                 // added to equality must be added here too, or equal settings could hash
                 // differently.
                 int num = 0;
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.rallaTraMode));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.useTouchForPen));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.auo));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.aun));
                 // These fields hash themselves with the same comparer, so their nested contents
                 // follow the caller's equality rules.
-                num = CombineHash(num, this.preferFullBlackWhiteScreenshots.GetHashCode(comp));
-                num = CombineHash(num, this.saveImagesWithoutPrompt.GetHashCode(comp));
-                num = CombineHash(num, this.copyToClipboardAfterConversion.GetHashCode(comp));
-                num = CombineHash(num, this.showOnlyOnceSaveLocationDialog.GetHashCode(comp));
-                num = CombineHash(num, this.showOnlyOnceConversionTutorialDialog.GetHashCode(comp));
-                num = CombineHash(num, this.enablePenSensor.GetHashCode(comp));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.localIPAddress));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.languageMode));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.showHidden));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.useKinectOverMouse));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.useKinectOverWebcam));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.useKinectOverTouch));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.autoSaveAsTemplate));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.autoSaveDirectory));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.saveScreenShotMode));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.autoClearAfterSave));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.lastBillingDueDateTime));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.licenceSettings));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.licenceCountLeft));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.positionOfFirstScreen));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.positionOfSecondScreen));
+                num = CombineHash(num, this.aum.GetHashCode(comp));
+                num = CombineHash(num, this.aul.GetHashCode(comp));
+                num = CombineHash(num, this.auk.GetHashCode(comp));
+                num = CombineHash(num, this.auj.GetHashCode(comp));
+                num = CombineHash(num, this.aui.GetHashCode(comp));
+                num = CombineHash(num, this.auh.GetHashCode(comp));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.aug));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.auf));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.aue));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.aud));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.auc));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.aub));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.aua));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.atz));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.aty));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.atx));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.atw));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.atv));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.atu));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.att));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.ats));
                 // Each shortcut tuple is hashed through the same helper, so every binding is
                 // weighted the same way. Their order here must stay fixed.
-                num = CombineHash(num, HashHotkeys(this.hotkeys));
-                num = CombineHash(num, HashHotkeys(this.quickHotkeys));
-                num = CombineHash(num, HashHotkeys(this.exitHotkeys));
-                num = CombineHash(num, HashHotkeys(this.penModeHotkeys));
-                num = CombineHash(num, HashHotkeys(this.eraserModeHotkeys));
-                num = CombineHash(num, HashHotkeys(this.flatLineModeHotkeys));
-                num = CombineHash(num, HashHotkeys(this.rectangleModeHotkeys));
-                num = CombineHash(num, HashHotkeys(this.ellipseModeHotkeys));
-                num = CombineHash(num, HashHotkeys(this.undoHotkeys));
-                num = CombineHash(num, HashHotkeys(this.clearHotkeys));
-                num = CombineHash(num, HashHotkeys(this.convertPDFHotkeys));
-                num = CombineHash(num, HashHotkeys(this.convertPPTHotkeys));
-                num = CombineHash(num, HashHotkeys(this.convertWORDHotkeys));
-                num = CombineHash(num, HashHotkeys(this.take4KShotHotkeys));
-                num = CombineHash(num, HashHotkeys(this.takeFullShotHotkeys));
-                num = CombineHash(num, HashHotkeys(this.takeCurrentMonitorAreaHotkeys));
-                num = CombineHash(num, HashHotkeys(this.selectMonitor1AreaHotkeys));
-                num = CombineHash(num, HashHotkeys(this.selectMonitor2AreaHotkeys));
-                num = CombineHash(num, HashHotkeys(this.zoomInHotkeys));
-                num = CombineHash(num, HashHotkeys(this.zoomOutHotkeys));
-                num = CombineHash(num, HashHotkeys(this.zoomInToCursorHotkeys));
-                num = CombineHash(num, HashHotkeys(this.zoomInToPenLocationHotkeys));
-                num = CombineHash(num, HashHotkeys(this.moveZoomAreaLeftHotkeys));
-                num = CombineHash(num, HashHotkeys(this.moveZoomAreaRightHotkeys));
-                num = CombineHash(num, HashHotkeys(this.moveZoomAreaUpHotkeys));
-                num = CombineHash(num, HashHotkeys(this.moveZoomAreaDownHotkeys));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.penColourWhenActive));
-                // This flag is folded in directly as 1 or 0 instead of going through the comparer.
-                // It still takes part in the hash, so equal settings must agree on it.
-                num = CombineHash(num, this.useHardwareOverlay ? 1 : 0);
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.autoUpdateSoftware));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.preferLocalAppCalibration));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.fadeAmount));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.startMinimised));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.showToolbarOnStartup));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.rememberToolbarPosition));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.hideToolbarWhenDrawing));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.showCursorHighlight));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.smoothInk));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.showTooltips));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.confirmBeforeClear));
-                // This flag is folded in as 1 or 0, in the same way as the hardware overlay flag.
-                num = CombineHash(num, this.artificalPenPressureDefaults ? 1 : 0);
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.defaultInkFadingBehaviour));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.penSize1));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.penSize2));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.penSize3));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.penSize4));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.penSize5));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.penSize6));
-                // The calibration data is hashed last with the same comparer, so its nested values
+                num = CombineHash(num, HashHotkeys(this.atr));
+                num = CombineHash(num, HashHotkeys(this.atq));
+                num = CombineHash(num, HashHotkeys(this.atp));
+                num = CombineHash(num, HashHotkeys(this.ato));
+                num = CombineHash(num, HashHotkeys(this.atn));
+                num = CombineHash(num, HashHotkeys(this.atm));
+                num = CombineHash(num, HashHotkeys(this.atl));
+                num = CombineHash(num, HashHotkeys(this.atk));
+                num = CombineHash(num, HashHotkeys(this.atj));
+                num = CombineHash(num, HashHotkeys(this.ati));
+                num = CombineHash(num, HashHotkeys(this.ath));
+                num = CombineHash(num, HashHotkeys(this.atg));
+                num = CombineHash(num, HashHotkeys(this.atf));
+                num = CombineHash(num, HashHotkeys(this.ate));
+                num = CombineHash(num, HashHotkeys(this.atd));
+                num = CombineHash(num, HashHotkeys(this.atc));
+                num = CombineHash(num, HashHotkeys(this.atb));
+                num = CombineHash(num, HashHotkeys(this.ata));
+                num = CombineHash(num, HashHotkeys(this.asz));
+                num = CombineHash(num, HashHotkeys(this.asy));
+                num = CombineHash(num, HashHotkeys(this.asx));
+                num = CombineHash(num, HashHotkeys(this.asw));
+                num = CombineHash(num, HashHotkeys(this.asv));
+                num = CombineHash(num, HashHotkeys(this.asu));
+                num = CombineHash(num, HashHotkeys(this.ast));
+                num = CombineHash(num, HashHotkeys(this.ass));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.asr));
+                // hotKeysEnabled is folded in directly as 1 or 0 instead of going through the
+                // comparer. It still takes part in the hash, so equal settings must agree on it.
+                num = CombineHash(num, this.asq ? 1 : 0);
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.asp));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.aso));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.asn));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.asm));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.asl));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.ask));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.asj));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.asi));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.ash));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.asg));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.asf));
+                // rememberContentWhenClosed is folded in as 1 or 0, in the same way as
+                // hotKeysEnabled.
+                num = CombineHash(num, this.ase ? 1 : 0);
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.asd));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.asc));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.asb));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.asa));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.arz));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.ary));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.arx));
+                // penSize is hashed last with the same comparer, so its nested values
                 // count toward the hash in the same way as the other fields.
-                num = CombineHash(num, this.userCalibration.GetHashCode(comp));
+                num = CombineHash(num, this.arw.GetHashCode(comp));
                 return num;
             }
             else {

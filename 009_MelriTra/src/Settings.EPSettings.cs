@@ -5,7 +5,8 @@ using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 
 // The saved user settings and the small types they hold. The compare and hash members of
-// EPSettings stand in Settings.cs, Settings.5.cs and Settings.7.cs; this file holds its fields.
+// EPSettings stand in Settings.cs, Settings.3.cs, Settings.4.cs, Settings.5.cs and Settings.7.cs;
+// this file holds its fields.
 public static partial class Settings
 {
     /// <summary>
@@ -476,97 +477,6 @@ public static partial class Settings
                 && Same(aun, that.aun)
                 && Same(auo, that.auo)
                 && Same(aup, that.aup);
-        }
-
-        /// <summary>
-        /// Combines the field hashes from the last field to the first, as F# records do, so
-        /// records that are equal field by field hash the same.
-        /// </summary>
-        public int GetHashCode(IEqualityComparer comp)
-        {
-            int num = 0;
-            void Add<T>(T value) => num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<T>(comp, value) + ((num << 6) + (num >> 2)));
-            Add(aup);
-            Add(auo);
-            Add(aun);
-            Add(aum);
-            Add(aul);
-            Add(auk);
-            Add(auj);
-            Add(aui);
-            Add(auh);
-            Add(aug);
-            Add(auf);
-            Add(aue);
-            Add(aud);
-            Add(auc);
-            Add(aub);
-            Add(aua);
-            Add(atz);
-            Add(aty);
-            Add(atx);
-            Add(atw);
-            Add(atv);
-            Add(atu);
-            Add(att);
-            Add(ats);
-            Add(atr);
-            Add(atq);
-            Add(atp);
-            Add(ato);
-            Add(atn);
-            Add(atm);
-            Add(atl);
-            Add(atk);
-            Add(atj);
-            Add(ati);
-            Add(ath);
-            Add(atg);
-            Add(atf);
-            Add(ate);
-            Add(atd);
-            Add(atc);
-            Add(atb);
-            Add(ata);
-            Add(asz);
-            Add(asy);
-            Add(asx);
-            Add(asw);
-            Add(asv);
-            Add(asu);
-            Add(ast);
-            Add(ass);
-            Add(asr);
-            Add(asq);
-            Add(asp);
-            Add(aso);
-            Add(asn);
-            Add(asm);
-            Add(asl);
-            Add(ask);
-            Add(asj);
-            Add(asi);
-            Add(ash);
-            Add(asg);
-            Add(asf);
-            Add(ase);
-            Add(asd);
-            Add(asc);
-            Add(asb);
-            Add(asa);
-            Add(arz);
-            Add(ary);
-            Add(arx);
-            Add(arw);
-            return num;
-        }
-
-        /// <summary>
-        /// The structural comparison: the typed CompareTo in Settings.cs with its own comparer.
-        /// </summary>
-        public int CompareTo(object obj, IComparer comp)
-        {
-            return CompareTo((EPSettings<Key>)obj);
         }
     }
 

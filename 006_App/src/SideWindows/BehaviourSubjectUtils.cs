@@ -1,7 +1,7 @@
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
-using MelriTraCommonUtils;
+using EpicPenCommonUtils;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 
