@@ -77,6 +77,7 @@ namespace Free_Snipping_Tool
             canvasPanel.Controls.Add(pbCanvas);
 
             Button(strings.tray_takeSnip, (s, e) => TakeSnip());
+            Button(strings.sniptool_record, (s, e) => Record());
             toolBar.Items.Add(new ToolStripSeparator());
             ToolButton(strings.sniptool_pen, ShapeTypes.Pen);
             ToolButton(strings.sniptool_highlighter, ShapeTypes.Highlight);
@@ -106,6 +107,7 @@ namespace Free_Snipping_Tool
 
             var trayMenu = new ContextMenuStrip();
             trayMenu.Items.Add(strings.tray_takeSnip, null, (s, e) => TakeSnip());
+            trayMenu.Items.Add(strings.tray_record, null, (s, e) => Record());
             var customSnip = new ToolStripMenuItem(strings.tray_customSnip);
             customSnip.DropDownItems.Add(strings.tray_customSnip_fullscreen, null, (s, e) => TakeSnip());
             customSnip.DropDownItems.Add(strings.tray_customSnip_captureScrolling, null, (s, e) => ScrollingCapture());
@@ -267,6 +269,42 @@ namespace Free_Snipping_Tool
             // The upload window keeps each snip in the inbox folder on the desktop.
             System.IO.Directory.CreateDirectory(System.IO.Path.Combine(Program.DesktopLocation, "inbox"));
             new frmUpload(Render(Selection), "Any", License).Show();
+        }
+
+        /// <summary>
+        /// Records the part of the screen selected on the snip (all of it before the first snip),
+        /// grabbed as the snip grabs it, ten frames a second until Stop is pressed; the recording,
+        /// a Motion-JPEG AVI file, then opens in its save and upload window.
+        /// </summary>
+        private void Record()
+        {
+            Rectangle screen = SystemInformation.VirtualScreen;
+            Rectangle region = Snip == null ? new Rectangle(Point.Empty, screen.Size) : Selection;
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "recording_" + DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + ".avi");
+            Hide();
+            Application.DoEvents();
+            System.Threading.Thread.Sleep(200);
+            using (var avi = new Recorder.AviWriter(file, 10))
+            using (var timer = new Timer { Interval = 100 })
+            using (var stop = new Form { Text = strings.tray_record, FormBorderStyle = FormBorderStyle.FixedToolWindow, TopMost = true, ShowInTaskbar = false, ClientSize = new Size(160, 30), StartPosition = FormStartPosition.Manual })
+            {
+                // Beside the region where the screen has room, so that the frames leave it out.
+                stop.Location = new Point(screen.X + region.X, screen.Y + (region.Bottom + 70 < screen.Height ? region.Bottom + 5 : Math.Max(0, region.Y - 65)));
+                stop.Controls.Add(new Button { Text = "Stop", Dock = DockStyle.Fill, DialogResult = DialogResult.OK });
+                EventHandler grab = (s, e) =>
+                {
+                    using (Bitmap shot = CaptureScreen())
+                    using (Bitmap frame = frmCopy.CropImage(shot, region.X, region.Y, region.Width, region.Height))
+                        avi.AddFrame(frame);
+                };
+                timer.Tick += grab;
+                grab(null, EventArgs.Empty);
+                timer.Start();
+                stop.ShowDialog();
+                timer.Stop();
+            }
+            Show();
+            new Recorder.SaveUpload_Recording(file, License).Show(this);
         }
 
         /// <summary>
