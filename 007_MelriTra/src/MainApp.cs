@@ -303,14 +303,13 @@ public static partial class MainApp {
 
     internal static System.Drawing.Bitmap CaptureScreenRect(FSharpOption<Tuple<MelriTra.InkWindow.Rect, MelriTra.InkWindow.ScreenInfo>> rect, Unit unitVar) {
 
-        // `rect.Value` throws when the option is None, so callers must pass Some.
-        MelriTra.InkWindow.ScreenInfo item = rect.Value.Item2;
-
-        MelriTra.InkWindow.Rect rect1 = rect.Value.Item1;
+        // None is the whole virtual desktop.
+        System.Drawing.Rectangle desktop = System.Windows.Forms.SystemInformation.VirtualScreen;
 
         // The rect is relative to its screen. The screen origin is added to get virtual-desktop
         // coordinates. For example, x=100 on a screen at x=-1920 copies from x=-1820.
-        MelriTra.InkWindow.Rect rect2 = new MelriTra.InkWindow.Rect(rect1.x + item.bounds.x, rect1.y + item.bounds.y, rect1.width, rect1.height);
+        MelriTra.InkWindow.Rect rect2 = rect == null ? new MelriTra.InkWindow.Rect(desktop.X, desktop.Y, desktop.Width, desktop.Height)
+            : new MelriTra.InkWindow.Rect(rect.Value.Item1.x + rect.Value.Item2.bounds.x, rect.Value.Item1.y + rect.Value.Item2.bounds.y, rect.Value.Item1.width, rect.Value.Item1.height);
 
         nint desktopWindow = MainApp.Native.GetDesktopWindow();
 

@@ -227,6 +227,9 @@ namespace InkWindow
                 brushMode));
 
             var drags = MelriTra.MouseUtils.getDragObservableCrossPlatform(shapesContainer, isShiftKeyDown, eightWaySnap, osType.IsWindows);
+            // The drags re-emit the last End when Shift or the snap changes: only the first End
+            // of a drag draws its shape.
+            var dragOpen = false;
             addToDispList.Invoke(EpicPenCommonUtils.Utils.robustSubscribe(
                 FSharpFunc<Tuple<Point, Point, FSharpOption<StylusPoint[]>, MelriTra.MouseUtils.DragState>, Unit>.FromConverter(drag =>
                 {
@@ -239,6 +242,11 @@ namespace InkWindow
                     var shape = dragToShape(mode, start, end, penWidth);
                     if (state.IsEnd)
                     {
+                        if (!dragOpen)
+                        {
+                            return null;
+                        }
+                        dragOpen = false;
                         foreach (var s in strokes)
                         {
                             s.visible.OnNext(false);
@@ -251,6 +259,7 @@ namespace InkWindow
                         }
                         return null;
                     }
+                    dragOpen = true;
                     foreach (var s in strokes)
                     {
                         s.color.OnNext(color);

@@ -28,7 +28,7 @@ namespace MelriTra
         }
 
         /// <summary>
-        /// Copies a window's entry when the current state is pushed again as a new history head.
+        /// Empties a window's entry when the current state is pushed as the new, cleared history head.
         /// </summary>
         [Serializable]
         internal sealed class dh : OptimizedClosures.FSharpFunc<int, Tuple<Stroke[], TextItem[]>, Tuple<Stroke[], TextItem[]>>
@@ -37,7 +37,7 @@ namespace MelriTra
 
             public override Tuple<Stroke[], TextItem[]> Invoke(int index, Tuple<Stroke[], TextItem[]> entry)
             {
-                return entry;
+                return new Tuple<Stroke[], TextItem[]>(new Stroke[0], new TextItem[0]);
             }
         }
 

@@ -240,8 +240,8 @@ namespace MelriTra
     {
       FSharpList<FSharpMap<int, Tuple<Stroke[], TextItem[]>>> fsharpList = strokeHistoryPlusHead.contents;
       FSharpMap<int, Tuple<Stroke[], TextItem[]>> fsharpMap;
-      // With one or no entries there is nothing to copy, so an empty map is pushed. Otherwise the
-      // current head is mapped through the element function and pushed as a new entry.
+      // With no entries an empty map is pushed. Otherwise the current head is mapped through dh,
+      // which empties every window's entry, and pushed as a new entry.
       if (fsharpList.TailOrNull == null)
         fsharpMap = MapModule.OfList<int, Tuple<Stroke[], TextItem[]>>(FSharpList<Tuple<int, Tuple<Stroke[], TextItem[]>>>.Empty);
       else
