@@ -12,8 +12,9 @@ namespace util;
 /// then its children are cancelled, its token is cancelled, a pending wait or sleep ends with
 /// OperationCanceledException, its alarm is cleared and efinally runs. Awaiting a task gives its
 /// result, its exception, or TaskCanceledException when it was cancelled. Bodies given to
-/// spawn_call and call run on Eventloop.current, and the task ends when the body does, unless it
-/// has ended before.
+/// spawn_call and call run on Eventloop.current, starting at once: spawn_call and call return when
+/// the body has run up to its first await. The task ends when the body does, unless it has ended
+/// before.
 /// </summary>
 public class Etask
 {
@@ -107,7 +108,7 @@ public class Etask
 
     protected void run(Func<Task<object>> body)
     {
-        Eventloop.current.post(async () => {
+        Eventloop.current.Send(async _ => {
             if (is_ended)
                 return;
             try
@@ -121,7 +122,7 @@ public class Etask
                     zerr.info($"{this}: {zerr.e2s(e)}");
                 ethrow(e);
             }
-        });
+        }, null);
     }
 
     bool end(Action<TaskCompletionSource<object>> complete, bool canceled)

@@ -12,6 +12,11 @@ partial class main_view : UserControl {
         // the XAML is being built.
         Resources.MergedDictionaries.Add(dict);
         InitializeComponent(); }
+    // The buttons record the user's answer, which the peer waits for.
+    void peer_btn_click(object sender, RoutedEventArgs e) {
+        Consent.shared.choice = Consent.CHOICE.AGREE; }
+    void not_peer_btn_click(object sender, RoutedEventArgs e) {
+        Consent.shared.choice = Consent.CHOICE.DISAGREE; }
     static ResourceDictionary get_dict(string culture) {
         try {
             // With a culture of "fr-FR" this gives "/lorlerio;component/res/strings.fr-FR.xaml".

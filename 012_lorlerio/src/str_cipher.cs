@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using System.Security.Cryptography;
 using System.Linq;
 using Newtonsoft.Json;
+using util;
 using System.Collections.Generic;
 
 namespace lorlerio {
@@ -252,7 +253,7 @@ namespace lorlerio {
 			public Stream_decrypt(string password) {
 				this.password = password;
 				cur_pass = this.password;
-				hdr_sz = CIPHER_MAGIC.Length + 4 + 4;
+				hdr_sz = CIPHER_MAGIC2.Length + 4 + 4;
 				inbuf = new MemoryStream();
 				outbuf = new MemoryStream();
 				in_read = 0;
@@ -320,7 +321,7 @@ namespace lorlerio {
 					do {
 						readed = stream.Read(tbuffer, 0, tbuffer.Length);
 						if(readed == 0) {
-							Close(); // close will decrypt with end
+							End(); // decrypt what is left, with end
 							break;
 						}
 						inbuf.Write(tbuffer, 0, readed);
@@ -357,7 +358,7 @@ namespace lorlerio {
 						readed = await stream.ReadAsync(tbuffer, 0, tbuffer.Length, cancellationToken);
 						read = readed;
 						if(read == 0) {
-							Close(); // close will decrypt with end
+							End(); // decrypt what is left, with end
 							break;
 						}
 						await inbuf.WriteAsync(tbuffer, 0, read, cancellationToken);
@@ -394,10 +395,10 @@ namespace lorlerio {
 				if(in_write <= in_read) {
 					return false;
 				}
-				if(in_write - in_read < CIPHER_MAGIC.Length && !end) {
+				if(in_write - in_read < CIPHER_MAGIC2.Length && !end) {
 					return false;
 				}
-				int pos = IndexOf(buf, CIPHER_MAGIC, in_read);
+				int pos = IndexOf(buf, CIPHER_MAGIC2, in_read);
 				if(pos == -1 || in_read < pos) {
 					outbuf.Position = this.out_write;
 					outbuf.Write(buf, in_read, (pos == -1 ? in_write : pos) - in_read);
@@ -414,7 +415,7 @@ namespace lorlerio {
 					}
 				}
 
-				int len = BitConverter.ToInt32(buf, pos + CIPHER_MAGIC.Length);
+				int len = buf.read32be(pos + CIPHER_MAGIC2.Length);
 				if(pos + hdr_sz + len > in_write) {
 					if(!end) {
 						return false;
@@ -424,9 +425,9 @@ namespace lorlerio {
 					}
 				}
 				
-				pos += CIPHER_MAGIC.Length;
+				pos += CIPHER_MAGIC2.Length;
 				pos += 4;
-				uint adler = BitConverter.ToUInt32(buf, pos);
+				uint adler = (uint)buf.read32be(pos);
 				pos += 4;
 				byte[] enc = new byte[len];
 				Array.Copy(buf, pos, enc, 0, len);
@@ -469,8 +470,8 @@ namespace lorlerio {
 				return true;
 			}
 			private bool magic_err_buf(byte[] data, ref int offset) {
-				offset += CIPHER_MAGIC.Length;
-				outbuf.Write(data, offset - CIPHER_MAGIC.Length, CIPHER_MAGIC.Length);
+				offset += CIPHER_MAGIC2.Length;
+				outbuf.Write(data, offset - CIPHER_MAGIC2.Length, CIPHER_MAGIC2.Length);
 				return true;
 			}			
 			public override void Flush() {}

@@ -12,6 +12,11 @@ partial class view_300x250 : UserControl {
         // loads.
         Resources.MergedDictionaries.Add(dict);
         InitializeComponent(); }
+    // The buttons record the user's answer, which the peer waits for.
+    void peer_btn_click(object sender, RoutedEventArgs e) {
+        Consent.shared.choice = Consent.CHOICE.AGREE; }
+    void not_peer_btn_click(object sender, RoutedEventArgs e) {
+        Consent.shared.choice = Consent.CHOICE.DISAGREE; }
     /// <summary>
     /// Returns null, never throws, when the resource for this culture cannot be loaded.
     /// </summary>
