@@ -313,6 +313,7 @@ namespace Free_Snipping_Tool
                 Image image = new ImageHelper().ResizeImage(Image.FromFile(dialog.FileName), 300, 300);
                 Mode = InteractionModes.Clipart;
                 var clipart = new Clipart(image.Size, this) { Image = image, Size = new Size(image.Width + 8, image.Height + 8), Location = new Point(20, 20) };
+                clipart.MouseDown += (s, e) => MousePoint = e.Location;
                 Controls_.Add(clipart);
                 pbCanvas.Controls.Add(clipart);
             }
@@ -334,7 +335,15 @@ namespace Free_Snipping_Tool
             using (var timer = new Timer { Interval = 1000 })
             using (var confirm = new ConfirmScrollEndForm())
             {
-                timer.Tick += (s, e) => captures.Add(new CapturedBitmap(CaptureScreen()));
+                // The confirmation steps off the screen while a strip is taken, so the strip
+                // holds only what is behind it.
+                timer.Tick += (s, e) =>
+                {
+                    Point place = confirm.Location;
+                    confirm.Location = new Point(SystemInformation.VirtualScreen.Right, place.Y);
+                    captures.Add(new CapturedBitmap(CaptureScreen()));
+                    confirm.Location = place;
+                };
                 captures.Add(new CapturedBitmap(CaptureScreen()));
                 timer.Start();
                 confirm.ShowDialog();

@@ -163,13 +163,15 @@ namespace Free_Snipping_Tool
                 if (is_image_snip && uploadManual == false)
                 {
                         // Builds a unique path under the inbox folder, for example "<4 random
-                        // chars>_FSTS_<UTC time as yyyy-MM-dd-HHmmss>.png". Every service task and
-                        // the Save task get this same path, so they all work on one file.
-                        var imagefile = Path.Combine(Program.DesktopLocation, "inbox", CommonFunctions.RandomString(4) + "_" + "FSTS" + "_" + DateTime.UtcNow.ToString("yyyy-MM-dd-HHmmss") + ".png");
+                        // chars>_FSTS_<UTC time as yyyy-MM-dd-HHmmss>.png", with the extension of
+                        // the SaveAs format. Save writes the file there first, then every service
+                        // task reads it.
+                        var imagefile = Path.Combine(Program.DesktopLocation, "inbox", CommonFunctions.RandomString(4) + "_" + "FSTS" + "_" + DateTime.UtcNow.ToString("yyyy-MM-dd-HHmmss") + this.extension.ToLower());
                         // A copy of the snip is kept for Save and for the convert dialog.
                         originalImage = new Bitmap(snip);
 
                         this.filePath = imagefile;
+                        this.Save(originalImage);
 
                         var uploadTasks = new List<Task>();
                         if (this.ftpUpload == true)
@@ -222,23 +224,16 @@ namespace Free_Snipping_Tool
                             uploadTasks.Add(fstUploadTask);
                         }
 
-                        // OCR and the local save always run for an image snip, whatever the
-                        // service settings are.
+                        // OCR always runs for an image snip, whatever the service settings are.
                         if(is_image_snip)
                         {
                             var owocrTask = Task.Run(() => this.ocrService(imagefile));
                             uploadTasks.Add(owocrTask);
                         }
 
-                        if(is_image_snip)
-                        {
-                            var saveImageTask = Task.Run(() => this.Save(originalImage));
-                            uploadTasks.Add(saveImageTask);
-                        }
-
                     // The service methods are async void, so each Task.Run task completes at that
                     // method's first await, not when its upload ends. WhenAll therefore waits only
-                    // for the synchronous parts (the FTP and WebRequest services and Save), and
+                    // for the synchronous parts (the FTP and WebRequest services), and
                     // finish can run while network uploads are still pending.
                     Task.WhenAll(uploadTasks).ContinueWith(_ =>
                         {
@@ -527,7 +522,7 @@ namespace Free_Snipping_Tool
                             this.snip.Save(this.filePath, ImageFormat.Bmp);
                             break;
                         case ".TIF":
-                            this.snip.Save(this.filePath, ImageFormat.Bmp);
+                            this.snip.Save(this.filePath, ImageFormat.Tiff);
                             break;
                         default:
                             this.snip.Save(this.filePath, ImageFormat.Bmp);

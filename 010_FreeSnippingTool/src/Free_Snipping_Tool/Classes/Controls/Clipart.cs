@@ -443,12 +443,12 @@ namespace Free_Snipping_Tool.Classes.Controls
             {
                 if (DragInProgress)
                 {
-                    // With MousePoint (100,100) and e at (10,20), the offset is (90,80) and the
-                    // new Location is (190,180).
+                    // MousePoint is the press point on the clip art, so it moves by the cursor's
+                    // travel: with MousePoint (10,20) and e at (15,30), it moves by (5,10).
                     int x_offset = main.MousePoint.X - e.X;
                     int y_offset = main.MousePoint.Y - e.Y; 
                     main.MousePoint = new Point(e.X + x_offset, e.Y + y_offset); 
-                    Location = new Point(main.MousePoint.X + x_offset, main.MousePoint.Y + y_offset);
+                    Location = new Point(Location.X - x_offset, Location.Y - y_offset);
 
                     // While an initial angle is still pending, the slider is held at it during the
                     // drag.
