@@ -119,7 +119,7 @@ public static partial class AdvertisingPopupCrossPlatform
         {
             getContentContainer(button).cursor.OnNext(FSharpOption<Cursor>.Some(Cursor.Hand));
         }
-        Content<Key, NativeBitmapImage> panel = grid("advertisingPanel", 0.0, 0.0, 264.0, 197.0, media, action, close);
+        Content<Key, NativeBitmapImage> panel = grid("borderGrid", 0.0, 0.0, 264.0, 197.0, media, action, close);
         getContentContainer(panel).background.OnNext(FSharpOption<Color>.Some(UIUtils.UIColors.nearBlack));
         Content<Key, NativeBitmapImage> clipping = grid("clippingGrid", 0.0, 0.0, 264.0, 197.0, panel);
         getContentContainer(clipping).clipToBounds.OnNext(true);

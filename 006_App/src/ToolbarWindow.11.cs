@@ -159,6 +159,9 @@ public static partial class ToolbarWindow
                 ((SubjectBase<bool>)getContainer.Invoke("BottomShadow").visible).OnNext(false);
                 ((SubjectBase<bool>)getContainer.Invoke("middleShadow").visible).OnNext(false);
             }
+            // The shadows with "hide pro tools" first, so that the shadow closure below has the
+            // last word whenever both run.
+            local = subscribeOnThread(new ToolbarWindow.eb<Key, NativeBitmapImage>(getContainer), combineLatest(toolsViewModel.expandedColors, toolsViewModel.HideProTools));
             snd3 = toolsViewModel.expandedColors;
             local = subscribeOnThread(new ToolbarWindow.ShadowLayoutUpdater<Key, NativeBitmapImage>(getContainer), snd3);
             bitmapImage = this.Images.getImageSource("logo");
@@ -222,6 +225,10 @@ public static partial class ToolbarWindow
             // disposables. ButtonDisposableCollector appends to this same list.
             FSharpRef<FSharpList<IDisposable>> disposeTranslatingButtons = new FSharpRef<FSharpList<IDisposable>>(FSharpList<IDisposable>.Empty);
             FSharpFunc<IDisposable, Unit> defaultContainerChildren = new ToolbarWindow.ButtonDisposableCollector(disposeTranslatingButtons);
+            // The toolbar's layout with "hide pro tools" first, so that the layout closure below has
+            // the last word whenever both run.
+            local = subscribeOnThread(new ToolbarWindow.fa<Key, NativeBitmapImage>(getContainer, fst5), combineLatest(toolsViewModel.isPro, combineLatest(toolsViewModel.HideProTools, toolsViewModel.expandedColors)));
+            disposeTranslatingButtons.contents = FSharpList<IDisposable>.Cons(local, disposeTranslatingButtons.contents);
             ToolbarWindow.ColorPickerLayoutUpdater<Key, NativeBitmapImage> translatingToolbarStateChanged = new ToolbarWindow.ColorPickerLayoutUpdater<Key, NativeBitmapImage>(getContainer, fst5);
             BehaviorSubject<bool> fst6 = toolsViewModel.expandedColors;
             BehaviorSubject<bool> snd4 = toolsViewModel.isPro;

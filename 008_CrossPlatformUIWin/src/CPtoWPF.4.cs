@@ -538,7 +538,7 @@ namespace CrossPlatformUIWin
                     int logPixelsX = GetDeviceCaps(hdc, 88);
                     int logPixelsY = GetDeviceCaps(hdc, 90);
                     dpiX = (uint)logPixelsX;
-                    dpiX = (uint)logPixelsY;
+                    dpiY = (uint)logPixelsY;
                 }
                 // Only dpiX feeds the scale. For example, 120 DPI gives 1.25.
                 currentScale.contents = dpiX / 96.0;

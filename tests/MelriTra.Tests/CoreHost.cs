@@ -92,6 +92,8 @@ namespace MelriTra.Tests
         public ToolbarWindow.EpicPenUI.IntialiseEpicPenUIParams<string, object> UI;
         public readonly List<TestWindow> Windows = new List<TestWindow>();
         public int ExitCalls;
+        /// <summary>The host's run-at-login entry, as the registry's Run value would hold it.</summary>
+        public bool RunAtLogin;
 
         public CoreHost(string folder, int proxyPort)
         {
@@ -125,9 +127,9 @@ namespace MelriTra.Tests
                 false, new Subject<Unit>(),
                 FSharpFunc<string, Unit>.FromConverter(_ => null), FSharpFunc<string, Unit>.FromConverter(_ => null),
                 null, null, FSharpFunc<CrossPlatformUI.Content<string, object>, Unit>.FromConverter(_ => null), null, null,
-                false, new Subject<Unit>(), FSharpFunc<Unit, bool>.FromConverter(_ => false),
+                false, new Subject<Unit>(), FSharpFunc<Unit, bool>.FromConverter(_ => RunAtLogin),
                 FSharpFunc<Unit, Unit>.FromConverter(_ => { ExitCalls++; return null; }),
-                FSharpFunc<bool, Unit>.FromConverter(_ => null), null, FSharpFunc<byte[], Unit>.FromConverter(_ => null),
+                FSharpFunc<bool, Unit>.FromConverter(on => { RunAtLogin = on; return null; }), null, FSharpFunc<byte[], Unit>.FromConverter(_ => null),
                 FSharpFunc<Unit, bool>.FromConverter(_ => true), FSharpFunc<Unit, Unit>.FromConverter(_ => null),
                 null, null, new Subject<Unit>(), new Subject<Tuple<double, double, string>>(), new BehaviorSubject<bool>(false));
         }

@@ -11,7 +11,7 @@ namespace MelriTra.Tests
     /// The start-up module (intialiseEpicPen) run with test host callbacks: settings in a
     /// temporary folder, one screen, and a web proxy on 127.0.0.1 that refuses every request.
     /// </summary>
-    public class CoreTests : IDisposable
+    public partial class CoreTests : IDisposable
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "melritra-core-" + Guid.NewGuid().ToString("N"));
         private readonly RefusingProxy proxy = new RefusingProxy();

@@ -17,7 +17,7 @@ using Unit = Microsoft.FSharp.Core.Unit;
 /// tree, and its jobs joined to the view models.
 /// </summary>
 [Collection("Toolbar")]
-public class ToolbarWindowTests
+public partial class ToolbarWindowTests
 {
     readonly ViewModel.ToolsViewModel tools = new ViewModel.ToolsViewModel(false, false);
     readonly ViewModel.SettingsViewModel<object> settings = new ViewModel.SettingsViewModel<object>();

@@ -121,8 +121,10 @@ add(SettingsWindowRow<Key>.NewScreenshotDir(vm.SaveScreenFolderPath));
 
 add(SettingsWindowRow<Key>.NewHeader(FSharp.Control.Reactive.ObservableModule.map(SettingsBindings.LangChangeMessageBuilder.Instance,
     FSharp.Control.Reactive.ObservableModule.combineLatest(getStr, FSharp.Control.Reactive.ObservableModule.combineLatest(UIUtils.langMap(pars.systemLang), FSharp.Control.Reactive.ObservableModule.combineLatest(pars.lang, pars.systemLang))))));
-FSharpList<Tuple<string, string>> langItems = ListModule.Map(FSharpFunc<Tuple<string, Lang>, Tuple<string, string>>.FromConverter(entry => new Tuple<string, string>(entry.Item1, entry.Item1)), MapModule.ToList(this.langStringMap));
-add(SettingsWindowRow<Key>.NewComboBox(Observable.Return(langItems), FSharp.Control.Reactive.ObservableModule.map(new SettingsBindings.LangToKeyLookup<NativeBitmapImage, Key>(this), pars.lang),
+IObservable<FSharpList<Tuple<string, string>>> langItems = FSharp.Control.Reactive.ObservableModule.map(FSharpFunc<Tuple<FSharpFunc<Text, string>, FSharpFunc<Text, string>>, FSharpList<Tuple<string, string>>>.FromConverter(get =>
+    SeqModule.ToList(SeqModule.Map(new SettingsBindings.LanguageEntryLabel<NativeBitmapImage, Key>(pars, get.Item1, get.Item2), this.langStringMap))),
+    FSharp.Control.Reactive.ObservableModule.combineLatest(UIUtils.langMap(pars.systemLang), getStr));
+add(SettingsWindowRow<Key>.NewComboBox(langItems, FSharp.Control.Reactive.ObservableModule.map(new SettingsBindings.LangToKeyLookup<NativeBitmapImage, Key>(this), pars.lang),
     new SettingsBindings.LangValueChangedHandler<NativeBitmapImage, Key>(this), SettingsBindings.BoolIgnoreHandler.Instance, 24.0, false, always));
 
 if (pars.rallaTraEnabled)

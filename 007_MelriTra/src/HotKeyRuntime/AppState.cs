@@ -141,7 +141,9 @@ namespace HotKeyRuntime
             });
         }
 
-        private static readonly HotKey NoHotKey = new HotKey(Keys.None, FSharpList<Keys>.Empty, false);
+        // A hotkey's third item is its on/off flag, which HotKeyManager needs before it matches; the
+        // settings panel keeps the flag when the user binds a key, so it starts on.
+        private static readonly HotKey NoHotKey = new HotKey(Keys.None, FSharpList<Keys>.Empty, true);
 
         private static FSharpOption<T> Some<T>(T value) => FSharpOption<T>.Some(value);
 

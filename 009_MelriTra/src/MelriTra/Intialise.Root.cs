@@ -225,6 +225,11 @@ namespace MelriTra
 
             // The settings into the view models; the licence and trial into their refs.
             applySettings(initalSettings, systemLang, toolbarViewModel, settingsViewModel);
+            if (savedSettings == null)
+            {
+                // The first start: the host's run-at-login entry (set by the installer) stands.
+                settingsViewModel.StartOnWindowsLogin.OnNext(pars.isRunOnStartupSet.Invoke(null));
+            }
             FSharpRef<FSharpOption<Settings.LicenceSettings>> currentLicence = new FSharpRef<FSharpOption<Settings.LicenceSettings>>(initalSettings.licenceSettings);
             FSharpRef<FSharpOption<DateTimeOffset>> trialExpirationDate = new FSharpRef<FSharpOption<DateTimeOffset>>(initalSettings.trialExpirationDate);
             FSharpRef<bool> trialExpiredUIShown = new FSharpRef<bool>(initalSettings.trialExpiredUIShown != null && initalSettings.trialExpiredUIShown.Value);

@@ -119,6 +119,72 @@ namespace App.Settings
       }
     }
 
+    /// <summary>
+    /// A language list entry: its settings_languages_ text, plus " - (name)" in the system
+    /// language for the system language (brought across from set B, BindingClosures.2.cs).
+    /// </summary>
+    internal sealed class LanguageEntryLabel<NativeBitmapImage, Key> : FSharpFunc<KeyValuePair<string, ViewModel.Lang>, Tuple<string, string>>
+    {
+      public SideWindows.CreateSettingsSideWindowParam<Key, NativeBitmapImage> pars;
+      public FSharpFunc<FSharpList<Tuple<ViewModel.Lang, string>>, string> getSysStr;
+      public FSharpFunc<FSharpList<Tuple<ViewModel.Lang, string>>, string> getStr;
+
+      internal LanguageEntryLabel(
+        SideWindows.CreateSettingsSideWindowParam<Key, NativeBitmapImage> pars,
+        FSharpFunc<FSharpList<Tuple<ViewModel.Lang, string>>, string> getSysStr,
+        FSharpFunc<FSharpList<Tuple<ViewModel.Lang, string>>, string> getStr)
+      {
+        this.pars = pars;
+        this.getSysStr = getSysStr;
+        this.getStr = getStr;
+      }
+
+      private static FSharpList<Tuple<ViewModel.Lang, string>> LanguageNames(ViewModel.Lang lang)
+      {
+        switch (lang.Tag)
+        {
+          case ViewModel.Lang.Tags.Japanese: return UIStrings.Strings.settings_languages_japanese;
+          case ViewModel.Lang.Tags.Korean: return UIStrings.Strings.settings_languages_korean;
+          case ViewModel.Lang.Tags.Portuguese: return UIStrings.Strings.settings_languages_portuguese;
+          case ViewModel.Lang.Tags.Spanish: return UIStrings.Strings.settings_languages_spanish;
+          case ViewModel.Lang.Tags.Russian: return UIStrings.Strings.settings_languages_russian;
+          case ViewModel.Lang.Tags.Turkish: return UIStrings.Strings.settings_languages_turkish;
+          case ViewModel.Lang.Tags.Chinese: return UIStrings.Strings.settings_languages_chinese;
+          case ViewModel.Lang.Tags.German: return UIStrings.Strings.settings_languages_german;
+          case ViewModel.Lang.Tags.French: return UIStrings.Strings.settings_languages_french;
+          case ViewModel.Lang.Tags.Dutch: return UIStrings.Strings.settings_languages_dutch;
+          // Any tag not listed, T0 included, falls back to the English name list.
+          default: return UIStrings.Strings.settings_languages_English;
+        }
+      }
+
+      public override Tuple<string, string> Invoke(KeyValuePair<string, ViewModel.Lang> info)
+      {
+        var lang = info.Value;
+        var names = LanguageNames(lang);
+
+        var format = ExtraTopLevelOperators.PrintFormatToString(
+          new PrintfFormat<FSharpFunc<string, FSharpFunc<string, string>>, Unit, string, string, Tuple<string, string>>("%s%s"));
+        var label = getStr.Invoke(names);
+
+        // The system-language name is appended only for the entry equal to pars.systemLang.Value,
+        // and only when pars.lang.Value differs from it. Every other entry gets an empty suffix.
+        var showSystemName =
+          lang.Equals(pars.systemLang.Value, LanguagePrimitives.GenericEqualityComparer) &&
+          !pars.lang.Value.Equals(pars.systemLang.Value, LanguagePrimitives.GenericEqualityComparer);
+
+        var suffix = showSystemName
+          ? ExtraTopLevelOperators.PrintFormatToString(
+              new PrintfFormat<FSharpFunc<string, string>, Unit, string, string, string>(" - (%s)")).Invoke(getSysStr.Invoke(names))
+          : "";
+
+        // The "%s%s" printer is curried, so it is wrapped to allow a two-argument InvokeFast. The
+        // result is label + " - (" + system name + ")", or just label.
+        var str = FSharpFunc<string, string>.InvokeFast(new SettingsBindings.CurriedStringFuncWrapper(format), label, suffix);
+        return Tuple.Create(str, info.Key);
+      }
+    }
+
     [Serializable]
     internal sealed class LangMatcher : FSharpFunc<KeyValuePair<string, Lang>, bool>
     {
