@@ -159,11 +159,8 @@ public static partial class ToolbarWindow
                 ((SubjectBase<bool>)getContainer.Invoke("BottomShadow").visible).OnNext(false);
                 ((SubjectBase<bool>)getContainer.Invoke("middleShadow").visible).OnNext(false);
             }
-            // The shadows with "hide pro tools" first, so that the shadow closure below has the
-            // last word whenever both run.
-            local = subscribeOnThread(new ToolbarWindow.eb<Key, NativeBitmapImage>(getContainer), combineLatest(toolsViewModel.expandedColors, toolsViewModel.HideProTools));
             snd3 = toolsViewModel.expandedColors;
-            local = subscribeOnThread(new ToolbarWindow.ShadowLayoutUpdater<Key, NativeBitmapImage>(getContainer), snd3);
+            local = subscribeOnThread(new ToolbarWindow.ShadowLayoutUpdater<Key, NativeBitmapImage>(getContainer), combineLatest(snd3, toolsViewModel.HideProTools));
             bitmapImage = this.Images.getImageSource("logo");
             BindImage<Key, NativeBitmapImage>(getContent, "logoImage").Invoke(bitmapImage);
             ((SubjectBase<bool>)getContainer.Invoke("logoEllipse").dragWindowOnMouseDown).OnNext(true);
@@ -225,16 +222,12 @@ public static partial class ToolbarWindow
             // disposables. ButtonDisposableCollector appends to this same list.
             FSharpRef<FSharpList<IDisposable>> disposeTranslatingButtons = new FSharpRef<FSharpList<IDisposable>>(FSharpList<IDisposable>.Empty);
             FSharpFunc<IDisposable, Unit> defaultContainerChildren = new ToolbarWindow.ButtonDisposableCollector(disposeTranslatingButtons);
-            // The toolbar's layout with "hide pro tools" first, so that the layout closure below has
-            // the last word whenever both run.
-            local = subscribeOnThread(new ToolbarWindow.fa<Key, NativeBitmapImage>(getContainer, fst5), combineLatest(toolsViewModel.isPro, combineLatest(toolsViewModel.HideProTools, toolsViewModel.expandedColors)));
-            disposeTranslatingButtons.contents = FSharpList<IDisposable>.Cons(local, disposeTranslatingButtons.contents);
             ToolbarWindow.ColorPickerLayoutUpdater<Key, NativeBitmapImage> translatingToolbarStateChanged = new ToolbarWindow.ColorPickerLayoutUpdater<Key, NativeBitmapImage>(getContainer, fst5);
             BehaviorSubject<bool> fst6 = toolsViewModel.expandedColors;
             BehaviorSubject<bool> snd4 = toolsViewModel.isPro;
             IObservable<Tuple<bool, bool>> snd5 = combineLatest(snd4, fst6);
             fst6 = toolsViewModel.isTrial;
-            local = subscribeOnThread(translatingToolbarStateChanged, combineLatest(fst6, snd5));
+            local = subscribeOnThread(translatingToolbarStateChanged, combineLatest(combineLatest(fst6, toolsViewModel.HideProTools), snd5));
             disposeTranslatingButtons.contents = FSharpList<IDisposable>.Cons(local, disposeTranslatingButtons.contents);
             ((SubjectBase<CrossPlatformUI.Content<Key, NativeBitmapImage>[]>)getChildren.Invoke("translatingGrid1Children")).OnNext(Array.Empty<CrossPlatformUI.Content<Key, NativeBitmapImage>>());
             ((SubjectBase<CrossPlatformUI.Content<Key, NativeBitmapImage>[]>)getChildren.Invoke("leftMenuGrid")).OnNext(Array.Empty<CrossPlatformUI.Content<Key, NativeBitmapImage>>());

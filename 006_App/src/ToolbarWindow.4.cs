@@ -20,7 +20,7 @@ public static partial class ToolbarWindow
         }
     }
 
-    internal sealed class ShadowLayoutUpdater<Key, NativeBitmapImage> : FSharpFunc<bool, Unit>
+    internal sealed class ShadowLayoutUpdater<Key, NativeBitmapImage> : FSharpFunc<Tuple<bool, bool>, Unit>
     {
         public FSharpFunc<string, CrossPlatformUI.Container<Key, NativeBitmapImage>> getContainer;
 
@@ -29,10 +29,12 @@ public static partial class ToolbarWindow
             this.getContainer = getContainer;
         }
 
-        public override Unit Invoke(bool expandedColors)
+        public override Unit Invoke(Tuple<bool, bool> tupledArg)
         {
-            // The base shadow height is 30 + 357 + 30 = 417.
-            var shadowHeight = 30.0 + (357.0 + 30.0);
+            bool expandedColors = tupledArg.Item1;
+            // The base shadow height is 30 + 357 + 30 = 417; "hide pro tools" makes it 60 less
+            // (the term of the other rendering's shadow closure, ToolbarWindow.4.2.cs).
+            var shadowHeight = 30.0 + (tupledArg.Item2 ? 327.0 : 357.0 + 30.0);
             // The expanded colour row adds 15, making the height 432.
             var extraHeight = expandedColors ? 15.0 : 0.0;
             getContainer.Invoke("middleShadow").height.OnNext(FSharpOption<double>.Some(extraHeight + shadowHeight));
@@ -40,40 +42,6 @@ public static partial class ToolbarWindow
             // directly below it. Both values use the same sum: 417, or 432 when expanded. The left
             // margin is fixed at 526.
             getContainer.Invoke("BottomShadow").margin.OnNext(new Tuple<double, double, double, double>(526.0, extraHeight + shadowHeight, 0.0, 0.0));
-            return null;
-        }
-    }
-
-    /// <summary>
-    /// The shadow heights with "hide pro tools" (brought across from ToolbarWindow.4.2.cs). That
-    /// rendering's window parameters had flags to leave out the whiteboard, screenshot and shape
-    /// tools, 30 less each; this rendering has no such flags and builds every tool, so those
-    /// terms are 0 and are left out.
-    /// </summary>
-    [Serializable]
-    internal sealed class eb<Key, NativeBitmapImage> : FSharpFunc<Tuple<bool, bool>, Microsoft.FSharp.Core.Unit>
-    {
-        public readonly FSharpFunc<string, CrossPlatformUI.Container<Key, NativeBitmapImage>> getContainer;
-
-        [System.Diagnostics.DebuggerNonUserCode]
-        internal eb(FSharpFunc<string, CrossPlatformUI.Container<Key, NativeBitmapImage>> getContainer)
-        {
-            this.getContainer = getContainer;
-        }
-
-        /// <summary>
-        /// Resizes the middle shadow and moves the bottom shadow; both must come from the same
-        /// expression or they drift apart.
-        /// </summary>
-        public override Microsoft.FSharp.Core.Unit Invoke(Tuple<bool, bool> tupledArg)
-        {
-            bool extraSpace = tupledArg.Item1;
-            bool compact = tupledArg.Item2;
-            // Height starts from 327 when compact or 387 otherwise and adds 15 for extra space.
-            this.getContainer.Invoke("middleShadow").height.OnNext(FSharpOption<double>.Some((extraSpace ? 15 : 0) + (compact ? 327 : 357 + 30)));
-            // The bottom shadow's top margin uses the same sum as the middle shadow's height so it
-            // sits right at its lower edge; the x of 526 is fixed.
-            this.getContainer.Invoke("BottomShadow").margin.OnNext(new Tuple<double, double, double, double>(526, (extraSpace ? 15 : 0) + (compact ? 327 : 357 + 30), 0, 0));
             return null;
         }
     }

@@ -160,7 +160,7 @@ public static partial class ToolbarWindow
     }
 
     [Serializable]
-    internal sealed class ColorPickerLayoutUpdater<Key, NativeBitmapImage> : FSharpFunc<Tuple<bool, Tuple<bool, bool>>, Unit>
+    internal sealed class ColorPickerLayoutUpdater<Key, NativeBitmapImage> : FSharpFunc<Tuple<Tuple<bool, bool>, Tuple<bool, bool>>, Unit>
     {
         public FSharpFunc<string, Container<Key, NativeBitmapImage>> getContainer;
         public BehaviorSubject<ColorPickerControl.ColorPickerLayoutParams> colorPickerParams;
@@ -171,27 +171,30 @@ public static partial class ToolbarWindow
             this.colorPickerParams = colorPickerParams;
         }
 
-        public override Unit Invoke(Tuple<bool, Tuple<bool, bool>> tupledArg)
+        public override Unit Invoke(Tuple<Tuple<bool, bool>, Tuple<bool, bool>> tupledArg)
         {
-            bool firstFlag = tupledArg.Item1;
+            bool firstFlag = tupledArg.Item1.Item1;
+            // "Hide pro tools" makes the toolbar 60 shorter (the terms of the other rendering's
+            // layout closure, ToolbarWindow.6.2.cs).
+            bool hideProTools = tupledArg.Item1.Item2;
             bool secondFlag = tupledArg.Item2.Item1;
             bool hasExtraButton = tupledArg.Item2.Item2;
 
             // Background height is 30 + 374, plus 15 with the extra button: 404 or 419.
             getContainer.Invoke("toolbarBlackBG").height.OnNext(
-                FSharpOption<double>.Some(30.0 + (344.0 + 30.0 + (hasExtraButton ? 15.0 : 0.0))));
+                FSharpOption<double>.Some(30.0 + ((hideProTools ? 284.0 : 344.0) + 30.0 + (hasExtraButton ? 15.0 : 0.0))));
 
             var colorsGridMargin = getContainer.Invoke("colorsGrid").margin.Value;
             // Colours grid top is 312 with the extra button and 297 without; left, right and
             // bottom margins are kept from the current value.
-            double colorsGridTop = 282.0 + 30.0 + (hasExtraButton ? 0.0 : -15.0);
+            double colorsGridTop = (hideProTools ? 252.0 : 282.0 + 30.0) + (hasExtraButton ? 0.0 : -15.0);
             getContainer.Invoke("colorsGrid").margin.OnNext(
                 new Tuple<double, double, double, double>(colorsGridMargin.Item1, colorsGridTop, colorsGridMargin.Item3, colorsGridMargin.Item4));
 
             var slidingMenuGridMargin = getContainer.Invoke("slidingMenuGrid").margin.Value;
             // Sliding menu top is 280 plus 60 when the second flag is set and the first is not,
             // plus 15 with the extra button; for example 280 + 60 + 15 = 355, or 280 with neither.
-            double slidingMenuGridTop = 300.0 + (secondFlag && !firstFlag ? 30.0 : -30.0) + (hasExtraButton ? 15.0 : 0.0) + 30.0 - 20.0;
+            double slidingMenuGridTop = (hideProTools ? 240.0 : 300.0) + (secondFlag && !firstFlag ? 30.0 : -30.0) + (hasExtraButton ? 15.0 : 0.0) + 30.0 - 20.0;
             getContainer.Invoke("slidingMenuGrid").margin.OnNext(
                 new Tuple<double, double, double, double>(slidingMenuGridMargin.Item1, slidingMenuGridTop, slidingMenuGridMargin.Item3, slidingMenuGridMargin.Item4));
 

@@ -577,48 +577,4 @@ public static partial class ToolbarWindow
             this.pars = pars;
         }
     }
-
-    /// <summary>
-    /// The toolbar's height, colour row, slide menu and colour picker with "hide pro tools", 60
-    /// shorter when it is ticked (brought across from ToolbarWindow.6.2.cs). That rendering's
-    /// window parameters had flags to leave out the settings and upgrade windows and the
-    /// whiteboard, screenshot and shape tools; this rendering has no such flags and builds every
-    /// one, so those terms are left out.
-    /// </summary>
-    [Serializable]
-    internal sealed class fa<Key,NativeBitmapImage> : FSharpFunc<Tuple<bool,Tuple<bool,bool>>,Unit>
-    {
-        public FSharpFunc<string, Container<Key, NativeBitmapImage>> getContainer;
-        public BehaviorSubject<ColorPickerControl.ColorPickerLayoutParams> colorPickerParams;
-
-        internal fa(FSharpFunc<string, Container<Key, NativeBitmapImage>> getContainer, BehaviorSubject<ColorPickerControl.ColorPickerLayoutParams> colorPickerParams)
-        {
-            this.getContainer = getContainer;
-            this.colorPickerParams = colorPickerParams;
-        }
-
-        public override Unit Invoke(Tuple<bool,Tuple<bool,bool>> tupledArg)
-        {
-            var toggleState = tupledArg.Item1;
-            var tupledArg2 = tupledArg.Item2;
-            var x = tupledArg2;
-            var compactLayout = x.Item1;
-            var extraRow = x.Item2;
-            ((System.Reactive.Subjects.SubjectBase<Microsoft.FSharp.Core.FSharpOption<double>>)getContainer.Invoke("toolbarBlackBG").height).OnNext(Microsoft.FSharp.Core.FSharpOption<double>.Some((!compactLayout ? 344.0 : 284.0) + 30.0 + (!extraRow ? 0.0 : 15.0)));
-            // Only the top margin (Item2) changes. The other three sides are kept from the current
-            // value.
-            var x_1 = getContainer.Invoke("colorsGrid").margin.Value;
-            ((System.Reactive.Subjects.SubjectBase<Tuple<double,double,double,double>>)getContainer.Invoke("colorsGrid").margin).OnNext(new Tuple<double,double,double,double>(x_1.Item1, (!compactLayout ? 282.0 + 30.0 : 252.0) + (extraRow ? 0.0 : -15.0), x_1.Item3, x_1.Item4));
-            var x_2 = getContainer.Invoke("slidingMenuGrid").margin.Value;
-            ((System.Reactive.Subjects.SubjectBase<Tuple<double,double,double,double>>)getContainer.Invoke("slidingMenuGrid").margin).OnNext(new Tuple<double,double,double,double>(x_2.Item1, ((( !compactLayout ? 300.0 : 240.0) + (toggleState ? 30.0 : -30.0)) + (!extraRow ? 0.0 : 15.0)) + -20.0, x_2.Item3, x_2.Item4));
-            // Taken from the background height as read after the update above. It throws if that
-            // option is None. For example, 389 - 240 + 74 = 223.
-            var tabletHeight = getContainer.Invoke("toolbarBlackBG").height.Value.Value - 240 + 74.0;
-            var currentParams = this.colorPickerParams.Value;
-            ((System.Reactive.Subjects.SubjectBase<ColorPickerControl.ColorPickerLayoutParams>)this.colorPickerParams).OnNext(new ColorPickerControl.ColorPickerLayoutParams(currentParams.leftMarginValue, currentParams.rightMarginValue, tabletHeight));
-
-            // F# Unit is represented as null.
-            return null;
-        }
-    }
 }

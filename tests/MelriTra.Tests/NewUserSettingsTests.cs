@@ -26,7 +26,7 @@ namespace MelriTra.Tests
 public partial class ToolbarWindowTests
 {
     [Fact]
-    public void TickingHideProToolsInTheSettingsPanelShortensTheToolbar()
+    public void TickingHideProToolsInTheSettingsPanelMakesTheToolbar60Shorter()
     {
         double toolbar = Named("toolbarBlackBG").height.Value.Value, shadow = Named("middleShadow").height.Value.Value;
         string hide = UIStrings.getString(tools.Lang.Value, UIStrings.Strings.settings_hideprotools);
@@ -38,7 +38,7 @@ public partial class ToolbarWindowTests
         row().Item1.mouseUp.OnNext(ToolbarTree.Click);
 
         Assert.True(tools.HideProTools.Value);
-        Assert.True(Named("toolbarBlackBG").height.Value.Value < toolbar);
-        Assert.True(Named("middleShadow").height.Value.Value < shadow);
+        Assert.Equal(toolbar - 60, Named("toolbarBlackBG").height.Value.Value);
+        Assert.Equal(shadow - 60, Named("middleShadow").height.Value.Value);
     }
 }
