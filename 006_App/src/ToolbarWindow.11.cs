@@ -160,7 +160,7 @@ public static partial class ToolbarWindow
                 ((SubjectBase<bool>)getContainer.Invoke("middleShadow").visible).OnNext(false);
             }
             snd3 = toolsViewModel.expandedColors;
-            local = subscribeOnThread(new ToolbarWindow.ShadowLayoutUpdater<Key, NativeBitmapImage>(getContainer), snd3);
+            local = subscribeOnThread(new ToolbarWindow.ShadowLayoutUpdater<Key, NativeBitmapImage>(getContainer), combineLatest(snd3, toolsViewModel.HideProTools));
             bitmapImage = this.Images.getImageSource("logo");
             BindImage<Key, NativeBitmapImage>(getContent, "logoImage").Invoke(bitmapImage);
             ((SubjectBase<bool>)getContainer.Invoke("logoEllipse").dragWindowOnMouseDown).OnNext(true);
@@ -227,7 +227,7 @@ public static partial class ToolbarWindow
             BehaviorSubject<bool> snd4 = toolsViewModel.isPro;
             IObservable<Tuple<bool, bool>> snd5 = combineLatest(snd4, fst6);
             fst6 = toolsViewModel.isTrial;
-            local = subscribeOnThread(translatingToolbarStateChanged, combineLatest(fst6, snd5));
+            local = subscribeOnThread(translatingToolbarStateChanged, combineLatest(combineLatest(fst6, toolsViewModel.HideProTools), snd5));
             disposeTranslatingButtons.contents = FSharpList<IDisposable>.Cons(local, disposeTranslatingButtons.contents);
             ((SubjectBase<CrossPlatformUI.Content<Key, NativeBitmapImage>[]>)getChildren.Invoke("translatingGrid1Children")).OnNext(Array.Empty<CrossPlatformUI.Content<Key, NativeBitmapImage>>());
             ((SubjectBase<CrossPlatformUI.Content<Key, NativeBitmapImage>[]>)getChildren.Invoke("leftMenuGrid")).OnNext(Array.Empty<CrossPlatformUI.Content<Key, NativeBitmapImage>>());

@@ -20,7 +20,7 @@ public static partial class ToolbarWindow
         }
     }
 
-    internal sealed class ShadowLayoutUpdater<Key, NativeBitmapImage> : FSharpFunc<bool, Unit>
+    internal sealed class ShadowLayoutUpdater<Key, NativeBitmapImage> : FSharpFunc<Tuple<bool, bool>, Unit>
     {
         public FSharpFunc<string, CrossPlatformUI.Container<Key, NativeBitmapImage>> getContainer;
 
@@ -29,10 +29,12 @@ public static partial class ToolbarWindow
             this.getContainer = getContainer;
         }
 
-        public override Unit Invoke(bool expandedColors)
+        public override Unit Invoke(Tuple<bool, bool> tupledArg)
         {
-            // The base shadow height is 30 + 357 + 30 = 417.
-            var shadowHeight = 30.0 + (357.0 + 30.0);
+            bool expandedColors = tupledArg.Item1;
+            // The base shadow height is 30 + 357 + 30 = 417; "hide pro tools" makes it 60 less
+            // (the term of the other rendering's shadow closure, ToolbarWindow.4.2.cs).
+            var shadowHeight = 30.0 + (tupledArg.Item2 ? 327.0 : 357.0 + 30.0);
             // The expanded colour row adds 15, making the height 432.
             var extraHeight = expandedColors ? 15.0 : 0.0;
             getContainer.Invoke("middleShadow").height.OnNext(FSharpOption<double>.Some(extraHeight + shadowHeight));
