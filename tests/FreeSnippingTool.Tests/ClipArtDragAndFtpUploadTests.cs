@@ -15,46 +15,8 @@ using Xunit;
 namespace FreeSnippingTool.Tests
 {
 	// The clip art follows the cursor when dragged; an FTP upload sends the inbox file as written.
-	public class ClipArtDragAndFtpUploadTests : IDisposable
+	public partial class SnippingToolTests
 	{
-		readonly string folder = Path.Combine (Path.GetTempPath (), "fst-tests-" + Guid.NewGuid ().ToString ("N"));
-
-		public ClipArtDragAndFtpUploadTests ()
-		{
-			Directory.CreateDirectory (folder);
-			Program.MyIni = new IniFile (Path.Combine (folder, "settings.ini"));
-			Program.DesktopLocation = folder;
-			FormManager.ConfigFile = Path.Combine (folder, "form.xml");
-			FSTGlobals.appIsShuttingDown = false;
-		}
-
-		public void Dispose ()
-		{
-			Directory.Delete (folder, true);
-		}
-
-		static void OnUiThread (Action action)
-		{
-			Exception error = null;
-			var ui = new Thread (() => {
-				try {
-					action ();
-				} catch (Exception e) {
-					error = e;
-				}
-			}) { IsBackground = true };
-			ui.SetApartmentState (ApartmentState.STA);
-			ui.Start ();
-			Assert.True (ui.Join (TimeSpan.FromSeconds (60)), "the window blocked (a message box?)");
-			if (error != null)
-				throw error;
-		}
-
-		static void Click (MainForm main, string text)
-		{
-			main.Controls.OfType<ToolStrip> ().Single ().Items.Cast<ToolStripItem> ().First (i => i.Text == text).PerformClick ();
-		}
-
 		static void Mouse (Control control, string on, MouseButtons button, int x, int y)
 		{
 			typeof (Control).GetMethod (on, BindingFlags.NonPublic | BindingFlags.Instance).Invoke (control, new object [] { new MouseEventArgs (button, 1, x, y, 0) });
@@ -81,7 +43,7 @@ namespace FreeSnippingTool.Tests
 						((Button) dialog.AcceptButton).PerformClick ();
 					};
 					timer.Start ();
-					Click (main, "Clip art");
+					Command (main, "Clip art").PerformClick ();
 					Clipart clipart = main.Controls_.Single ();
 					before = clipart.Location;
 					Mouse (clipart, "OnMouseDown", MouseButtons.Left, 40, 50);
@@ -111,7 +73,7 @@ namespace FreeSnippingTool.Tests
 			OnUiThread (() => {
 				using (var main = new MainForm (new string [0])) {
 					main.SetSnip (snip);
-					Click (main, "Upload");
+					Command (main, "Upload").PerformClick ();
 					DateTime end = DateTime.Now.AddSeconds (20);
 					while (DateTime.Now < end && received == null) {
 						Application.DoEvents ();

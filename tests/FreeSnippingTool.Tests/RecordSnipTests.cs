@@ -13,22 +13,8 @@ using Xunit;
 
 namespace FreeSnippingTool.Tests
 {
-	public class RecordSnipTests : IDisposable
+	public partial class SnippingToolTests
 	{
-		readonly string folder = Path.Combine (Path.GetTempPath (), "fst-record-" + Guid.NewGuid ().ToString ("N"));
-
-		public RecordSnipTests ()
-		{
-			Directory.CreateDirectory (folder);
-			Program.MyIni = new IniFile (Path.Combine (folder, "settings.ini"));
-			FormManager.ConfigFile = Path.Combine (folder, "form.xml");
-		}
-
-		public void Dispose ()
-		{
-			Directory.Delete (folder, true);
-		}
-
 		// Record snip records the part selected on the snip until Stop; the recording, a Motion-JPEG
 		// AVI of frames of that size, opens in its save window, whose Save keeps it.
 		[Fact]
@@ -37,35 +23,24 @@ namespace FreeSnippingTool.Tests
 			string videos = Path.Combine (folder, "videos");
 			File.WriteAllText (Path.Combine (folder, "settings.ini"), "[Recorder]\nAutoSave=true\nSaveLocation=" + videos + "\n");
 			string recording = null;
-			Exception error = null;
-			var ui = new Thread (() => {
-				try {
-					using (var main = new MainForm (new string [0])) {
-						main.Show ();
-						main.SetSnip (MainForm.CaptureScreen ());
-						main.Selection = new Rectangle (10, 20, 64, 48);
-						var timer = new System.Windows.Forms.Timer { Interval = 1000 };
-						timer.Tick += (s, e) => {
-							timer.Dispose ();
-							Application.OpenForms.Cast<Form> ().Single (f => f.Text == "Record snip").Controls.OfType<Button> ().Single ().PerformClick ();
-						};
-						timer.Start ();
-						ToolStrip bar = main.Controls.OfType<ToolStrip> ().Single ();
-						bar.Items.Cast<ToolStripItem> ().First (i => i.Text == "Record snip.").PerformClick ();
+			OnUiThread (() => {
+				using (var main = new MainForm (new string [0])) {
+					main.Show ();
+					main.SetSnip (MainForm.CaptureScreen ());
+					main.Selection = new Rectangle (10, 20, 64, 48);
+					var timer = new System.Windows.Forms.Timer { Interval = 1000 };
+					timer.Tick += (s, e) => {
+						timer.Dispose ();
+						Application.OpenForms.Cast<Form> ().Single (f => f.Text == "Record snip").Controls.OfType<Button> ().Single ().PerformClick ();
+					};
+					timer.Start ();
+					Command (main, "Record snip.").PerformClick ();
 
-						var window = Application.OpenForms.OfType<SaveUpload_Recording> ().Single ();
-						recording = (string) typeof (SaveUpload_Recording).GetField ("recordingFile", BindingFlags.NonPublic | BindingFlags.Instance).GetValue (window);
-						((ToolStripSplitButton) window.Controls.OfType<ToolStrip> ().Single ().Items [0]).PerformButtonClick ();
-					}
-				} catch (Exception e) {
-					error = e;
+					var window = Application.OpenForms.OfType<SaveUpload_Recording> ().Single ();
+					recording = (string) typeof (SaveUpload_Recording).GetField ("recordingFile", BindingFlags.NonPublic | BindingFlags.Instance).GetValue (window);
+					((ToolStripSplitButton) window.Controls.OfType<ToolStrip> ().Single ().Items [0]).PerformButtonClick ();
 				}
 			});
-			ui.SetApartmentState (ApartmentState.STA);
-			ui.Start ();
-			Assert.True (ui.Join (TimeSpan.FromSeconds (60)));
-			if (error != null)
-				throw error;
 
 			Assert.False (File.Exists (recording));
 			byte [] avi = File.ReadAllBytes (Directory.GetFiles (videos, "*.avi").Single ());

@@ -20,7 +20,7 @@ namespace FreeSnippingTool.Tests
 {
 	// The program's windows run on a thread of their own, as on its own UI thread; its settings file,
 	// window-place file and desktop are in a fresh temporary folder.
-	public class SnippingToolTests : IDisposable
+	public partial class SnippingToolTests : IDisposable
 	{
 		readonly string folder = Path.Combine (Path.GetTempPath (), "fst-tests-" + Guid.NewGuid ().ToString ("N"));
 

@@ -7,29 +7,12 @@ using static MelriTra.InkWindow;
 
 namespace MelriTra.Tests
 {
-    [CollectionDefinition("Alone", DisableParallelization = true)]
-    public class AloneCollection
-    {
-    }
-
     /// <summary>
     /// A shape drawn and then keys or tools changed, the whole-desktop screenshot, and undo after
-    /// clear. The core sets the web proxy for the whole process, so these run apart from CoreTests.
+    /// clear.
     /// </summary>
-    [Collection("Alone")]
-    public class ShapesScreenshotClearTests : IDisposable
+    public partial class CoreTests
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "melritra-clear-" + Guid.NewGuid().ToString("N"));
-        private readonly RefusingProxy proxy = new RefusingProxy();
-        private readonly System.Net.IWebProxy defaultProxy = System.Net.WebRequest.DefaultWebProxy;
-
-        public void Dispose()
-        {
-            System.Net.WebRequest.DefaultWebProxy = defaultProxy;
-            proxy.Dispose();
-            try { Directory.Delete(folder, true); } catch (Exception) { }
-        }
-
         [Fact]
         public void OneDragDrawsOneShapeWhateverChangesAfter()
         {
