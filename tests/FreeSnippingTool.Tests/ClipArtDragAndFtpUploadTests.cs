@@ -22,11 +22,13 @@ namespace FreeSnippingTool.Tests
 			typeof (Control).GetMethod (on, BindingFlags.NonPublic | BindingFlags.Instance).Invoke (control, new object [] { new MouseEventArgs (button, 1, x, y, 0) });
 		}
 
-		// Clip art opened through the editor's file dialog (Mono's own window), pressed at (40,50) on
-		// it and dragged by (15,20): it moves by (15,20).
+		// Clip art opened through the editor's file dialog (Mono's own window, which opens the folder it
+		// last showed, else the desktop, which a user's machine has), pressed at (40,50) on it and
+		// dragged by (15,20): it moves by (15,20).
 		[Fact]
 		public void DraggedClipArtMovesByTheCursorsTravel ()
 		{
+			Directory.CreateDirectory (Environment.GetFolderPath (Environment.SpecialFolder.Desktop));
 			string file = Path.Combine (folder, "art.png");
 			new Bitmap (60, 60).Save (file);
 			Point before = Point.Empty, after = Point.Empty;
