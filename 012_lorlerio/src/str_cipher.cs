@@ -399,11 +399,17 @@ namespace lorlerio {
 					return false;
 				}
 				int pos = IndexOf(buf, CIPHER_MAGIC2, in_read);
+				if(pos + CIPHER_MAGIC2.Length > in_write) {
+					pos = -1; // found in the stale bytes past in_write
+				}
+				// keep back the last bytes while they may start a marker and more input can come
+				int keep = (pos == -1 && !end ? CIPHER_MAGIC2.Length - 1 : 0);
+				for( ; keep > 0 && !new ArraySegment<byte>(buf, in_write - keep, keep).SequenceEqual(CIPHER_MAGIC2.Take(keep)); keep--) {}
 				if(pos == -1 || in_read < pos) {
 					outbuf.Position = this.out_write;
-					outbuf.Write(buf, in_read, (pos == -1 ? in_write : pos) - in_read);
+					outbuf.Write(buf, in_read, (pos == -1 ? in_write - keep : pos) - in_read);
 					this.out_write = (int)outbuf.Position;
-					in_read = (pos == -1 ? in_write : pos);
+					in_read = (pos == -1 ? in_write - keep : pos);
 					return true;
 				}
 				else if(pos + hdr_sz > in_write) {
@@ -542,7 +548,7 @@ namespace lorlerio {
 				throw new System.IO.InvalidDataException();
 			}
 			var salt = new byte[16];
-			if(data.Length <= CIPHER_MAGIC.Length + salt.Length + 4 + 4) {
+			if(data.Length < CIPHER_MAGIC.Length + salt.Length + 4 + 4) {
 				throw new System.IO.InvalidDataException();
 			}
 			using(var input = new MemoryStream(data)) {

@@ -14,6 +14,7 @@ public class CipherTests
         var enc = str_cipher.Block_encrypt("héllo wörld", pwd);
         Assert.DoesNotContain("llo", Encoding.UTF8.GetString(enc));
         Assert.Equal("héllo wörld", str_cipher.Block_decrypt(enc, pwd));
+        Assert.Equal("", str_cipher.Block_decrypt(str_cipher.Block_encrypt("", pwd), pwd));
     }
 
     [Fact]
