@@ -273,8 +273,9 @@ namespace Free_Snipping_Tool
 
         /// <summary>
         /// Records the part of the screen selected on the snip (all of it before the first snip),
-        /// grabbed as the snip grabs it, ten frames a second until Stop is pressed; the recording,
-        /// a Motion-JPEG AVI file, then opens in its save and upload window.
+        /// grabbed as the snip grabs it, about ten frames a second until Stop is pressed; the
+        /// recording, a Motion-JPEG AVI file at the rate that came in, then opens in its save and
+        /// upload window.
         /// </summary>
         private void Record()
         {
@@ -284,7 +285,7 @@ namespace Free_Snipping_Tool
             Hide();
             Application.DoEvents();
             System.Threading.Thread.Sleep(200);
-            using (var avi = new Recorder.AviWriter(file, 10))
+            using (var avi = new Recorder.AviWriter(file))
             using (var timer = new Timer { Interval = 100 })
             using (var stop = new Form { Text = strings.tray_record, FormBorderStyle = FormBorderStyle.FixedToolWindow, TopMost = true, ShowInTaskbar = false, ClientSize = new Size(160, 30), StartPosition = FormStartPosition.Manual })
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -11,20 +12,20 @@ namespace Free_Snipping_Tool.Recorder
     /// <summary>
     /// Writes a recording as an AVI file of one Motion-JPEG video stream (each frame a JPEG
     /// picture, no sound), the file that SaveUpload_Recording saves, converts and uploads.
-    /// The headers, which hold the frame count, are written over their placeholder on Dispose.
+    /// The headers, which hold the frame count and the rate (the frames over the time from the
+    /// writer's start to Dispose), are written over their placeholder on Dispose.
     /// </summary>
     public class AviWriter : IDisposable
     {
         private const int HeaderSize = 224;
         private readonly BinaryWriter file;
-        private readonly int framesPerSecond;
+        private readonly Stopwatch watch = Stopwatch.StartNew();
         private readonly List<int> sizes = new List<int>();
         private Size size;
 
-        public AviWriter(string path, int framesPerSecond)
+        public AviWriter(string path)
         {
             file = new BinaryWriter(File.Create(path));
-            this.framesPerSecond = framesPerSecond;
             file.Write(new byte[HeaderSize]);
         }
 
@@ -45,6 +46,7 @@ namespace Free_Snipping_Tool.Recorder
 
         public void Dispose()
         {
+            int perFrame = (int)(watch.Elapsed.TotalMilliseconds * 1000 / sizes.Count);
             int movi = (int)file.BaseStream.Position - HeaderSize + 4;
             Chunk("idx1", sizes.Count * 16);
             int offset = 4;
@@ -62,13 +64,13 @@ namespace Free_Snipping_Tool.Recorder
             List("RIFF", riff, "AVI ");
             List("LIST", 192, "hdrl");
             Chunk("avih", 56);
-            foreach (int value in new[] { 1000000 / framesPerSecond, 0, 0, 0x10, sizes.Count, 0, 1, largest, size.Width, size.Height, 0, 0, 0, 0 })
+            foreach (int value in new[] { perFrame, 0, 0, 0x10, sizes.Count, 0, 1, largest, size.Width, size.Height, 0, 0, 0, 0 })
                 file.Write(value);
             List("LIST", 116, "strl");
             Chunk("strh", 56);
             FourCC("vids");
             FourCC("MJPG");
-            foreach (int value in new[] { 0, 0, 0, 1, framesPerSecond, 0, sizes.Count, largest, -1, 0, 0, size.Width | size.Height << 16 })
+            foreach (int value in new[] { 0, 0, 0, perFrame, 1000000, 0, sizes.Count, largest, -1, 0, 0, size.Width | size.Height << 16 })
                 file.Write(value);
             Chunk("strf", 40);
             file.Write(40);
