@@ -882,7 +882,7 @@ public static partial class CrossPlatformUI
         internal BehaviorSubject<bool> _isDropDownOpen;
 
         /// <summary>
-        /// Each item's value and the text shown for it.
+        /// Each item's shown text and its value.
         /// </summary>
         [CompilationMapping(SourceConstructFlags.Field, 0)]
         public BehaviorSubject<FSharpList<Tuple<string, string>>> items => _items;

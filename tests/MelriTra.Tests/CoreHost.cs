@@ -81,11 +81,17 @@ namespace MelriTra.Tests
             Strokes.Add(stroke);
             Params.addNewUndoState.Invoke(UndoState.NewStroke(Strokes.ToArray()));
         }
+
+        /// <summary>
+        /// Its canvas has loaded: as the platform's, it is given the loaded strokes and reports
+        /// them replaced.
+        /// </summary>
+        public void Load() => Params.addNewUndoState.Invoke(UndoState.NewStroke(Strokes.ToArray()));
     }
 
     /// <summary>
     /// Starts the program's core the way the host does, with test callbacks: the settings in a
-    /// temporary folder, one screen, no real UI, and the refusing proxy as web proxy.
+    /// temporary folder, one screen unless set, no real UI, and the refusing proxy as web proxy.
     /// </summary>
     internal sealed class CoreHost
     {
@@ -94,6 +100,8 @@ namespace MelriTra.Tests
         public int ExitCalls;
         /// <summary>The host's run-at-login entry, as the registry's Run value would hold it.</summary>
         public bool RunAtLogin;
+        /// <summary>The number of screens, the first of them the primary.</summary>
+        public int Screens = 1;
 
         public CoreHost(string folder, int proxyPort)
         {
@@ -106,7 +114,7 @@ namespace MelriTra.Tests
             Params = new Intialise.IntialiseEpicPenParams<string, object>(
                 Product.EpicPen, "1.0.0.0", "test", ReleaseChannel.Stable, true, false, false, DateTimeOffset.UtcNow, false,
                 fileSystem, DefaultSettings(), ViewModel.OSType.Windows, "test",
-                FSharpFunc<Unit, FSharpList<ScreenInfo>>.FromConverter(_ => ListModule.OfArray(new[] { new ScreenInfo("screen", true, "screen", new Rect(0, 0, 1920, 1080), 1.0) })),
+                FSharpFunc<Unit, FSharpList<ScreenInfo>>.FromConverter(_ => ListModule.OfSeq(Enumerable.Range(0, Screens).Select(i => new ScreenInfo("screen", i == 0, "screen", new Rect(1920 * i, 0, 1920, 1080), 1.0)))),
                 FSharpFunc<Tuple<string, string>, FSharpAsync<bool>>.FromConverter(_ => ExtraTopLevelOperators.DefaultAsyncBuilder.Return(false)),
                 FSharpFunc<Tuple<string, string, bool>, FSharpAsync<Unit>>.FromConverter(_ => ExtraTopLevelOperators.DefaultAsyncBuilder.Zero()),
                 "test-install", false, new Subject<Unit>(),
@@ -143,6 +151,8 @@ namespace MelriTra.Tests
         public CoreHost Start()
         {
             Intialise.intialiseEpicPen<string, object, object>(Params);
+            // The canvases load once the start has handed back the window threads.
+            Windows.ForEach(window => window.Load());
             return this;
         }
 
@@ -150,6 +160,8 @@ namespace MelriTra.Tests
         {
             TestWindow window = new TestWindow { Params = p };
             window.Strokes.AddRange(p.initialInkStrokes);
+            // The text surface records its loaded items as its first state.
+            p.addNewUndoState.Invoke(UndoState.NewText(p.initialText));
             Utils.robustSubscribe(FSharpFunc<Tuple<Stroke[], TextItem[]>, Unit>.FromConverter(state =>
             {
                 window.Strokes.Clear();

@@ -101,6 +101,33 @@ namespace MelriTra.Tests
         }
 
         [Fact]
+        public void UndoGoesBackNoFurtherThanWhatTheWindowsLoaded()
+        {
+            CoreHost first = new CoreHost(folder, proxy.Port).Start();
+            first.SettingsModel.RememberContentWhenClosed.OnNext(true);
+            first.Windows[0].Draw(CoreHost.AStroke(1));
+            CoreHost.WaitFor(() => File.Exists(SettingsFile) && File.ReadAllText(SettingsFile).Contains("\"rememberContentWhenClosed\": true"), "the settings to be saved");
+            first.Tools.AboutToQuit.OnNext(null);
+
+            CoreHost host = new CoreHost(folder, proxy.Port).Start();
+            TestWindow window = Assert.Single(host.Windows);
+            host.Tools.UndoClicked.OnNext(null);
+            Assert.Single(window.Strokes);
+            window.Draw(CoreHost.AStroke(2));
+            host.Tools.UndoClicked.OnNext(null);
+            host.Tools.UndoClicked.OnNext(null);
+            Assert.Single(window.Strokes);
+
+            // The screens change and the windows load again.
+            window.Draw(CoreHost.AStroke(3));
+            ((System.Reactive.Subjects.Subject<Unit>)host.Params.displaySettingsChanged).OnNext(null);
+            TestWindow reloaded = host.Windows.Last();
+            reloaded.Load();
+            host.Tools.UndoClicked.OnNext(null);
+            Assert.Equal(2, reloaded.Strokes.Count);
+        }
+
+        [Fact]
         public void AFailedUpdateCheckLeavesTheProgramRunning()
         {
             CoreHost host = new CoreHost(folder, proxy.Port).Start();

@@ -2,11 +2,13 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using Microsoft.FSharp.Core;
 using Xunit;
 using Content = CrossPlatformUI.Content<object, object>;
 
 // Settings as a new user meets them: a run-at-login entry that the installer made before the
-// first start, and "hide pro tools" ticked in the settings panel.
+// first start, the whiteboard's screen picked in the settings panel, and "hide pro tools" ticked
+// there.
 namespace MelriTra.Tests
 {
     public partial class CoreTests
@@ -19,6 +21,25 @@ namespace MelriTra.Tests
             CoreHost.WaitFor(() => File.Exists(SettingsFile), "the first save");
             Assert.True(host.RunAtLogin);
             Assert.True(host.SettingsModel.StartOnWindowsLogin.Value);
+        }
+
+        [Fact]
+        public void TheScreenListNamesTheScreensAndThePickedOneIsKept()
+        {
+            // The panel's handlers run where the values arrive, as on the toolbar's UI thread.
+            SynchronizationContext.SetSynchronizationContext(new ImmediateSynchronizationContext());
+            Func<CoreHost, CrossPlatformUI.ComboBox> screenList = host => SidePanelTests.All(SidePanelTests.Settings(host.SettingsModel, host.Tools, false).SideWindow)
+                .OfType<CrossPlatformUI.Content<string, object>.ComboBox>().First().Item2;
+            CrossPlatformUI.ComboBox list = screenList(new CoreHost(folder, proxy.Port) { Screens = 2 }.Start());
+            Assert.Equal(new[] { "Screen 1", "Screen 2" }, list.items.Value.Select(item => item.Item1));
+
+            list.value.OnNext(FSharpOption<string>.Some(list.items.Value.Single(item => item.Item1 == "Screen 2").Item2));
+            CoreHost.WaitFor(() => File.Exists(SettingsFile) && File.ReadAllText(SettingsFile).Contains("\"whiteboardSingleScreenIndex\": 1"), "the choice to be saved");
+
+            // The next start, with that screen gone.
+            CoreHost next = new CoreHost(folder, proxy.Port).Start();
+            Assert.Equal(1, next.SettingsModel.WhiteboardSingleScreenIndex.Value);
+            Assert.Equal(new[] { "Screen 1", "Screen 2 (Screen unavailable)" }, screenList(next).items.Value.Select(item => item.Item1));
         }
     }
 }

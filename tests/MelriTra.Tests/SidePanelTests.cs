@@ -37,21 +37,21 @@ public class SidePanelTests
 
     static string English(FSharpList<Tuple<ViewModel.Lang, string>> text) => UIStrings.getString(ViewModel.Lang.EN, text);
 
-    internal static IEnumerable<Content> All(Content content)
+    internal static IEnumerable<CrossPlatformUI.Content<Key, Image>> All<Key, Image>(CrossPlatformUI.Content<Key, Image> content)
     {
         yield return content;
-        IEnumerable<Content> children;
+        IEnumerable<CrossPlatformUI.Content<Key, Image>> children;
         switch (content)
         {
-            case Content.Grid grid: children = grid.Item2.Value; break;
-            case Content.Canvas canvas: children = canvas.Item2.Value; break;
-            case Content.Border border: children = new[] { border.Item2.Value }; break;
-            case Content.ScrollViewer scroll: children = new[] { scroll.Item2.Value }; break;
-            default: children = new Content[0]; break;
+            case CrossPlatformUI.Content<Key, Image>.Grid grid: children = grid.Item2.Value; break;
+            case CrossPlatformUI.Content<Key, Image>.Canvas canvas: children = canvas.Item2.Value; break;
+            case CrossPlatformUI.Content<Key, Image>.Border border: children = new[] { border.Item2.Value }; break;
+            case CrossPlatformUI.Content<Key, Image>.ScrollViewer scroll: children = new[] { scroll.Item2.Value }; break;
+            default: children = new CrossPlatformUI.Content<Key, Image>[0]; break;
         }
-        foreach (Content child in children)
+        foreach (CrossPlatformUI.Content<Key, Image> child in children)
         {
-            foreach (Content found in All(child))
+            foreach (CrossPlatformUI.Content<Key, Image> found in All(child))
             {
                 yield return found;
             }
@@ -61,16 +61,16 @@ public class SidePanelTests
     static CrossPlatformUI.Container<object, object> LabelOf(Content root, string text) =>
         All(root).OfType<Content.TextBlock>().Single(t => t.Item2.text.Value == text).Item1;
 
-    static CrossPlatformUI.Window<object> Window()
+    static CrossPlatformUI.Window<Key> Window<Key>()
     {
-        var window = new CrossPlatformUI.Window<object>(new Subject<Unit>(), new BehaviorSubject<CrossPlatformUI.TopMostMode>(CrossPlatformUI.TopMostMode.NotTopMost), new BehaviorSubject<bool>(false),
+        var window = new CrossPlatformUI.Window<Key>(new Subject<Unit>(), new BehaviorSubject<CrossPlatformUI.TopMostMode>(CrossPlatformUI.TopMostMode.NotTopMost), new BehaviorSubject<bool>(false),
             new BehaviorSubject<Tuple<CrossPlatformUI.Point, FSharpOption<string>>>(new Tuple<CrossPlatformUI.Point, FSharpOption<string>>(CrossPlatformUI.zeroPoint, null)),
             new BehaviorSubject<double>(0), new BehaviorSubject<double>(0), new BehaviorSubject<bool>(false), new BehaviorSubject<double>(1), new BehaviorSubject<double>(1),
             new BehaviorSubject<FSharpOption<CrossPlatformUI.Rectangle>>(null), new Subject<Unit>(), new Subject<Unit>(), new Subject<FSharpFunc<Unit, Unit>>(),
             new BehaviorSubject<bool>(false), new BehaviorSubject<bool>(false), new BehaviorSubject<FSharpOption<Tuple<double, double, double, double, string>>>(null),
             new Subject<Unit>(), new Subject<Unit>(), new Subject<Unit>(), new BehaviorSubject<double>(1), new BehaviorSubject<string>(""),
-            new BehaviorSubject<CrossPlatformUI.Style>(CrossPlatformUI.Style.Titlebar), new Subject<Unit>(), new Subject<Tuple<object[], object>>(), new Subject<Tuple<object[], object>>(),
-            new BehaviorSubject<Tuple<object[], object[]>>(new Tuple<object[], object[]>(new object[0], new object[0])),
+            new BehaviorSubject<CrossPlatformUI.Style>(CrossPlatformUI.Style.Titlebar), new Subject<Unit>(), new Subject<Tuple<Key[], Key>>(), new Subject<Tuple<Key[], Key>>(),
+            new BehaviorSubject<Tuple<Key[], Key[]>>(new Tuple<Key[], Key[]>(new Key[0], new Key[0])),
             new BehaviorSubject<FSharpFunc<CrossPlatformUI.Point, CrossPlatformUI.Point>>(FuncConvert.FromFunc<CrossPlatformUI.Point, CrossPlatformUI.Point>(p => p)),
             new BehaviorSubject<FSharpFunc<CrossPlatformUI.Point, CrossPlatformUI.Point>>(FuncConvert.FromFunc<CrossPlatformUI.Point, CrossPlatformUI.Point>(p => p)));
         window.dispatch.Subscribe(action => action.Invoke(null));
@@ -85,15 +85,15 @@ public class SidePanelTests
         public override void Post(SendOrPostCallback d, object state) => d(state);
     }
 
-    static SideWindows.SettingsSideWindow<object, object> Settings(ViewModel.SettingsViewModel<object> vm, ViewModel.ToolsViewModel tools, bool isPro)
+    internal static SideWindows.SettingsSideWindow<object, Key> Settings<Key>(ViewModel.SettingsViewModel<Key> vm, ViewModel.ToolsViewModel tools, bool isPro)
     {
-        var pars = new SideWindows.CreateSettingsSideWindowParam<object, object>(vm, tools,
-            FuncConvert.FromFunc<Tuple<object, FSharpList<object>, bool>, string>(hotkey => "none"), FuncConvert.FromFunc<object, string>(key => "key"),
+        var pars = new SideWindows.CreateSettingsSideWindowParam<Key, object>(vm, tools,
+            FuncConvert.FromFunc<Tuple<Key, FSharpList<Key>, bool>, string>(hotkey => "none"), FuncConvert.FromFunc<Key, string>(key => "key"),
             new BehaviorSubject<ViewModel.Lang>(ViewModel.Lang.EN), new BehaviorSubject<ViewModel.Lang>(ViewModel.Lang.EN), new BehaviorSubject<bool>(isPro),
-            new BehaviorSubject<bool>(true), new BehaviorSubject<double>(1.0), false, ImageName, false, FSharpList<object>.Empty,
+            new BehaviorSubject<bool>(true), new BehaviorSubject<double>(1.0), false, ImageName, false, FSharpList<Key>.Empty,
             FuncConvert.FromFunc<Unit, FSharpAsync<FSharpOption<string>>>(_ => ExtraTopLevelOperators.DefaultAsyncBuilder.Return<FSharpOption<string>>(null)),
-            Window(), ViewModel.OSType.Windows, false, new ViewModel.PreviewFeatures(), FuncConvert.FromAction<Unit>(_ => { }), false);
-        return new SideWindows.SettingsSideWindow<object, object>(pars);
+            Window<Key>(), ViewModel.OSType.Windows, false, new ViewModel.PreviewFeatures(), FuncConvert.FromAction<Unit>(_ => { }), false);
+        return new SideWindows.SettingsSideWindow<object, Key>(pars);
     }
 
     [Fact]
@@ -125,7 +125,7 @@ public class SidePanelTests
     {
         var pars = new SideWindows.CreateUpgradeSideWindowParam<object, object>(vm, new BehaviorSubject<ViewModel.Lang>(ViewModel.Lang.EN), new BehaviorSubject<bool>(true),
             new BehaviorSubject<double>(1.0), new BehaviorSubject<bool>(false), new Images.ImageLibrary<object>(ImageName, false), false,
-            FuncConvert.FromAction<string>(_ => { }), Window(), false, FuncConvert.FromAction<Unit>(_ => { }), FuncConvert.FromAction<Unit>(_ => { }),
+            FuncConvert.FromAction<string>(_ => { }), Window<object>(), false, FuncConvert.FromAction<Unit>(_ => { }), FuncConvert.FromAction<Unit>(_ => { }),
             SideWindows.UpgradeSideWindowMode.Normal, new ViewModel.PreviewFeatures(), FuncConvert.FromAction<Unit>(_ => { }), false);
         return new SideWindows.UpgradeSideWindow<object, object>(pars);
     }

@@ -43,7 +43,9 @@ namespace MelriTra
 
         /// <summary>
         /// Records one window's change as a new history head: the window's entry in the newest
-        /// snapshot is replaced, every other window's entry is carried over.
+        /// snapshot is replaced, every other window's entry is carried over. Until the window's
+        /// canvas has loaded (its first strokes, the loaded ones), its states are what it loaded
+        /// with: they replace the newest snapshot instead of adding undo steps.
         /// </summary>
         [Serializable]
         internal sealed class di : FSharpFunc<UndoState, Unit>
@@ -53,6 +55,8 @@ namespace MelriTra
             public FSharpRef<FSharpList<FSharpMap<int, Tuple<Stroke[], TextItem[]>>>> strokeHistoryPlusHead;
 
             public int index;
+
+            public bool loaded;
 
             internal di(FSharpRef<FSharpList<FSharpMap<int, Tuple<Stroke[], TextItem[]>>>> strokeHistory, FSharpRef<FSharpList<FSharpMap<int, Tuple<Stroke[], TextItem[]>>>> strokeHistoryPlusHead, int index)
             {
@@ -82,6 +86,11 @@ namespace MelriTra
                         entry = new Tuple<Stroke[], TextItem[]>(((UndoState.Stroke)undoState).Item, oldText);
                         break;
                 }
+                if (!loaded && !history.IsEmpty)
+                {
+                    strokeHistoryPlusHead.contents = history.Tail;
+                }
+                loaded = loaded || undoState.Tag == UndoState.Tags.Stroke;
                 Intialise.PushHistory(strokeHistory, strokeHistoryPlusHead, head.Add(index, entry));
                 return null;
             }

@@ -316,7 +316,8 @@ namespace MelriTra
             FSharpRef<FSharpList<InkWindowInfo>> currentInkWindows = new FSharpRef<FSharpList<InkWindowInfo>>(FSharpList<InkWindowInfo>.Empty);
             subscribe(toolbarViewModel.UndoClicked, _ =>
             {
-                if (strokeHistoryPlusHead.contents.IsEmpty)
+                // The oldest state is what the windows showed once loaded: Undo stops there.
+                if (strokeHistory.contents.IsEmpty)
                 {
                     settingsViewModel.NoMoreRedoSubject.OnNext(null);
                     return;
@@ -338,6 +339,7 @@ namespace MelriTra
             Action reloadInkWindows = () =>
             {
                 loadAndResChange.Invoke(null);
+                Intialise.ClearHistory(strokeHistory, strokeHistoryPlusHead, null);
                 settingsViewModel.NumberOfMonitors.OnNext(currentInkWindows.contents.Length);
                 toolbarViewModel.ScreenLayoutChanged.OnNext(null);
             };
@@ -353,7 +355,7 @@ namespace MelriTra
                 }), default(a)).Invoke(subject);
             Action<BrushMode> setBrushMode = mode => toolbarViewModel.BrushMode.OnNext(mode);
             Action<WhiteboardMode> toggleWhiteboard = mode => toolbarViewModel.WhiteboardMode.OnNext(toolbarViewModel.WhiteboardMode.Value.Equals(mode) ? WhiteboardMode.Off : mode);
-            hotKey(settingsViewModel.InkVisibleHotkey, "InkVisibleHotkey", false, false, () => toolbarViewModel.InkVisibleDown.OnNext(null));
+            hotKey(settingsViewModel.InkVisibleHotkey, "InkVisibleHotkey", false, false, () => toolbarViewModel.InkVisible.OnNext(!toolbarViewModel.InkVisible.Value));
             hotKey(settingsViewModel.CursorHotkey, "CursorHotkey", false, false, () => new dz(toolbarViewModel).Invoke(null));
             hotKey(settingsViewModel.ToggleFadingInkHotkey, "ToggleFadingInkHotkey", false, true, () => toolbarViewModel.FadingInkMode.OnNext(toolbarViewModel.FadingInkMode.Value.IsOff ? FadingInkMode.Medium : FadingInkMode.Off));
             hotKey(settingsViewModel.PencilHotkey, "PencilHotkey", true, false, () => setBrushMode(BrushMode.Pencil));

@@ -299,14 +299,14 @@ namespace App.Settings
       }
 
       /// <summary>
-      /// (index, available) to the combo box item (key, label): (2, true) gives ("2", "Screen 3").
+      /// (index, available) to the combo box item (label, key): (2, true) gives ("Screen 3", "2").
       /// </summary>
       public override Tuple<string, string> Invoke(Tuple<int, bool> tupledArg)
       {
         string label = this.getStr.Invoke(UIStrings.Strings.settings_screennum) + " " + (tupledArg.Item1 + 1).ToString();
         if (!tupledArg.Item2)
           label = label + " (" + this.getStr.Invoke(UIStrings.Strings.settings_screenunavailable) + ")";
-        return new Tuple<string, string>(tupledArg.Item1.ToString(), label);
+        return new Tuple<string, string>(label, tupledArg.Item1.ToString());
       }
     }
 
