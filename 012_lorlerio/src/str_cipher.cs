@@ -326,7 +326,7 @@ namespace lorlerio {
 						}
 						inbuf.Write(tbuffer, 0, readed);
 						this.in_write += readed;
-					} while(!decrypt(false));
+					} while(!decrypt(false) || this.out_read == this.out_write); // until some output, as an empty record gives none
 				}
 
 				// read
@@ -363,7 +363,7 @@ namespace lorlerio {
 						}
 						await inbuf.WriteAsync(tbuffer, 0, read, cancellationToken);
 						this.in_write += read;
-					} while(!decrypt(false));
+					} while(!decrypt(false) || this.out_read == this.out_write); // until some output, as an empty record gives none
 				}
 
 				// read decrypted

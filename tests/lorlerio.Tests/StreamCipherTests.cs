@@ -39,5 +39,10 @@ public class StreamCipherTests
         }
         using var r = new StreamReader(new str_cipher.Stream_decrypt(new FiveBytesARead(input), "pass"));
         Assert.Equal("plain one\nabcmore\ndef", r.ReadToEnd());
+        // an empty record gives no output, and the stream goes on past it
+        var empty = Encoding.UTF8.GetBytes("before\n").Concat(str_cipher.Block_encrypt2("", "pass"))
+            .Concat(Encoding.UTF8.GetBytes("after\n")).ToArray();
+        Assert.Equal("before\nafter\n", new StreamReader(new str_cipher.Stream_decrypt(new FiveBytesARead(empty), "pass")).ReadToEnd());
+        Assert.Equal("before\nafter\n", new StreamReader(new str_cipher.Stream_decrypt(new FiveBytesARead(empty), "pass")).ReadToEndAsync().Result);
     }
 }

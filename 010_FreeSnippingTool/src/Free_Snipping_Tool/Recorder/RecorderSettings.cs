@@ -24,13 +24,14 @@ namespace Free_Snipping_Tool.Recorder
     }
 
     /// <summary>
-    /// Converts a recording to MP4 with the ffmpeg program found on the PATH.
+    /// Converts a recording to MP4 with the ffmpeg program found on the PATH; an odd width or
+    /// height gets one column or row of padding, as H.264 takes only even sizes.
     /// </summary>
     public class AviToMp4
     {
         public void Show(string source, string target)
         {
-            var start = new ProcessStartInfo("ffmpeg", "-y -i \"" + source + "\" \"" + target + "\"")
+            var start = new ProcessStartInfo("ffmpeg", "-y -i \"" + source + "\" -vf \"pad=ceil(iw/2)*2:ceil(ih/2)*2\" \"" + target + "\"")
             {
                 UseShellExecute = false,
                 CreateNoWindow = true,
