@@ -256,7 +256,7 @@ public Etask<JToken> call(Etask sp, string cmd, params object[] args)
         if (args.Length==1)
             req["msg"] = JToken.FromObject(args[0]);
         else if (args.Length>1)
-            req["arg"] = new JArray(args);
+            req["arg"] = JArray.FromObject(args);
         // The alarm fails the call with a TimeoutException if no reply comes within timeout, even
         // while retrying.
         _sp.alarm_(timeout, ()=>_sp.ethrow(
@@ -278,7 +278,7 @@ public void post(string cmd, params object[] args)
     if (args.Length==1)
         req["msg"] = JToken.FromObject(args[0]);
     else if (args.Length>1)
-        req["arg"] = new JArray(args);
+        req["arg"] = JArray.FromObject(args);
     ws.send(req);
 }
 
@@ -310,7 +310,7 @@ public Etask<(Mux_stream, Action)> mux(Etask sp, string cmd, params object[]
             var _args = new object[args.Length+1];
             _args[0] = vfd;
             args.CopyTo(_args, 1);
-            req["arg"] = new JArray(_args);
+            req["arg"] = JArray.FromObject(_args);
         }
         _sp.alarm_(timeout, ()=>_sp.ethrow(
             new TimeoutException(cmd+" timeout")), "mux");

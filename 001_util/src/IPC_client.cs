@@ -54,7 +54,7 @@
                     if (args.Length == 1)
                         json["msg"] = JToken.FromObject(args[0]);
                     else if (args.Length > 1)
-                        json["arg"] = new JArray(args);
+                        json["arg"] = JArray.FromObject(args);
                     await ws.send(json);
                 }
 
