@@ -65,13 +65,13 @@ namespace util
                     break;
             }
             //output in normal coordinates (divide by Dpi scale)
-            r_left = (int)(Math.Max(0, Math.Min(left, 
-                scr.Bounds.Left + scr.Bounds.Width - width)) / dsx);
+            r_left = (int)(Math.Max(scr.Bounds.Left, Math.Min(left, 
+                scr.Bounds.Left + scr.Bounds.Width - width * dsx)) / dsx);
 
-            // The position is clamped to the screen's right and bottom edges and never below 0,
-            // then divided back by the scale; e.g. top 900 at scale 1.5 gives 600.
-            r_top = (int)(Math.Max(0, Math.Min(top, 
-                scr.Bounds.Top + scr.Bounds.Height - height)) / dsy);
+            // The position is clamped to the screen's right and bottom edges and never past its
+            // left and top edges, then divided back by the scale; e.g. top 900 at scale 1.5 gives 600.
+            r_top = (int)(Math.Max(scr.Bounds.Top, Math.Min(top, 
+                scr.Bounds.Top + scr.Bounds.Height - height * dsy)) / dsy);
         }
 
         // get system tray handle
