@@ -54,6 +54,8 @@ namespace lorlerio
 						}
 						catch(Exception e)
 						{
+							if(_server != null)
+								_server.Close();
 							util.zerr.err(util.zerr.e2s(e, true));
 							Thread.Sleep(500);
 						}
