@@ -28,13 +28,21 @@ namespace util
 
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
 		{
+			if (reader.TokenType == JsonToken.Null)
+			{
+				return null!;
+			}
 			JObject token = JObject.Load(reader);
 
 			// Dates and regexes arrive as single-key objects, e.g.
 			// {"__ISODate__":"2000-01-01T00:00:00.0000000Z"}.
 			if (token["__ISODate__"] != null)
 			{
-				return DateTime.Parse((string)token["__ISODate__"]!, System.Globalization.CultureInfo.InvariantCulture);
+				if (token["__ISODate__"]!.Type == JTokenType.Date)
+				{
+					return (DateTime)token["__ISODate__"]!;
+				}
+				return DateTime.Parse((string)token["__ISODate__"]!, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.RoundtripKind);
 			}
 			if (token["__RegExp__"] != null)
 			{
