@@ -286,10 +286,11 @@ public static partial class CPtoWPF
 
             try 
             {
-                // Asks for the effective DPI of the monitor (type 0). If this call throws, the
-                // catch block below fills x2 and y2 from the desktop's device caps instead, so the
-                // scale is still computed either way.
+                // Asks for the effective DPI of the monitor (type 0). If this call throws or yields
+                // no DPI, the catch block below fills x2 and y2 from the desktop's device caps
+                // instead, so the scale is still computed either way.
                 var hresult = GetDpiForMonitor(monitorFromWindow, 0, ref x2, ref y2);
+                if (x2 == 0) throw new InvalidOperationException();
             } catch (Exception exception) {
                 Exception ex = (Exception)(object)((exception is System.Runtime.CompilerServices.RuntimeWrappedException runtimeWrappedException) ? runtimeWrappedException.WrappedException : exception);
                 // A Graphics object for IntPtr.Zero refers to the whole desktop, so this fallback

@@ -519,8 +519,8 @@ namespace CrossPlatformUIWin
             public override Unit Invoke(System.Windows.RoutedEventArgs args)
             {
                 // MonitorFromWindow is called with flag 0, and the per-monitor DPI query follows.
-                // If that query throws, the catch falls back to the device caps of the screen
-                // device context.
+                // If that query throws or yields no DPI, the catch falls back to the device caps
+                // of the screen device context.
                 IntPtr handle = new WindowInteropHelper(nativeWindow).Handle;
                 IntPtr monitor = MonitorFromWindow(handle, 0u);
                 uint dpiX = 0u;
@@ -528,6 +528,7 @@ namespace CrossPlatformUIWin
                 try
                 {
                     GetDpiForMonitor(monitor, 0, ref dpiX, ref dpiY);
+                    if (dpiX == 0u) throw new InvalidOperationException();
                 }
                 catch (Exception)
                 {
