@@ -348,7 +348,8 @@ public static partial class CPtoWPF {
             // Before the window has a presentation source, PointToScreen would throw. An empty
             // rect is used instead, so Screen.FromRectangle then picks the monitor that holds the
             // origin.
-            if (PresentationSource.FromVisual(Window.GetWindow(content)) == null) {
+            var hasSource = PresentationSource.FromVisual(Window.GetWindow(content)) != null;
+            if (!hasSource) {
                 windowRect = default(Rect);
             } else {
                 // Corners are taken in screen pixels and cut to whole numbers. Windows Forms wants
@@ -369,9 +370,12 @@ public static partial class CPtoWPF {
             // Mapping both corners back through the window converts the work area into
             // window-relative units. Area.X is then the distance from the window's left edge to
             // the work area's left edge.
-            var area = new Rect(
-                window.PointFromScreen(new System.Windows.Point(workArea.Left, workArea.Top)),
-                window.PointFromScreen(new System.Windows.Point(workArea.Right, workArea.Bottom)));
+            // Without a presentation source the work area is used as it stands.
+            var area = hasSource
+                ? new Rect(
+                    window.PointFromScreen(new System.Windows.Point(workArea.Left, workArea.Top)),
+                    window.PointFromScreen(new System.Windows.Point(workArea.Right, workArea.Bottom)))
+                : new Rect(workArea.Left, workArea.Top, workArea.Width, workArea.Height);
             // Example with area.X = -100 and area.Right = 1500 for a 400-wide window: the window
             // may shift 100 left and 1100 right. Width and Height are used rather than actual
             // sizes, so they must hold real numbers. If they are NaN, the right and bottom limits
