@@ -115,8 +115,10 @@ public static partial class CrossPlatformUI {
             }
         }
 
+        private readonly FSharpEvent<Unit> finalizingEvent = new FSharpEvent<Unit>();
+
         public FSharpEvent<Unit> OnFinalizing {
-            get { return new FSharpEvent<Unit>(); }
+            get { return finalizingEvent; }
         }
 
         public event FSharpHandler<Unit> Finalizing {
