@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Reactive.Subjects;
+using System.Reactive.Linq;
 using MelriTraCommonUtils;
 using FSharp.Control.Reactive;
 using Microsoft.FSharp.Collections;
@@ -100,13 +101,34 @@ public static class InkSurface
         var penSizeSource = currentPenSize;
         var currentPenSizeSubscription = ObservableModule.subscribe<double>(new SetCanvasPenSize(inkCanvasStandard), penSizeSource);
         addToDispList.Invoke(currentPenSizeSubscription);
+        // The initial black is not applied, so the canvas keeps the tools colour until a caller
+        // pushes one.
+        var currentPenColor = new BehaviorSubject<CrossPlatformUI.Color>(CrossPlatformUI.Colors.black);
+        var currentPenColorSubscription = ObservableModule.subscribe<CrossPlatformUI.Color>(new SetCanvasColor(inkCanvasStandard), Observable.Skip(currentPenColor, 1));
+        addToDispList.Invoke(currentPenColorSubscription);
         var source = ListModule.OfArray<IObservable<Unit>>(new IObservable<Unit>[]{inkCanvasStandard.StrokeCollected, inkCanvasStandard.StrokeErased, inkCanvasStandard.StrokesReplaced});
         // Every stroke collected, stroke erased or wholesale replacement emits one unit, meaning
         // one undo step. Merge subscribes to the three sources separately for each subscriber.
         var newUndoState = ObservableModule.mergeSeq<Unit>((IEnumerable<IObservable<Unit>>)source);
         var undoTraceSubscription = Utils.robustSubscribe<Unit>(TraceNewUndoState.Instance, newUndoState);
         addToDispList.Invoke(undoTraceSubscription);
-        return new Tuple<CrossPlatformUI.Content<Keys, NativeBitmapImage>, CrossPlatformUI.Container<Keys, NativeBitmapImage>, InkSurface.InkSurfaceController>(inkCanvasStandardContent, inkCanvasStandardContainer, new InkSurface.InkSurfaceController(addStroke, inkCanvasStandard.GetStrokes, inkCanvasStandard.SetStrokes, new BehaviorSubject<CrossPlatformUI.Color>(CrossPlatformUI.Colors.black), currentPenSize, newUndoState));
+        return new Tuple<CrossPlatformUI.Content<Keys, NativeBitmapImage>, CrossPlatformUI.Container<Keys, NativeBitmapImage>, InkSurface.InkSurfaceController>(inkCanvasStandardContent, inkCanvasStandardContainer, new InkSurface.InkSurfaceController(addStroke, inkCanvasStandard.GetStrokes, inkCanvasStandard.SetStrokes, currentPenColor, currentPenSize, newUndoState));
+    }
+
+    [Serializable]
+    private sealed class SetCanvasColor : FSharpFunc<CrossPlatformUI.Color, Unit>
+    {
+        public MelriTra.InkWindow.StandardInkCanvas inkCanvasStandard;
+
+        internal SetCanvasColor(MelriTra.InkWindow.StandardInkCanvas inkCanvasStandard)
+        {
+            this.inkCanvasStandard = inkCanvasStandard;
+        }
+
+        public override Unit Invoke(CrossPlatformUI.Color color)
+        {
+            return this.inkCanvasStandard.SetColor.Invoke(color);
+        }
     }
     
     /// <summary>

@@ -326,6 +326,13 @@ namespace InkWindow
 				FSharp.Control.Reactive.ObservableModule.subscribe<double>(FSharpFunc<double, Unit>.FromConverter(size => inkCanvasStandard.SetPenSize.Invoke(size)), penSize)
 			);
 
+			// A colour pushed here writes through SetColor like the tools colour above. The initial
+			// black is skipped, so the canvas keeps the tools colour until a caller pushes one.
+			var penColor = new BehaviorSubject<CrossPlatformUI.Color>(Colors.black);
+			addToDispList.Invoke(
+				FSharp.Control.Reactive.ObservableModule.subscribe<CrossPlatformUI.Color>(FSharpFunc<CrossPlatformUI.Color, Unit>.FromConverter(color => inkCanvasStandard.SetColor.Invoke(color)), System.Reactive.Linq.Observable.Skip(penColor, 1))
+			);
+
 
 			// An undo point is any collected, erased or replaced stroke set. The three canvas
 			// events are merged, so subscribers see one Unit per change with no way to tell which
@@ -378,7 +385,7 @@ namespace InkWindow
 				}),
 				inkCanvasStandard.GetStrokes,
 				inkCanvasStandard.SetStrokes,
-				new BehaviorSubject<CrossPlatformUI.Color>(Colors.black),
+				penColor,
 				penSize,
 				newUndoState);
 
