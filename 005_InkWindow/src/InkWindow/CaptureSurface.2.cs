@@ -781,10 +781,11 @@ namespace InkWindow
             {
                 FSharpOption<Tuple<Point, Point>> points = args.Item1;
                 bool flipped = args.Item2;
-                // Only a Some pair is handled; None throws MatchFailureException.
+                // With None, no rect is stored and no animation runs; only further drags stop.
                 if (points == null)
                 {
-                    throw new MatchFailureException("D:\\a\\1\\s\\EpicPenInkWindow\\CaptureSurface.fs", 348, 18);
+                    rectDragable.OnNext(false);
+                    return null;
                 }
                 // This may store None when the rect has no whole pixel. CaptureReleaser passes
                 // that on unchanged.

@@ -368,7 +368,7 @@ namespace InkWindow
 
     /// <summary>
     /// This stores the final capture rectangle, animates the button strip into view and locks
-    /// further dragging. It requires rect to be Some.
+    /// further dragging. When rect is None, it only locks further dragging.
     /// </summary>
     internal static void showCaptureButtons<Keys, NativeBitmapImage>(Window<Keys> window, Container<Keys, NativeBitmapImage> captureButtonsRevealGrid, BehaviorSubject<bool> rectDragable, FSharpRef<FSharpOption<MelriTra.InkWindow.Rect>> currentRect, FSharpOption<Tuple<Point, Point>> rect, bool shouldShowButtonsInsideRect)
     {
@@ -419,8 +419,9 @@ namespace InkWindow
         return;
       }
 
-      // rect must be Some. Passing None always ends here with a MatchFailureException.
-      throw new global::Microsoft.FSharp.Core.MatchFailureException("D:\\a\\1\\s\\EpicPenInkWindow\\CaptureSurface.fs", 357, 18);
+      // With rect None, no rectangle is stored and no animation runs, but dragging is still
+      // switched off.
+      rectDragable.OnNext(false);
     }
 
     /// <summary>
@@ -1643,7 +1644,7 @@ namespace InkWindow
         }
         else if (isScreenshotMode)
         {
-          // This passes None as rect, which makes showCaptureButtons throw.
+          // This passes None as rect, so showCaptureButtons only switches dragging off.
           CaptureSurface.showCaptureButtons<Keys, NativeBitmapImage>(this.window, this.captureButtonsRevealGrid, this.rectDragable, this.currentRect, null, false);
           return null;
         }
