@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Reactive.Subjects;
+using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -12,6 +13,7 @@ using Microsoft.FSharp.Core;
 
 public static partial class AboutWindow
 {
+    private static readonly ConditionalWeakTable<Image, MouseButtonEventHandler> linkClickHandlers = new ConditionalWeakTable<Image, MouseButtonEventHandler>();
     public static FSharpRef<FSharpOption<Window>> currentWindow
     {
         get
@@ -198,7 +200,15 @@ public static partial class AboutWindow
                 button.Cursor = Cursors.Hand;
                 // Each lambda captures its own pass's url, because C# 5 gives every foreach pass a
                 // fresh variable, so each button opens its own page.
-                button.MouseLeftButtonUp += (sender, args) => Process.Start(url);
+                MouseButtonEventHandler previousClick;
+                if (linkClickHandlers.TryGetValue(button, out previousClick))
+                {
+                    button.MouseLeftButtonUp -= previousClick;
+                    linkClickHandlers.Remove(button);
+                }
+                MouseButtonEventHandler onClick = (sender, args) => Process.Start(url);
+                button.MouseLeftButtonUp += onClick;
+                linkClickHandlers.Add(button, onClick);
                 BehaviorSubject<UIUtils.ButtonState> buttonStates = UIUtils.UIElementToButtonsStateObv(button);
                 FSharp.Control.Reactive.ObservableModule.subscribe<UIUtils.ButtonState>(
                     FSharpFunc<UIUtils.ButtonState, Unit>.FromConverter(state =>
