@@ -100,7 +100,7 @@ namespace ButtonBindings
                 }
                 else
                 {
-                    value = new Color(byte.MaxValue, byte.MaxValue, (byte)184, (byte)184);
+                    value = new Color(byte.MaxValue, (byte)184, (byte)184, (byte)184);
                 }
                 Color value2 = value;
                 background.OnNext(FSharpOption<Color>.Some(value2));

@@ -664,7 +664,7 @@ namespace SettingsBindings
                     num = 0;
                 }
 
-                Color value = (num != 0) ? Colors.darkGray : new Color((byte)255, (byte)255, (byte)184, (byte)184);
+                Color value = (num != 0) ? Colors.darkGray : new Color((byte)255, (byte)184, (byte)184, (byte)184);
                 Color value2 = value;
                 Color value3 = value2;
                 FSharpOption<Color> value4 = FSharpOption<Color>.Some(value3);

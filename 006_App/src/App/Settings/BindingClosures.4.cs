@@ -353,7 +353,7 @@ namespace App.Settings
                             Container<Key, NativeBitmapImage> outerCircle = CrossPlatformUI.createNewContainer<Key, NativeBitmapImage>();
                             ((SubjectBase<FSharpOption<double>>)outerCircle.height).OnNext(FSharpOption<double>.Some(18.0));
                             ((SubjectBase<FSharpOption<double>>)outerCircle.width).OnNext(FSharpOption<double>.Some(18.0));
-                            ((SubjectBase<FSharpOption<Color>>)outerCircle.background).OnNext(FSharpOption<Color>.Some(new Color((byte)255, (byte)255, (byte)184, (byte)184)));
+                            ((SubjectBase<FSharpOption<Color>>)outerCircle.background).OnNext(FSharpOption<Color>.Some(new Color((byte)255, (byte)184, (byte)184, (byte)184)));
                             // The outer circle is added to radioChildren first and the inner
                             // circle after it, later in this case.
                             CrossPlatformUI.addChild<Key, NativeBitmapImage>(radioChildren, Content<Key, NativeBitmapImage>.NewEllipse(outerCircle));

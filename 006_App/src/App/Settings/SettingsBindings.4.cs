@@ -114,7 +114,7 @@ namespace App.Settings
       {
         // The default here is the same 184 grey that ButtonStateBackgroundBinding uses for a
         // resting button, so both read alike before any state arrives.
-        Color color = proOnly && !isPro ? Colors.darkGray : new Color(255, 255, 184, 184);
+        Color color = proOnly && !isPro ? Colors.darkGray : new Color(255, 184, 184, 184);
         ellipse.background.OnNext(FSharpOption<Color>.Some(color));
         return null;
       }
