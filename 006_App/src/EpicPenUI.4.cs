@@ -563,7 +563,7 @@ public static partial class EpicPenUI
         public override Unit Invoke(FSharpFunc<Tuple<BitmapImage, BitmapImage>, BitmapImage> pick)
         {
             toolBarWindow.topShadow.Source = (ImageSource)pick.Invoke(Images.getImageSource("shadow_top"));
-            toolBarWindow.BottomShadow.Source = (ImageSource)pick.Invoke(Images.getImageSource("shadow_top"));
+            toolBarWindow.BottomShadow.Source = (ImageSource)pick.Invoke(Images.getImageSource("shadow_bottom"));
             toolBarWindow.middleShadow.Source = (ImageSource)pick.Invoke(Images.getImageSource("shadow_middle"));
             return null;
         }
