@@ -16,8 +16,8 @@ namespace SideWindows
             BehaviorSubject<object> newBS = new BehaviorSubject<object>(bs.Value);
 
             Utils.robustSubscribe(new ValueForwarder<T>(newBS), bs);
-            // DistinctUntilChanged stops an endless echo: a value forwarded into newBS comes back
-            // here, and only a changed value is pushed into the source again.
+            // DistinctUntilChanged and the check in ObjectToSubjectForwarder stop an endless echo:
+            // a value forwarded into newBS comes back here, and is not pushed into the source again.
             Utils.robustSubscribe(new ObjectToSubjectForwarder<T>(bs), newBS.DistinctUntilChanged());
 
             return newBS;
@@ -50,6 +50,8 @@ namespace SideWindows
 
             public override Unit Invoke(object o)
             {
+                // A value the source already holds came from the source, so it is not pushed back.
+                if (object.Equals(SourceSubject.Value, o)) return null;
                 // A value of a type other than T pushed into the untyped subject makes this cast
                 // throw.
                 SourceSubject.OnNext((T)o);
