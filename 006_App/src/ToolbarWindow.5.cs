@@ -93,11 +93,11 @@ public static partial class ToolbarWindow
             double hiddenTop = toolbarOffset + (-330.0 - 30.0);
 
             // Showing animates from the hidden top to 0 and hiding from 0 to the hidden top; the
-            // original top margin is added only to the target, not to the start value.
+            // original top margin is added to both the start value and the target.
             var translatingGrid1Change = Tuple.Create(
                 getContainer.Invoke("translatingGrid1"),
                 AnimationType.Top,
-                FSharpOption<double>.Some(visible ? hiddenTop : 0.0),
+                FSharpOption<double>.Some((visible ? hiddenTop : 0.0) + topMarginOriginal),
                 (visible ? 0.0 : hiddenTop) + topMarginOriginal,
                 FSharpOption<TimeSpan>.None,
                 TimeSpan.FromMilliseconds(200.0),
