@@ -652,6 +652,8 @@ public static partial class TextSurface
   internal sealed class SelectionRunsUpdate : FSharpFunc<RoutedEventArgs, Unit>
   {
     public BehaviorSubject<ViewModel.ViewModel.Color> penColor;
+    [NonSerialized]
+    private IDisposable runColorSubscription;
     public TextBox textBox;
     public TextBlock textBlock;
 
@@ -674,9 +676,12 @@ public static partial class TextSurface
       // last run is empty.
       Run after = new Run(this.textBox.Text.Substring(this.textBox.SelectionStart + this.textBox.SelectionLength, this.textBox.Text.Length - (this.textBox.SelectionStart + this.textBox.SelectionLength)));
       // A BehaviorSubject replays its current value to a new subscriber, so the three runs are
-      // coloured before they reach the TextBlock. Each invocation adds another subscription on
-      // penColor.
+      // coloured before they reach the TextBlock. Each invocation replaces the previous
+      // subscription on penColor.
+      if (this.runColorSubscription != null)
+        this.runColorSubscription.Dispose();
       IDisposable disposable = ObservableModule.subscribe<ViewModel.ViewModel.Color>((FSharpFunc<ViewModel.ViewModel.Color, Unit>) new TextSurface.RunColorUpdate(before, selected, after), (IObservable<ViewModel.ViewModel.Color>) this.penColor);
+      this.runColorSubscription = disposable;
       // Inlines are cleared first so the block holds exactly these three runs after each selection
       // change.
       this.textBlock.Inlines.Clear();
