@@ -241,8 +241,8 @@ public static partial class TextSurface {
         // Initial items are recorded as the baseline undo state.
         addNewUndoState.Invoke(undoState());
 
-        // Empty text commits nothing but still resets the box. The stored TextItem keeps the pen
-        // size from when the box was placed, with the current colour.
+        // Empty text commits nothing but still resets the box. The stored TextItem takes the
+        // current pen size and colour.
         void commitText() {
             if (newTextBox.Text != "") {
                 var textItem = (TextItem)newTextBox.Tag;
@@ -250,7 +250,7 @@ public static partial class TextSurface {
                 // This is the box's top-left in surface coordinates: the canvas offset plus the
                 // box margin.
                 var position = new Point(translate.X + newTextBox.Margin.Left, translate.Y + newTextBox.Margin.Top);
-                var textBlock = new TextBlock { Text = newTextBox.Text, FontSize = newTextBox.FontSize, FontFamily = new FontFamily("Segoe UI"), FontWeight = FontWeights.SemiBold, Foreground = new SolidColorBrush(penColor.Value.To_Mwf_Media_Color()), IsHitTestVisible = false, UseLayoutRounding = true, Tag = new TextItem(newTextBox.Text, textItem.PenSize, position, penColor.Value) };
+                var textBlock = new TextBlock { Text = newTextBox.Text, FontSize = newTextBox.FontSize, FontFamily = new FontFamily("Segoe UI"), FontWeight = FontWeights.SemiBold, Foreground = new SolidColorBrush(penColor.Value.To_Mwf_Media_Color()), IsHitTestVisible = false, UseLayoutRounding = true, Tag = new TextItem(newTextBox.Text, penSize.Value, position, penColor.Value) };
                 Canvas.SetLeft(textBlock, position.X);
                 Canvas.SetTop(textBlock, position.Y);
                 textUi.Children.Add(textBlock);
