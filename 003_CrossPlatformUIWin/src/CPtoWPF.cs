@@ -355,7 +355,7 @@ public static partial class CPtoWPF {
                 // Corners are taken in screen pixels and cut to whole numbers. Windows Forms wants
                 // an integer Rectangle, and under DPI scaling these differ from WPF units.
                 var topLeft = window.PointToScreen(new System.Windows.Point(0d, 0d));
-                var bottomRight = window.PointToScreen(new System.Windows.Point(window.Width, window.Height));
+                var bottomRight = window.PointToScreen(new System.Windows.Point(window.ActualWidth, window.ActualHeight));
                 windowRect = new Rect(
                     new System.Windows.Point((int)topLeft.X, (int)topLeft.Y),
                     new System.Windows.Size((int)(bottomRight.X - topLeft.X), (int)(bottomRight.Y - topLeft.Y)));
@@ -377,11 +377,10 @@ public static partial class CPtoWPF {
                     window.PointFromScreen(new System.Windows.Point(workArea.Right, workArea.Bottom)))
                 : new Rect(workArea.Left, workArea.Top, workArea.Width, workArea.Height);
             // Example with area.X = -100 and area.Right = 1500 for a 400-wide window: the window
-            // may shift 100 left and 1100 right. Width and Height are used rather than actual
-            // sizes, so they must hold real numbers. If they are NaN, the right and bottom limits
-            // come out NaN.
+            // may shift 100 left and 1100 right. The rendered sizes are used, so a window sized to
+            // content still gives real limits.
             return new Tuple<double, double, double, double, string>(
-                -area.X, area.Right - window.Width, -area.Y, area.Bottom - window.Height, screen.DeviceName);
+                -area.X, area.Right - window.ActualWidth, -area.Y, area.Bottom - window.ActualHeight, screen.DeviceName);
         }
     }
 

@@ -26,11 +26,11 @@ namespace CrossPlatformUIWin
                 var topLeft = System.Windows.PresentationSource.FromVisual(contentWindow) == null
                     ? new System.Windows.Point(0.0, 0.0)
                     : window.PointToScreen(new System.Windows.Point(0.0, 0.0));
-                // Coordinates and sizes are truncated to int. Width and Height are the window's
-                // set values, so NaN from an unset size gives an undefined integer.
+                // Coordinates and sizes are truncated to int. ActualWidth and ActualHeight are the
+                // window's rendered size, so a window sized to content still gives a real value.
                 var bounds = new System.Drawing.Rectangle(
                     new System.Drawing.Point((int)topLeft.X, (int)topLeft.Y),
-                    new System.Drawing.Size((int)window.Width, (int)window.Height));
+                    new System.Drawing.Size((int)window.ActualWidth, (int)window.ActualHeight));
                 // The tuple order is working area first, then the window bounds. The working area
                 // is the one for the screen that contains most of the bounds.
                 return new Tuple<System.Drawing.Rectangle, System.Drawing.Rectangle>(Forms.Screen.GetWorkingArea(bounds), bounds);
