@@ -119,9 +119,11 @@ namespace MelriTra {
             settingsViewModel.StrokeHistory.AsEnumerable().Reverse()));
       FSharpRef<FSharpList<FSharpMap<int, System.Tuple<InkCanvas.Stroke[]
         , InkWindow.TextItem[]>>>> strokeHistoryPlusHead = null!;
-      // Both variables now point at one FSharpRef cell, so an assignment through either is seen
-      // through the other.
-      strokeHistoryPlusHead = strokeHistory;
+      // The redo list has its own FSharpRef cell, separate from the history cell.
+      strokeHistoryPlusHead = new FSharpRef<FSharpList<FSharpMap<int,
+        System.Tuple<InkCanvas.Stroke[], InkWindow.TextItem[]>>>>(
+          ListModule.Empty<FSharpMap<int,
+            System.Tuple<InkCanvas.Stroke[], InkWindow.TextItem[]>>>());
 
       Subject<FSharpMap<int, System.Tuple<InkCanvas.Stroke[]
         , InkWindow.TextItem[]>>> newUndoStateObv
@@ -163,7 +165,7 @@ namespace MelriTra {
         settingsViewModel.StrokeHistory.OnNext(strokeHistory.contents);
         // HeadOrDefault yields null when the list is empty, so subscribers of newUndoStateObv may
         // receive null.
-        newUndoStateObv.OnNext(strokeHistoryPlusHead.contents.HeadOrDefault);
+        newUndoStateObv.OnNext(strokeHistory.contents.HeadOrDefault);
       });
 
       FuncConvert.FromAction<Unit>(unitVar0 => {
