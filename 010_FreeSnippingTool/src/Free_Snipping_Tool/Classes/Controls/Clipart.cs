@@ -296,8 +296,8 @@ namespace Free_Snipping_Tool.Classes.Controls
 
         /// <summary>
         /// In Clipart or Add mode, a tagged copy of the image is added to history at the current
-        /// Location, with the snip type set by the mode. In every mode the control is then put at
-        /// index 0 of main.Controls_ and disposed.
+        /// Location, with the snip type set by the mode. In every mode the control is then removed
+        /// from main.Controls_ and disposed.
         /// </summary>
         private void btnok_Click(object sender, EventArgs e)
         {
@@ -328,7 +328,7 @@ namespace Free_Snipping_Tool.Classes.Controls
                     main.History.AddHistoryItem(image, InteractionModes.Add, new Point(Location.X, Location.Y));
                 }
 
-                main.Controls_.Insert(0, this);
+                main.Controls_.Remove(this);
                 Dispose();
             }
             catch (Exception ex)
@@ -483,6 +483,7 @@ namespace Free_Snipping_Tool.Classes.Controls
                     this.rotate.Text = null;
                     this.rotate.Value = 0;
                     this.rotate.Width = 325;
+                    this.rotate.ValueChanged -= new System.EventHandler(this.rotate_ValueChanged);
                     this.rotate.ValueChanged += new System.EventHandler(this.rotate_ValueChanged);
                 }
                 DragInProgress = false;
