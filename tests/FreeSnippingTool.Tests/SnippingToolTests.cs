@@ -317,6 +317,8 @@ namespace FreeSnippingTool.Tests
 			string webp = Path.Combine (folder, "capture.webp");
 			export.Export ("webp", webp);
 			Assert.Equal ("WEBP", System.Text.Encoding.ASCII.GetString (File.ReadAllBytes (webp), 8, 4));
+			// A PDF that cannot be written is an error, not a file silently missing.
+			Assert.ThrowsAny<IOException> (() => export.Export ("pdf", Path.Combine (folder, "gone", "capture.pdf")));
 
 			// The last strip dragged to top 40 (it stores its top); the others keep their places.
 			captures [2].VerticalOffset = 40;

@@ -25,17 +25,11 @@ namespace Free_Snipping_Tool.Classes
                 image.ScaleAbsolute(PageSize.A4.Width, PageSize.A4.Height);
                 document.Add(image);
             }
-            catch (DocumentException de)
+            finally
             {
-
+                // step 5: we close the document
+                document.Close();
             }
-            catch (IOException ioe)
-            {
-
-            }
-
-            // step 5: we close the document
-            document.Close();
         }
         /// <summary>
         /// Unlike the bitmap overload, this one adds a creation date and a 10-point white box
