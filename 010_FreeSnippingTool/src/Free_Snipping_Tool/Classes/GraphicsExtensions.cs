@@ -60,7 +60,7 @@ namespace Free_Snipping_Tool.Classes
         }
 
         /// <summary>
-        /// Offsets start at (0,0), and only the size of the rectangle is used. Example: 100x40 with
+        /// Offsets are relative to the rectangle's location. Example: 100x40 at (0,0) with
         /// padding 10 on every side gives a center of (10,10,80,20), a top-right corner of
         /// (90,0,10,10) and a bottom row starting at y 30 with height 10.
         /// </summary>
@@ -84,6 +84,10 @@ namespace Free_Snipping_Tool.Classes
             sizingRectangles[6] = new Rectangle(0, bottom, left, outerHeight - bottom);
             sizingRectangles[7] = new Rectangle(left, bottom, innerWidth, outerHeight - bottom);
             sizingRectangles[8] = new Rectangle(right, bottom, outerWidth - right, outerHeight - bottom);
+            for (int i = 0; i < 9; i++)
+            {
+                sizingRectangles[i].Offset(rectangle.Location);
+            }
             return sizingRectangles;
         }
     }
