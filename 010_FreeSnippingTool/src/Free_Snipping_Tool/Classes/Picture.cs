@@ -155,18 +155,22 @@ namespace Free_Snipping_Tool.Classes
 
         public void rotateImage(Image img, string fileName)
         {
-            FileStream fs = new FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
-            ExifRotate er = new ExifRotate(img);
-            er.Rotation = (RotateFlipType)findOrientation(img);
-            er.ProcessImage(true);
-            for (int i = 0; i < img.PropertyItems.Length; i++)
+            using (FileStream fs = new FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read))
             {
-                img.RemovePropertyItem(img.PropertyItems[i].Id);
-                if (fs.Position == fs.Length) break;
-                FileStream fs2 = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
-                img = Image.FromStream(fs2);
-                img = ((Bitmap)img).Clone(new Rectangle(0, 0, img.Width, img.Height), PixelFormat.Format16bppRgb565);
-                if (fs2.Position == fs2.Length) break;
+                ExifRotate er = new ExifRotate(img);
+                er.Rotation = (RotateFlipType)findOrientation(img);
+                er.ProcessImage(true);
+                for (int i = 0; i < img.PropertyItems.Length; i++)
+                {
+                    img.RemovePropertyItem(img.PropertyItems[i].Id);
+                    if (fs.Position == fs.Length) break;
+                    using (FileStream fs2 = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read))
+                    using (Image loaded = Image.FromStream(fs2))
+                    {
+                        img = ((Bitmap)loaded).Clone(new Rectangle(0, 0, loaded.Width, loaded.Height), PixelFormat.Format16bppRgb565);
+                        if (fs2.Position == fs2.Length) break;
+                    }
+                }
             }
         }
 
