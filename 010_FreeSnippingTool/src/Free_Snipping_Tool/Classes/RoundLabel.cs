@@ -40,17 +40,16 @@ namespace Free_Snipping_Tool.Classes
             Graphics G = e.Graphics;
 
             G.SmoothingMode = SmoothingMode.AntiAlias;
-            // The shape and the text are both laid out in the invalidated clip rectangle, not the
-            // full client area.
+            // The shape and the text are both laid out in the full client area, not the
+            // invalidated clip rectangle.
             using (SolidBrush B = new SolidBrush(_BackColor))
-                G.FillPath(B, _getRoundRectangle(e.ClipRectangle));
+                G.FillPath(B, _getRoundRectangle(ClientRectangle));
             using (SolidBrush BT = new SolidBrush(ForeColor))
-                G.DrawString(Text, Font, BT, e.ClipRectangle, new StringFormat()
+                G.DrawString(Text, Font, BT, ClientRectangle, new StringFormat()
                 {
                     Alignment = StringAlignment.Center,
                     LineAlignment = StringAlignment.Center,
                 });
-            e.Graphics.Dispose();
         }
 
         /// <summary>
