@@ -14,11 +14,11 @@ namespace Free_Snipping_Tool.Classes.TextEntry
         /// </summary>
         public static ActionType OnBorder(int x, int y, int left, int top, int width, int height)
         {
-            if ((RectangleExtensions.Equals(x, left) || Equals(x, width)) && RectangleExtensions.IsInRectangleNotOnBorder(x, y, left, top, width, height))
+            if ((RectangleExtensions.Equals(x, left) || Equals(x, width)) && RectangleExtensions.IsInRectangle(x, y, left, top, width, height))
             {
                 return ActionType.ResizeHorizontal;
             }
-            if ((RectangleExtensions.Equals(y, top) || Equals(y, height)) && RectangleExtensions.IsInRectangleNotOnBorder(x, y, left, top, width, height))
+            if ((RectangleExtensions.Equals(y, top) || Equals(y, height)) && RectangleExtensions.IsInRectangle(x, y, left, top, width, height))
             {
                 return ActionType.ResizeVertical;
             }
