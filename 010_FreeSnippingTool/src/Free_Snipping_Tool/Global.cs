@@ -52,8 +52,8 @@ namespace Free_Snipping_Tool
                             string slug = logPath;
                             Console.WriteLine("Slug");
                             MyGlobals.Slug = slug;
-                            // Single throws unless exactly one MainForm is open.
-                            var mainForm = Application.OpenForms.OfType<MainForm>().Single();
+                            // FirstOrDefault yields null when no MainForm is open.
+                            var mainForm = Application.OpenForms.OfType<MainForm>().FirstOrDefault();
                             runSniping(slug);
                         }
                     }
