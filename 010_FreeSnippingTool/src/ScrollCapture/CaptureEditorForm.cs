@@ -248,6 +248,10 @@ namespace ScrollCapture
                 // The offset at the moment of pressing is kept so each mouse move can add the
                 // total cursor travel to it, rather than adding up small steps.
                 _draggingStartVerticalOffset = ((CapturedBitmap)_draggingPictureBox.Tag).VerticalOffset;
+                // A strip not moved yet stores 0, so its box's bottom edge stands in for the
+                // bottom edge every strip but the last stores.
+                if (_draggingStartVerticalOffset == 0 && !_captures.Last().Equals(_draggingPictureBox.Tag))
+                    _draggingStartVerticalOffset = _draggingPictureBox.Bottom;
                 _draggingPictureBox.Cursor = Cursors.SizeAll;
             }
             // This invalidates the form, not the picture box, so the selection lines may not
@@ -276,7 +280,7 @@ namespace ScrollCapture
                 }
                 else
                 {
-                    var yOffset = _draggingStartVerticalOffset + yDiff;
+                    var yOffset = _draggingStartVerticalOffset - picBox.Height + yDiff;
                     picBox.Location = new Point(picBox.Left, yOffset);
                     finalYOffset = yOffset + picBox.Height;
                 }
@@ -302,7 +306,9 @@ namespace ScrollCapture
         {
             // Assigning outside the NumericUpDown's Minimum/Maximum throws; the designer sets only
             // the Minimum, so Maximum stays at its default.
-            numFinalVerticalOffset.Value = _captures.Last().VerticalOffset;
+            var finalOffset = _captures.Last().VerticalOffset;
+            if (finalOffset > numFinalVerticalOffset.Maximum) numFinalVerticalOffset.Maximum = finalOffset;
+            numFinalVerticalOffset.Value = finalOffset;
         }
 
         #region Buttons
@@ -376,7 +382,7 @@ namespace ScrollCapture
 
                 if (result == DialogResult.OK)
                 {
-                    string ext = Path.GetExtension(fileDialog.FileName);
+                    string ext = Path.GetExtension(fileDialog.FileName).ToLowerInvariant();
                     string extt;
                     if (ext == ".jpg") { extt = "jpg"; }
                     else if (ext == ".png") { extt = "png"; }
@@ -384,7 +390,7 @@ namespace ScrollCapture
                     else if (ext == ".tiff") { extt = "tiff"; }
                     else if (ext == ".pdf") { extt = "pdf"; }
                     else if (ext == ".webp") { extt = "webp"; }
-                    else { throw new NotSupportedException("Unknown extension picked. Wrong extension list provided?"); }
+                    else { MessageBox.Show("Unknown extension picked. Wrong extension list provided?", "Free Snipping Tool"); return; }
                     fileName = Path.GetFileName(fileDialog.FileName);
                     filePath = Path.GetDirectoryName(fileDialog.FileName);
                     var expCapture = new ExportCapture(_captures, _adjustments, license);
