@@ -67,8 +67,8 @@ class Dev_mon {
         catch (Exception e)
         {
             zerr.err("failed update_devs " + zerr.e2s(e));
-            // running stays set on this path, so later update_devs calls only set sched and no
-            // further pass starts.
+            // running is cleared on this path, so a later update_devs call can start a new pass.
+            running = false;
             return;
         }
 
