@@ -26,11 +26,11 @@ namespace CrossPlatformUIWin
                 var topLeft = System.Windows.PresentationSource.FromVisual(contentWindow) == null
                     ? new System.Windows.Point(0.0, 0.0)
                     : window.PointToScreen(new System.Windows.Point(0.0, 0.0));
-                // Coordinates and sizes are truncated to int. Width and Height are the window's
-                // set values, so NaN from an unset size gives an undefined integer.
+                // Coordinates and sizes are truncated to int. ActualWidth and ActualHeight are the
+                // window's rendered size, so a window sized to content still gives a real value.
                 var bounds = new System.Drawing.Rectangle(
                     new System.Drawing.Point((int)topLeft.X, (int)topLeft.Y),
-                    new System.Drawing.Size((int)window.Width, (int)window.Height));
+                    new System.Drawing.Size((int)window.ActualWidth, (int)window.ActualHeight));
                 // The tuple order is working area first, then the window bounds. The working area
                 // is the one for the screen that contains most of the bounds.
                 return new Tuple<System.Drawing.Rectangle, System.Drawing.Rectangle>(Forms.Screen.GetWorkingArea(bounds), bounds);
@@ -519,8 +519,8 @@ namespace CrossPlatformUIWin
             public override Unit Invoke(System.Windows.RoutedEventArgs args)
             {
                 // MonitorFromWindow is called with flag 0, and the per-monitor DPI query follows.
-                // If that query throws, the catch falls back to the device caps of the screen
-                // device context.
+                // If that query throws or yields no DPI, the catch falls back to the device caps
+                // of the screen device context.
                 IntPtr handle = new WindowInteropHelper(nativeWindow).Handle;
                 IntPtr monitor = MonitorFromWindow(handle, 0u);
                 uint dpiX = 0u;
@@ -528,6 +528,7 @@ namespace CrossPlatformUIWin
                 try
                 {
                     GetDpiForMonitor(monitor, 0, ref dpiX, ref dpiY);
+                    if (dpiX == 0u) throw new InvalidOperationException();
                 }
                 catch (Exception)
                 {
