@@ -343,8 +343,7 @@ void on_resp(JObject msg)
     else
     {
         // The error text becomes a FormatException; err_code from the server is not passed on.
-        var err = new FormatException(msg["msg"].ToString());
-        ec.ethrow(err);
+        ec.ethrow(new FormatException(msg["msg"].ToString()));
     }
 }
 

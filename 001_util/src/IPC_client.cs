@@ -149,8 +149,7 @@
                     if (type == "ipc_result")
                     {
                         // A non-object "msg" yields a null result.
-                        JObject jr = msg["msg"] as JObject;
-                        if (!value.tcs.TrySetResult(jr))
+                        if (!value.tcs.TrySetResult(msg["msg"] as JObject))
                             zerr.err(ws + ": failed to set rsp result " +
                                     $"({cookie}): {msg}");
                     }

@@ -67,7 +67,7 @@ internal class URL
         b.Host = host;
         // A port of 0 means no port is set, and UriBuilder then uses its default for the scheme.
         if (port != 0)
-            b.Port = (int)port;
+            b.Port = port;
         b.Path = path;
         return b;
     }

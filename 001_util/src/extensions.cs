@@ -29,8 +29,7 @@ internal static class Extensions {
 	/// </summary>
 	public static void InvokeIfRequired(this ISynchronizeInvoke obj, MethodInvoker action) {
 		if (obj.InvokeRequired) {
-			var args = new object[0];
-			obj.Invoke(action, args);
+			obj.Invoke(action, new object[0]);
 		} else {
 			action();
 		}
@@ -332,8 +331,7 @@ internal static class Extensions {
 	  	// Removal is deferred because removing during the Children() enumeration would break the
 	  	// loop.
 	  	var remove = new List<JToken>();
-	  	var children = container.Children();
-		foreach (var el in children)
+		foreach (var el in container.Children())
 		{
 			if (el is JProperty {Name: var name} && fields.Contains(name))
 				remove.Add(el);

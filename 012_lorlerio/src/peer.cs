@@ -123,8 +123,7 @@ class Dev_mon {
             // find missing devs
             foreach (var (id, dev) in devs)
             {
-                var tmp = nics.FirstOrDefault(nic => nic.Id == id);
-                if (tmp == null)
+                if (nics.FirstOrDefault(nic => nic.Id == id) == null)
                     dev.disable();
             }
         }, "update_devs");
