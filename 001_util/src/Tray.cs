@@ -115,14 +115,14 @@ namespace util
             // or below its centre rather than beside it.
             bool horizMode = rectTray.Width > rectTray.Height;
 
-            var sc = new Point(screenTray.Bounds.X + screenTray.Bounds.Width / 2, screenTray.Bounds.Y + screenTray.Bounds.Height / 2);
+            var centerScreen = new Point(screenTray.Bounds.X + screenTray.Bounds.Width / 2, screenTray.Bounds.Y + screenTray.Bounds.Height / 2);
 
             // The corner is chosen by comparing the tray centre with the screen centre; e.g. a
             // bottom taskbar on 1920x1080 gives BOTTOMLEFT or BOTTOMRIGHT depending on the tray's
             // x.
-            placementTray = (centerTray.X < sc.X)
-                ? (centerTray.Y < sc.Y ? placement.TOPLEFT : placement.BOTTOMLEFT)
-                : (centerTray.Y < sc.Y ? placement.TOPRIGHT : placement.BOTTOMRIGHT);
+            placementTray = (centerTray.X < centerScreen.X)
+                ? (centerTray.Y < centerScreen.Y ? placement.TOPLEFT : placement.BOTTOMLEFT)
+                : (centerTray.Y < centerScreen.Y ? placement.TOPRIGHT : placement.BOTTOMRIGHT);
 
             switch (placementTray)
             {

@@ -117,7 +117,7 @@ internal static class Extensions {
 	public static string dur_to_str(this long dur, bool week=false, int units=0, string sep="")
 	{
 		var parts = new List<string>();
-		Action<long, string> f = (long period, string name) =>
+		Action<long, string> add_part = (long period, string name) =>
 		{
 			if (dur < period)
 				return;
@@ -126,14 +126,14 @@ internal static class Extensions {
 			dur -= num * period;
 		};
 		
-		f(31536000000, "y");
-		f(2592000000, "mo");
+		add_part(31536000000, "y");
+		add_part(2592000000, "mo");
 		if (week)
-			f(604800000, "w");
-		f(86400000, "d");
-		f(3600000, "h");
-		f(60000, "min");
-		f(1000, "s");
+			add_part(604800000, "w");
+		add_part(86400000, "d");
+		add_part(3600000, "h");
+		add_part(60000, "min");
+		add_part(1000, "s");
 		if (dur > 0)
 			parts.Add(dur + "ms");
 

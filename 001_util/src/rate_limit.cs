@@ -86,26 +86,26 @@ internal class rate_limit
         public bool inc(int inc = 1)
         {
             update_level();
-            var leveltmp = level + inc;
+            var new_level = level + inc;
             // A rejected increment leaves the level unchanged, so the call has no effect.
-            if (leveltmp > size)
+            if (new_level > size)
                 return false;
-            level = leveltmp;
+            level = new_level;
             return true;
         }
         public void inc_size(int inc = 1)
         {
             update_level();
-            var sizetmp = size + inc;
+            var new_size = size + inc;
             if (min_size > -1)
-                sizetmp = Math.Max(sizetmp, min_size);
+                new_size = Math.Max(new_size, min_size);
             if (max_size > -1)
-                sizetmp = Math.Min(sizetmp, max_size);
+                new_size = Math.Min(new_size, max_size);
             // The rate is scaled by the same factor as the size, so draining a full bucket takes
             // the same time. Example: size 10 to 20 doubles the rate. A size of 0 keeps the rate
             // as it is.
-            var rate_coef = size != 0 ? ((double)sizetmp / size) : 1;
-            size = sizetmp;
+            var rate_coef = size != 0 ? ((double)new_size / size) : 1;
+            size = new_size;
             rate *= rate_coef;
         }
     }

@@ -315,30 +315,30 @@ namespace lorlerio {
 					throw new InvalidOperationException("stream not readable");
 				}
 
-				int readed;
+				int read;
 				if(stream != null) {
 					byte[] tbuffer = new byte[4096];
 					do {
-						readed = stream.Read(tbuffer, 0, tbuffer.Length);
-						if(readed == 0) {
+						read = stream.Read(tbuffer, 0, tbuffer.Length);
+						if(read == 0) {
 							End(); // decrypt what is left, with end
 							break;
 						}
-						inbuf.Write(tbuffer, 0, readed);
-						this.in_write += readed;
+						inbuf.Write(tbuffer, 0, read);
+						this.in_write += read;
 					} while(!decrypt(false) || this.out_read == this.out_write); // until some output, as an empty record gives none
 				}
 
 				// read
 				outbuf.Position = this.out_read;
-				readed = outbuf.Read(buffer, offset, count);
-				this.out_read += readed;
+				read = outbuf.Read(buffer, offset, count);
+				this.out_read += read;
 				if(this.out_read == this.out_write) {
 					outbuf.Position = 0;
 					outbuf.SetLength(0);
 					this.out_read = this.out_write = 0;
 				}
-				return readed;
+				return read;
 			}
 			public override async Task<int> ReadAsync(byte[] buffer, int offset, int count, CancellationToken cancellationToken) {
 				if(!is_open) {
@@ -348,15 +348,14 @@ namespace lorlerio {
 					throw new InvalidOperationException("stream not readable");
 				}
 			
-				int read, readed;
+				int read;
 				if(stream != null) {
 					byte[] tbuffer = new byte[4096];
 					do {
 						if(cancellationToken.IsCancellationRequested) {
 							throw new TaskCanceledException();
 						}
-						readed = await stream.ReadAsync(tbuffer, 0, tbuffer.Length, cancellationToken);
-						read = readed;
+						read = await stream.ReadAsync(tbuffer, 0, tbuffer.Length, cancellationToken);
 						if(read == 0) {
 							End(); // decrypt what is left, with end
 							break;
@@ -368,8 +367,7 @@ namespace lorlerio {
 
 				// read decrypted
 				outbuf.Position = this.out_read;
-				readed = await outbuf.ReadAsync(buffer, offset, count, cancellationToken);
-				read = readed;
+				read = await outbuf.ReadAsync(buffer, offset, count, cancellationToken);
 				this.out_read += read;
 				if(this.out_read == this.out_write) {
 					outbuf.Position = 0;

@@ -66,13 +66,13 @@ namespace lorlerio
 		NamedPipeServerStream CreateServer()
 		{
 			// custom security - Everyone can access
-			var secu = new System.IO.Pipes.PipeSecurity();
-			secu.SetAccessRule(new System.IO.Pipes.PipeAccessRule(
+			var security = new System.IO.Pipes.PipeSecurity();
+			security.SetAccessRule(new System.IO.Pipes.PipeAccessRule(
 				new System.Security.Principal.SecurityIdentifier(System.Security.Principal.WellKnownSidType.WorldSid, null),
 				System.IO.Pipes.PipeAccessRights.ReadWrite, 
 				System.Security.AccessControl.AccessControlType.Allow));
 
-			return new NamedPipeServerStream(_pipeName, PipeDirection.InOut, 1, PipeTransmissionMode.Message, PipeOptions.Asynchronous, 0, 0, secu);
+			return new NamedPipeServerStream(_pipeName, PipeDirection.InOut, 1, PipeTransmissionMode.Message, PipeOptions.Asynchronous, 0, 0, security);
 		}
 	}
 
