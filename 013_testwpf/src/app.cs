@@ -40,10 +40,10 @@ namespace test_wpf {
 		}
 		static void test_service() {
 			try {
-				var q = new System.ServiceProcess.ServiceController( "wuauserv" );
+				var service = new System.ServiceProcess.ServiceController( "wuauserv" );
 				// Reading Status forces the service query; any failure is swallowed so it never
 				// changes the exit code.
-				_ = q.Status;
+				_ = service.Status;
 			} catch { }
 		}
 	}
