@@ -56,10 +56,10 @@ static class Program
             },
         };
 
-        var l = new TcpListener(IPAddress.Loopback, 0);
-        l.Start();
-        var port = ((IPEndPoint)l.LocalEndpoint).Port;
-        l.Stop();
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
         using var server = new WS_server(port, "/ipc",
             ws => new IPC_server(ws, methods, true, new Mux_opt()), mux: true);
 
