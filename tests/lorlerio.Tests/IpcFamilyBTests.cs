@@ -8,7 +8,7 @@ using B = util.WebSockets;
 namespace lorlerio.Tests;
 
 /// <summary>
-/// The Task-based IPC pair (util.WebSockets: IPC_server.cs, IPC_client.cs) over the same
+/// The Task-based IPC pair (util.WebSockets: WebSockets/IPC_server.cs, IPC_client.cs) over the same
 /// websocket connection.
 /// </summary>
 public class IpcFamilyBTests
