@@ -114,7 +114,7 @@ namespace Free_Snipping_Tool.Recorder {
             SaveFileDialog saveFileDialog1 = new SaveFileDialog();
 
             saveFileDialog1.FileName = Path.GetFileNameWithoutExtension(recordingFile) + ".mp4";
-            saveFileDialog1.Filter = "AY4 files|*.mp4";
+            saveFileDialog1.Filter = "MP4 files|*.mp4";
             saveFileDialog1.Title = "Save an Image File";
             if (saveFileDialog1.ShowDialog() != DialogResult.OK)
             {
