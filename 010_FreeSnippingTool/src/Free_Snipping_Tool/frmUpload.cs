@@ -227,8 +227,8 @@ namespace Free_Snipping_Tool
                         // OCR always runs for an image snip, whatever the service settings are.
                         if(is_image_snip)
                         {
-                            var owocrTask = Task.Run(() => this.ocrService(imagefile));
-                            uploadTasks.Add(owocrTask);
+                            var ocrTask = Task.Run(() => this.ocrService(imagefile));
+                            uploadTasks.Add(ocrTask);
                         }
 
                     // The service methods are async void, so each Task.Run task completes at that
