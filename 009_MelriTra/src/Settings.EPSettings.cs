@@ -5,7 +5,7 @@ using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 
 // The saved user settings and the small types they hold. The compare and hash members of
-// EPSettings stand in Settings.cs, Settings.3.cs, Settings.4.cs, Settings.5.cs and Settings.7.cs;
+// EPSettings stand in Settings.cs, Settings.StructuralCompare.cs, Settings.StructuralHash.cs, Settings.GetHashCode.cs and Settings.CompareTo.cs;
 // this file holds its fields.
 public static partial class Settings
 {
