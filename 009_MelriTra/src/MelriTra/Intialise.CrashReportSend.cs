@@ -30,7 +30,7 @@ namespace MelriTra
             }
         }
 
-#if OTHER_COPY // other copy of ReturnUnitActivation (Intialise.13.cs)
+#if OTHER_COPY // other copy of ReturnUnitActivation (Intialise.AdvertisingStart.cs)
         internal sealed class ReturnUnit : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
         {
             internal ReturnUnit()
@@ -186,7 +186,7 @@ namespace MelriTra
             }
         }
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs (DelayedFinish)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs (DelayedFinish)
         internal sealed class DelayedFinish<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
             public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
@@ -209,7 +209,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs (ThenComputation)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs (ThenComputation)
         internal sealed class ThenComputation : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
             public FSharpAsync<Unit> computation2;
@@ -228,7 +228,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs (SequenceSteps)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs (SequenceSteps)
         internal sealed class SequenceSteps : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
         {
             public FSharpAsync<Unit> computation1;
@@ -249,7 +249,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs (AfterStartupCheck)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs (AfterStartupCheck)
         internal sealed class AfterStartupCheck<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
             public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
@@ -297,7 +297,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs (SleepThenAfterCheck)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs (SleepThenAfterCheck)
         internal sealed class SleepThenAfterCheck : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
         {
             public FSharpAsync<Unit> computation;
@@ -317,7 +317,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs (OnStartupResult)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs (OnStartupResult)
         internal sealed class OnStartupResult<Key, NativeBitmapImage> : FSharpFunc<bool, FSharpAsync<Unit>>
         {
             public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
@@ -348,7 +348,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs (AwaitStartupResult)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs (AwaitStartupResult)
         internal sealed class AwaitStartupResult : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
         {
             public FSharpAsync<bool> computation;
@@ -368,7 +368,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs (bg)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs (bg)
         internal sealed partial class bg<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
             public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;

@@ -17,7 +17,7 @@ namespace MelriTra
     /// </summary>
     public static partial class Intialise
     {
-#if OTHER_COPY // other copy of the deactivation closures gj/gk in Intialise.10.cs (hl)
+#if OTHER_COPY // other copy of the deactivation closures gj/gk in Intialise.ReloadAndRelease.cs (hl)
         internal sealed partial class hl<Key> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
             internal hl(SettingsViewModel<Key> settingsViewModel, BehaviorSubject<LicencingStatus> licencingStatus, FSharpRef<FSharpOption<LicenceSettings>> currentLicence, Licensing.Activator activator, FSharpAsyncBuilder builder)
@@ -47,7 +47,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the deactivation closures gj/gk in Intialise.10.cs (StartAsync)
+#if OTHER_COPY // other copy of the deactivation closures gj/gk in Intialise.ReloadAndRelease.cs (StartAsync)
         [System.Serializable]
         internal sealed class StartAsync : FSharpFunc<FSharpAsync<Unit>, Unit>
         {
@@ -69,7 +69,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the deactivation closures gj/gk in Intialise.10.cs (Deactivate)
+#if OTHER_COPY // other copy of the deactivation closures gj/gk in Intialise.ReloadAndRelease.cs (Deactivate)
         [System.Serializable]
         internal sealed class Deactivate<Key> : FSharpFunc<Unit, Unit>
         {
@@ -101,7 +101,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the quit closure gl in Intialise.10.cs (CloseInkWindows)
+#if OTHER_COPY // other copy of the quit closure gl in Intialise.ReloadAndRelease.cs (CloseInkWindows)
         [System.Serializable]
         internal sealed class CloseInkWindows : FSharpFunc<FSharpList<InkWindowInfo>, Unit>
         {
@@ -122,7 +122,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the quit closure gl in Intialise.10.cs (Quit)
+#if OTHER_COPY // other copy of the quit closure gl in Intialise.ReloadAndRelease.cs (Quit)
         [System.Serializable]
         internal sealed class Quit : FSharpFunc<Unit, Unit>
         {
@@ -415,7 +415,7 @@ namespace MelriTra
             }
         }
 
-#if OTHER_COPY // other copy of SerializeStrokesToJson (Intialise.15.cs)
+#if OTHER_COPY // other copy of SerializeStrokesToJson (Intialise.SaveAndPeerMode.cs)
         [System.Serializable]
         internal sealed class SerializeStrokesToJson : FSharpFunc<IEnumerable<Stroke>, string>
         {
@@ -434,7 +434,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the save-on-exit closures in Intialise.15.cs (EncodeStrokesJson)
+#if OTHER_COPY // other copy of the save-on-exit closures in Intialise.SaveAndPeerMode.cs (EncodeStrokesJson)
         [System.Serializable]
         internal sealed class EncodeStrokesJson : FSharpFunc<string, byte[]>
         {
@@ -452,7 +452,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of SerializeInk (Intialise.15.cs)
+#if OTHER_COPY // other copy of SerializeInk (Intialise.SaveAndPeerMode.cs)
         [System.Serializable]
         internal sealed class SerializeInk : FSharpFunc<IEnumerable<Stroke>, byte[]>
         {
@@ -472,7 +472,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of SerializeTextItemsToJson (Intialise.15.cs)
+#if OTHER_COPY // other copy of SerializeTextItemsToJson (Intialise.SaveAndPeerMode.cs)
         [System.Serializable]
         internal sealed class SerializeTextItemsToJson : FSharpFunc<IEnumerable<TextItem>, string>
         {
@@ -490,7 +490,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the save-on-exit closures in Intialise.15.cs (EncodeTextItemsJson)
+#if OTHER_COPY // other copy of the save-on-exit closures in Intialise.SaveAndPeerMode.cs (EncodeTextItemsJson)
         [System.Serializable]
         internal sealed class EncodeTextItemsJson : FSharpFunc<string, byte[]>
         {
@@ -508,7 +508,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of SerializeTextItems (Intialise.15.cs)
+#if OTHER_COPY // other copy of SerializeTextItems (Intialise.SaveAndPeerMode.cs)
         [System.Serializable]
         internal sealed class SerializeTextItems : FSharpFunc<IEnumerable<TextItem>, byte[]>
         {
@@ -527,7 +527,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the save-on-exit closures in Intialise.15.cs (IsFlaggedWindow)
+#if OTHER_COPY // other copy of the save-on-exit closures in Intialise.SaveAndPeerMode.cs (IsFlaggedWindow)
         [System.Serializable]
         internal sealed class IsFlaggedWindow : FSharpFunc<InkWindowInfo, bool>
         {
@@ -546,7 +546,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the save-on-exit closures in Intialise.15.cs (RunSynchronously)
+#if OTHER_COPY // other copy of the save-on-exit closures in Intialise.SaveAndPeerMode.cs (RunSynchronously)
         [System.Serializable]
         internal sealed class RunSynchronously : FSharpFunc<FSharpAsync<Unit>, Unit>
         {
@@ -566,7 +566,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the save-on-exit closures in Intialise.15.cs (RunSynchronouslyOther)
+#if OTHER_COPY // other copy of the save-on-exit closures in Intialise.SaveAndPeerMode.cs (RunSynchronouslyOther)
         [System.Serializable]
         internal sealed class RunSynchronouslyOther : FSharpFunc<FSharpAsync<Unit>, Unit>
         {
@@ -585,7 +585,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the save-on-exit closures in Intialise.15.cs (IsNotFlaggedWindow)
+#if OTHER_COPY // other copy of the save-on-exit closures in Intialise.SaveAndPeerMode.cs (IsNotFlaggedWindow)
         [System.Serializable]
         internal sealed class IsNotFlaggedWindow : FSharpFunc<InkWindowInfo, bool>
         {
@@ -602,7 +602,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the save-on-exit closures in Intialise.15.cs (ir)
+#if OTHER_COPY // other copy of the save-on-exit closures in Intialise.SaveAndPeerMode.cs (ir)
         [System.Serializable]
         internal sealed partial class ir<Key, NativeBitmapImage> : FSharpFunc<Unit, Unit>
         {

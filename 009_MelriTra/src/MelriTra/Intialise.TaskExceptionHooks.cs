@@ -20,7 +20,7 @@ namespace MelriTra
 {
     public static partial class Intialise
     {
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs and Intialise.5.cs (bg)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (bg)
         internal sealed partial class bg<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
             public override FSharpAsync<Unit> Invoke(Unit unitVar)
@@ -34,7 +34,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs and Intialise.5.cs (bh)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (bh)
         [Serializable]
         internal sealed class bh : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
@@ -58,7 +58,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs and Intialise.5.cs (bi)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (bi)
         [Serializable]
         internal sealed class bi : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
         {
@@ -84,7 +84,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs and Intialise.5.cs (bj)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (bj)
         [Serializable]
         internal sealed class bj<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
@@ -158,7 +158,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs and Intialise.5.cs (bk)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (bk)
         [Serializable]
         [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
         [CompilationMapping(SourceConstructFlags.Closure)]
@@ -192,7 +192,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs and Intialise.5.cs (bl)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (bl)
         [Serializable]
         internal sealed class bl<Key, NativeBitmapImage> : FSharpFunc<object, Unit>
         {
@@ -226,7 +226,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs and Intialise.5.cs (bm)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (bm)
         [Serializable]
         internal sealed class bm : FSharpFunc<UnhandledExceptionEventHandler, Unit>
         {
@@ -252,7 +252,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs and Intialise.5.cs (bn)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (bn)
         [Serializable]
         internal sealed class bn : FSharpFunc<UnhandledExceptionEventHandler, Unit>
         {
@@ -274,7 +274,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs and Intialise.5.cs (bo)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (bo)
         [Serializable]
         [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
         [CompilationMapping(SourceConstructFlags.Closure)]
@@ -299,7 +299,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs and Intialise.5.cs (bp)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (bp)
         [Serializable]
         internal sealed class bp : FSharpFunc<FSharpFunc<object, FSharpFunc<UnhandledExceptionEventArgs, Unit>>, UnhandledExceptionEventHandler>
         {
@@ -322,7 +322,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs and Intialise.5.cs (bq)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (bq)
         [Serializable]
         internal sealed class bq : FSharpFunc<UnhandledExceptionEventArgs, Unit>
         {
@@ -342,7 +342,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs and Intialise.5.cs (br)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (br)
         [Serializable]
         internal sealed class br : FSharpFunc<UnhandledExceptionEventArgs, Unit>
         {
@@ -364,7 +364,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs and Intialise.5.cs (bs)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (bs)
         [Serializable]
         internal sealed class bs : FSharpFunc<object, FSharpFunc<UnhandledExceptionEventArgs, Unit>>
         {
@@ -388,7 +388,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.4.cs and Intialise.5.cs (bt)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (bt)
         [Serializable]
         [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
         [CompilationMapping(SourceConstructFlags.Closure)]

@@ -12,7 +12,7 @@ namespace MelriTra
 {
     public static partial class Intialise
     {
-#if OTHER_COPY // other copy of ShowLanguageWindowLater/BindUnit in Intialise.7.2.cs (AsyncBind)
+#if OTHER_COPY // other copy of ShowLanguageWindowLater/BindUnit in Intialise.PeerAndLanguage.cs (AsyncBind)
         internal sealed partial class AsyncBind : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
         {
             public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
@@ -22,7 +22,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of ShowLanguageWindowLater/BindUnit in Intialise.7.2.cs (DelayedLanguageWindowAction)
+#if OTHER_COPY // other copy of ShowLanguageWindowLater/BindUnit in Intialise.PeerAndLanguage.cs (DelayedLanguageWindowAction)
         internal sealed class DelayedLanguageWindowAction<Key> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
             public CrossPlatformUI.Window<Key> langWindow;
@@ -507,7 +507,7 @@ namespace MelriTra
             }
         }
 
-#if OTHER_COPY // other copy of the save-settings function vd in Intialise.2.cs (LicenceCheck)
+#if OTHER_COPY // other copy of the save-settings function vd in Intialise.Functions.cs (LicenceCheck)
         internal sealed partial class LicenceCheck<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
             public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;

@@ -468,7 +468,7 @@ namespace MelriTra {
       }
     }
 
-#if OTHER_COPY // other copy of IgnoreExceptionHandler (Intialise.12.2.cs)
+#if OTHER_COPY // other copy of IgnoreExceptionHandler (Intialise.UpdateCheckLoop.cs)
     [Serializable]
     internal sealed class IgnoreExceptionHandler : FSharpFunc<Exception, FSharpAsync<Unit>> {
       [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
@@ -504,7 +504,7 @@ namespace MelriTra {
       }
     }
 
-#if OTHER_COPY // other copy of TryWithActivation (Intialise.12.2.cs)
+#if OTHER_COPY // other copy of TryWithActivation (Intialise.UpdateCheckLoop.cs)
     [Serializable]
     internal sealed class TryWithActivation : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
       [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]

@@ -58,7 +58,7 @@ namespace MelriTra
             }
         }
 
-#if OTHER_COPY // other copy of TwoArgFormatter/SecondArgFormatter in Intialise.16.cs (ForwardingStringFunc)
+#if OTHER_COPY // other copy of TwoArgFormatter/SecondArgFormatter in Intialise.CrashReportInfo.cs (ForwardingStringFunc)
         [Serializable]
         internal sealed class ForwardingStringFunc : FSharpFunc<string, string>
         {
@@ -78,7 +78,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of TwoArgFormatter/SecondArgFormatter in Intialise.16.cs (ForwardingCurriedStringFunc)
+#if OTHER_COPY // other copy of TwoArgFormatter/SecondArgFormatter in Intialise.CrashReportInfo.cs (ForwardingCurriedStringFunc)
         [Serializable]
         internal sealed class ForwardingCurriedStringFunc : FSharpFunc<string, FSharpFunc<string, string>>
         {
@@ -100,7 +100,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of TraceStackAppender in Intialise.16.cs (TraceLogAppender)
+#if OTHER_COPY // other copy of TraceStackAppender in Intialise.CrashReportInfo.cs (TraceLogAppender)
         [Serializable]
         internal sealed class TraceLogAppender : FSharpFunc<string, Unit>
         {
@@ -173,7 +173,7 @@ namespace MelriTra
             }
         }
 
-#if OTHER_COPY // other copy of cc in Intialise.3.2.cs (BehaviorSubjectPublisher)
+#if OTHER_COPY // other copy of cc in Intialise.TaskExceptionHooks.cs (BehaviorSubjectPublisher)
         [Serializable]
         internal sealed class BehaviorSubjectPublisher : FSharpFunc<Unit, Unit>
         {
@@ -194,7 +194,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of cd in Intialise.3.2.cs and Intialise.4.2.cs (SubjectPublisher)
+#if OTHER_COPY // other copy of cd in Intialise.TaskExceptionHooks.cs and Intialise.SettingsClosures.cs (SubjectPublisher)
         [Serializable]
         internal sealed class SubjectPublisher : FSharpFunc<Unit, Unit>
         {
@@ -215,7 +215,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of AsyncReturnUnit (Intialise.13.cs)
+#if OTHER_COPY // other copy of AsyncReturnUnit (Intialise.AdvertisingStart.cs)
         [Serializable]
         internal sealed class AsyncReturnUnit : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
         {
@@ -234,7 +234,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of ReturnUnitAsync (Intialise.13.cs)
+#if OTHER_COPY // other copy of ReturnUnitAsync (Intialise.AdvertisingStart.cs)
         [Serializable]
         internal sealed class ReturnUnitAsync : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
@@ -253,7 +253,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of BindAfterAdvertising (Intialise.13.cs)
+#if OTHER_COPY // other copy of BindAfterAdvertising (Intialise.AdvertisingStart.cs)
         [Serializable]
         internal sealed class BindAfterAdvertising : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
         {
@@ -277,7 +277,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of InitialiseAdvertisingStep (Intialise.13.cs)
+#if OTHER_COPY // other copy of InitialiseAdvertisingStep (Intialise.AdvertisingStart.cs)
         [Serializable]
         internal sealed class InitialiseAdvertisingStep<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
@@ -304,7 +304,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of BindAfterDelay (Intialise.13.cs)
+#if OTHER_COPY // other copy of BindAfterDelay (Intialise.AdvertisingStart.cs)
         [Serializable]
         internal sealed class BindAfterDelay : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
         {
@@ -327,7 +327,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of DelayedAdvertisingStart (Intialise.13.cs)
+#if OTHER_COPY // other copy of DelayedAdvertisingStart (Intialise.AdvertisingStart.cs)
         [Serializable]
         internal sealed class DelayedAdvertisingStart<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
@@ -357,7 +357,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of StartAdvertisingOnTrigger (OnToolbarFirstVisible in Intialise.13.cs)
+#if OTHER_COPY // other copy of StartAdvertisingOnTrigger (OnToolbarFirstVisible in Intialise.AdvertisingStart.cs)
         [Serializable]
         internal sealed class StartAdvertisingOnTrigger<Key, NativeBitmapImage> : FSharpFunc<bool, Unit>
         {
@@ -389,7 +389,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of ce in Intialise.4.2.cs (Identity)
+#if OTHER_COPY // other copy of ce in Intialise.SettingsClosures.cs (Identity)
         [Serializable]
         internal sealed class Identity : FSharpFunc<bool, bool>
         {
@@ -410,7 +410,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of RestoreDefaultSettings (cn in Intialise.4.2.cs)
+#if OTHER_COPY // other copy of RestoreDefaultSettings (cn in Intialise.SettingsClosures.cs)
         /// <summary>
         /// Resets the settings and palette colours to the defaults held in pars.
         /// </summary>
@@ -458,7 +458,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of ApplySettingsFromParams (co in Intialise.4.2.cs)
+#if OTHER_COPY // other copy of ApplySettingsFromParams (co in Intialise.SettingsClosures.cs)
         [Serializable]
         internal sealed partial class ApplySettingsFromParams<Key, NativeBitmapImage> : FSharpFunc<Unit, Unit>
         {

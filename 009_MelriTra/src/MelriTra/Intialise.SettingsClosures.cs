@@ -40,7 +40,7 @@ namespace MelriTra
       public override bool Invoke(bool x) => Operators.Identity(x);
     }
 
-#if OTHER_COPY // other copy of the advert start closures of Intialise.13.cs (ReturnUnitAsync)
+#if OTHER_COPY // other copy of the advert start closures of Intialise.AdvertisingStart.cs (ReturnUnitAsync)
     [Serializable]
     internal sealed class ReturnUnitAsync : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
     {
@@ -58,7 +58,7 @@ namespace MelriTra
     }
 #endif
 
-#if OTHER_COPY // other copy of the advert start closures of Intialise.13.cs (ContinueWithUnit)
+#if OTHER_COPY // other copy of the advert start closures of Intialise.AdvertisingStart.cs (ContinueWithUnit)
     [Serializable]
     internal sealed class ContinueWithUnit : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
@@ -81,7 +81,7 @@ namespace MelriTra
     }
 #endif
 
-#if OTHER_COPY // other copy of the advert start closures of Intialise.13.cs (AdvertisingBind)
+#if OTHER_COPY // other copy of the advert start closures of Intialise.AdvertisingStart.cs (AdvertisingBind)
     [Serializable]
     internal sealed class AdvertisingBind : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
     {
@@ -104,7 +104,7 @@ namespace MelriTra
     }
 #endif
 
-#if OTHER_COPY // other copy of the advert start closures of Intialise.13.cs (InitialiseAdvertisingStep)
+#if OTHER_COPY // other copy of the advert start closures of Intialise.AdvertisingStart.cs (InitialiseAdvertisingStep)
     [Serializable]
     internal sealed class InitialiseAdvertisingStep<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
@@ -136,7 +136,7 @@ namespace MelriTra
     }
 #endif
 
-#if OTHER_COPY // other copy of the advert start closures of Intialise.13.cs (DelayBind)
+#if OTHER_COPY // other copy of the advert start closures of Intialise.AdvertisingStart.cs (DelayBind)
     [Serializable]
     internal sealed class DelayBind : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
     {
@@ -159,7 +159,7 @@ namespace MelriTra
     }
 #endif
 
-#if OTHER_COPY // other copy of the advert start closures of Intialise.13.cs (DelayedAdvertisingStart)
+#if OTHER_COPY // other copy of the advert start closures of Intialise.AdvertisingStart.cs (DelayedAdvertisingStart)
     [Serializable]
     internal sealed class DelayedAdvertisingStart<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
@@ -191,7 +191,7 @@ namespace MelriTra
     }
 #endif
 
-#if OTHER_COPY // other copy of the advert start closures of Intialise.13.cs (cl)
+#if OTHER_COPY // other copy of the advert start closures of Intialise.AdvertisingStart.cs (cl)
     [Serializable]
     internal sealed class cl<Key, NativeBitmapImage> : FSharpFunc<bool, Unit>
     {
