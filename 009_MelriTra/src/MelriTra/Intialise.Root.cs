@@ -356,12 +356,12 @@ namespace MelriTra
             Action<BrushMode> setBrushMode = mode => toolbarViewModel.BrushMode.OnNext(mode);
             Action<WhiteboardMode> toggleWhiteboard = mode => toolbarViewModel.WhiteboardMode.OnNext(toolbarViewModel.WhiteboardMode.Value.Equals(mode) ? WhiteboardMode.Off : mode);
             hotKey(settingsViewModel.InkVisibleHotkey, "InkVisibleHotkey", false, false, () => toolbarViewModel.InkVisible.OnNext(!toolbarViewModel.InkVisible.Value));
-            hotKey(settingsViewModel.CursorHotkey, "CursorHotkey", false, false, () => new dz(toolbarViewModel).Invoke(null));
+            hotKey(settingsViewModel.CursorHotkey, "CursorHotkey", false, false, () => new SwitchToCursorMode(toolbarViewModel).Invoke(null));
             hotKey(settingsViewModel.ToggleFadingInkHotkey, "ToggleFadingInkHotkey", false, true, () => toolbarViewModel.FadingInkMode.OnNext(toolbarViewModel.FadingInkMode.Value.IsOff ? FadingInkMode.Medium : FadingInkMode.Off));
             hotKey(settingsViewModel.PencilHotkey, "PencilHotkey", true, false, () => setBrushMode(BrushMode.Pencil));
             hotKey(settingsViewModel.HighlighterHotkey, "HighlighterHotkey", true, false, () => setBrushMode(BrushMode.Highlighter));
             hotKey(settingsViewModel.EraserHotkey, "EraserHotkey", true, false, () => setBrushMode(BrushMode.Eraser));
-            hotKey(settingsViewModel.UndoHotkey, "UndoHotkey", false, false, () => new eb(toolbarViewModel).Invoke(null));
+            hotKey(settingsViewModel.UndoHotkey, "UndoHotkey", false, false, () => new UndoUnlessCursorMode(toolbarViewModel).Invoke(null));
             hotKey(settingsViewModel.ClearScreenHotkey, "ClearScreenHotkey", false, false, () => toolbarViewModel.ClearClicked.OnNext(null));
             hotKey(settingsViewModel.TakeScreenshotHotkey, "TakeScreenshotHotkey", false, false, () => new dv<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel).Invoke(null));
             hotKey(settingsViewModel.StrokeSizeUpHotkey, "StrokeSizeUpHotkey", false, false, () => setStrokeSize.Invoke(true));
@@ -381,8 +381,8 @@ namespace MelriTra
                 Subject<Unit> paletteClick = paletteClicks[i];
                 hotKey(paletteHotKeys[i], "MiniColorPallet" + (i + 1) + "HotKey", false, false, () => paletteClick.OnNext(null));
             }
-            pars.createShiftHotKey.Invoke(new Tuple<FSharpFunc<Unit, Unit>, FSharpFunc<Unit, Unit>, IObservable<bool>, IObservable<bool>>(new ed(isShiftKeyDown), new ee(isShiftKeyDown), settingsViewModel.HotkeysEnabled, settingsViewModel.HotkeysTemporailySuspended));
-            subscribe(toolbarViewModel.BrushMode, new ef(isShiftKeyDown));
+            pars.createShiftHotKey.Invoke(new Tuple<FSharpFunc<Unit, Unit>, FSharpFunc<Unit, Unit>, IObservable<bool>, IObservable<bool>>(new ShiftKeyReleased(isShiftKeyDown), new ShiftKeyPressed(isShiftKeyDown), settingsViewModel.HotkeysEnabled, settingsViewModel.HotkeysTemporailySuspended));
+            subscribe(toolbarViewModel.BrushMode, new ClearShiftOnBrushModeChange(isShiftKeyDown));
 
             // Screenshots.
             subscribe(toolbarViewModel.TakeScreenshotClicked, new dv<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel));

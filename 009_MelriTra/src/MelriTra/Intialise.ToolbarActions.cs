@@ -386,11 +386,11 @@ public static partial class Intialise {
     }
 
     [Serializable]
-    internal sealed class dz : FSharpFunc<Unit, Unit> {
+    internal sealed class SwitchToCursorMode : FSharpFunc<Unit, Unit> {
         public ToolsViewModel toolbarViewModel;
 
         [System.Diagnostics.DebuggerNonUserCode]
-        internal dz(ToolsViewModel toolbarViewModel) {
+        internal SwitchToCursorMode(ToolsViewModel toolbarViewModel) {
             this.toolbarViewModel = toolbarViewModel;
         }
 
@@ -417,11 +417,11 @@ public static partial class Intialise {
     }
 
     [Serializable]
-    internal sealed class eb : FSharpFunc<Unit, Unit> {
+    internal sealed class UndoUnlessCursorMode : FSharpFunc<Unit, Unit> {
         public ToolsViewModel toolbarViewModel;
 
         [System.Diagnostics.DebuggerNonUserCode]
-        internal eb(ToolsViewModel toolbarViewModel) {
+        internal UndoUnlessCursorMode(ToolsViewModel toolbarViewModel) {
             this.toolbarViewModel = toolbarViewModel;
         }
 
@@ -456,11 +456,11 @@ public static partial class Intialise {
     }
 
     [Serializable]
-    internal sealed class ed : FSharpFunc<Unit, Unit> {
+    internal sealed class ShiftKeyReleased : FSharpFunc<Unit, Unit> {
         public BehaviorSubject<bool> isShiftKeyDown;
 
         [System.Diagnostics.DebuggerNonUserCode]
-        internal ed(BehaviorSubject<bool> isShiftKeyDown) {
+        internal ShiftKeyReleased(BehaviorSubject<bool> isShiftKeyDown) {
             this.isShiftKeyDown = isShiftKeyDown;
         }
 
@@ -472,11 +472,11 @@ public static partial class Intialise {
     }
 
     [Serializable]
-    internal sealed class ee : FSharpFunc<Unit, Unit> {
+    internal sealed class ShiftKeyPressed : FSharpFunc<Unit, Unit> {
         public BehaviorSubject<bool> isShiftKeyDown;
 
         [System.Diagnostics.DebuggerNonUserCode]
-        internal ee(BehaviorSubject<bool> isShiftKeyDown) {
+        internal ShiftKeyPressed(BehaviorSubject<bool> isShiftKeyDown) {
             this.isShiftKeyDown = isShiftKeyDown;
         }
 
@@ -488,11 +488,11 @@ public static partial class Intialise {
     }
 
     [Serializable]
-    internal sealed class ef : FSharpFunc<BrushMode, Unit> {
+    internal sealed class ClearShiftOnBrushModeChange : FSharpFunc<BrushMode, Unit> {
         public BehaviorSubject<bool> isShiftKeyDown;
 
         [System.Diagnostics.DebuggerNonUserCode]
-        internal ef(BehaviorSubject<bool> isShiftKeyDown) {
+        internal ClearShiftOnBrushModeChange(BehaviorSubject<bool> isShiftKeyDown) {
             this.isShiftKeyDown = isShiftKeyDown;
         }
 
