@@ -7,7 +7,7 @@ public static partial class EpicPenUI
   /// <summary>
   /// Loads a tray icon (.ico) embedded in the program under the given name.
   /// </summary>
-  internal static System.Drawing.Icon qm(ToolbarWindow.EpicPenUI.IntialiseEpicPenUIParams<Keys, System.Windows.Media.Imaging.BitmapImage> pars, string name)
+  internal static System.Drawing.Icon loadTrayIcon(ToolbarWindow.EpicPenUI.IntialiseEpicPenUIParams<Keys, System.Windows.Media.Imaging.BitmapImage> pars, string name)
   {
     System.Reflection.Assembly assembly = typeof(EpicPenUI).Assembly;
     string resourceName = Array.Find(assembly.GetManifestResourceNames(), s => s.EndsWith("." + name + ".ico", StringComparison.Ordinal));
@@ -24,7 +24,7 @@ public static partial class EpicPenUI
   /// device-independent units, multiplied by scale for the pixels) on a background colour, as
   /// the toolbar's pen-size buttons show it.
   /// </summary>
-  internal static System.Windows.Media.Imaging.BitmapImage qo(ToolbarWindow.EpicPenUI.IntialiseEpicPenUIParams<Keys, System.Windows.Media.Imaging.BitmapImage> pars, int size, double diameter, CrossPlatformUI.Color background, CrossPlatformUI.Color dot, int scale)
+  internal static System.Windows.Media.Imaging.BitmapImage drawDotImage(ToolbarWindow.EpicPenUI.IntialiseEpicPenUIParams<Keys, System.Windows.Media.Imaging.BitmapImage> pars, int size, double diameter, CrossPlatformUI.Color background, CrossPlatformUI.Color dot, int scale)
   {
     int pixels = size * scale;
     System.Windows.Media.DrawingVisual visual = new System.Windows.Media.DrawingVisual();

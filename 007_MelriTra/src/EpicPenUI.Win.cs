@@ -159,16 +159,14 @@ public static partial class EpicPenUI
       num_ = context.Items.Add(crashMenuItem);
 
     TaskbarIcon taskbarIcon2 = new TaskbarIcon();
-    ToolbarWindow.EpicPenUI.IntialiseEpicPenUIParams<Keys, System.Windows.Media.Imaging.BitmapImage> _arg3 = pars;
     string str1 = "systemTrayIcon_";
     EpicPenCommonUtils.Product product1 = pars.product;
     string str2 = product1.ToString().ToLowerInvariant() + "_light";
-    System.Drawing.Icon icon1 = EpicPenUI.qm(_arg3, str1 + str2);
-    ToolbarWindow.EpicPenUI.IntialiseEpicPenUIParams<Keys, System.Windows.Media.Imaging.BitmapImage> _arg4 = pars;
+    System.Drawing.Icon icon1 = EpicPenUI.loadTrayIcon(pars, str1 + str2);
     string str3 = "systemTrayIcon_";
     product1 = pars.product;
     string str4 = product1.ToString().ToLowerInvariant() + "_dark";
-    System.Drawing.Icon icon2 = EpicPenUI.qm(_arg4, str3 + str4);
+    System.Drawing.Icon icon2 = EpicPenUI.loadTrayIcon(pars, str3 + str4);
     System.Drawing.Icon icon3;
     // A light system theme selects the "_dark" tray icon and a dark theme selects "_light". Keep
     // this pairing if the resource names change.
@@ -176,8 +174,7 @@ public static partial class EpicPenUI
       icon3 = icon2;
     else
       icon3 = icon1;
-    System.Drawing.Icon icon4 = icon3;
-    taskbarIcon2.Icon = icon4;
+    taskbarIcon2.Icon = icon3;
     taskbarIcon2.ContextMenu = context;
     taskbarIcon2.ToolTipText = str;
     // The exit header follows the current language, so it is updated again each time the language
@@ -438,7 +435,7 @@ public static partial class EpicPenUI
     {
       // Builds two images from the same parameters, differing only in the last argument, 1 and 2.
       // Note that Item4 is passed before Item3.
-      return new BitmapImage<System.Windows.Media.Imaging.BitmapImage>(EpicPenUI.qo(pars, t.Item1, t.Item2, t.Item4, t.Item3, 1), EpicPenUI.qo(pars, t.Item1, t.Item2, t.Item4, t.Item3, 2));
+      return new BitmapImage<System.Windows.Media.Imaging.BitmapImage>(EpicPenUI.drawDotImage(pars, t.Item1, t.Item2, t.Item4, t.Item3, 1), EpicPenUI.drawDotImage(pars, t.Item1, t.Item2, t.Item4, t.Item3, 2));
     }
   }
 
