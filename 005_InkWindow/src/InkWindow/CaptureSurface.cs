@@ -350,20 +350,20 @@ namespace InkWindow
       afterFlip = scaleRect(window.uiScale.Value).Invoke(trueCaptureRect);
       // The extra 1/scale is added after scaling, so one device pixel becomes one unit of the
       // scaled width. At scale 2 a scaled width of 40 becomes 40.5 here.
-      FRect transformedCaptureRect = new FRect(afterFlip.xValue, afterFlip.yValue, afterFlip.widthValue + ((double)1) / scale, afterFlip.heightValue + ((double)1) / scale);
+      FRect transformedCaptureRect = new FRect(afterFlip.xValue, afterFlip.yValue, afterFlip.widthValue + 1.0 / scale, afterFlip.heightValue + 1.0 / scale);
       FSharpFunc<double, FSharpFunc<double, string>> format = PrintfModule.PrintFormatToStringThen(new global::Microsoft.FSharp.Core.PrintfFormat<FSharpFunc<double, FSharpFunc<double, string>>, Microsoft.FSharp.Core.Unit, string, string, Tuple<double, double>>("pointsToCaptureRect: x: %f, width: %f"));
-      string asdf = FSharpFunc<double, double>.InvokeFast<string>(new CaptureSurface.TwoDoubleFormatter(format), transformedCaptureRect.xValue, transformedCaptureRect.widthValue);
+      string captureRectText = FSharpFunc<double, double>.InvokeFast<string>(new CaptureSurface.TwoDoubleFormatter(format), transformedCaptureRect.xValue, transformedCaptureRect.widthValue);
       // The result is shrunk by 1 on every side and then passed to qb. A region narrower or
       // shorter than 1 after this is treated as no region at all.
-      MelriTra.InkWindow.Rect asdf1 = CaptureSurface.qb(CaptureSurface.expandRect(-((double)1)).Invoke(transformedCaptureRect));
+      MelriTra.InkWindow.Rect captureRect = CaptureSurface.qb(CaptureSurface.expandRect(-1.0).Invoke(transformedCaptureRect));
       // A return of null means there is nothing to capture. Callers treat that as a click or a
       // drag too small to use, not as an error.
-      if ((asdf1.width < 1) || (asdf1.height < 1))
+      if ((captureRect.width < 1) || (captureRect.height < 1))
       {
         return null;
       }
 
-      return FSharpOption<MelriTra.InkWindow.Rect>.Some(asdf1);
+      return FSharpOption<MelriTra.InkWindow.Rect>.Some(captureRect);
     }
 
     /// <summary>
@@ -377,8 +377,7 @@ namespace InkWindow
         FSharpOption<FSharpOption<MelriTra.InkWindow.Rect>> matchValue;
         if (rect != null)
         {
-          var bleh = rect;
-          var points = bleh.Value;
+          var points = rect.Value;
           matchValue = FSharpOption<FSharpOption<MelriTra.InkWindow.Rect>>.Some(CaptureSurface.pointsToCaptureRect<Keys>(window, points));
         }
         else
@@ -386,12 +385,12 @@ namespace InkWindow
           matchValue = null;
         }
 
-        FSharpOption<FSharpOption<MelriTra.InkWindow.Rect>> topopt = matchValue;
-        if (topopt != null)
+        FSharpOption<FSharpOption<MelriTra.InkWindow.Rect>> finalRect = matchValue;
+        if (finalRect != null)
         {
           // currentRect becomes None when the final drag gave no usable region. Save and copy then
           // release with no rectangle.
-          currentRect.contents = topopt.Value;
+          currentRect.contents = finalRect.Value;
         }
 
         if (rect != null)
@@ -441,9 +440,9 @@ namespace InkWindow
       // gives 42 / 2 = 21, which covers the extra pixel on each side.
       end = new Point((((double)((value.width + (expand * 2)) + 2)) / window.uiScale.Value), (((double)((value.height + (expand * 2)) + 2)) / window.uiScale.Value));
       FSharpFunc<int, FSharpFunc<int, FSharpFunc<int, FSharpFunc<int, string>>>> inputFormat = PrintfModule.PrintFormatToStringThen(new global::Microsoft.FSharp.Core.PrintfFormat<FSharpFunc<int, FSharpFunc<int, FSharpFunc<int, FSharpFunc<int, string>>>>, Microsoft.FSharp.Core.Unit, string, string, Tuple<int, int, int, int>>("input rect: x,y: (%i, %i), width, height: (%i, %i)"));
-      string bleh = FSharpFunc<int, int>.InvokeFast<int, int, string>(new CaptureSurface.FourIntFormatter(inputFormat), value.x, value.y, value.width, value.height);
+      string traceText = FSharpFunc<int, int>.InvokeFast<int, int, string>(new CaptureSurface.FourIntFormatter(inputFormat), value.x, value.y, value.width, value.height);
       FSharpFunc<double, FSharpFunc<double, FSharpFunc<double, FSharpFunc<double, string>>>> selectionFormat = PrintfModule.PrintFormatToStringThen(new global::Microsoft.FSharp.Core.PrintfFormat<FSharpFunc<double, FSharpFunc<double, FSharpFunc<double, FSharpFunc<double, string>>>>, Microsoft.FSharp.Core.Unit, string, string, Tuple<double, double, double, double>>("selectionRect: x,y: (%f, %f), width, height: (%f, %f)"));
-      bleh = FSharpFunc<double, double>.InvokeFast<double, double, string>(new CaptureSurface.FourDoubleFormatter(selectionFormat), start.X, start.Y, end.X, end.Y);
+      traceText = FSharpFunc<double, double>.InvokeFast<double, double, string>(new CaptureSurface.FourDoubleFormatter(selectionFormat), start.X, start.Y, end.X, end.Y);
       p1.OnNext(start);
       p2.OnNext(end);
       // The outline is made visible only after both points are set, so it never shows with stale
@@ -525,20 +524,20 @@ namespace InkWindow
         captureButtonsRevealGrid.margin.OnNext(new Tuple<double, double, double, double>((double)0, (((((double)30) + 16) * (showInsideRect ? ((double)1) : (-((double)1))))), 0, 0));
         // Item1 is read back from the margin that was just set, so the horizontal placement above
         // must run before this line.
-        Tuple<double, double, double, double> oldMarginAsdf = captureButtonsGrid.margin.Value;
-        var asdf = oldMarginAsdf.Item1;
+        Tuple<double, double, double, double> oldMargin = captureButtonsGrid.margin.Value;
+        var oldLeft = oldMargin.Item1;
         // When the drag goes downward, the strip goes below the bottom edge. When it must sit
         // inside, it is lifted by its own height. The strip's height must be Some or Value throws.
-        captureButtonsGrid.margin.OnNext(new Tuple<double, double, double, double>(asdf, ((rect.yValue + rect.heightValue) + (showInsideRect ? (-captureButtonsGrid.height.Value.Value) : ((double)0))), 0, 0));
+        captureButtonsGrid.margin.OnNext(new Tuple<double, double, double, double>(oldLeft, ((rect.yValue + rect.heightValue) + (showInsideRect ? (-captureButtonsGrid.height.Value.Value) : 0.0)), 0, 0));
       }
       else
       {
         captureButtonsRevealGrid.margin.OnNext(new Tuple<double, double, double, double>((double)0, (((((double)30) + 16) * (showInsideRect ? (-((double)1)) : ((double)1)))), 0, 0));
-        Tuple<double, double, double, double> oldMarginAsdf = captureButtonsGrid.margin.Value;
-        var asdf = oldMarginAsdf.Item1;
+        Tuple<double, double, double, double> oldMargin = captureButtonsGrid.margin.Value;
+        var oldLeft = oldMargin.Item1;
         // When the drag goes upward, the strip goes above the top edge. When it sits inside, it
         // starts at the top edge.
-        captureButtonsGrid.margin.OnNext(new Tuple<double, double, double, double>(asdf, (rect.yValue + (showInsideRect ? ((double)0) : (-captureButtonsGrid.height.Value.Value))), 0, 0));
+        captureButtonsGrid.margin.OnNext(new Tuple<double, double, double, double>(oldLeft, (rect.yValue + (showInsideRect ? 0.0 : (-captureButtonsGrid.height.Value.Value))), 0, 0));
       }
 
       captureButtonsGrid.visible.OnNext(true);
