@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 using Microsoft.FSharp.Core;
 
 // The toolbar's two button unions: the rest of MenuGridTypes (its tag and cases; the
-// comparison half is in ToolbarButtonUtils.3.cs) and MenuButtons, the slide-menu and
+// comparison half is in ToolbarButtonUtils.MenuTypes.cs) and MenuButtons, the slide-menu and
 // button identity that the toolbar's buttonPressed/buttonHovered subjects carry.
 public static partial class ToolbarButtonUtils
 {
