@@ -18,7 +18,7 @@ public static partial class AdvertisingPopupCrossPlatform
     /// <summary>
     /// The text block of a named TextBlock content.
     /// </summary>
-    internal static TextBlock aje<Key, NativeBitmapImage>(FSharpFunc<string, Content<Key, NativeBitmapImage>> getContent, string name)
+    internal static TextBlock getTextBlock<Key, NativeBitmapImage>(FSharpFunc<string, Content<Key, NativeBitmapImage>> getContent, string name)
     {
         if (getContent.Invoke(name) is Content<Key, NativeBitmapImage>.TextBlock textBlock)
         {
@@ -30,7 +30,7 @@ public static partial class AdvertisingPopupCrossPlatform
     /// <summary>
     /// The image subject of a named Image content.
     /// </summary>
-    internal static BehaviorSubject<FSharpOption<BitmapImage<NativeBitmapImage>>> ajf<Key, NativeBitmapImage>(FSharpFunc<string, Content<Key, NativeBitmapImage>> getContent, string name)
+    internal static BehaviorSubject<FSharpOption<BitmapImage<NativeBitmapImage>>> getImage<Key, NativeBitmapImage>(FSharpFunc<string, Content<Key, NativeBitmapImage>> getContent, string name)
     {
         if (getContent.Invoke(name) is Content<Key, NativeBitmapImage>.Image image)
         {
@@ -42,7 +42,7 @@ public static partial class AdvertisingPopupCrossPlatform
     /// <summary>
     /// The video of a named Video content.
     /// </summary>
-    internal static Video ajg<Key, NativeBitmapImage>(FSharpFunc<string, Content<Key, NativeBitmapImage>> getContent, string name)
+    internal static Video getVideo<Key, NativeBitmapImage>(FSharpFunc<string, Content<Key, NativeBitmapImage>> getContent, string name)
     {
         if (getContent.Invoke(name) is Content<Key, NativeBitmapImage>.Video video)
         {
@@ -114,7 +114,7 @@ public static partial class AdvertisingPopupCrossPlatform
         Content<Key, NativeBitmapImage> media = grid("mediaGrid", 12.0, 12.0, 240.0, 135.0, image, video);
         Content<Key, NativeBitmapImage> action = grid("actionButtonGrid", 12.0, 155.0, 200.0, 30.0, text("actionTextBlock", 0.0, 7.0, 200.0, 13.0));
         Content<Key, NativeBitmapImage> close = grid("closeButtonGrid", 220.0, 155.0, 32.0, 30.0, text("closeTextBlock", 0.0, 5.0, 32.0, 14.0));
-        aje<Key, NativeBitmapImage>(new AdContentByName<Key, NativeBitmapImage>(contents), "closeTextBlock").text.OnNext("\u00d7");
+        getTextBlock<Key, NativeBitmapImage>(new AdContentByName<Key, NativeBitmapImage>(contents), "closeTextBlock").text.OnNext("\u00d7");
         foreach (Content<Key, NativeBitmapImage> button in new[] { media, action, close })
         {
             getContentContainer(button).cursor.OnNext(FSharpOption<Cursor>.Some(Cursor.Hand));

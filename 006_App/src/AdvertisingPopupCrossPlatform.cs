@@ -370,7 +370,7 @@ public static partial class AdvertisingPopupCrossPlatform
 
             string new_text = item.Item2;
 
-            var op = aje<Key, NativeBitmapImage>(getContent, "actionTextBlock").text;
+            var op = getTextBlock<Key, NativeBitmapImage>(getContent, "actionTextBlock").text;
 
             // Keeps only the language of each (Lang, text) pair for the membership test.
             var map = ListModule.Map<Tuple<Lang, string>, Lang>(FirstLangSelector.Instance, item_langs);
@@ -459,9 +459,9 @@ public static partial class AdvertisingPopupCrossPlatform
                         var v1 = getContainer.Invoke("advertisingVideo").visible;
                         v1.OnNext(false);
                         // The hidden video element is left with no source while the image shows.
-                        var vid = ajg<Key, NativeBitmapImage>(getContent, "advertisingVideo").source;
+                        var vid = getVideo<Key, NativeBitmapImage>(getContent, "advertisingVideo").source;
                         vid.OnNext(null);
-                        var v2 = ajf<Key, NativeBitmapImage>(getContent, "advertisingImage");
+                        var v2 = getImage<Key, NativeBitmapImage>(getContent, "advertisingImage");
                         // Both byte arrays go through imageConverter. item1 becomes the full image
                         // and item2 the thumbnail, in that order in the BitmapImage.
                         var stream = new MemoryStream(normal);
@@ -481,7 +481,7 @@ public static partial class AdvertisingPopupCrossPlatform
                         v.OnNext(false);
                         var v1 = getContainer.Invoke("advertisingVideo").visible;
                         v1.OnNext(true);
-                        var vid = ajg<Key, NativeBitmapImage>(getContent, "advertisingVideo").source;
+                        var vid = getVideo<Key, NativeBitmapImage>(getContent, "advertisingVideo").source;
 
                         // A next_time_frame_time above 1.0 picks item2. For example, 1.5 gives
                         // item2, while 1.0 or 0.25 give item1.
@@ -491,7 +491,7 @@ public static partial class AdvertisingPopupCrossPlatform
                         // be a file name or relative path there.
                         var filePath = System.IO.Path.Combine(pars.adContentDirPath, fileToCreate);
                         vid.OnNext(FSharpOption<string>.Some(filePath));
-                        var v2 = ajf<Key, NativeBitmapImage>(getContent, "advertisingImage");
+                        var v2 = getImage<Key, NativeBitmapImage>(getContent, "advertisingImage");
                         // The image is cleared so only the video element holds content.
                         v2.OnNext(null);
                         return null;
@@ -503,9 +503,9 @@ public static partial class AdvertisingPopupCrossPlatform
 
             else
             {
-                var vid = ajg<Key, NativeBitmapImage>(getContent, "advertisingVideo").source;
+                var vid = getVideo<Key, NativeBitmapImage>(getContent, "advertisingVideo").source;
                 vid.OnNext(null);
-                var v2 = ajf<Key, NativeBitmapImage>(getContent, "advertisingImage");
+                var v2 = getImage<Key, NativeBitmapImage>(getContent, "advertisingImage");
                 v2.OnNext(null);
                 return null;
             }

@@ -16,7 +16,7 @@ public static partial class ProToolMarketingPopoupCrossPlatform
     /// <summary>
     /// The text block of a named TextBlock content.
     /// </summary>
-    internal static TextBlock aiw<NativeBitmapImage, Key>(FSharpFunc<string, Content<Key, NativeBitmapImage>> getContent, string name)
+    internal static TextBlock getTextBlock<NativeBitmapImage, Key>(FSharpFunc<string, Content<Key, NativeBitmapImage>> getContent, string name)
     {
         if (getContent.Invoke(name) is Content<Key, NativeBitmapImage>.TextBlock textBlock)
         {
@@ -28,7 +28,7 @@ public static partial class ProToolMarketingPopoupCrossPlatform
     /// <summary>
     /// The video of a named Video content.
     /// </summary>
-    internal static Video aix<NativeBitmapImage, Key>(FSharpFunc<string, Content<Key, NativeBitmapImage>> getContent, string name)
+    internal static Video getVideo<NativeBitmapImage, Key>(FSharpFunc<string, Content<Key, NativeBitmapImage>> getContent, string name)
     {
         if (getContent.Invoke(name) is Content<Key, NativeBitmapImage>.Video video)
         {
@@ -40,7 +40,7 @@ public static partial class ProToolMarketingPopoupCrossPlatform
     /// <summary>
     /// The free-trial button: opens the trial page, tagged with the popup's ref.
     /// </summary>
-    internal static Unit aiy<Key>(PopupCommon.CreateProToolMarketingPopupParams<Key> pars, Unit unitVar)
+    internal static Unit openTrialPage<Key>(PopupCommon.CreateProToolMarketingPopupParams<Key> pars, Unit unitVar)
     {
         string trialPage = EpicPenCommonUtils.Utils.URLs.MelriTraTrialPage;
         string url = EpicPenCommonUtils.Utils.URLs.AddRefToURL(EpicPenCommonUtils.Utils.URLs.Refs.MarketingPopupFreeTrial, trialPage);
@@ -110,7 +110,7 @@ public static partial class ProToolMarketingPopoupCrossPlatform
         Content<Key, NativeBitmapImage> buyButton = grid("buyButtonBorder", 10.0, 282.0, 262.0, 32.0,
             text("activateButtonTextBlock", 0.0, 7.0, 262.0, 14.0, UIUtils.UIColors.white, false));
         getContentContainer(buyButton).cursor.OnNext(FSharpOption<Cursor>.Some(Cursor.Hand));
-        aiw<NativeBitmapImage, Key>(new PopupContentByName<Key, NativeBitmapImage>(contents), "activateButtonTextBlock").textAlignment.OnNext(TextAlignment.Centre);
+        getTextBlock<NativeBitmapImage, Key>(new PopupContentByName<Key, NativeBitmapImage>(contents), "activateButtonTextBlock").textAlignment.OnNext(TextAlignment.Centre);
         Content<Key, NativeBitmapImage> learnMore = text("learnMoreTextBlock", 10.0, 256.0, 0.0, 12.0, UIUtils.UIColors.cyan, false);
         getContentContainer(learnMore).cursor.OnNext(FSharpOption<Cursor>.Some(Cursor.Hand));
         Content<Key, NativeBitmapImage> border = grid("border", 3.0, 0.0, 282.0, 324.0,
@@ -140,7 +140,7 @@ public static partial class ProToolMarketingPopoupCrossPlatform
         robustSubscribe(new ButtonTextUpdater<NativeBitmapImage, Key>(getContent), combineLatest(showMenu, pars.lang));
         robustSubscribe(new PopupLabelUpdater<NativeBitmapImage, Key>(getContent), UIUtils.langMap(pars.lang));
         // The clip loops: when it ends it starts again from the beginning.
-        robustSubscribe(new VideoSeekHandler<NativeBitmapImage, Key>(getContent), aix<NativeBitmapImage, Key>(getContent, "marketingVideo").mediaEnded);
+        robustSubscribe(new VideoSeekHandler<NativeBitmapImage, Key>(getContent), getVideo<NativeBitmapImage, Key>(getContent, "marketingVideo").mediaEnded);
         robustSubscribe(new MouseInvokeHandler(pars.mouseEnterAction), popupContainer.mouseEnter);
         robustSubscribe(new PopupShowHandler<NativeBitmapImage, Key>(pars, proToolMarketingPopup, getContent, getContainer, canMenuFitRightVal), combineLatest(pars.uiScale, showMenu));
         return new PopupCommon.ProToolMarketingPopupController<Key, NativeBitmapImage>(proToolMarketingPopup, new ShowMenuSetter<NativeBitmapImage>(showMenu), new HideMenuSetter<NativeBitmapImage>(showMenu), AlwaysFalseFunc.Instance);

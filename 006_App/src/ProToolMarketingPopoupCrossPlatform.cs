@@ -45,7 +45,7 @@ public static partial class ProToolMarketingPopoupCrossPlatform
     // When the file is missing, the source gets None rather than a path to a missing file, so the
     // player is given no clip at all.
     FSharpOption<string> videoPath = File.Exists(fullPath) ? FSharpOption<string>.Some(fullPath) : FSharpOption<string>.None;
-    aix<NativeBitmapImage, Key>(getContent, "marketingVideo").source.OnNext(videoPath);
+    getVideo<NativeBitmapImage, Key>(getContent, "marketingVideo").source.OnNext(videoPath);
     // The video is made transparent before the reveal is started. Otherwise a clip left from an
     // earlier showing, or the first frames of the new one, could show before the 200 ms delay
     // ends.
@@ -201,7 +201,7 @@ public static partial class ProToolMarketingPopoupCrossPlatform
 
     public override Unit Invoke(CrossPlatformUI.Color brush)
     {
-      aiw<NativeBitmapImage, Key>(getContent, "learnMoreTextBlock").color.OnNext(brush);
+      getTextBlock<NativeBitmapImage, Key>(getContent, "learnMoreTextBlock").color.OnNext(brush);
       return null;
     }
   }
@@ -281,7 +281,7 @@ public static partial class ProToolMarketingPopoupCrossPlatform
     {
       PopupCommon.CreateProToolMarketingPopupParams<Key> parameters = pars;
       CrossPlatformUI.getContentContainer<Key, NativeBitmapImage>(proToolMarketingPopup).visible.OnNext(false);
-      ProToolMarketingPopoupCrossPlatform.aiy<Key>(parameters, null);
+      ProToolMarketingPopoupCrossPlatform.openTrialPage<Key>(parameters, null);
       return null;
     }
   }
@@ -378,8 +378,8 @@ public static partial class ProToolMarketingPopoupCrossPlatform
       {
         FSharpOption<ToolbarButtonUtils.ProButtonParams<NativeBitmapImage>> selected = proButton;
         ToolbarButtonUtils.ProButtonParams<NativeBitmapImage> button = selected.Value;
-        aiw<NativeBitmapImage, Key>(getContent, "nameTextBlock").text.OnNext(UIStrings.getString(lang, button.nameLocales));
-        aiw<NativeBitmapImage, Key>(getContent, "textTextBlock").text.OnNext(UIStrings.getString(lang, button.textLocales));
+        getTextBlock<NativeBitmapImage, Key>(getContent, "nameTextBlock").text.OnNext(UIStrings.getString(lang, button.nameLocales));
+        getTextBlock<NativeBitmapImage, Key>(getContent, "textTextBlock").text.OnNext(UIStrings.getString(lang, button.textLocales));
         return null;
       }
     }
@@ -401,8 +401,8 @@ public static partial class ProToolMarketingPopoupCrossPlatform
 
     public override Unit Invoke(FSharpFunc<FSharpList<Tuple<ViewModel.Lang, string>>, string> getStr)
     {
-      aiw<NativeBitmapImage, Key>(getContent, "learnMoreTextBlock").text.OnNext(getStr.Invoke(UIStrings.Strings.upgrade_clickhereformoreinfo));
-      aiw<NativeBitmapImage, Key>(getContent, "activateButtonTextBlock").text.OnNext(getStr.Invoke(UIStrings.Strings.upgrade_tryforfree));
+      getTextBlock<NativeBitmapImage, Key>(getContent, "learnMoreTextBlock").text.OnNext(getStr.Invoke(UIStrings.Strings.upgrade_clickhereformoreinfo));
+      getTextBlock<NativeBitmapImage, Key>(getContent, "activateButtonTextBlock").text.OnNext(getStr.Invoke(UIStrings.Strings.upgrade_tryforfree));
       return null;
     }
   }
@@ -422,7 +422,7 @@ public static partial class ProToolMarketingPopoupCrossPlatform
 
     public override Unit Invoke(Unit unit)
     {
-      aix<NativeBitmapImage, Key>(getContent, "marketingVideo").seekToAndPlay.OnNext(TimeSpan.FromMilliseconds(1));
+      getVideo<NativeBitmapImage, Key>(getContent, "marketingVideo").seekToAndPlay.OnNext(TimeSpan.FromMilliseconds(1));
       return null;
     }
   }
@@ -603,7 +603,7 @@ public static partial class ProToolMarketingPopoupCrossPlatform
       {
         // The source is cleared as well as the popup hidden, so no clip keeps playing while the
         // popup is hidden.
-        aix<NativeBitmapImage, Key>(getContent, "marketingVideo").source.OnNext(FSharpOption<string>.None);
+        getVideo<NativeBitmapImage, Key>(getContent, "marketingVideo").source.OnNext(FSharpOption<string>.None);
         CrossPlatformUI.getContentContainer<Key, NativeBitmapImage>(proToolMarketingPopup).visible.OnNext(false);
         return null;
       }
