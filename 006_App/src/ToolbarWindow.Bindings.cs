@@ -22,19 +22,19 @@ public static partial class ToolbarWindow
             local = subscribeOnThread(new ToolbarWindow.SetContainerVisible<Key, NativeBitmapImage>(toolbarContent), isWindowVisible);
             Subject<CrossPlatformUI.MouseArgs> fst2 = toolBarWindowContainer.mouseUp;
             Subject<Unit> snd = toolsViewModel.ToolbarClicked;
-            FSharpFunc<Unit, Unit> arg10002 = new ToolbarWindow.ForwardToSubject(snd);
-            CommonExtensions.AddToObservable(fst2, new ToolbarWindow.MouseClickForwarder(arg10002));
+            FSharpFunc<Unit, Unit> forwardToolbarClick = new ToolbarWindow.ForwardToSubject(snd);
+            CommonExtensions.AddToObservable(fst2, new ToolbarWindow.MouseClickForwarder(forwardToolbarClick));
             FSharpAsync<Unit> fSharpAsync = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new ToolbarWindow.DelayedToolbarUpdate<Key, NativeBitmapImage>(toolBarWindow, toolbarContent));
             // This works the same way as the delayed setup below: the workflow begins
             // synchronously on the current thread.
             FSharpAsync.StartImmediate(fSharpAsync, null);
-            ToolbarWindow.LogoUpdater<Key, NativeBitmapImage> arg10004 = new ToolbarWindow.LogoUpdater<Key, NativeBitmapImage>(this.Images, getContent, getContainer);
-            ToolbarWindow.ActiveWhiteboardPredicate ha = ToolbarWindow.ActiveWhiteboardPredicate.Instance;
+            ToolbarWindow.LogoUpdater<Key, NativeBitmapImage> logoUpdater = new ToolbarWindow.LogoUpdater<Key, NativeBitmapImage>(this.Images, getContent, getContainer);
+            ToolbarWindow.ActiveWhiteboardPredicate activeWhiteboard = ToolbarWindow.ActiveWhiteboardPredicate.Instance;
             BehaviorSubject<ViewModel.WhiteboardMode> fst3 = toolsViewModel.WhiteboardMode;
             BehaviorSubject<bool> snd2 = toolsViewModel.InkVisible;
-            // ActiveWhiteboardPredicate reduces the pair from bbf and bbt. DistinctUntilChanged
-            // then lets the logo update only when that result flips.
-            local = robustSubscribe(arg10004, Observable.DistinctUntilChanged(map(ha, combineLatest(snd2, fst3))));
+            // ActiveWhiteboardPredicate reduces the pair from InkVisible and WhiteboardMode.
+            // DistinctUntilChanged then lets the logo update only when that result flips.
+            local = robustSubscribe(logoUpdater, Observable.DistinctUntilChanged(map(activeWhiteboard, combineLatest(snd2, fst3))));
             local = subscribeOnThread(new ToolbarWindow.ButtonStateResetter<Key>(toolsViewModel, toolBarWindow, buttonPressed, buttonHovered), mouseUpExt);
             Subject<Unit> closed = toolBarWindow.closed;
             // This handler gets the notify-icon click counter and the background notification
@@ -68,25 +68,25 @@ public static partial class ToolbarWindow
             // CombineLatest over all six width streams emits nothing until every container has
             // reported a width at least once. After that, any single width change causes a new
             // emission with the full list.
-            IObservable<double> arg00_3 = map(ToolbarWindow.ListValueSelector.Instance, Observable.CombineLatest<double>(SeqModule.Map(new ToolbarWindow.WidthObservableSelector<Key, NativeBitmapImage>(getContainer), fSharpList)));
-            ToolbarWindow.OptionalDoublePusher arg00_4 = new ToolbarWindow.OptionalDoublePusher(getContainer.Invoke("slidingMenuGrid").width);
+            IObservable<double> menuWidth = map(ToolbarWindow.ListValueSelector.Instance, Observable.CombineLatest<double>(SeqModule.Map(new ToolbarWindow.WidthObservableSelector<Key, NativeBitmapImage>(getContainer), fSharpList)));
+            ToolbarWindow.OptionalDoublePusher slidingMenuWidthPusher = new ToolbarWindow.OptionalDoublePusher(getContainer.Invoke("slidingMenuGrid").width);
             // The combined width stream drives the toolbar offset. OptionalDoublePusher writes
             // into the width of slidingMenuGrid.
-            local = robustSubscribe(new ToolbarWindow.ToolbarOffsetCalculator(arg00_4), arg00_3);
+            local = robustSubscribe(new ToolbarWindow.ToolbarOffsetCalculator(slidingMenuWidthPusher), menuWidth);
             disposables.contents = FSharpList<IDisposable>.Cons(local, disposables.contents);
-            FSharpFunc<FSharpFunc<FSharpList<Tuple<ViewModel.Lang, string>>, string>, Unit> arg10_5 = new ToolbarWindow.MenuTextUpdater<Key, NativeBitmapImage>(getContent);
+            FSharpFunc<FSharpFunc<FSharpList<Tuple<ViewModel.Lang, string>>, string>, Unit> textUpdater = new ToolbarWindow.MenuTextUpdater<Key, NativeBitmapImage>(getContent);
             BehaviorSubject<ViewModel.Lang> obv = toolsViewModel.Lang;
-            local = robustSubscribe(arg10_5, UIUtils.langMap(obv));
+            local = robustSubscribe(textUpdater, UIUtils.langMap(obv));
             disposables.contents = FSharpList<IDisposable>.Cons(local, disposables.contents);
             BehaviorSubject<FSharpOption<Tuple<double, double, double, double, string>>> behaviorSubject2 = toolBarWindow.screenEdgeDist;
-            IObservable<FSharpOption<Tuple<double, double, double, double>>> arg00_6 = map(ToolbarWindow.ScreenBoundsOffset.Instance, behaviorSubject2);
+            IObservable<FSharpOption<Tuple<double, double, double, double>>> screenEdgeDistances = map(ToolbarWindow.ScreenBoundsOffset.Instance, behaviorSubject2);
             BehaviorSubject<double> behaviorSubject3 = toolBarWindow.uiScale;
-            IObservable<bool> arg00_7 = map(ToolbarWindow.HighDpiScaleChecker.Instance, behaviorSubject3);
+            IObservable<bool> useHighRes = map(ToolbarWindow.HighDpiScaleChecker.Instance, behaviorSubject3);
             // The edge-distance logger is subscribed only in debug mode. The two debug borders
             // below are shown or hidden from the same flag either way.
             if (winPars.debugTextBlockVisible)
             {
-                local = robustSubscribe(new ToolbarWindow.ScreenEdgeDistanceLogger<Key, NativeBitmapImage>(getContent), combineLatest(behaviorSubject3, arg00_6));
+                local = robustSubscribe(new ToolbarWindow.ScreenEdgeDistanceLogger<Key, NativeBitmapImage>(getContent), combineLatest(behaviorSubject3, screenEdgeDistances));
             }
             FSharpList<string> fSharpList3 = FSharpList<string>.Cons("debugTextBlockBorder1", FSharpList<string>.Cons("debugTextBlockBorder2", FSharpList<string>.Empty));
             FSharpList<string> fSharpList4 = fSharpList3;
@@ -104,27 +104,27 @@ public static partial class ToolbarWindow
             ((SubjectBase<FSharpOption<CrossPlatformUI.Rectangle>>)toolBarWindow.safeRegion).OnNext(FSharpOption<CrossPlatformUI.Rectangle>.Some(new CrossPlatformUI.Rectangle(540.0, 40.0, 34.0, 80.0)));
             ((SubjectBase<Unit>)toolsViewModel.ScreenLayoutChanged).OnNext(null);
             BehaviorSubject<Tuple<CrossPlatformUI.Point, FSharpOption<string>>> behaviorSubject4 = toolBarWindow.topLeft;
-            FSharpFunc<Tuple<CrossPlatformUI.Point, FSharpOption<string>>, Unit> arg10_8 = new ToolbarWindow.ToolsPointPublisher(toolsViewModel);
-            CommonExtensions.AddToObservable(behaviorSubject4, arg10_8);
+            FSharpFunc<Tuple<CrossPlatformUI.Point, FSharpOption<string>>, Unit> topLeftPublisher = new ToolbarWindow.ToolsPointPublisher(toolsViewModel);
+            CommonExtensions.AddToObservable(behaviorSubject4, topLeftPublisher);
             // SynchronizationContext.Current is read when this line runs, not when values arrive.
             // Setup must therefore run on the UI thread so the menu is positioned there.
             // DistinctUntilChanged stops the menu from being repositioned for the same fit result
             // twice in a row.
-            local = robustSubscribe(new ToolbarWindow.MenuPositionSetter<Key, NativeBitmapImage>(getContainer, disposables, fSharpList), Observable.ObserveOn(Observable.DistinctUntilChanged(map(ToolbarWindow.MenuFitsRightCalculator.Instance, combineLatest(arg00_6, arg00_3))), SynchronizationContext.Current));
+            local = robustSubscribe(new ToolbarWindow.MenuPositionSetter<Key, NativeBitmapImage>(getContainer, disposables, fSharpList), Observable.ObserveOn(Observable.DistinctUntilChanged(map(ToolbarWindow.MenuFitsRightCalculator.Instance, combineLatest(screenEdgeDistances, menuWidth))), SynchronizationContext.Current));
             disposables.contents = FSharpList<IDisposable>.Cons(local, disposables.contents);
             // These fixed layout parameters are the initial value. ColorPickerLayoutUpdater
             // replaces them as toolbar state changes.
             BehaviorSubject<ColorPickerControl.ColorPickerLayoutParams> fst5 = new BehaviorSubject<ColorPickerControl.ColorPickerLayoutParams>(new ColorPickerControl.ColorPickerLayoutParams(576.0, 590.0, 150.0));
             ToolbarWindow.ColorPickerFitsCheck mapping = ToolbarWindow.ColorPickerFitsCheck.Instance;
             BehaviorSubject<bool> snd3 = toolsViewModel.isPro;
-            IObservable<Tuple<bool, FSharpOption<Tuple<double, double, double, double>>>> source = combineLatest(snd3, arg00_6);
-            // This decides the right-triangle visibility from bcs and the screen offsets, on the
+            IObservable<Tuple<bool, FSharpOption<Tuple<double, double, double, double>>>> source = combineLatest(snd3, screenEdgeDistances);
+            // This decides the right-triangle visibility from isPro and the screen offsets, on the
             // UI context. The same stream is passed to the colour picker.
-            IObservable<bool> arg00_9 = Observable.ObserveOn(map(mapping, source), SynchronizationContext.Current);
-            CommonExtensions.AddToObservable(arg00_9, new ToolbarWindow.RightTriangleVisibilitySetter<Key, NativeBitmapImage>(getContainer));
+            IObservable<bool> colorPickerFitsRight = Observable.ObserveOn(map(mapping, source), SynchronizationContext.Current);
+            CommonExtensions.AddToObservable(colorPickerFitsRight, new ToolbarWindow.RightTriangleVisibilitySetter<Key, NativeBitmapImage>(getContainer));
             // The null BehaviorSubject value is FSharpOption None, so no optional size is set
             // initially.
-            ColorPickerControl.CreateColorPickerParams colorPickerParams = new ColorPickerControl.CreateColorPickerParams(fst5, new BehaviorSubject<FSharpOption<double>>(null), arg00_9, toolsViewModel.isPro);
+            ColorPickerControl.CreateColorPickerParams colorPickerParams = new ColorPickerControl.CreateColorPickerParams(fst5, new BehaviorSubject<FSharpOption<double>>(null), colorPickerFitsRight, toolsViewModel.isPro);
             BehaviorSubject<ViewModel.Color> colorSubject = toolsViewModel.CurrentColor;
             FSharpFunc<ViewModel.Color, Unit> colorForwarder = new ToolbarWindow.ColorSubjectForwarder(colorSubject);
             // The write-back handler is a mutable cell. The picker receives the cell itself, so
@@ -133,12 +133,12 @@ public static partial class ToolbarWindow
             ColorPickerControl.ColourPickerController<Key, NativeBitmapImage> colourPickerController = ColorPickerControl.createColorPicker<Key, NativeBitmapImage>(colorPickerParams, writeBackHandler);
             CrossPlatformUI.addChild<Key, NativeBitmapImage>(toolbarContent.gridChildren2, colourPickerController.colorPickerContent);
             FSharpFunc<Unit, Unit> hideColorPicker = colourPickerController.hideAction;
-            ToolbarWindow.MenuButtonsUnitAdapter arg10_10 = new ToolbarWindow.MenuButtonsUnitAdapter(hideColorPicker);
+            ToolbarWindow.MenuButtonsUnitAdapter hideColorPickerOnOtherButton = new ToolbarWindow.MenuButtonsUnitAdapter(hideColorPicker);
             ToolbarButtonUtils.MenuButtons colorPickerButton = ToolbarButtonUtils.MenuButtons.ColorPickerButton;
             FSharpFunc<ToolbarButtonUtils.MenuButtons, bool> isColorPickerButton = new ToolbarWindow.MenuButtonsEqualityTest(colorPickerButton);
             // Pressing any menu button other than the colour picker hides the picker. Pressing the
             // picker button itself leaves it open.
-            local = robustSubscribe(arg10_10, filter(new ToolbarWindow.MenuButtonsPredicateNegation(isColorPickerButton), buttonPressed));
+            local = robustSubscribe(hideColorPickerOnOtherButton, filter(new ToolbarWindow.MenuButtonsPredicateNegation(isColorPickerButton), buttonPressed));
             colorSubject = toolsViewModel.CurrentColor;
             CommonExtensions.AddToObservable(colorSubject, new ToolbarWindow.ColorContainerHandler<Key, NativeBitmapImage>(getContainer));
             CrossPlatformUI.BitmapImage<NativeBitmapImage> bitmapImage;
@@ -172,8 +172,8 @@ public static partial class ToolbarWindow
             ToolbarWindow.EyeImageSelector<Key, NativeBitmapImage> factory = new ToolbarWindow.EyeImageSelector<Key, NativeBitmapImage>(this.Images, getContent);
             BehaviorSubject<UIUtils.ButtonState> source2 = UIUtils.UIElementToButtonsStateObv<Key, NativeBitmapImage>(getContainer.Invoke("eyeImage"));
             snd3 = toolsViewModel.InkVisible;
-            // The eye image tracks both its button state and bbf. bbf is moved onto the UI context
-            // and de-duplicated first.
+            // The eye image tracks both its button state and InkVisible. InkVisible is moved onto the UI
+            // context and de-duplicated first.
             local = robustSubscribe(factory, combineLatest(source2, Observable.DistinctUntilChanged(Observable.ObserveOn(snd3, SynchronizationContext.Current))));
             disposables.contents = FSharpList<IDisposable>.Cons(local, disposables.contents);
             local = getContainer.Invoke("eyeImage").mouseUp.Subscribe(new System.Action<CrossPlatformUI.MouseArgs>(new ToolbarWindow.ToggleVisibilityHandler(toolsViewModel).Invoke));
@@ -195,19 +195,19 @@ public static partial class ToolbarWindow
             // animation handlers, so a change made by one is visible to the other.
             FSharpRef<Guid> tooltipGuid = new FSharpRef<Guid>(Guid.NewGuid());
             // Item2 of each margin tuple is read only once, at setup. Later changes to the
-            // translatingGrid1 or translatingShawdowGrid margins are not reflected in arg000 or
-            // item.
+            // translatingGrid1 or translatingShawdowGrid margins are not reflected in toolbarTopMargin
+            // or shadowTopMargin.
             Tuple<double, double, double, double> origin = getContainer.Invoke("translatingGrid1").margin.Value;
-            double arg000 = origin.Item2;
+            double toolbarTopMargin = origin.Item2;
             origin = getContainer.Invoke("translatingShawdowGrid").margin.Value;
-            double item = origin.Item2;
+            double shadowTopMargin = origin.Item2;
             local = getContainer.Invoke("eyeImage").mouseDown.Subscribe(new System.Action<CrossPlatformUI.MouseArgs>(new ToolbarWindow.ToolsRefreshNotifier(toolsViewModel).Invoke));
             disposables.contents = FSharpList<IDisposable>.Cons(local, disposables.contents);
             closed = toolsViewModel.InkVisibleDown;
             // DebouncedToolbarAnimation and onDocked share tooltipGuid by reference. Each also
             // takes the top margins that were captured once below.
-            local = robustSubscribe(new ToolbarWindow.DebouncedToolbarAnimation<Key, NativeBitmapImage>(isDocked, toolsViewModel, toolBarWindow, getContainer, tooltipGuid, arg000, item), closed);
-            ToolbarWindow.ToolbarVisibilityHandler<Key, NativeBitmapImage> onDocked = new ToolbarWindow.ToolbarVisibilityHandler<Key, NativeBitmapImage>(isDocked, toolsViewModel, getContainer, tooltipGuid, arg000, item);
+            local = robustSubscribe(new ToolbarWindow.DebouncedToolbarAnimation<Key, NativeBitmapImage>(isDocked, toolsViewModel, toolBarWindow, getContainer, tooltipGuid, toolbarTopMargin, shadowTopMargin), closed);
+            ToolbarWindow.ToolbarVisibilityHandler<Key, NativeBitmapImage> onDocked = new ToolbarWindow.ToolbarVisibilityHandler<Key, NativeBitmapImage>(isDocked, toolsViewModel, getContainer, tooltipGuid, toolbarTopMargin, shadowTopMargin);
             snd3 = toolsViewModel.InkVisible;
             // Skip(1) drops the value that the BehaviorSubject replays on subscribe. Because of
             // that, onDocked reacts only to later changes, and DistinctUntilChanged filters out
@@ -234,27 +234,27 @@ public static partial class ToolbarWindow
             ((SubjectBase<CrossPlatformUI.Content<Key, NativeBitmapImage>[]>)getChildren.Invoke("rightMenuGrid")).OnNext(Array.Empty<CrossPlatformUI.Content<Key, NativeBitmapImage>>());
             // The marketing popup and the advertising popup each get their own fit-right test over
             // the same screen offsets.
-            IObservable<bool> shouldFitRight = Observable.ObserveOn(map(ToolbarWindow.ScreenEdgeOverlapPredicate.Instance, arg00_6), SynchronizationContext.Current);
+            IObservable<bool> shouldFitRight = Observable.ObserveOn(map(ToolbarWindow.ScreenEdgeOverlapPredicate.Instance, screenEdgeDistances), SynchronizationContext.Current);
             PopupCommon.ProToolMarketingPopupController<Key, NativeBitmapImage> proToolMarketingPopupController = ProToolMarketingPopoupCrossPlatform.createCreateProToolMarketingPopup<NativeBitmapImage, Key>(new PopupCommon.CreateProToolMarketingPopupParams<Key>(shouldFitRight, toolsViewModel.isPro, toolsViewModel.Lang, new ToolbarWindow.ShowBuyScreenForwarder(showBuyScreenSubject), behaviorSubject3, new ToolbarWindow.ButtonHoveredNotifier2(buttonHovered), winPars.openURL, toolBarWindow));
             CrossPlatformUI.Content<Key, NativeBitmapImage> content = proToolMarketingPopupController.popupContent;
             CrossPlatformUI.addChild<Key, NativeBitmapImage>(getChildren.Invoke("rootGrid"), content);
             FSharpFunc<ToolbarButtonUtils.ProButtonParams<NativeBitmapImage>, Unit> item2 = proToolMarketingPopupController.showAction;
             FSharpFunc<Unit, Unit> hideMarketingPopup = proToolMarketingPopupController.hideAction;
             FSharpFunc<ToolbarButtonUtils.ProButtonParams<NativeBitmapImage>, Unit> openFreemiumPromotion = new ToolbarWindow.MarketingPopUpAdapter<NativeBitmapImage>(item2);
-            shouldFitRight = Observable.ObserveOn(map(ToolbarWindow.ScreenEdgeWidthPredicate.Instance, arg00_6), SynchronizationContext.Current);
+            shouldFitRight = Observable.ObserveOn(map(ToolbarWindow.ScreenEdgeWidthPredicate.Instance, screenEdgeDistances), SynchronizationContext.Current);
             // The advertising cache path is built under winPars.localStorageDir.
             PopupCommon.AdvertisingPopupController<Key, NativeBitmapImage> advertisingPopupController = AdvertisingPopupCrossPlatform.createAdvertisingPopup<Key, NativeBitmapImage>(new PopupCommon.CreateAdvertisingPopupParams<Key, NativeBitmapImage>(shouldFitRight, toolsViewModel.isPro, toolsViewModel.Lang, winPars.advertisingViewModel, behaviorSubject3, Path.Combine(winPars.localStorageDir, "advertisingCache"), new ToolbarWindow.AdvertisingPressedAction(buttonPressed), new ToolbarWindow.AdvertisingHoveredAction(buttonHovered), new ToolbarWindow.ImageLoader<Key, NativeBitmapImage>(winPars), winPars.openURL, toolBarWindow));
             content = advertisingPopupController.adPopupContent;
             CrossPlatformUI.addChild<Key, NativeBitmapImage>(getChildren.Invoke("advertisingGridContainer"), content);
             FSharpFunc<Unit, Unit> closeWindow = advertisingPopupController.hideAdAction;
-            ToolbarWindow.ButtonToUnitAdapter arg10_11 = new ToolbarWindow.ButtonToUnitAdapter(closeWindow);
+            ToolbarWindow.ButtonToUnitAdapter closeAdvertisingOnOtherButton = new ToolbarWindow.ButtonToUnitAdapter(closeWindow);
             ToolbarButtonUtils.MenuButtons advertising = ToolbarButtonUtils.MenuButtons.Advertising;
             FSharpFunc<ToolbarButtonUtils.MenuButtons, bool> isAdvertisingButton = new ToolbarWindow.ButtonEqualityPredicate(advertising);
             // The advertising popup hides on any button except Advertising.
-            local = robustSubscribe(arg10_11, filter(new ToolbarWindow.NegatedButtonPredicate(isAdvertisingButton), buttonPressed));
+            local = robustSubscribe(closeAdvertisingOnOtherButton, filter(new ToolbarWindow.NegatedButtonPredicate(isAdvertisingButton), buttonPressed));
             // The marketing popup hides on every button press, with no filter.
             local = robustSubscribe(new ToolbarWindow.HideMarketingPopupAction(hideMarketingPopup), buttonPressed);
-            ToolbarButtons.createButtons<Key, NativeBitmapImage>(getChildren.Invoke("translatingGrid1Children"), getChildren.Invoke("leftMenuGrid"), getChildren.Invoke("rightMenuGrid"), toolsViewModel, winPars.settingsViewModel, arg00_6, buttonHovered, buttonPressed, defaultContainerChildren, openFreemiumPromotion, true, new BehaviorSubject<bool>(true), colourPickerController, new ToolbarWindow.ShowSideMenuAction(shouldAppearSubject), this.Images, winPars.createDotImage, getTooltip, toolsViewModel.previewFeatures);
+            ToolbarButtons.createButtons<Key, NativeBitmapImage>(getChildren.Invoke("translatingGrid1Children"), getChildren.Invoke("leftMenuGrid"), getChildren.Invoke("rightMenuGrid"), toolsViewModel, winPars.settingsViewModel, screenEdgeDistances, buttonHovered, buttonPressed, defaultContainerChildren, openFreemiumPromotion, true, new BehaviorSubject<bool>(true), colourPickerController, new ToolbarWindow.ShowSideMenuAction(shouldAppearSubject), this.Images, winPars.createDotImage, getTooltip, toolsViewModel.previewFeatures);
             // Each button press clears shouldAppearSubject through HideSideMenuAction.
             // SlidingMenuVisibilityAction below follows that subject.
             local = robustSubscribe(new ToolbarWindow.HideSideMenuAction(shouldAppearSubject), buttonPressed);
@@ -276,7 +276,7 @@ public static partial class ToolbarWindow
             BehaviorSubject<bool> canMenuFitRight = new BehaviorSubject<bool>(true);
             // canMenuFitRight is recomputed from the screen-edge offsets and the current side
             // window height. It is only forwarded when the result changes.
-            local = robustSubscribe(new ToolbarWindow.ValueForwardAction(canMenuFitRight), Observable.DistinctUntilChanged(map(ToolbarWindow.ScreenEdgeLessThanTest.Instance, combineLatest(arg00_6, sidesHeightSubject))));
+            local = robustSubscribe(new ToolbarWindow.ValueForwardAction(canMenuFitRight), Observable.DistinctUntilChanged(map(ToolbarWindow.ScreenEdgeLessThanTest.Instance, combineLatest(screenEdgeDistances, sidesHeightSubject))));
             disposables.contents = FSharpList<IDisposable>.Cons(local, disposables.contents);
             // This starts true and is handed to SetCanFitRightAction. It is a single shared cell
             // for all later canMenuFitRight values.
@@ -285,8 +285,8 @@ public static partial class ToolbarWindow
             local = robustSubscribe(new ToolbarWindow.MenuMarginUpdater2<Key, NativeBitmapImage>(getContainer), combineLatest(sidesHeightSubject, canMenuFitRight));
             // This builds a formatter of the form "canMenuFitRight: true" or "canMenuFitRight:
             // false".
-            FSharpFunc<bool, string> arg20 = PrintfModule.PrintFormatToStringThen<FSharpFunc<bool, string>>(new PrintfFormat<FSharpFunc<bool, string>, Unit, string, string, bool>("canMenuFitRight: %b"));
-            FSharpFunc<bool, string> format1 = new ToolbarWindow.BoolToStringAdapter(arg20);
+            FSharpFunc<bool, string> canFitRightFormat = PrintfModule.PrintFormatToStringThen<FSharpFunc<bool, string>>(new PrintfFormat<FSharpFunc<bool, string>, Unit, string, string, bool>("canMenuFitRight: %b"));
+            FSharpFunc<bool, string> format1 = new ToolbarWindow.BoolToStringAdapter(canFitRightFormat);
             local = robustSubscribe(new ToolbarWindow.DiscardStringAction(format1), canMenuFitRight);
             // windowContainer.mouseEnter gets two separate subscribers. Only the second of them is
             // added to disposables.
@@ -302,15 +302,15 @@ public static partial class ToolbarWindow
             Lazy<SideWindows.SettingsSideWindow<NativeBitmapImage, Key>> settingsSideWindow = LazyExtensions.Create(new ToolbarWindow.SettingsSideWindowFactory<Key, NativeBitmapImage>(createSettingsSideWindowParam));
             SideWindows.CreateHelpSideWindowParam createHelpSideWindowParam = new SideWindows.CreateHelpSideWindowParam(toolsViewModel.Lang, canMenuFitRight, winPars.renderDropShadow, winPars.openURL);
             Lazy<SideWindows.HelpSideWindow<Key, NativeBitmapImage>> helpSideWindow = LazyExtensions.Create(new ToolbarWindow.HelpSideWindowFactory<Key, NativeBitmapImage>(createHelpSideWindowParam));
-            SideWindows.CreateUpgradeSideWindowParam<Key, NativeBitmapImage> createUpgradeSideWindowParam = new SideWindows.CreateUpgradeSideWindowParam<Key, NativeBitmapImage>(winPars.upgradeViewModel, toolsViewModel.Lang, canMenuFitRight, behaviorSubject3, arg00_7, this.Images, winPars.renderDropShadow, winPars.openURL, toolBarWindow, winPars.rallaTraEnabled, winPars.rallaTraRequestPeer, winPars.rallaTraRequestNoPeer, SideWindows.UpgradeSideWindowMode.Normal, toolsViewModel.previewFeatures, ToolbarWindow.NoOpAction.Instance, winPars.testMode);
+            SideWindows.CreateUpgradeSideWindowParam<Key, NativeBitmapImage> createUpgradeSideWindowParam = new SideWindows.CreateUpgradeSideWindowParam<Key, NativeBitmapImage>(winPars.upgradeViewModel, toolsViewModel.Lang, canMenuFitRight, behaviorSubject3, useHighRes, this.Images, winPars.renderDropShadow, winPars.openURL, toolBarWindow, winPars.rallaTraEnabled, winPars.rallaTraRequestPeer, winPars.rallaTraRequestNoPeer, SideWindows.UpgradeSideWindowMode.Normal, toolsViewModel.previewFeatures, ToolbarWindow.NoOpAction.Instance, winPars.testMode);
             Lazy<SideWindows.UpgradeSideWindow<NativeBitmapImage, Key>> upgradeSideWindow = LazyExtensions.Create(new ToolbarWindow.UpgradeSideWindowFactory<Key, NativeBitmapImage>(createUpgradeSideWindowParam));
             ViewModel.AboutViewModel aboutViewModel = winPars.aboutViewModel;
-            ToolbarWindow.ShowBuyScreenHandler arg10_12 = new ToolbarWindow.ShowBuyScreenHandler(showBuyScreenSubject);
+            ToolbarWindow.ShowBuyScreenHandler showBuyScreen = new ToolbarWindow.ShowBuyScreenHandler(showBuyScreenSubject);
             FSharpFunc<Tuple<string, Stream>, NativeBitmapImage> loadImage = winPars.imageFormatConverter;
             bool doesAllowProDemoButtons = winPars.renderDropShadow;
             Subject<FSharpFunc<Unit, Unit>> dispatch = toolBarWindow.dispatch;
-            ToolbarWindow.FunctionPublisher arg170 = new ToolbarWindow.FunctionPublisher(dispatch);
-            Lazy<SideWindows.AboutSideWindow<Key, NativeBitmapImage>> aboutSideWindow = LazyExtensions.Create(new ToolbarWindow.AboutWindowFactory<Key, NativeBitmapImage>(new SideWindows.CreateAboutSideWindowParam<NativeBitmapImage>(aboutViewModel, toolsViewModel.Lang, canMenuFitRight, arg00_7, arg10_12, loadImage, doesAllowProDemoButtons, winPars.openURL, arg170, winPars.hideProRelatedUI)));
+            ToolbarWindow.FunctionPublisher runOnUIThread = new ToolbarWindow.FunctionPublisher(dispatch);
+            Lazy<SideWindows.AboutSideWindow<Key, NativeBitmapImage>> aboutSideWindow = LazyExtensions.Create(new ToolbarWindow.AboutWindowFactory<Key, NativeBitmapImage>(new SideWindows.CreateAboutSideWindowParam<NativeBitmapImage>(aboutViewModel, toolsViewModel.Lang, canMenuFitRight, useHighRes, showBuyScreen, loadImage, doesAllowProDemoButtons, winPars.openURL, runOnUIThread, winPars.hideProRelatedUI)));
             SideWindows.UpgradeSideWindow<NativeBitmapImage, Key> installerSideWindow;
             // Trial builds get an installer-mode upgrade window. Premium builds get a
             // trial-expired one. When neither flag is set, no installer side window is added at
@@ -318,7 +318,7 @@ public static partial class ToolbarWindow
             if (winPars.installerMode)
             {
                 ((SubjectBase<bool>)getContainer.Invoke("translateToolbarDownGrid").visible).OnNext(!winPars.installerMode);
-                createUpgradeSideWindowParam = new SideWindows.CreateUpgradeSideWindowParam<Key, NativeBitmapImage>(winPars.upgradeViewModel, toolsViewModel.Lang, canMenuFitRight, behaviorSubject3, arg00_7, this.Images, winPars.renderDropShadow, winPars.openURL, toolBarWindow, winPars.rallaTraEnabled, winPars.rallaTraRequestPeer, winPars.rallaTraRequestNoPeer, SideWindows.UpgradeSideWindowMode.Installer, toolsViewModel.previewFeatures, ToolbarWindow.NoOpHandler.Instance, winPars.testMode);
+                createUpgradeSideWindowParam = new SideWindows.CreateUpgradeSideWindowParam<Key, NativeBitmapImage>(winPars.upgradeViewModel, toolsViewModel.Lang, canMenuFitRight, behaviorSubject3, useHighRes, this.Images, winPars.renderDropShadow, winPars.openURL, toolBarWindow, winPars.rallaTraEnabled, winPars.rallaTraRequestPeer, winPars.rallaTraRequestNoPeer, SideWindows.UpgradeSideWindowMode.Installer, toolsViewModel.previewFeatures, ToolbarWindow.NoOpHandler.Instance, winPars.testMode);
                 installerSideWindow = new SideWindows.UpgradeSideWindow<NativeBitmapImage, Key>(createUpgradeSideWindowParam);
                 content = installerSideWindow.SideWindow;
                 CrossPlatformUI.addChild<Key, NativeBitmapImage>(getChildren.Invoke("innerInstallerSideWindowContainer"), content);
@@ -331,7 +331,7 @@ public static partial class ToolbarWindow
                 ((SubjectBase<bool>)getContainer.Invoke("translateToolbarDownGrid").visible).OnNext(false);
                 // Only this mode gets a handler that reacts on getContainer. The normal and
                 // installer modes are given no-op handlers.
-                createUpgradeSideWindowParam = new SideWindows.CreateUpgradeSideWindowParam<Key, NativeBitmapImage>(winPars.upgradeViewModel, toolsViewModel.Lang, canMenuFitRight, behaviorSubject3, arg00_7, this.Images, winPars.renderDropShadow, winPars.openURL, toolBarWindow, winPars.rallaTraEnabled, winPars.rallaTraRequestPeer, winPars.rallaTraRequestNoPeer, SideWindows.UpgradeSideWindowMode.TrialExpired, toolsViewModel.previewFeatures, new ToolbarWindow.ShowDownGridHandler<Key, NativeBitmapImage>(getContainer), winPars.testMode);
+                createUpgradeSideWindowParam = new SideWindows.CreateUpgradeSideWindowParam<Key, NativeBitmapImage>(winPars.upgradeViewModel, toolsViewModel.Lang, canMenuFitRight, behaviorSubject3, useHighRes, this.Images, winPars.renderDropShadow, winPars.openURL, toolBarWindow, winPars.rallaTraEnabled, winPars.rallaTraRequestPeer, winPars.rallaTraRequestNoPeer, SideWindows.UpgradeSideWindowMode.TrialExpired, toolsViewModel.previewFeatures, new ToolbarWindow.ShowDownGridHandler<Key, NativeBitmapImage>(getContainer), winPars.testMode);
                 installerSideWindow = new SideWindows.UpgradeSideWindow<NativeBitmapImage, Key>(createUpgradeSideWindowParam);
                 content = installerSideWindow.SideWindow;
                 CrossPlatformUI.addChild<Key, NativeBitmapImage>(getChildren.Invoke("innerInstallerSideWindowContainer"), content);
@@ -373,20 +373,20 @@ public static partial class ToolbarWindow
             ToolbarWindow.UpdateUpgradeTextAction<Key, NativeBitmapImage> factory2 = new ToolbarWindow.UpdateUpgradeTextAction<Key, NativeBitmapImage>(getContainer);
             snd4 = toolsViewModel.isPro;
             BehaviorSubject<bool> snd6 = toolsViewModel.isTrial;
-            // The upgrade menu text follows bct and bcs together.
+            // The upgrade menu text follows isTrial and isPro together.
             local = subscribeOnThread(factory2, combineLatest(snd6, snd4));
             disposables.contents = FSharpList<IDisposable>.Cons(local, disposables.contents);
-            ToolbarWindow.ToolbarHoverHandler arg60 = new ToolbarWindow.ToolbarHoverHandler(toolsViewModel, buttonPressed, buttonHovered);
+            ToolbarWindow.ToolbarHoverHandler toolbarHoverHandler = new ToolbarWindow.ToolbarHoverHandler(toolsViewModel, buttonPressed, buttonHovered);
             snd4 = toolBarWindow.active;
             // When the toolbar window loses activation, hover and press state is handled by
             // ToolbarHoverHandler.
-            local = robustSubscribe(arg60, filter(ToolbarWindow.NotPredicate.Instance, snd4));
+            local = robustSubscribe(toolbarHoverHandler, filter(ToolbarWindow.NotPredicate.Instance, snd4));
             disposables.contents = FSharpList<IDisposable>.Cons(local, disposables.contents);
             // A second language subscription updates the remaining localized text. The first one
             // updates the menu labels.
-            arg10_5 = new ToolbarWindow.UpdateTextLocalizer<Key, NativeBitmapImage>(getContent);
+            textUpdater = new ToolbarWindow.UpdateTextLocalizer<Key, NativeBitmapImage>(getContent);
             obv = toolsViewModel.Lang;
-            local = robustSubscribe(arg10_5, UIUtils.langMap(obv));
+            local = robustSubscribe(textUpdater, UIUtils.langMap(obv));
             disposables.contents = FSharpList<IDisposable>.Cons(local, disposables.contents);
             BehaviorSubject<Tuple<double, double>> behaviorSubject8 = ToolbarWindow.FindContent<Key, NativeBitmapImage>(getContent, "ignoreTextBlock").expectedSize;
             // The ignore text block's expected size drives its container's margin.
@@ -399,27 +399,27 @@ public static partial class ToolbarWindow
             FSharpRef<bool> shouldToggleBeOn = new FSharpRef<bool>(true);
             FSharpFunc<bool, Unit> arrowVisibilityUpdater = new ToolbarWindow.ArrowVisibilityUpdater<Key, NativeBitmapImage>(getContainer, shouldToggleBeOn);
             // The arrow updates only when the far-from-edge result changes.
-            CommonExtensions.AddToObservable(Observable.DistinctUntilChanged(map(ToolbarWindow.IsFarFromEdge.Instance, arg00_6)), arrowVisibilityUpdater);
+            CommonExtensions.AddToObservable(Observable.DistinctUntilChanged(map(ToolbarWindow.IsFarFromEdge.Instance, screenEdgeDistances)), arrowVisibilityUpdater);
             FSharpRef<FSharpList<IDisposable>> children = new FSharpRef<FSharpList<IDisposable>>(FSharpList<IDisposable>.Empty);
             ToolbarWindow.HideUpdateScreen<Key, NativeBitmapImage>(getContainer, children, null);
             BehaviorSubject<UIUtils.ButtonState> ignoreButtonStateSubject = UIUtils.UIElementToButtonsStateObv<Key, NativeBitmapImage>(getContainer.Invoke("ignoreTextBlock"));
             FSharpFunc<UIUtils.ButtonState, Unit> ignoreButtonColorUpdater = new ToolbarWindow.IgnoreButtonColorUpdater<Key, NativeBitmapImage>(getContent);
             CommonExtensions.AddToObservable(ignoreButtonStateSubject, ignoreButtonColorUpdater);
-            FSharpFunc<ViewModel.UpdateScreenInfo, Unit> arg40 = new ToolbarWindow.UpdateInfoHandler<Key, NativeBitmapImage>(winPars, getContainer, shouldToggleBeOn, children);
+            FSharpFunc<ViewModel.UpdateScreenInfo, Unit> updateInfoHandler = new ToolbarWindow.UpdateInfoHandler<Key, NativeBitmapImage>(winPars, getContainer, shouldToggleBeOn, children);
             ReplaySubject<ViewModel.UpdateScreenInfo> fst7 = toolsViewModel.ShowUpdateScreen;
             TimeSpan timeSpan = TimeSpan.FromSeconds(2.0);
             // Each screen-info value is delayed 2 seconds and then delivered on the captured UI
             // context. Because bcp is a ReplaySubject, values pushed before this subscription are
             // also replayed through the same delay.
-            CommonExtensions.AddToObservable(Observable.ObserveOn(Observable.Delay(fst7, timeSpan), SynchronizationContext.Current), arg40);
-            ToolbarWindow.TopMostRefresher<Key> arg70 = new ToolbarWindow.TopMostRefresher<Key>(toolBarWindow);
+            CommonExtensions.AddToObservable(Observable.ObserveOn(Observable.Delay(fst7, timeSpan), SynchronizationContext.Current), updateInfoHandler);
+            ToolbarWindow.TopMostRefresher<Key> topMostRefresher = new ToolbarWindow.TopMostRefresher<Key>(toolBarWindow);
             snd4 = toolsViewModel.InkWindowPressed;
             snd6 = toolsViewModel.InkWindowPressed;
             timeSpan = TimeSpan.FromSeconds(0.5);
             IObservable<bool> delayedInkVisible = Observable.Delay(snd6, timeSpan);
             // The merged stream delivers every bcz value twice: once at once and once again 0.5
             // seconds later. TopMostRefresher therefore runs two times for each change.
-            local = subscribeOnThread(arg70, Observable.Merge<bool>(snd4, delayedInkVisible));
+            local = subscribeOnThread(topMostRefresher, Observable.Merge<bool>(snd4, delayedInkVisible));
             disposables.contents = FSharpList<IDisposable>.Cons(local, disposables.contents);
             ToolbarWindow.ClickThroughUpdater<Key> onInkVisibleStateChange = new ToolbarWindow.ClickThroughUpdater<Key>(toolBarWindow);
             snd4 = toolsViewModel.InkWindowPressed;
