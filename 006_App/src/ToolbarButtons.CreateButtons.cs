@@ -336,10 +336,10 @@ public static partial class ToolbarButtons {
     Tuple<BitmapImage<NativeBitmapImage>, BitmapImage<NativeBitmapImage>, BitmapImage<NativeBitmapImage>, BitmapImage<NativeBitmapImage>> dotImages(int index, bool forMenu) {
       var dots = dotBitmaps<NativeBitmapImage>(dotDrawer, dotSize(index), forMenu);
       return new Tuple<BitmapImage<NativeBitmapImage>, BitmapImage<NativeBitmapImage>, BitmapImage<NativeBitmapImage>, BitmapImage<NativeBitmapImage>>(
-          i2abs1<BitmapImage<NativeBitmapImage>>().Invoke(dots.Item1),
-          i2abs1<BitmapImage<NativeBitmapImage>>().Invoke(dots.Item2),
-          i2abs1<BitmapImage<NativeBitmapImage>>().Invoke(dots.Item3),
-          i2abs1<BitmapImage<NativeBitmapImage>>().Invoke(dots.Item4));
+          Identity<BitmapImage<NativeBitmapImage>>().Invoke(dots.Item1),
+          Identity<BitmapImage<NativeBitmapImage>>().Invoke(dots.Item2),
+          Identity<BitmapImage<NativeBitmapImage>>().Invoke(dots.Item3),
+          Identity<BitmapImage<NativeBitmapImage>>().Invoke(dots.Item4));
     }
 
     Button<Key, NativeBitmapImage> penSizeButton(FSharpList<Tuple<Lang, string>> sizeName, PenSize size, int index) =>

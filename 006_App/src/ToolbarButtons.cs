@@ -14,7 +14,7 @@ public static partial class ToolbarButtons {
   /// <summary>
   /// Returns one shared identity function instance instead of allocating a new one on each call.
   /// </summary>
-  public static Microsoft.FSharp.Core.FSharpFunc<a, a> i2abs1<a>() {
+  public static Microsoft.FSharp.Core.FSharpFunc<a, a> Identity<a>() {
     return IdentityFunc<a>.IdentityInstance;
   }
   /// <summary>

@@ -494,7 +494,7 @@ namespace App.Settings
             {
                 // Fades opacity from 0 to 1 with a linear ease. The optional and required TimeSpan
                 // slots are both one second, and no completion callback is given.
-                return new Tuple<Container<Key, NativeBitmapImage>, AnimationType, FSharpOption<double>, double, FSharpOption<TimeSpan>, TimeSpan, AnimationEase, Tuple<FSharpOption<FSharpFunc<Unit, Unit>>>>(elem, AnimationType.Opacity, FSharpOption<double>.Some(0.0), 1.0, FSharpOption<TimeSpan>.Some(TimeSpan.FromMilliseconds(1000.0 * (double)1)), TimeSpan.FromMilliseconds(1000.0), AnimationEase.Linear, Tuple.Create<FSharpOption<FSharpFunc<Unit, Unit>>>(null));
+                return new Tuple<Container<Key, NativeBitmapImage>, AnimationType, FSharpOption<double>, double, FSharpOption<TimeSpan>, TimeSpan, AnimationEase, Tuple<FSharpOption<FSharpFunc<Unit, Unit>>>>(elem, AnimationType.Opacity, FSharpOption<double>.Some(0.0), 1.0, FSharpOption<TimeSpan>.Some(TimeSpan.FromMilliseconds(1000.0)), TimeSpan.FromMilliseconds(1000.0), AnimationEase.Linear, Tuple.Create<FSharpOption<FSharpFunc<Unit, Unit>>>(null));
             }
 
             internal static readonly FadeInAnimationFactory<Key, NativeBitmapImage> Instance;
