@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
 using Microsoft.FSharp.Core;
-using b.m;
 using System.IO;
 using System.Windows.Interop;
 using System.Windows.Forms;

@@ -59,7 +59,7 @@ namespace CrossPlatformUIWin
 		{
 			get
 			{
-				return global::b.m.Win.WindowProcCache;
+				return ClickThroughState.SetWindowLongFunction;
 			}
 		}
 
@@ -67,7 +67,7 @@ namespace CrossPlatformUIWin
 		{
 			get
 			{
-				return global::b.m.Win.LastWindowHandle;
+				return ClickThroughState.ExtendedStyle;
 			}
 		}
 
