@@ -524,13 +524,13 @@ public static partial class CrossPlatformUI
     {
       if (this != null)
       {
-        return CrossPlatformUI.cc(comp, this, null);
+        return CrossPlatformUI.textBlockHash(comp, this, null);
       }
       return 0;
     }
     public sealed override int GetHashCode() => GetHashCode(LanguagePrimitives.GenericEqualityComparer);
     /// <summary>
-    /// Passes the subjects themselves, not their current values. cd is reached only after text,
+    /// Passes the subjects themselves, not their current values. textBlockRestEqual is reached only after text,
     /// font family and weight all match, and any mismatch returns false without calling it.
     /// </summary>
     public bool Equals(object obj, IEqualityComparer comp)
@@ -546,7 +546,7 @@ public static partial class CrossPlatformUI
             {
               if (LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, _fontWeight, textBlock._fontWeight))
               {
-                return CrossPlatformUI.cd(this, textBlock, comp, null);
+                return CrossPlatformUI.textBlockRestEqual(this, textBlock, comp, null);
               }
               return false;
             }
@@ -559,7 +559,7 @@ public static partial class CrossPlatformUI
       return obj == null;
     }
     /// <summary>
-    /// Uses ER equality without a caller-supplied comparer, unlike Equals(object, comp). ce is
+    /// Uses ER equality without a caller-supplied comparer, unlike Equals(object, comp). textBlockRestEqualER is
     /// reached only when the text subjects match.
     /// </summary>
     public bool Equals(TextBlock obj)
@@ -570,7 +570,7 @@ public static partial class CrossPlatformUI
         {
           if (LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(_text, obj._text))
           {
-            return CrossPlatformUI.ce(this, obj, null);
+            return CrossPlatformUI.textBlockRestEqualER(this, obj, null);
           }
           return false;
         }

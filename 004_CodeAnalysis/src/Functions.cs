@@ -160,7 +160,7 @@ public static partial class CrossPlatformUI
     /// <summary>
     /// TextBlock's hash: its fields folded from the last to the first.
     /// </summary>
-    internal static int cc(IEqualityComparer comp, TextBlock t, Unit unitVar)
+    internal static int textBlockHash(IEqualityComparer comp, TextBlock t, Unit unitVar)
     {
         object[] fields = { t._expectedSize, t._maxWidth, t._wordWrap, t._verticalAlignment, t._textAlignment, t._color, t._fontSize, t._fontStyle, t._fontWeight, t._fontFamily, t._text };
         int hash = 0;
@@ -174,7 +174,7 @@ public static partial class CrossPlatformUI
     /// <summary>
     /// The rest of TextBlock.Equals(object, comp), after text, font family and weight.
     /// </summary>
-    internal static bool cd(TextBlock t, TextBlock other, IEqualityComparer comp, Unit unitVar)
+    internal static bool textBlockRestEqual(TextBlock t, TextBlock other, IEqualityComparer comp, Unit unitVar)
     {
         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, t._fontStyle, other._fontStyle)
             && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, t._fontSize, other._fontSize)
@@ -189,10 +189,10 @@ public static partial class CrossPlatformUI
     /// <summary>
     /// The rest of TextBlock.Equals(TextBlock), after text.
     /// </summary>
-    internal static bool ce(TextBlock t, TextBlock other, Unit unitVar)
+    internal static bool textBlockRestEqualER(TextBlock t, TextBlock other, Unit unitVar)
     {
         return LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(t._fontFamily, other._fontFamily)
             && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(t._fontWeight, other._fontWeight)
-            && cd(t, other, LanguagePrimitives.GenericEqualityERComparer, null);
+            && textBlockRestEqual(t, other, LanguagePrimitives.GenericEqualityERComparer, null);
     }
 }
