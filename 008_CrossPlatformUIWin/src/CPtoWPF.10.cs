@@ -235,17 +235,17 @@ namespace CrossPlatformUIWin
                 case CContent.Tags.Video:
                 {
                     var c = (CContent.Video)content;
-                    CrossPlatformUI.Video rd = c.Item2;
+                    CrossPlatformUI.Video abstractVideo = c.Item2;
                     var video = new MediaElement();
                     video.LoadedBehavior = MediaState.Manual;
                     video.UnloadedBehavior = MediaState.Manual;
-                    bindEvent(addToDispList, new MediaEndedAdder(video), new MediaEndedRemover(video), MediaEndedHandlerFactory.Instance, new MediaEndedNotifier(rd));
-                    bind(addToDispList, new VideoPlayer(video), ObservableModule.combineLatest(uiScale, ObservableModule.combineLatest(ObservableModule.map(GreaterThanOnePredicate.Instance, uiScale), rd.source)));
+                    bindEvent(addToDispList, new MediaEndedAdder(video), new MediaEndedRemover(video), MediaEndedHandlerFactory.Instance, new MediaEndedNotifier(abstractVideo));
+                    bind(addToDispList, new VideoPlayer(video), ObservableModule.combineLatest(uiScale, ObservableModule.combineLatest(ObservableModule.map(GreaterThanOnePredicate.Instance, uiScale), abstractVideo.source)));
                     bind(addToDispList, FuncConvert.FromAction<TimeSpan>(position =>
                         {
                             video.Position = position;
                             video.Play();
-                        }), rd.seekToAndPlay);
+                        }), abstractVideo.seekToAndPlay);
                     new FrameworkElementAdapter(containerBinder(addToDispList, dispList, win, c.Item1, content)).Invoke(video);
                     return video;
                 }
@@ -798,14 +798,14 @@ namespace CrossPlatformUIWin
             window.Height = win.desktopHeight.Value;
             bind(addToDispList, new LeftSetter(window), Observable.DistinctUntilChanged(win.left));
             bind(addToDispList, new TopSetter(window), Observable.DistinctUntilChanged(win.top));
-            bindEvent(addToDispList, new LocationChangedAttacher(window), new LocationChangedDetacher(window), EventHandlerFactory2.Instance,
+            bindEvent(addToDispList, new LocationChangedAttacher(window), new LocationChangedDetacher(window), LocationChangedHandlerFactory.Instance,
                 FuncConvert.FromAction<EventArgs>(e =>
                 {
                     new LocationPublisher(win, window).Invoke(e);
                     string screen = System.Windows.Forms.Screen.FromHandle(new WindowInteropHelper(window).Handle).DeviceName;
                     win.topLeft.OnNext(new Tuple<CrossPlatformUI.Point, FSharpOption<string>>(new CrossPlatformUI.Point(window.Left, window.Top), FSharpOption<string>.Some(screen)));
                 }));
-            bindEvent(addToDispList, new WindowLoadedAttacher(window), new WindowLoadedDetacher(window), RoutedEventHandlerFactory2.Instance, new DesktopSizeSubscriber(win, dispList, window, osRecomendedUIScale));
+            bindEvent(addToDispList, new WindowLoadedAttacher(window), new WindowLoadedDetacher(window), WindowLoadedHandlerFactory.Instance, new DesktopSizeSubscriber(win, dispList, window, osRecomendedUIScale));
             bindEvent(addToDispList, new RoutedLoadedAttacher(window), new RoutedLoadedDetacher(window), RoutedEventHandlerForwarderFactory.Instance, new OpacityDispatcher(container, window));
             bind(addToDispList, new WindowTitleSetter(window), win.title);
             bind(addToDispList, FuncConvert.FromAction<CrossPlatformUI.Style>(style =>

@@ -14,7 +14,7 @@ namespace CrossPlatformUIWin
 {
     // The captured values and constructors of the closures whose other half stands in
     // CPtoWPF.2.cs to CPtoWPF.8.cs. `win` is the abstract window, `container` the abstract
-    // container, `t`, `rd` and `scrollViewer` the abstract text box, video and scroll viewer.
+    // container, `t`, `abstractVideo` and `scrollViewer` the abstract text box, video and scroll viewer.
     public static partial class CPtoWPF
     {
         internal sealed partial class SizeChangedWidthPublisher
@@ -184,11 +184,11 @@ namespace CrossPlatformUIWin
             }
         }
 
-        internal sealed partial class OpacitySetter2
+        internal sealed partial class WindowOpacitySetter
         {
             public CContainer container;
 
-            internal OpacitySetter2(CContainer container, System.Windows.Window window)
+            internal WindowOpacitySetter(CContainer container, System.Windows.Window window)
             {
                 this.container = container;
                 this.window = window;
@@ -274,11 +274,11 @@ namespace CrossPlatformUIWin
 
         internal sealed partial class MediaEndedNotifier
         {
-            public CrossPlatformUI.Video rd;
+            public CrossPlatformUI.Video abstractVideo;
 
-            internal MediaEndedNotifier(CrossPlatformUI.Video rd)
+            internal MediaEndedNotifier(CrossPlatformUI.Video abstractVideo)
             {
-                this.rd = rd;
+                this.abstractVideo = abstractVideo;
             }
         }
 

@@ -333,17 +333,17 @@ public static partial class CPtoWPF
     }
   }
   [Serializable]
-  internal sealed class EventHandlerFactory2 : FSharpFunc<FSharpFunc<object, FSharpFunc<EventArgs, Unit>>, EventHandler>
+  internal sealed class LocationChangedHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<EventArgs, Unit>>, EventHandler>
   {
     [System.Diagnostics.DebuggerNonUserCodeAttribute]
-    internal EventHandlerFactory2()
+    internal LocationChangedHandlerFactory()
     {
     }
     public override EventHandler Invoke(FSharpFunc<object, FSharpFunc<EventArgs, Unit>> callback)
     {
       return new EventHandler(new CPtoWPF.EventArgsCallbackAdapter(callback).Invoke);
     }
-    internal static readonly CPtoWPF.EventHandlerFactory2 Instance = new CPtoWPF.EventHandlerFactory2();
+    internal static readonly CPtoWPF.LocationChangedHandlerFactory Instance = new CPtoWPF.LocationChangedHandlerFactory();
   }
   /// <summary>
   /// Paired with WindowLoadedDetacher, which removes the handler it receives. A handler can only be
@@ -397,17 +397,17 @@ public static partial class CPtoWPF
     }
   }
   [Serializable]
-  internal sealed class RoutedEventHandlerFactory2 : FSharpFunc<FSharpFunc<object, FSharpFunc<System.Windows.RoutedEventArgs, Unit>>, System.Windows.RoutedEventHandler>
+  internal sealed class WindowLoadedHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<System.Windows.RoutedEventArgs, Unit>>, System.Windows.RoutedEventHandler>
   {
     [System.Diagnostics.DebuggerNonUserCodeAttribute]
-    internal RoutedEventHandlerFactory2()
+    internal WindowLoadedHandlerFactory()
     {
     }
     public override System.Windows.RoutedEventHandler Invoke(FSharpFunc<object, FSharpFunc<System.Windows.RoutedEventArgs, Unit>> callback)
     {
       return new System.Windows.RoutedEventHandler(new CPtoWPF.RoutedEventCallbackAdapter(callback).Invoke);
     }
-    internal static readonly CPtoWPF.RoutedEventHandlerFactory2 Instance = new CPtoWPF.RoutedEventHandlerFactory2();
+    internal static readonly CPtoWPF.WindowLoadedHandlerFactory Instance = new CPtoWPF.WindowLoadedHandlerFactory();
   }
   [Serializable]
   internal sealed partial class ScreenEdgeDistPublisher : FSharpFunc<Tuple<double, double, double, double, string>, Unit>
@@ -436,11 +436,11 @@ public static partial class CPtoWPF
     }
   }
   [Serializable]
-  internal sealed class HeightSetter2 : FSharpFunc<double, Unit>
+  internal sealed class WindowHeightSetter : FSharpFunc<double, Unit>
   {
     public System.Windows.Window window;
     [System.Diagnostics.DebuggerNonUserCodeAttribute]
-    internal HeightSetter2(System.Windows.Window window)
+    internal WindowHeightSetter(System.Windows.Window window)
     {
       this.window = window;
     }
@@ -493,7 +493,7 @@ public static partial class CPtoWPF
       // trigger a new layout pass.
       item = EpicPenCommonUtils.Utils.robustSubscribe<double>((FSharpFunc<double, Unit>)widthSetter, System.Reactive.Linq.Observable.DistinctUntilChanged(desktopWidth));
       dispList.contents = FSharpList<IDisposable>.Cons(item, dispList.contents);
-      CPtoWPF.HeightSetter2 heightSetter = new CPtoWPF.HeightSetter2(window);
+      CPtoWPF.WindowHeightSetter heightSetter = new CPtoWPF.WindowHeightSetter(window);
       // The local named desktopWidth is reused here for the height subject; from this point it
       // holds win.desktopHeight.
       desktopWidth = win.desktopHeight;
@@ -575,7 +575,7 @@ public static partial class CPtoWPF
   [CompilationMapping(SourceConstructFlags.Closure)]
   [System.Runtime.CompilerServices.SpecialName]
   [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
-  internal sealed partial class OpacitySetter2
+  internal sealed partial class WindowOpacitySetter
   {
     public System.Windows.Window window;
     internal void Invoke()
@@ -593,7 +593,7 @@ public static partial class CPtoWPF
       // handler. It reads container.opacity.Value when the queued call runs, which is not
       // necessarily the value at load time. The returned operation is neither awaited nor
       // observed.
-      System.Windows.Threading.DispatcherOperation dispatcherOperation = window.Dispatcher.InvokeAsync(new System.Action(new CPtoWPF.OpacitySetter2(container, window).Invoke));
+      System.Windows.Threading.DispatcherOperation dispatcherOperation = window.Dispatcher.InvokeAsync(new System.Action(new CPtoWPF.WindowOpacitySetter(container, window).Invoke));
       return null;
     }
   }

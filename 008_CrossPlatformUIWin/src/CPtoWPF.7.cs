@@ -665,7 +665,7 @@ namespace CrossPlatformUIWin
             {
                 // The event args are ignored; subscribers get only a signal that playback ended,
                 // with no payload.
-                rd.mediaEnded.OnNext(null);
+                abstractVideo.mediaEnded.OnNext(null);
                 return null;
             }
         }
