@@ -11,7 +11,7 @@ public static partial class CrossPlatformUI
     /// <summary>
     /// One element of a screen: the union of the element kinds, each with its container (except
     /// ContentShape and WPFElement) and its own state. The rest of the union is in
-    /// CrossPlatformUI.5.cs and CrossPlatformUI.6.cs.
+    /// CrossPlatformUI.ContentCases.cs and CrossPlatformUI.ContentEquality.cs.
     /// </summary>
     [Serializable]
     [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]

@@ -13,7 +13,7 @@ using CWindow = CrossPlatformUI.Window<System.Windows.Forms.Keys>;
 namespace CrossPlatformUIWin
 {
     // The captured values and constructors of the closures whose other half stands in
-    // CPtoWPF.2.cs to CPtoWPF.8.cs. `win` is the abstract window, `container` the abstract
+    // the other CPtoWPF files. `win` is the abstract window, `container` the abstract
     // container, `t`, `abstractVideo` and `scrollViewer` the abstract text box, video and scroll viewer.
     public static partial class CPtoWPF
     {
