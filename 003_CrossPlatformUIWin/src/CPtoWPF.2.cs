@@ -10,19 +10,19 @@ namespace CrossPlatformUIWin;
 
 public static partial class CPtoWPF
 {
-    internal sealed partial class fc : FSharpFunc<FSharpFunc<object, FSharpFunc<SizeChangedEventArgs, Unit>>, SizeChangedEventHandler>
+    internal sealed partial class SizeChangedHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<SizeChangedEventArgs, Unit>>, SizeChangedEventHandler>
     {
         /// <summary>
         /// A shared instance is enough because this function has no state.
         /// </summary>
-        internal static readonly fc qq = new fc();
+        internal static readonly SizeChangedHandlerFactory Instance = new SizeChangedHandlerFactory();
     }
 
     [Serializable]
-    internal sealed class fd : FSharpFunc<SizeChangedEventArgs, Unit>
+    internal sealed class NoOpSizeChangedArgsFunc : FSharpFunc<SizeChangedEventArgs, Unit>
     {
         [System.Diagnostics.DebuggerNonUserCodeAttribute]
-        internal fd()
+        internal NoOpSizeChangedArgsFunc()
         {
 
         }
@@ -36,11 +36,11 @@ public static partial class CPtoWPF
         /// <summary>
         /// A shared instance is enough because the function has no state and ignores its argument.
         /// </summary>
-        internal static readonly fd qr = new fd();
+        internal static readonly NoOpSizeChangedArgsFunc Instance = new NoOpSizeChangedArgsFunc();
     }
 
     [Serializable]
-    internal sealed class fe : FSharpFunc<double, Unit>
+    internal sealed class ScaleChangeHandler : FSharpFunc<double, Unit>
     {
         public BehaviorSubject<double> uiScale;
 
@@ -52,24 +52,24 @@ public static partial class CPtoWPF
         /// </summary>
         public override Unit Invoke(double scale)
         {
-            pc(win, uiScale, currentScale, scale);
+            handleEvent(win, uiScale, currentScale, scale);
             return null;
         }
     }
 
     [Serializable]
-    internal sealed class ff : FSharpFunc<DpiChangedEventHandler, Unit>
+    internal sealed class DpiChangedAdder : FSharpFunc<DpiChangedEventHandler, Unit>
     {
         public Window nativeWindow;
 
         [System.Diagnostics.DebuggerNonUserCodeAttribute]
-        internal ff(Window nativeWindow)
+        internal DpiChangedAdder(Window nativeWindow)
         {
             this.nativeWindow = nativeWindow;
         }
 
         /// <summary>
-        /// Together with fg, this forms the add and remove pair for DpiChanged. Removal works only
+        /// Together with DpiChangedRemover, this forms the add and remove pair for DpiChanged. Removal works only
         /// if it is given the same delegate instance that was added.
         /// </summary>
         public override Unit Invoke(DpiChangedEventHandler eventDelegate)
@@ -80,18 +80,18 @@ public static partial class CPtoWPF
     }
 
     [Serializable]
-    internal sealed class fg : FSharpFunc<DpiChangedEventHandler, Unit>
+    internal sealed class DpiChangedRemover : FSharpFunc<DpiChangedEventHandler, Unit>
     {
         public Window nativeWindow;
 
         [System.Diagnostics.DebuggerNonUserCodeAttribute]
-        internal fg(Window nativeWindow)
+        internal DpiChangedRemover(Window nativeWindow)
         {
             this.nativeWindow = nativeWindow;
         }
 
         /// <summary>
-        /// Must receive the exact delegate passed to ff, or the handler stays attached.
+        /// Must receive the exact delegate passed to DpiChangedAdder, or the handler stays attached.
         /// </summary>
         public override Unit Invoke(DpiChangedEventHandler eventDelegate)
         {
@@ -101,12 +101,12 @@ public static partial class CPtoWPF
     }
 
     [Serializable, CompilationMapping(SourceConstructFlags.Closure)]
-    internal sealed class fh
+    internal sealed class DpiChangedCallback
     {
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
         public FSharpFunc<object, FSharpFunc<DpiChangedEventArgs, Unit>> callback;
 
-        public fh(FSharpFunc<object, FSharpFunc<DpiChangedEventArgs, Unit>> callback)
+        public DpiChangedCallback(FSharpFunc<object, FSharpFunc<DpiChangedEventArgs, Unit>> callback)
         {
             this.callback = callback;
         }
@@ -122,10 +122,10 @@ public static partial class CPtoWPF
     }
 
     [Serializable]
-    internal sealed class fi : FSharpFunc<FSharpFunc<object, FSharpFunc<DpiChangedEventArgs, Unit>>, DpiChangedEventHandler>
+    internal sealed class DpiChangedHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<DpiChangedEventArgs, Unit>>, DpiChangedEventHandler>
     {
         [System.Diagnostics.DebuggerNonUserCodeAttribute]
-        internal fi()
+        internal DpiChangedHandlerFactory()
         {
 
         }
@@ -136,22 +136,22 @@ public static partial class CPtoWPF
         /// </summary>
         public override DpiChangedEventHandler Invoke(FSharpFunc<object, FSharpFunc<DpiChangedEventArgs, Unit>> callback)
         {
-            return new DpiChangedEventHandler(new fh(callback).Invoke);
+            return new DpiChangedEventHandler(new DpiChangedCallback(callback).Invoke);
         }
 
         /// <summary>
         /// This wrapper factory is stateless, so one instance serves every subscription.
         /// </summary>
-        internal static readonly fi qs = new fi();
+        internal static readonly DpiChangedHandlerFactory Instance = new DpiChangedHandlerFactory();
     }
 
     [Serializable]
-    internal sealed class fj : FSharpFunc<DpiChangedEventArgs, Unit>
+    internal sealed class DpiChangedScalePublisher : FSharpFunc<DpiChangedEventArgs, Unit>
     {
         public Subject<double> onStartAndDPIChangeSubject;
 
         [System.Diagnostics.DebuggerNonUserCodeAttribute]
-        internal fj(Subject<double> onStartAndDPIChangeSubject)
+        internal DpiChangedScalePublisher(Subject<double> onStartAndDPIChangeSubject)
         {
             this.onStartAndDPIChangeSubject = onStartAndDPIChangeSubject;
         }
@@ -166,19 +166,19 @@ public static partial class CPtoWPF
     }
 
     [Serializable]
-    internal sealed class fk : FSharpFunc<RoutedEventHandler, Unit>
+    internal sealed class AddLoadedHandler : FSharpFunc<RoutedEventHandler, Unit>
     {
         public Window nativeWindow;
 
         [System.Diagnostics.DebuggerNonUserCodeAttribute]
-        internal fk(Window nativeWindow)
+        internal AddLoadedHandler(Window nativeWindow)
         {
             this.nativeWindow = nativeWindow;
         }
 
         /// <summary>
         /// Loaded is raised through FrameworkElement, so the window is cast to reach it. This pairs
-        /// with fl for detaching.
+        /// with RemoveLoadedHandler for detaching.
         /// </summary>
         public override Unit Invoke(RoutedEventHandler eventDelegate)
         {
@@ -188,18 +188,18 @@ public static partial class CPtoWPF
     }
 
     [Serializable]
-    internal sealed class fl : FSharpFunc<RoutedEventHandler, Unit>
+    internal sealed class RemoveLoadedHandler : FSharpFunc<RoutedEventHandler, Unit>
     {
         public Window nativeWindow;
 
         [System.Diagnostics.DebuggerNonUserCodeAttribute]
-        internal fl(Window nativeWindow)
+        internal RemoveLoadedHandler(Window nativeWindow)
         {
             this.nativeWindow = nativeWindow;
         }
 
         /// <summary>
-        /// Detaches the handler attached by fk. It needs the same delegate instance to take effect.
+        /// Detaches the handler attached by AddLoadedHandler. It needs the same delegate instance to take effect.
         /// </summary>
         public override Unit Invoke(RoutedEventHandler eventDelegate)
         {
@@ -209,12 +209,12 @@ public static partial class CPtoWPF
     }
 
     [Serializable, CompilationMapping(SourceConstructFlags.Closure)]
-    internal sealed class fm
+    internal sealed class RoutedEventBridge
     {
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
         public FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>> callback;
 
-        public fm(FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>> callback)
+        public RoutedEventBridge(FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>> callback)
         {
             this.callback = callback;
         }
@@ -228,29 +228,29 @@ public static partial class CPtoWPF
     }
 
     [Serializable]
-    internal sealed class fn : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
+    internal sealed class RoutedEventBridgeFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
     {
         [System.Diagnostics.DebuggerNonUserCodeAttribute]
-        internal fn()
+        internal RoutedEventBridgeFactory()
         {
 
         }
 
         /// <summary>
-        /// Same wrapping as fi, but for routed events.
+        /// Same wrapping as DpiChangedHandlerFactory, but for routed events.
         /// </summary>
         public override RoutedEventHandler Invoke(FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>> callback)
         {
             return new RoutedEventHandler(
-                new fm(callback).Invoke
+                new RoutedEventBridge(callback).Invoke
             );
         }
 
-        internal static readonly fn qt = new fn();
+        internal static readonly RoutedEventBridgeFactory Instance = new RoutedEventBridgeFactory();
     }
 
     [Serializable]
-    internal sealed class fo : FSharpFunc<RoutedEventArgs, Unit>
+    internal sealed class LoadedDpiScaleHandler : FSharpFunc<RoutedEventArgs, Unit>
     {
         private const int LOGPIXELSX = 88;
 
@@ -312,59 +312,59 @@ public static partial class CPtoWPF
             // Store the new scale in the shared ref first, so the call below and any later reader
             // see the same value.
             currentScale.contents = scale;
-            CPtoWPF.pc(win, uiScale, currentScale, currentScale.contents);
+            CPtoWPF.handleEvent(win, uiScale, currentScale, currentScale.contents);
             return null;
         }
     }
 
     [Serializable]
-    internal sealed class fp : FSharpFunc<Window, Unit>
+    internal sealed class WindowToElementAdapter : FSharpFunc<Window, Unit>
     {
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
-        public FSharpFunc<FrameworkElement, Unit> clo3;
+        public FSharpFunc<FrameworkElement, Unit> elementAction;
 
         [System.Diagnostics.DebuggerNonUserCodeAttribute]
-        internal fp(FSharpFunc<FrameworkElement, Unit> clo3)
+        internal WindowToElementAdapter(FSharpFunc<FrameworkElement, Unit> elementAction)
         {
-            this.clo3 = clo3;
+            this.elementAction = elementAction;
         }
 
-        public override Unit Invoke(Window arg30)
+        public override Unit Invoke(Window window)
         {
             // Window derives from FrameworkElement, so the upcast always succeeds and the callback
             // can handle any element.
-            return clo3.Invoke((FrameworkElement)arg30);
+            return elementAction.Invoke((FrameworkElement)window);
         }
     }
 
     [Serializable]
-    internal sealed class ft : FSharpFunc<double, Unit>
+    internal sealed class ScaleValuePusher : FSharpFunc<double, Unit>
     {
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
-        public BehaviorSubject<double> objectArg;
+        public BehaviorSubject<double> scaleSubject;
 
         [System.Diagnostics.DebuggerNonUserCodeAttribute]
-        internal ft(BehaviorSubject<double> objectArg)
+        internal ScaleValuePusher(BehaviorSubject<double> scaleSubject)
         {
-            this.objectArg = objectArg;
+            this.scaleSubject = scaleSubject;
         }
 
         public override Unit Invoke(double value)
         {
             // Pushes the value into the BehaviorSubject, which replays it to later subscribers as
             // the current value.
-            objectArg.OnNext(value);
+            scaleSubject.OnNext(value);
             return null;
         }
     }
 
     [Serializable]
-    internal sealed class fx : FSharpFunc<string, Unit>
+    internal sealed class WindowTitleSetter : FSharpFunc<string, Unit>
     {
         public Window window;
 
         [System.Diagnostics.DebuggerNonUserCodeAttribute]
-        internal fx(Window window)
+        internal WindowTitleSetter(Window window)
         {
             this.window = window;
         }
@@ -378,31 +378,31 @@ public static partial class CPtoWPF
     }
 
     [Serializable]
-    internal sealed class fz : FSharpFunc<KeyEventHandler, Unit>
+    internal sealed class KeyDownAttacher : FSharpFunc<KeyEventHandler, Unit>
     {
         public Window window;
 
         [System.Diagnostics.DebuggerNonUserCodeAttribute]
-        internal fz(Window window)
+        internal KeyDownAttacher(Window window)
         {
             this.window = window;
         }
 
         public override Unit Invoke(KeyEventHandler eventDelegate)
         {
-            // Together with ga, this forms the add and remove pair for KeyDown on this window.
+            // Together with KeyDownDetacher, this forms the add and remove pair for KeyDown on this window.
             window.KeyDown += eventDelegate;
             return null;
         }
     }
 
     [Serializable]
-    internal sealed class ga : FSharpFunc<KeyEventHandler, Unit>
+    internal sealed class KeyDownDetacher : FSharpFunc<KeyEventHandler, Unit>
     {
         public Window window;
 
         [System.Diagnostics.DebuggerNonUserCodeAttribute]
-        internal ga(Window window)
+        internal KeyDownDetacher(Window window)
         {
             this.window = window;
         }
@@ -415,12 +415,12 @@ public static partial class CPtoWPF
     }
 
     [Serializable, CompilationMapping(SourceConstructFlags.Closure)]
-    internal sealed class gb
+    internal sealed class KeyEventCallbackAdapter
     {
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
         public FSharpFunc<object, FSharpFunc<KeyEventArgs, Unit>> callback;
 
-        public gb(FSharpFunc<object, FSharpFunc<KeyEventArgs, Unit>> callback)
+        public KeyEventCallbackAdapter(FSharpFunc<object, FSharpFunc<KeyEventArgs, Unit>> callback)
         {
             this.callback = callback;
         }
@@ -434,29 +434,29 @@ public static partial class CPtoWPF
     }
 
     [Serializable]
-    internal sealed class gc : FSharpFunc<FSharpFunc<object, FSharpFunc<KeyEventArgs, Unit>>, KeyEventHandler>
+    internal sealed class KeyEventHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<KeyEventArgs, Unit>>, KeyEventHandler>
     {
         [System.Diagnostics.DebuggerNonUserCodeAttribute]
-        internal gc()
+        internal KeyEventHandlerFactory()
         {
 
         }
 
         /// <summary>
-        /// Builds the KeyEventHandler passed to fz and ga. Detaching needs this same instance.
+        /// Builds the KeyEventHandler passed to KeyDownAttacher and KeyDownDetacher. Detaching needs this same instance.
         /// </summary>
         public override KeyEventHandler Invoke(FSharpFunc<object, FSharpFunc<KeyEventArgs, Unit>> callback)
         {
             return new KeyEventHandler(
-                new gb(callback).Invoke
+                new KeyEventCallbackAdapter(callback).Invoke
             );
         }
 
-        internal static readonly gc qu = new gc();
+        internal static readonly KeyEventHandlerFactory Instance = new KeyEventHandlerFactory();
     }
 
     [Serializable]
-    internal sealed class gd : FSharpFunc<KeyEventArgs, Unit>
+    internal sealed class CloseShortcutHandler : FSharpFunc<KeyEventArgs, Unit>
     {
         public override Unit Invoke(KeyEventArgs e)
         {
@@ -474,30 +474,30 @@ public static partial class CPtoWPF
     }
 
     [Serializable]
-    internal sealed class ge : FSharpFunc<System.Windows.Input.Key, FSharpOption<WinFormsKeys>>
+    internal sealed class KeyToFormsKeyConverter : FSharpFunc<System.Windows.Input.Key, FSharpOption<WinFormsKeys>>
     {
         [System.Diagnostics.DebuggerNonUserCodeAttribute]
-        internal ge()
+        internal KeyToFormsKeyConverter()
         {
 
         }
 
         public override FSharpOption<WinFormsKeys> Invoke(System.Windows.Input.Key key)
         {
-            return pe(key);
+            return ToWinFormsKey(key);
         }
 
         /// <summary>
         /// Stateless key-mapping function, shared by every caller.
         /// </summary>
-        internal static readonly ge qv = new ge();
+        internal static readonly KeyToFormsKeyConverter Instance = new KeyToFormsKeyConverter();
     }
 
     [Serializable]
-    internal sealed class gf : FSharpFunc<Tuple<bool, WinFormsKeys>, bool>
+    internal sealed class ActiveModifierFilter : FSharpFunc<Tuple<bool, WinFormsKeys>, bool>
     {
         [System.Diagnostics.DebuggerNonUserCodeAttribute]
-        internal gf()
+        internal ActiveModifierFilter()
         {
 
         }
@@ -508,67 +508,67 @@ public static partial class CPtoWPF
             return tupledArg.Item1;
         }
 
-        internal static readonly gf qw = new gf();
+        internal static readonly ActiveModifierFilter Instance = new ActiveModifierFilter();
     }
 
     [Serializable, CompilationMapping(SourceConstructFlags.Closure)]
-    internal sealed class gg
+    internal sealed class KeyDownPublisher
     {
         internal void Invoke(object _arg4, KeyEventArgs k)
         {
             // The modifiers come from the global keyboard state at the moment the event is
             // handled, not from the event arguments.
-            var clo3 = pf(
+            var modifiers = GetModifierKeys(
                 Keyboard.Modifiers
             );
-            var arg30 = pe(k.Key);
+            var formsKey = ToWinFormsKey(k.Key);
 
             // Keys with no Windows Forms equivalent produce no keyDown event at all.
-            if (arg30 == null) {
+            if (formsKey == null) {
                 return;
             } else {
-                var arg40 = new System.Tuple<WinFormsKeys[], WinFormsKeys>(
-                    clo3, 
-                    arg30.Value
+                var keyArgs = new System.Tuple<WinFormsKeys[], WinFormsKeys>(
+                    modifiers, 
+                    formsKey.Value
                 );
-                (win.keyDown).OnNext(arg40);
+                (win.keyDown).OnNext(keyArgs);
                 return;
             }
         }
     }
 
     [Serializable, CompilationMapping(SourceConstructFlags.Closure)]
-    internal sealed class gh
+    internal sealed class KeyUpPublisher
     {
         internal void Invoke(object _arg5, KeyEventArgs k)
         {
             // The lookup is the same as in the key-down handler, so a key that is reported down is
             // also reported up.
-            var arg30 = pe(k.Key);
+            var formsKey = ToWinFormsKey(k.Key);
 
             // Unmapped keys are dropped here too, so keyUp and keyDown stay consistent for the
             // same key.
-            if (arg30 == null) {
+            if (formsKey == null) {
                 return;
             } else {
-                var arg40 = new System.Tuple<WinFormsKeys[], WinFormsKeys>( 
-                    pf(
+                var keyArgs = new System.Tuple<WinFormsKeys[], WinFormsKeys>( 
+                    GetModifierKeys(
                         Keyboard.Modifiers
-                    ), arg30.Value 
+                    ), formsKey.Value 
                 );
-                (win.keyUp).OnNext(arg40);
+                (win.keyUp).OnNext(keyArgs);
                 return;
             } 
         }
     }
 
     [Serializable]
-    internal sealed class gi : FSharpFunc<System.Windows.Input.Key, bool>
+    internal sealed class KeyNotEqualPredicate : FSharpFunc<System.Windows.Input.Key, bool>
     {
         public System.Windows.Input.Key key;
 
         [System.Diagnostics.DebuggerNonUserCodeAttribute]
-        internal gi(System.Windows.Input.Key key)
+        internal KeyNotEqualPredicate(System.Windows.Input.Key key)
         {
             this.key = key;
         }
@@ -582,7 +582,7 @@ public static partial class CPtoWPF
     }
 
     [Serializable, CompilationMapping(SourceConstructFlags.Closure)]
-    internal sealed class gj
+    internal sealed class KeyDownTracker
     {
         public FSharpFunc<System.Windows.Input.Key, FSharpOption<WinFormsKeys>> InputKeyToFormsKey;
 
@@ -595,12 +595,12 @@ public static partial class CPtoWPF
         internal void Invoke(object _arg6, KeyEventArgs k)
         {
             // true marks this key as pressed.
-            pg(win, InputKeyToFormsKey, pressedKeys, FSharpOption<System.Tuple<System.Windows.Input.Key, bool>>.Some(new System.Tuple<System.Windows.Input.Key, bool>(k.Key, true)));
+            InputKeyPressHandler(win, InputKeyToFormsKey, pressedKeys, FSharpOption<System.Tuple<System.Windows.Input.Key, bool>>.Some(new System.Tuple<System.Windows.Input.Key, bool>(k.Key, true)));
         }
     }
 
     [Serializable, CompilationMapping(SourceConstructFlags.Closure)]
-    internal sealed class gk
+    internal sealed class KeyUpTracker
     {
         public FSharpFunc<System.Windows.Input.Key, FSharpOption<WinFormsKeys>> InputKeyToFormsKey;
 
@@ -610,7 +610,7 @@ public static partial class CPtoWPF
         {
             // false marks this key as released. Apart from that flag, the call is the same as for
             // key-down.
-            pg(
+            InputKeyPressHandler(
                 win, 
                 InputKeyToFormsKey, 
                 pressedKeys, 
@@ -620,7 +620,7 @@ public static partial class CPtoWPF
     }
 
     [Serializable, CompilationMapping(SourceConstructFlags.Closure)]
-    internal sealed class gl
+    internal sealed class FocusChangedTracker
     {
         public FSharpFunc<System.Windows.Input.Key, FSharpOption<WinFormsKeys>> InputKeyToFormsKey;
 
@@ -629,36 +629,36 @@ public static partial class CPtoWPF
         internal void Invoke(object _arg8, KeyboardFocusChangedEventArgs l)
         {
             // A focus change carries no key, so None is passed instead of a key and state pair.
-            pg(win, InputKeyToFormsKey, pressedKeys, null);
+            InputKeyPressHandler(win, InputKeyToFormsKey, pressedKeys, null);
         }
     }
 
     [Serializable]
-    internal sealed class gn : FSharpFunc<EventHandler, Unit>
+    internal sealed class LocationChangedAttacher : FSharpFunc<EventHandler, Unit>
     {
         public Window window;
 
         [System.Diagnostics.DebuggerNonUserCodeAttribute]
-        internal gn(Window window)
+        internal LocationChangedAttacher(Window window)
         {
             this.window = window;
         }
 
         public override Unit Invoke(EventHandler eventDelegate)
         {
-            // Together with go, this forms the add and remove pair for LocationChanged.
+            // Together with LocationChangedDetacher, this forms the add and remove pair for LocationChanged.
             window.LocationChanged += eventDelegate;
             return null;
         }
     }
 
     [Serializable]
-    internal sealed class go : FSharpFunc<EventHandler, Unit>
+    internal sealed class LocationChangedDetacher : FSharpFunc<EventHandler, Unit>
     {
         public Window window;
 
         [System.Diagnostics.DebuggerNonUserCodeAttribute]
-        internal go(Window window)
+        internal LocationChangedDetacher(Window window)
         {
             this.window = window;
         }
@@ -671,12 +671,12 @@ public static partial class CPtoWPF
     }
 
     [Serializable, CompilationMapping(SourceConstructFlags.Closure)]
-    internal sealed class gp
+    internal sealed class EventArgsCallbackAdapter
     {
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
         public FSharpFunc<object, FSharpFunc<EventArgs, Unit>> callback;
 
-        public gp(FSharpFunc<object, FSharpFunc<EventArgs, Unit>> callback)
+        public EventArgsCallbackAdapter(FSharpFunc<object, FSharpFunc<EventArgs, Unit>> callback)
         {
             this.callback = callback;
         }
@@ -690,10 +690,10 @@ public static partial class CPtoWPF
     }
 
     [Serializable]
-    internal sealed class gq : FSharpFunc<FSharpFunc<object, FSharpFunc<EventArgs, Unit>>, EventHandler>
+    internal sealed class LocationChangedHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<EventArgs, Unit>>, EventHandler>
     {
         [System.Diagnostics.DebuggerNonUserCodeAttribute]
-        internal gq()
+        internal LocationChangedHandlerFactory()
         {
 
         }
@@ -705,26 +705,26 @@ public static partial class CPtoWPF
         public override EventHandler Invoke(FSharpFunc<object, FSharpFunc<EventArgs, Unit>> callback)
         {
             return new EventHandler(
-                new gp(callback).Invoke
+                new EventArgsCallbackAdapter(callback).Invoke
             );
         }
 
-        internal static readonly gq qx = new gq();
+        internal static readonly LocationChangedHandlerFactory Instance = new LocationChangedHandlerFactory();
     }
 
     [Serializable]
-    internal sealed class gr : FSharpFunc<RoutedEventHandler, Unit>
+    internal sealed class WindowLoadedAttacher : FSharpFunc<RoutedEventHandler, Unit>
     {
         public Window window;
 
         [System.Diagnostics.DebuggerNonUserCodeAttribute]
-        internal gr(Window window)
+        internal WindowLoadedAttacher(Window window)
         {
             this.window = window;
         }
 
         /// <summary>
-        /// This second Loaded add and remove pair works on the same event as fk and fl, but through
+        /// This second Loaded add and remove pair works on the same event as AddLoadedHandler and RemoveLoadedHandler, but through
         /// a different captured window field.
         /// </summary>
         public override Unit Invoke(RoutedEventHandler eventDelegate)
@@ -735,12 +735,12 @@ public static partial class CPtoWPF
     }
 
     [Serializable]
-    internal sealed class gs : FSharpFunc<RoutedEventHandler, Unit>
+    internal sealed class WindowLoadedDetacher : FSharpFunc<RoutedEventHandler, Unit>
     {
         public Window window;
 
         [System.Diagnostics.DebuggerNonUserCodeAttribute]
-        internal gs(Window window)
+        internal WindowLoadedDetacher(Window window)
         {
             this.window = window;
         }
@@ -753,7 +753,7 @@ public static partial class CPtoWPF
     }
 
     [Serializable, CompilationMapping(SourceConstructFlags.Closure)]
-    internal sealed partial class gt
+    internal sealed partial class RoutedEventCallbackAdapter
     {
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
         public FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>> callback;
