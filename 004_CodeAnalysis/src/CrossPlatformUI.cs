@@ -12,23 +12,23 @@ public static partial class CrossPlatformUI {
     /// Some.
     /// </summary>
     internal static FSharpOption<Content<Key, NativeBitmapImage>> ReadTextBox<Key, NativeBitmapImage>(ReaderNode node, Container<Key, NativeBitmapImage> container, Unit unitVar) {
-        BehaviorSubject<string> text = new BehaviorSubject<string>(TryFind("Text", node.ig)?.Value ?? "");
-        BehaviorSubject<string> fontFamily = new BehaviorSubject<string>(TryFind("FontFamily", node.ig)?.Value ?? "");
-        BehaviorSubject<FontWeight> fontWeight = new BehaviorSubject<FontWeight>(TryFind("FontWeight", node.ig) is var fw && fw != null ? cx(fw.Value) : FontWeight.Regular);
-        // Falls back to 12.0 both when FontSize is absent and when cu yields no value for it.
-        BehaviorSubject<double> fontSize = new BehaviorSubject<double>(TryFind("FontSize", node.ig) is var fs && fs != null && cu(fs.Value) is var fsVal && fsVal != null ? fsVal.Value : 12.0);
+        BehaviorSubject<string> text = new BehaviorSubject<string>(TryFind("Text", node.Attributes)?.Value ?? "");
+        BehaviorSubject<string> fontFamily = new BehaviorSubject<string>(TryFind("FontFamily", node.Attributes)?.Value ?? "");
+        BehaviorSubject<FontWeight> fontWeight = new BehaviorSubject<FontWeight>(TryFind("FontWeight", node.Attributes) is var fw && fw != null ? ParseFontWeight(fw.Value) : FontWeight.Regular);
+        // Falls back to 12.0 both when FontSize is absent and when ParseDouble yields no value for it.
+        BehaviorSubject<double> fontSize = new BehaviorSubject<double>(TryFind("FontSize", node.Attributes) is var fs && fs != null && ParseDouble(fs.Value) is var fsVal && fsVal != null ? fsVal.Value : 12.0);
         // As with FontSize, an unconvertible Foreground falls back to black, not only a missing
         // one.
-        BehaviorSubject<Color> color = new BehaviorSubject<Color>(TryFind("Foreground", node.ig) is var fg && fg != null && da(fg.Value) is var fgVal && fgVal != null ? fgVal.Value : Colors.black);
-        BehaviorSubject<TextAlignment> textAlignment = new BehaviorSubject<TextAlignment>(TryFind("TextAlignment", node.ig) is var ta && ta != null ? de(ta.Value) : TextAlignment.Left);
+        BehaviorSubject<Color> color = new BehaviorSubject<Color>(TryFind("Foreground", node.Attributes) is var fg && fg != null && ParseColor(fg.Value) is var fgVal && fgVal != null ? fgVal.Value : Colors.black);
+        BehaviorSubject<TextAlignment> textAlignment = new BehaviorSubject<TextAlignment>(TryFind("TextAlignment", node.Attributes) is var ta && ta != null ? ParseTextAlignment(ta.Value) : TextAlignment.Left);
         // Only the exact, case-sensitive value "Wrap" turns wrapping on; any other value leaves it
         // off.
-        BehaviorSubject<bool> textWrapping = new BehaviorSubject<bool>(TryFind("TextWrapping", node.ig) is var tw && tw != null ? string.Equals(tw.Value, "Wrap") : false);
+        BehaviorSubject<bool> textWrapping = new BehaviorSubject<bool>(TryFind("TextWrapping", node.Attributes) is var tw && tw != null ? string.Equals(tw.Value, "Wrap") : false);
         // Width starts as None and the position starts at the origin; layout is expected to push
         // real values later.
         BehaviorSubject<FSharpOption<double>> width = new BehaviorSubject<FSharpOption<double>>(null);
         BehaviorSubject<Tuple<double, double>> position = new BehaviorSubject<Tuple<double, double>>(Tuple.Create(0.0, 0.0));
-        BehaviorSubject<VerticalTextAlignment> valign = new BehaviorSubject<VerticalTextAlignment>(TryFind("VerticalTextAlignment", node.ig) is var vta && vta != null ? dc(vta.Value) : VerticalTextAlignment.Centre);
+        BehaviorSubject<VerticalTextAlignment> valign = new BehaviorSubject<VerticalTextAlignment>(TryFind("VerticalTextAlignment", node.Attributes) is var vta && vta != null ? ParseVerticalTextAlignment(vta.Value) : VerticalTextAlignment.Centre);
         BehaviorSubject<FSharpOption<Tuple<int, int>>> caretPosition = new BehaviorSubject<FSharpOption<Tuple<int, int>>>(null);
         BehaviorSubject<bool> focused = new BehaviorSubject<bool>(false);
         Subject<Unit> reprocessLayout = new Subject<Unit>();
