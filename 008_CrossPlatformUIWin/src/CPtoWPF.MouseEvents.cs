@@ -120,7 +120,7 @@ namespace CrossPlatformUIWin
       /// </summary>
       public override Unit Invoke(MouseButtonEventHandler eventDelegate)
       {
-        ((UIElement) this.grid).MouseDown += eventDelegate;
+        this.grid.MouseDown += eventDelegate;
         return (Unit) null;
       }
     }
@@ -139,7 +139,7 @@ namespace CrossPlatformUIWin
       /// </summary>
       public override Unit Invoke(MouseButtonEventHandler eventDelegate)
       {
-        ((UIElement) this.grid).MouseDown -= eventDelegate;
+        this.grid.MouseDown -= eventDelegate;
         return (Unit) null;
       }
     }
@@ -206,7 +206,7 @@ namespace CrossPlatformUIWin
         // event and the option must be on. A press of any other button returns early, so right or
         // middle clicks never start a drag.
         if (this.container.dragWindowOnMouseDown.Value)
-          Window.GetWindow((DependencyObject) this.grid).DragMove();
+          Window.GetWindow(this.grid).DragMove();
       }
     }
 
@@ -225,7 +225,7 @@ namespace CrossPlatformUIWin
       /// </summary>
       public override Unit Invoke(MouseButtonEventHandler eventDelegate)
       {
-        ((UIElement) this.grid).MouseDown += eventDelegate;
+        this.grid.MouseDown += eventDelegate;
         return (Unit) null;
       }
     }
@@ -241,7 +241,7 @@ namespace CrossPlatformUIWin
       }
       public override Unit Invoke(MouseButtonEventHandler eventDelegate)
       {
-        ((UIElement) this.grid).MouseDown -= eventDelegate;
+        this.grid.MouseDown -= eventDelegate;
         return (Unit) null;
       }
     }
@@ -298,7 +298,7 @@ namespace CrossPlatformUIWin
       /// </summary>
       public override Unit Invoke(MouseButtonEventHandler eventDelegate)
       {
-        ((UIElement) this.grid).MouseUp += eventDelegate;
+        this.grid.MouseUp += eventDelegate;
         return (Unit) null;
       }
     }
@@ -314,7 +314,7 @@ namespace CrossPlatformUIWin
       }
       public override Unit Invoke(MouseButtonEventHandler eventDelegate)
       {
-        ((UIElement) this.grid).MouseUp -= eventDelegate;
+        this.grid.MouseUp -= eventDelegate;
         return (Unit) null;
       }
     }
@@ -371,7 +371,7 @@ namespace CrossPlatformUIWin
       /// </summary>
       public override Unit Invoke(MouseEventHandler eventDelegate)
       {
-        ((UIElement) this.grid).MouseEnter += eventDelegate;
+        this.grid.MouseEnter += eventDelegate;
         return (Unit) null;
       }
     }
@@ -387,7 +387,7 @@ namespace CrossPlatformUIWin
       }
       public override Unit Invoke(MouseEventHandler eventDelegate)
       {
-        ((UIElement) this.grid).MouseEnter -= eventDelegate;
+        this.grid.MouseEnter -= eventDelegate;
         return (Unit) null;
       }
     }
@@ -444,7 +444,7 @@ namespace CrossPlatformUIWin
       /// </summary>
       public override Unit Invoke(MouseEventHandler eventDelegate)
       {
-        ((UIElement) this.grid).MouseLeave += eventDelegate;
+        this.grid.MouseLeave += eventDelegate;
         return (Unit) null;
       }
     }
@@ -460,7 +460,7 @@ namespace CrossPlatformUIWin
       }
       public override Unit Invoke(MouseEventHandler eventDelegate)
       {
-        ((UIElement) this.grid).MouseLeave -= eventDelegate;
+        this.grid.MouseLeave -= eventDelegate;
         return (Unit) null;
       }
     }
@@ -517,7 +517,7 @@ namespace CrossPlatformUIWin
       /// </summary>
       public override Unit Invoke(MouseEventHandler eventDelegate)
       {
-        ((UIElement) this.grid).MouseMove += eventDelegate;
+        this.grid.MouseMove += eventDelegate;
         return (Unit) null;
       }
     }
@@ -537,7 +537,7 @@ namespace CrossPlatformUIWin
       /// </summary>
       public override Unit Invoke(MouseEventHandler eventDelegate)
       {
-        ((UIElement) this.grid).MouseMove -= eventDelegate;
+        this.grid.MouseMove -= eventDelegate;
         return (Unit) null;
       }
     }
@@ -592,7 +592,7 @@ namespace CrossPlatformUIWin
       /// </summary>
       public override Unit Invoke(StylusDownEventHandler eventDelegate)
       {
-        ((UIElement) this.grid).StylusDown += eventDelegate;
+        this.grid.StylusDown += eventDelegate;
         return (Unit) null;
       }
     }
@@ -612,7 +612,7 @@ namespace CrossPlatformUIWin
       /// </summary>
       public override Unit Invoke(StylusDownEventHandler eventDelegate)
       {
-        ((UIElement) this.grid).StylusDown -= eventDelegate;
+        this.grid.StylusDown -= eventDelegate;
         return (Unit) null;
       }
     }

@@ -469,7 +469,7 @@ namespace CrossPlatformUIWin
 			/// </summary>
 			public override Unit Invoke(FSharpOption<string> w)
 			{
-				((DependencyObject)this.grid).SetValue((DependencyProperty)FrameworkElement.NameProperty, (object)CPtoWPF.optionToNullable<string>(w));
+				this.grid.SetValue(FrameworkElement.NameProperty, CPtoWPF.optionToNullable<string>(w));
 				return null;
 			}
 		}
@@ -497,14 +497,13 @@ namespace CrossPlatformUIWin
 				double width;
 				if (fSharpOption != null)
 				{
-					double value = fSharpOption.Value;
-					width = value;
+					width = fSharpOption.Value;
 				}
 				else
 				{
 					width = double.NaN;
 				}
-				((DependencyObject)grid).SetValue((DependencyProperty)widthProperty, width);
+				grid.SetValue(widthProperty, width);
 				return null;
 			}
 		}
@@ -531,14 +530,13 @@ namespace CrossPlatformUIWin
 				double height;
 				if (fSharpOption != null)
 				{
-					double value = fSharpOption.Value;
-					height = value;
+					height = fSharpOption.Value;
 				}
 				else
 				{
 					height = double.NaN;
 				}
-				((DependencyObject)grid).SetValue((DependencyProperty)heightProperty, height);
+				grid.SetValue(heightProperty, height);
 				return null;
 			}
 		}
@@ -561,7 +559,7 @@ namespace CrossPlatformUIWin
 			public override Unit Invoke(double o)
 			{
 				((UIElement)this.grid).BeginAnimation(UIElement.OpacityProperty, (AnimationTimeline)null);
-				((DependencyObject)this.grid).SetValue((DependencyProperty)UIElement.OpacityProperty, o);
+				this.grid.SetValue(UIElement.OpacityProperty, o);
 				return null;
 			}
 		}
@@ -623,7 +621,7 @@ namespace CrossPlatformUIWin
 				double item3 = tupledArg.Item3;
 				double item4 = tupledArg.Item4;
 				((UIElement)this.grid).BeginAnimation(FrameworkElement.MarginProperty, (AnimationTimeline)null);
-				((DependencyObject)this.grid).SetValue((DependencyProperty)FrameworkElement.MarginProperty, (object)new Thickness(item, item2, item3, item4));
+				this.grid.SetValue(FrameworkElement.MarginProperty, new Thickness(item, item2, item3, item4));
 				return null;
 			}
 		}
@@ -656,7 +654,7 @@ namespace CrossPlatformUIWin
 				{
 					value = Visibility.Hidden;
 				}
-				((DependencyObject)grid).SetValue((DependencyProperty)visibilityProperty, (object)value);
+				grid.SetValue(visibilityProperty, value);
 				return null;
 			}
 		}
@@ -674,7 +672,7 @@ namespace CrossPlatformUIWin
 
 			public override Unit Invoke(bool clipToBounds)
 			{
-				((DependencyObject)this.grid).SetValue((DependencyProperty)UIElement.ClipToBoundsProperty, (object)clipToBounds);
+				this.grid.SetValue(UIElement.ClipToBoundsProperty, clipToBounds);
 				return null;
 			}
 		}
@@ -692,7 +690,7 @@ namespace CrossPlatformUIWin
 
 			public override Unit Invoke(bool hitTestVisible)
 			{
-				((DependencyObject)this.grid).SetValue((DependencyProperty)UIElement.IsHitTestVisibleProperty, (object)hitTestVisible);
+				this.grid.SetValue(UIElement.IsHitTestVisibleProperty, hitTestVisible);
 				return null;
 			}
 		}
