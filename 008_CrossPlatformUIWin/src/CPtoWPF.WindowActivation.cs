@@ -438,18 +438,18 @@ namespace CrossPlatformUIWin
 
         internal sealed class ChildAdder : FSharpFunc<UIElement, int>
         {
-            public UIElementCollection objectArg;
+            public UIElementCollection children;
 
-            internal ChildAdder(UIElementCollection objectArg)
+            internal ChildAdder(UIElementCollection children)
             {
-                this.objectArg = objectArg;
+                this.children = children;
             }
 
             public override int Invoke(UIElement element)
             {
                 // UIElementCollection.Add returns the index of the new child. ElementFuncDiscarder
                 // drops it when the caller only needs Unit.
-                return objectArg.Add(element);
+                return children.Add(element);
             }
         }
 
@@ -472,18 +472,18 @@ namespace CrossPlatformUIWin
 
         internal sealed class ElementRemover : FSharpFunc<UIElement, Unit>
         {
-            public UIElementCollection objectArg;
+            public UIElementCollection children;
 
-            internal ElementRemover(UIElementCollection objectArg)
+            internal ElementRemover(UIElementCollection children)
             {
-                this.objectArg = objectArg;
+                this.children = children;
             }
 
             public override Unit Invoke(UIElement element)
             {
                 // Remove on an element that is not in the collection leaves the collection
                 // unchanged.
-                objectArg.Remove(element);
+                children.Remove(element);
                 return null;
             }
         }
@@ -596,11 +596,11 @@ namespace CrossPlatformUIWin
 
         internal sealed class ElementAdder : FSharpFunc<UIElement, int>
         {
-            public UIElementCollection objectArg;
+            public UIElementCollection children;
 
-            internal ElementAdder(UIElementCollection objectArg)
+            internal ElementAdder(UIElementCollection children)
             {
-                this.objectArg = objectArg;
+                this.children = children;
             }
 
             /// <summary>
@@ -609,7 +609,7 @@ namespace CrossPlatformUIWin
             /// </summary>
             public override int Invoke(UIElement element)
             {
-                return objectArg.Add(element);
+                return children.Add(element);
             }
         }
 
