@@ -271,31 +271,27 @@ namespace CrossPlatformUIWin
 			public bool Equals(object obj, IEqualityComparer comp)
 			{
 				// A non-_RECT, including null, is never equal.
-				bool flag = !(obj is CPtoWPF._RECT);
 				bool result;
-				if (flag)
+				if (!(obj is CPtoWPF._RECT))
 				{
 					result = false;
 				}
 				else
 				{
 					CPtoWPF._RECT obj2 = (CPtoWPF._RECT)obj;
-					bool flag2 = this.left != obj2.left;
-					if (flag2)
+					if (this.left != obj2.left)
 					{
 						result = false;
 					}
 					else
 					{
-						bool flag3 = this.top != obj2.top;
-						if (flag3)
+						if (this.top != obj2.top)
 						{
 							result = false;
 						}
 						else
 						{
-							bool flag4 = this.right != obj2.right;
-							if (flag4)
+							if (this.right != obj2.right)
 							{
 								result = false;
 							}
@@ -312,23 +308,20 @@ namespace CrossPlatformUIWin
 			[DebuggerNonUserCode]
 			public bool Equals(CPtoWPF._RECT obj)
 			{
-				bool flag = this.left != obj.left;
 				bool result;
-				if (flag)
+				if (this.left != obj.left)
 				{
 					result = false;
 				}
 				else
 				{
-					bool flag2 = this.top != obj.top;
-					if (flag2)
+					if (this.top != obj.top)
 					{
 						result = false;
 					}
 					else
 					{
-						bool flag3 = this.right != obj.right;
-						if (flag3)
+						if (this.right != obj.right)
 						{
 							result = false;
 						}
@@ -344,9 +337,8 @@ namespace CrossPlatformUIWin
 			[DebuggerNonUserCode]
 			public override bool Equals(object obj)
 			{
-				bool flag = !(obj is CPtoWPF._RECT);
 				bool result;
-				if (flag)
+				if (!(obj is CPtoWPF._RECT))
 				{
 					result = false;
 				}
