@@ -305,7 +305,7 @@ namespace ScrollCapture
         private void UpdateVerticalOffsets()
         {
             // Assigning outside the NumericUpDown's Minimum/Maximum throws; the designer sets only
-            // the Minimum, so Maximum stays at its default.
+            // the Minimum, so Maximum is raised first to an offset past its default.
             var finalOffset = _captures.Last().VerticalOffset;
             if (finalOffset > numFinalVerticalOffset.Maximum) numFinalVerticalOffset.Maximum = finalOffset;
             numFinalVerticalOffset.Value = finalOffset;
