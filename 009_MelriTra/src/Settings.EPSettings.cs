@@ -17,28 +17,28 @@ public static partial class Settings
     [CompilationMapping(SourceConstructFlags.RecordType)]
     public sealed partial class EPSettings<Key> : IEquatable<EPSettings<Key>>, IStructuralEquatable, IComparable<EPSettings<Key>>, IComparable, IStructuralComparable
     {
-        internal readonly ViewModel.PenSize arw;
-        internal readonly FSharpOption<ViewModel.PenSize> arx;
-        internal readonly FSharpOption<ViewModel.PenSize> ary;
-        internal readonly FSharpOption<ViewModel.PenSize> arz;
-        internal readonly FSharpOption<ViewModel.PenSize> asa;
-        internal readonly FSharpOption<ViewModel.PenSize> asb;
-        internal readonly FSharpOption<ViewModel.PenSize> asc;
-        internal readonly FSharpOption<ViewModel.FadingInkMode> asd;
-        internal readonly bool ase;
-        internal readonly FSharpOption<bool> asf;
-        internal readonly FSharpOption<bool> asg;
-        internal readonly FSharpOption<bool> ash;
-        internal readonly FSharpOption<bool> asi;
-        internal readonly FSharpOption<bool> asj;
-        internal readonly FSharpOption<bool> ask;
-        internal readonly FSharpOption<bool> asl;
-        internal readonly FSharpOption<bool> asm;
-        internal readonly FSharpOption<int> asn;
-        internal readonly FSharpOption<bool> aso;
-        internal readonly FSharpOption<bool> asp;
-        internal readonly bool asq;
-        internal readonly FSharpOption<ViewModel.Color> asr;
+        internal readonly ViewModel.PenSize _penSize;
+        internal readonly FSharpOption<ViewModel.PenSize> _textSize;
+        internal readonly FSharpOption<ViewModel.PenSize> _highlighterSize;
+        internal readonly FSharpOption<ViewModel.PenSize> _lineSize;
+        internal readonly FSharpOption<ViewModel.PenSize> _arrowSize;
+        internal readonly FSharpOption<ViewModel.PenSize> _ellipseSize;
+        internal readonly FSharpOption<ViewModel.PenSize> _rectangleSize;
+        internal readonly FSharpOption<ViewModel.FadingInkMode> _fadingInkMode;
+        internal readonly bool _rememberContentWhenClosed;
+        internal readonly FSharpOption<bool> _eachToolHasOwnSize;
+        internal readonly FSharpOption<bool> _ghostModeDisabled;
+        internal readonly FSharpOption<bool> _showTooltipForCurrentTool;
+        internal readonly FSharpOption<bool> _mouseWheelAdjustPenSize;
+        internal readonly FSharpOption<bool> _toolbarDoesNotMoveWhenSystemTrayIconUsed;
+        internal readonly FSharpOption<bool> _startOnWindowsLogin;
+        internal readonly FSharpOption<bool> _checkForUpdates;
+        internal readonly FSharpOption<bool> _whiteboardShowsOnSingleScreen;
+        internal readonly FSharpOption<int> _whiteboardSingleScreenIndex;
+        internal readonly FSharpOption<bool> _expandedColors;
+        internal readonly FSharpOption<bool> _sendCrashDataToTANK;
+        internal readonly bool _hotKeysEnabled;
+        internal readonly FSharpOption<ViewModel.Color> _currentColor;
         internal readonly Tuple<Key, FSharpList<Key>, bool> ass;
         internal readonly Tuple<Key, FSharpList<Key>, bool> ast;
         internal readonly Tuple<Key, FSharpList<Key>, bool> asu;
@@ -91,49 +91,49 @@ public static partial class Settings
         internal readonly FSharpOption<string> aup;
 
         [CompilationMapping(SourceConstructFlags.Field, 0)]
-        public ViewModel.PenSize penSize => arw;
+        public ViewModel.PenSize penSize => _penSize;
         [CompilationMapping(SourceConstructFlags.Field, 1)]
-        public FSharpOption<ViewModel.PenSize> textSize => arx;
+        public FSharpOption<ViewModel.PenSize> textSize => _textSize;
         [CompilationMapping(SourceConstructFlags.Field, 2)]
-        public FSharpOption<ViewModel.PenSize> highlighterSize => ary;
+        public FSharpOption<ViewModel.PenSize> highlighterSize => _highlighterSize;
         [CompilationMapping(SourceConstructFlags.Field, 3)]
-        public FSharpOption<ViewModel.PenSize> lineSize => arz;
+        public FSharpOption<ViewModel.PenSize> lineSize => _lineSize;
         [CompilationMapping(SourceConstructFlags.Field, 4)]
-        public FSharpOption<ViewModel.PenSize> arrowSize => asa;
+        public FSharpOption<ViewModel.PenSize> arrowSize => _arrowSize;
         [CompilationMapping(SourceConstructFlags.Field, 5)]
-        public FSharpOption<ViewModel.PenSize> ellipseSize => asb;
+        public FSharpOption<ViewModel.PenSize> ellipseSize => _ellipseSize;
         [CompilationMapping(SourceConstructFlags.Field, 6)]
-        public FSharpOption<ViewModel.PenSize> rectangleSize => asc;
+        public FSharpOption<ViewModel.PenSize> rectangleSize => _rectangleSize;
         [CompilationMapping(SourceConstructFlags.Field, 7)]
-        public FSharpOption<ViewModel.FadingInkMode> fadingInkMode => asd;
+        public FSharpOption<ViewModel.FadingInkMode> fadingInkMode => _fadingInkMode;
         [CompilationMapping(SourceConstructFlags.Field, 8)]
-        public bool rememberContentWhenClosed => ase;
+        public bool rememberContentWhenClosed => _rememberContentWhenClosed;
         [CompilationMapping(SourceConstructFlags.Field, 9)]
-        public FSharpOption<bool> eachToolHasOwnSize => asf;
+        public FSharpOption<bool> eachToolHasOwnSize => _eachToolHasOwnSize;
         [CompilationMapping(SourceConstructFlags.Field, 10)]
-        public FSharpOption<bool> ghostModeDisabled => asg;
+        public FSharpOption<bool> ghostModeDisabled => _ghostModeDisabled;
         [CompilationMapping(SourceConstructFlags.Field, 11)]
-        public FSharpOption<bool> showTooltipForCurrentTool => ash;
+        public FSharpOption<bool> showTooltipForCurrentTool => _showTooltipForCurrentTool;
         [CompilationMapping(SourceConstructFlags.Field, 12)]
-        public FSharpOption<bool> mouseWheelAdjustPenSize => asi;
+        public FSharpOption<bool> mouseWheelAdjustPenSize => _mouseWheelAdjustPenSize;
         [CompilationMapping(SourceConstructFlags.Field, 13)]
-        public FSharpOption<bool> toolbarDoesNotMoveWhenSystemTrayIconUsed => asj;
+        public FSharpOption<bool> toolbarDoesNotMoveWhenSystemTrayIconUsed => _toolbarDoesNotMoveWhenSystemTrayIconUsed;
         [CompilationMapping(SourceConstructFlags.Field, 14)]
-        public FSharpOption<bool> startOnWindowsLogin => ask;
+        public FSharpOption<bool> startOnWindowsLogin => _startOnWindowsLogin;
         [CompilationMapping(SourceConstructFlags.Field, 15)]
-        public FSharpOption<bool> checkForUpdates => asl;
+        public FSharpOption<bool> checkForUpdates => _checkForUpdates;
         [CompilationMapping(SourceConstructFlags.Field, 16)]
-        public FSharpOption<bool> whiteboardShowsOnSingleScreen => asm;
+        public FSharpOption<bool> whiteboardShowsOnSingleScreen => _whiteboardShowsOnSingleScreen;
         [CompilationMapping(SourceConstructFlags.Field, 17)]
-        public FSharpOption<int> whiteboardSingleScreenIndex => asn;
+        public FSharpOption<int> whiteboardSingleScreenIndex => _whiteboardSingleScreenIndex;
         [CompilationMapping(SourceConstructFlags.Field, 18)]
-        public FSharpOption<bool> expandedColors => aso;
+        public FSharpOption<bool> expandedColors => _expandedColors;
         [CompilationMapping(SourceConstructFlags.Field, 19)]
-        public FSharpOption<bool> sendCrashDataToTANK => asp;
+        public FSharpOption<bool> sendCrashDataToTANK => _sendCrashDataToTANK;
         [CompilationMapping(SourceConstructFlags.Field, 20)]
-        public bool hotKeysEnabled => asq;
+        public bool hotKeysEnabled => _hotKeysEnabled;
         [CompilationMapping(SourceConstructFlags.Field, 21)]
-        public FSharpOption<ViewModel.Color> currentColor => asr;
+        public FSharpOption<ViewModel.Color> currentColor => _currentColor;
         [CompilationMapping(SourceConstructFlags.Field, 22)]
         public Tuple<Key, FSharpList<Key>, bool> inkVisibleHotkey => ass;
         [CompilationMapping(SourceConstructFlags.Field, 23)]
@@ -309,28 +309,28 @@ public static partial class Settings
             FSharpOption<Settings.PrefferedRallaTraMode> prefferedRallaTraMode,
             FSharpOption<string> telemetryAnonymousDeviceIdSalt)
         {
-            this.arw = penSize;
-            this.arx = textSize;
-            this.ary = highlighterSize;
-            this.arz = lineSize;
-            this.asa = arrowSize;
-            this.asb = ellipseSize;
-            this.asc = rectangleSize;
-            this.asd = fadingInkMode;
-            this.ase = rememberContentWhenClosed;
-            this.asf = eachToolHasOwnSize;
-            this.asg = ghostModeDisabled;
-            this.ash = showTooltipForCurrentTool;
-            this.asi = mouseWheelAdjustPenSize;
-            this.asj = toolbarDoesNotMoveWhenSystemTrayIconUsed;
-            this.ask = startOnWindowsLogin;
-            this.asl = checkForUpdates;
-            this.asm = whiteboardShowsOnSingleScreen;
-            this.asn = whiteboardSingleScreenIndex;
-            this.aso = expandedColors;
-            this.asp = sendCrashDataToTANK;
-            this.asq = hotKeysEnabled;
-            this.asr = currentColor;
+            this._penSize = penSize;
+            this._textSize = textSize;
+            this._highlighterSize = highlighterSize;
+            this._lineSize = lineSize;
+            this._arrowSize = arrowSize;
+            this._ellipseSize = ellipseSize;
+            this._rectangleSize = rectangleSize;
+            this._fadingInkMode = fadingInkMode;
+            this._rememberContentWhenClosed = rememberContentWhenClosed;
+            this._eachToolHasOwnSize = eachToolHasOwnSize;
+            this._ghostModeDisabled = ghostModeDisabled;
+            this._showTooltipForCurrentTool = showTooltipForCurrentTool;
+            this._mouseWheelAdjustPenSize = mouseWheelAdjustPenSize;
+            this._toolbarDoesNotMoveWhenSystemTrayIconUsed = toolbarDoesNotMoveWhenSystemTrayIconUsed;
+            this._startOnWindowsLogin = startOnWindowsLogin;
+            this._checkForUpdates = checkForUpdates;
+            this._whiteboardShowsOnSingleScreen = whiteboardShowsOnSingleScreen;
+            this._whiteboardSingleScreenIndex = whiteboardSingleScreenIndex;
+            this._expandedColors = expandedColors;
+            this._sendCrashDataToTANK = sendCrashDataToTANK;
+            this._hotKeysEnabled = hotKeysEnabled;
+            this._currentColor = currentColor;
             this.ass = inkVisibleHotkey;
             this.ast = cursorHotkey;
             this.asu = toggleFadingInkHotkey;
@@ -405,28 +405,28 @@ public static partial class Settings
             }
             bool Same<T>(T left, T right) => LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<T>(comp, left, right);
             return
-                Same(arw, that.arw)
-                && Same(arx, that.arx)
-                && Same(ary, that.ary)
-                && Same(arz, that.arz)
-                && Same(asa, that.asa)
-                && Same(asb, that.asb)
-                && Same(asc, that.asc)
-                && Same(asd, that.asd)
-                && Same(ase, that.ase)
-                && Same(asf, that.asf)
-                && Same(asg, that.asg)
-                && Same(ash, that.ash)
-                && Same(asi, that.asi)
-                && Same(asj, that.asj)
-                && Same(ask, that.ask)
-                && Same(asl, that.asl)
-                && Same(asm, that.asm)
-                && Same(asn, that.asn)
-                && Same(aso, that.aso)
-                && Same(asp, that.asp)
-                && Same(asq, that.asq)
-                && Same(asr, that.asr)
+                Same(_penSize, that._penSize)
+                && Same(_textSize, that._textSize)
+                && Same(_highlighterSize, that._highlighterSize)
+                && Same(_lineSize, that._lineSize)
+                && Same(_arrowSize, that._arrowSize)
+                && Same(_ellipseSize, that._ellipseSize)
+                && Same(_rectangleSize, that._rectangleSize)
+                && Same(_fadingInkMode, that._fadingInkMode)
+                && Same(_rememberContentWhenClosed, that._rememberContentWhenClosed)
+                && Same(_eachToolHasOwnSize, that._eachToolHasOwnSize)
+                && Same(_ghostModeDisabled, that._ghostModeDisabled)
+                && Same(_showTooltipForCurrentTool, that._showTooltipForCurrentTool)
+                && Same(_mouseWheelAdjustPenSize, that._mouseWheelAdjustPenSize)
+                && Same(_toolbarDoesNotMoveWhenSystemTrayIconUsed, that._toolbarDoesNotMoveWhenSystemTrayIconUsed)
+                && Same(_startOnWindowsLogin, that._startOnWindowsLogin)
+                && Same(_checkForUpdates, that._checkForUpdates)
+                && Same(_whiteboardShowsOnSingleScreen, that._whiteboardShowsOnSingleScreen)
+                && Same(_whiteboardSingleScreenIndex, that._whiteboardSingleScreenIndex)
+                && Same(_expandedColors, that._expandedColors)
+                && Same(_sendCrashDataToTANK, that._sendCrashDataToTANK)
+                && Same(_hotKeysEnabled, that._hotKeysEnabled)
+                && Same(_currentColor, that._currentColor)
                 && Same(ass, that.ass)
                 && Same(ast, that.ast)
                 && Same(asu, that.asu)

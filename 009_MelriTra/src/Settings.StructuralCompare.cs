@@ -65,7 +65,7 @@ public static partial class Settings
 
             // penSize has the highest priority and uses its own structural comparison with the
             // same comparer. Every later field only matters when all earlier ones are equal.
-            int num = x.arw.CompareTo(y.arw, comp);
+            int num = x._penSize.CompareTo(y._penSize, comp);
             if (num < 0)
             {
                 return num;
@@ -78,8 +78,8 @@ public static partial class Settings
 
             // The six tool sizes are compared in order after penSize. A difference in textSize
             // outweighs any difference in highlighterSize to rectangleSize.
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.arx,
-                y.arx);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x._textSize,
+                y._textSize);
             if (num < 0)
             {
                 return num;
@@ -90,8 +90,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.ary,
-                y.ary);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x._highlighterSize,
+                y._highlighterSize);
             if (num < 0)
             {
                 return num;
@@ -102,8 +102,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.arz,
-                y.arz);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x._lineSize,
+                y._lineSize);
             if (num < 0)
             {
                 return num;
@@ -114,8 +114,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.asa,
-                y.asa);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x._arrowSize,
+                y._arrowSize);
             if (num < 0)
             {
                 return num;
@@ -126,8 +126,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.asb,
-                y.asb);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x._ellipseSize,
+                y._ellipseSize);
             if (num < 0)
             {
                 return num;
@@ -138,8 +138,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.asc,
-                y.asc);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x._rectangleSize,
+                y._rectangleSize);
             if (num < 0)
             {
                 return num;
@@ -152,7 +152,7 @@ public static partial class Settings
 
             // fadingInkMode is placed between the tool sizes and the option flags. A difference
             // here outranks every flag below.
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.asd, y.asd);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x._fadingInkMode, y._fadingInkMode);
             if (num < 0)
             {
                 return num;
@@ -165,8 +165,8 @@ public static partial class Settings
 
             // rememberContentWhenClosed is compared as 0 or 1, giving the same false-before-true
             // order as the helper above.
-            bool pen1Locked = x.ase;
-            bool penSize1Locked = y.ase;
+            bool pen1Locked = x._rememberContentWhenClosed;
+            bool penSize1Locked = y._rememberContentWhenClosed;
             num = (pen1Locked ? 1 : 0) - (penSize1Locked ? 1 : 0);
             if (num < 0)
             {
@@ -180,8 +180,8 @@ public static partial class Settings
 
             // The eight option flags are compared in order. eachToolHasOwnSize decides before
             // ghostModeDisabled, and so on.
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.asf,
-                y.asf);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x._eachToolHasOwnSize,
+                y._eachToolHasOwnSize);
             if (num < 0)
             {
                 return num;
@@ -192,8 +192,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.asg,
-                y.asg);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x._ghostModeDisabled,
+                y._ghostModeDisabled);
             if (num < 0)
             {
                 return num;
@@ -204,8 +204,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.ash,
-                y.ash);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x._showTooltipForCurrentTool,
+                y._showTooltipForCurrentTool);
             if (num < 0)
             {
                 return num;
@@ -216,8 +216,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.asi,
-                y.asi);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x._mouseWheelAdjustPenSize,
+                y._mouseWheelAdjustPenSize);
             if (num < 0)
             {
                 return num;
@@ -228,8 +228,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.asj,
-                y.asj);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x._toolbarDoesNotMoveWhenSystemTrayIconUsed,
+                y._toolbarDoesNotMoveWhenSystemTrayIconUsed);
             if (num < 0)
             {
                 return num;
@@ -240,8 +240,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.ask,
-                y.ask);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x._startOnWindowsLogin,
+                y._startOnWindowsLogin);
             if (num < 0)
             {
                 return num;
@@ -252,8 +252,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.asl,
-                y.asl);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x._checkForUpdates,
+                y._checkForUpdates);
             if (num < 0)
             {
                 return num;
@@ -264,8 +264,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.asm,
-                y.asm);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x._whiteboardShowsOnSingleScreen,
+                y._whiteboardShowsOnSingleScreen);
             if (num < 0)
             {
                 return num;
@@ -276,8 +276,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.asn,
-                y.asn);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x._whiteboardSingleScreenIndex,
+                y._whiteboardSingleScreenIndex);
             if (num < 0)
             {
                 return num;
@@ -288,8 +288,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.aso,
-                y.aso);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x._expandedColors,
+                y._expandedColors);
             if (num < 0)
             {
                 return num;
@@ -300,8 +300,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.asp,
-                y.asp);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x._sendCrashDataToTANK,
+                y._sendCrashDataToTANK);
             if (num < 0)
             {
                 return num;
@@ -314,8 +314,8 @@ public static partial class Settings
 
             // hotKeysEnabled is compared as 0 or 1, so a record with false sorts before one
             // with true.
-            bool reverseDrawingOrder = x.asq;
-            bool reverseDrawingOrder2 = y.asq;
+            bool reverseDrawingOrder = x._hotKeysEnabled;
+            bool reverseDrawingOrder2 = y._hotKeysEnabled;
             num = (reverseDrawingOrder ? 1 : 0) - (reverseDrawingOrder2 ? 1 : 0);
             if (num < 0)
             {
@@ -329,8 +329,8 @@ public static partial class Settings
 
             // currentColor is ranked before all hotkey bindings, so it is not the same step as the
             // palette colours further down.
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.asr,
-                y.asr);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x._currentColor,
+                y._currentColor);
             if (num < 0)
             {
                 return num;

@@ -106,34 +106,34 @@ public static partial class Settings {
                 num = CombineHash(num, HashHotkeys(this.asu));
                 num = CombineHash(num, HashHotkeys(this.ast));
                 num = CombineHash(num, HashHotkeys(this.ass));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.asr));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._currentColor));
                 // hotKeysEnabled is folded in directly as 1 or 0 instead of going through the
                 // comparer. It still takes part in the hash, so equal settings must agree on it.
-                num = CombineHash(num, this.asq ? 1 : 0);
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.asp));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.aso));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.asn));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.asm));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.asl));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.ask));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.asj));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.asi));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.ash));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.asg));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.asf));
+                num = CombineHash(num, this._hotKeysEnabled ? 1 : 0);
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._sendCrashDataToTANK));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._expandedColors));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._whiteboardSingleScreenIndex));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._whiteboardShowsOnSingleScreen));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._checkForUpdates));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._startOnWindowsLogin));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._toolbarDoesNotMoveWhenSystemTrayIconUsed));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._mouseWheelAdjustPenSize));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._showTooltipForCurrentTool));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._ghostModeDisabled));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._eachToolHasOwnSize));
                 // rememberContentWhenClosed is folded in as 1 or 0, in the same way as
                 // hotKeysEnabled.
-                num = CombineHash(num, this.ase ? 1 : 0);
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.asd));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.asc));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.asb));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.asa));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.arz));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.ary));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.arx));
+                num = CombineHash(num, this._rememberContentWhenClosed ? 1 : 0);
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._fadingInkMode));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._rectangleSize));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._ellipseSize));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._arrowSize));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._lineSize));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._highlighterSize));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._textSize));
                 // penSize is hashed last with the same comparer, so its nested values
                 // count toward the hash in the same way as the other fields.
-                num = CombineHash(num, this.arw.GetHashCode(comp));
+                num = CombineHash(num, this._penSize.GetHashCode(comp));
                 return num;
             }
             else {
