@@ -39,32 +39,32 @@ public static partial class Settings
         internal readonly FSharpOption<bool> _sendCrashDataToTANK;
         internal readonly bool _hotKeysEnabled;
         internal readonly FSharpOption<ViewModel.Color> _currentColor;
-        internal readonly Tuple<Key, FSharpList<Key>, bool> ass;
-        internal readonly Tuple<Key, FSharpList<Key>, bool> ast;
-        internal readonly Tuple<Key, FSharpList<Key>, bool> asu;
-        internal readonly Tuple<Key, FSharpList<Key>, bool> asv;
-        internal readonly Tuple<Key, FSharpList<Key>, bool> asw;
-        internal readonly Tuple<Key, FSharpList<Key>, bool> asx;
-        internal readonly Tuple<Key, FSharpList<Key>, bool> asy;
-        internal readonly Tuple<Key, FSharpList<Key>, bool> asz;
-        internal readonly Tuple<Key, FSharpList<Key>, bool> ata;
-        internal readonly Tuple<Key, FSharpList<Key>, bool> atb;
-        internal readonly Tuple<Key, FSharpList<Key>, bool> atc;
-        internal readonly Tuple<Key, FSharpList<Key>, bool> atd;
-        internal readonly Tuple<Key, FSharpList<Key>, bool> ate;
-        internal readonly Tuple<Key, FSharpList<Key>, bool> atf;
-        internal readonly Tuple<Key, FSharpList<Key>, bool> atg;
-        internal readonly Tuple<Key, FSharpList<Key>, bool> ath;
-        internal readonly Tuple<Key, FSharpList<Key>, bool> ati;
-        internal readonly Tuple<Key, FSharpList<Key>, bool> atj;
-        internal readonly Tuple<Key, FSharpList<Key>, bool> atk;
-        internal readonly Tuple<Key, FSharpList<Key>, bool> atl;
-        internal readonly Tuple<Key, FSharpList<Key>, bool> atm;
-        internal readonly Tuple<Key, FSharpList<Key>, bool> atn;
-        internal readonly Tuple<Key, FSharpList<Key>, bool> ato;
-        internal readonly Tuple<Key, FSharpList<Key>, bool> atp;
-        internal readonly Tuple<Key, FSharpList<Key>, bool> atq;
-        internal readonly Tuple<Key, FSharpList<Key>, bool> atr;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> _inkVisibleHotkey;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> _cursorHotkey;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> _toggleFadingInkHotkey;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> _pencilHotkey;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> _highlighterHotkey;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> _eraserHotkey;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> _undoHotkey;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> _clearScreenHotkey;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> _takeScreenshotHotkey;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> _strokeSizeUpHotkey;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> _strokeSizeDownHotkey;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> _lineHotkey;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> _ellipseHotkey;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> _rectangleHotkey;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> _arrowHotkey;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> _textHotkey;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> _whiteboardHotkey;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> _blackboardHotkey;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> _lastColorHotkey;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> _toggleToolbarVisibleHotKey;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> _miniColorPallet1HotKey;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> _miniColorPallet2HotKey;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> _miniColorPallet3HotKey;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> _miniColorPallet4HotKey;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> _miniColorPallet5HotKey;
+        internal readonly Tuple<Key, FSharpList<Key>, bool> _miniColorPallet6HotKey;
         internal readonly FSharpOption<Tuple<int, int>> ats;
         internal readonly FSharpOption<Tuple<int, int>> att;
         internal readonly double atu;
@@ -135,57 +135,57 @@ public static partial class Settings
         [CompilationMapping(SourceConstructFlags.Field, 21)]
         public FSharpOption<ViewModel.Color> currentColor => _currentColor;
         [CompilationMapping(SourceConstructFlags.Field, 22)]
-        public Tuple<Key, FSharpList<Key>, bool> inkVisibleHotkey => ass;
+        public Tuple<Key, FSharpList<Key>, bool> inkVisibleHotkey => _inkVisibleHotkey;
         [CompilationMapping(SourceConstructFlags.Field, 23)]
-        public Tuple<Key, FSharpList<Key>, bool> cursorHotkey => ast;
+        public Tuple<Key, FSharpList<Key>, bool> cursorHotkey => _cursorHotkey;
         [CompilationMapping(SourceConstructFlags.Field, 24)]
-        public Tuple<Key, FSharpList<Key>, bool> toggleFadingInkHotkey => asu;
+        public Tuple<Key, FSharpList<Key>, bool> toggleFadingInkHotkey => _toggleFadingInkHotkey;
         [CompilationMapping(SourceConstructFlags.Field, 25)]
-        public Tuple<Key, FSharpList<Key>, bool> pencilHotkey => asv;
+        public Tuple<Key, FSharpList<Key>, bool> pencilHotkey => _pencilHotkey;
         [CompilationMapping(SourceConstructFlags.Field, 26)]
-        public Tuple<Key, FSharpList<Key>, bool> highlighterHotkey => asw;
+        public Tuple<Key, FSharpList<Key>, bool> highlighterHotkey => _highlighterHotkey;
         [CompilationMapping(SourceConstructFlags.Field, 27)]
-        public Tuple<Key, FSharpList<Key>, bool> eraserHotkey => asx;
+        public Tuple<Key, FSharpList<Key>, bool> eraserHotkey => _eraserHotkey;
         [CompilationMapping(SourceConstructFlags.Field, 28)]
-        public Tuple<Key, FSharpList<Key>, bool> undoHotkey => asy;
+        public Tuple<Key, FSharpList<Key>, bool> undoHotkey => _undoHotkey;
         [CompilationMapping(SourceConstructFlags.Field, 29)]
-        public Tuple<Key, FSharpList<Key>, bool> clearScreenHotkey => asz;
+        public Tuple<Key, FSharpList<Key>, bool> clearScreenHotkey => _clearScreenHotkey;
         [CompilationMapping(SourceConstructFlags.Field, 30)]
-        public Tuple<Key, FSharpList<Key>, bool> takeScreenshotHotkey => ata;
+        public Tuple<Key, FSharpList<Key>, bool> takeScreenshotHotkey => _takeScreenshotHotkey;
         [CompilationMapping(SourceConstructFlags.Field, 31)]
-        public Tuple<Key, FSharpList<Key>, bool> strokeSizeUpHotkey => atb;
+        public Tuple<Key, FSharpList<Key>, bool> strokeSizeUpHotkey => _strokeSizeUpHotkey;
         [CompilationMapping(SourceConstructFlags.Field, 32)]
-        public Tuple<Key, FSharpList<Key>, bool> strokeSizeDownHotkey => atc;
+        public Tuple<Key, FSharpList<Key>, bool> strokeSizeDownHotkey => _strokeSizeDownHotkey;
         [CompilationMapping(SourceConstructFlags.Field, 33)]
-        public Tuple<Key, FSharpList<Key>, bool> lineHotkey => atd;
+        public Tuple<Key, FSharpList<Key>, bool> lineHotkey => _lineHotkey;
         [CompilationMapping(SourceConstructFlags.Field, 34)]
-        public Tuple<Key, FSharpList<Key>, bool> ellipseHotkey => ate;
+        public Tuple<Key, FSharpList<Key>, bool> ellipseHotkey => _ellipseHotkey;
         [CompilationMapping(SourceConstructFlags.Field, 35)]
-        public Tuple<Key, FSharpList<Key>, bool> rectangleHotkey => atf;
+        public Tuple<Key, FSharpList<Key>, bool> rectangleHotkey => _rectangleHotkey;
         [CompilationMapping(SourceConstructFlags.Field, 36)]
-        public Tuple<Key, FSharpList<Key>, bool> arrowHotkey => atg;
+        public Tuple<Key, FSharpList<Key>, bool> arrowHotkey => _arrowHotkey;
         [CompilationMapping(SourceConstructFlags.Field, 37)]
-        public Tuple<Key, FSharpList<Key>, bool> textHotkey => ath;
+        public Tuple<Key, FSharpList<Key>, bool> textHotkey => _textHotkey;
         [CompilationMapping(SourceConstructFlags.Field, 38)]
-        public Tuple<Key, FSharpList<Key>, bool> whiteboardHotkey => ati;
+        public Tuple<Key, FSharpList<Key>, bool> whiteboardHotkey => _whiteboardHotkey;
         [CompilationMapping(SourceConstructFlags.Field, 39)]
-        public Tuple<Key, FSharpList<Key>, bool> blackboardHotkey => atj;
+        public Tuple<Key, FSharpList<Key>, bool> blackboardHotkey => _blackboardHotkey;
         [CompilationMapping(SourceConstructFlags.Field, 40)]
-        public Tuple<Key, FSharpList<Key>, bool> lastColorHotkey => atk;
+        public Tuple<Key, FSharpList<Key>, bool> lastColorHotkey => _lastColorHotkey;
         [CompilationMapping(SourceConstructFlags.Field, 41)]
-        public Tuple<Key, FSharpList<Key>, bool> toggleToolbarVisibleHotKey => atl;
+        public Tuple<Key, FSharpList<Key>, bool> toggleToolbarVisibleHotKey => _toggleToolbarVisibleHotKey;
         [CompilationMapping(SourceConstructFlags.Field, 42)]
-        public Tuple<Key, FSharpList<Key>, bool> miniColorPallet1HotKey => atm;
+        public Tuple<Key, FSharpList<Key>, bool> miniColorPallet1HotKey => _miniColorPallet1HotKey;
         [CompilationMapping(SourceConstructFlags.Field, 43)]
-        public Tuple<Key, FSharpList<Key>, bool> miniColorPallet2HotKey => atn;
+        public Tuple<Key, FSharpList<Key>, bool> miniColorPallet2HotKey => _miniColorPallet2HotKey;
         [CompilationMapping(SourceConstructFlags.Field, 44)]
-        public Tuple<Key, FSharpList<Key>, bool> miniColorPallet3HotKey => ato;
+        public Tuple<Key, FSharpList<Key>, bool> miniColorPallet3HotKey => _miniColorPallet3HotKey;
         [CompilationMapping(SourceConstructFlags.Field, 45)]
-        public Tuple<Key, FSharpList<Key>, bool> miniColorPallet4HotKey => atp;
+        public Tuple<Key, FSharpList<Key>, bool> miniColorPallet4HotKey => _miniColorPallet4HotKey;
         [CompilationMapping(SourceConstructFlags.Field, 46)]
-        public Tuple<Key, FSharpList<Key>, bool> miniColorPallet5HotKey => atq;
+        public Tuple<Key, FSharpList<Key>, bool> miniColorPallet5HotKey => _miniColorPallet5HotKey;
         [CompilationMapping(SourceConstructFlags.Field, 47)]
-        public Tuple<Key, FSharpList<Key>, bool> miniColorPallet6HotKey => atr;
+        public Tuple<Key, FSharpList<Key>, bool> miniColorPallet6HotKey => _miniColorPallet6HotKey;
         [CompilationMapping(SourceConstructFlags.Field, 48)]
         public FSharpOption<Tuple<int, int>> windowPositionOpt => ats;
         [CompilationMapping(SourceConstructFlags.Field, 49)]
@@ -331,32 +331,32 @@ public static partial class Settings
             this._sendCrashDataToTANK = sendCrashDataToTANK;
             this._hotKeysEnabled = hotKeysEnabled;
             this._currentColor = currentColor;
-            this.ass = inkVisibleHotkey;
-            this.ast = cursorHotkey;
-            this.asu = toggleFadingInkHotkey;
-            this.asv = pencilHotkey;
-            this.asw = highlighterHotkey;
-            this.asx = eraserHotkey;
-            this.asy = undoHotkey;
-            this.asz = clearScreenHotkey;
-            this.ata = takeScreenshotHotkey;
-            this.atb = strokeSizeUpHotkey;
-            this.atc = strokeSizeDownHotkey;
-            this.atd = lineHotkey;
-            this.ate = ellipseHotkey;
-            this.atf = rectangleHotkey;
-            this.atg = arrowHotkey;
-            this.ath = textHotkey;
-            this.ati = whiteboardHotkey;
-            this.atj = blackboardHotkey;
-            this.atk = lastColorHotkey;
-            this.atl = toggleToolbarVisibleHotKey;
-            this.atm = miniColorPallet1HotKey;
-            this.atn = miniColorPallet2HotKey;
-            this.ato = miniColorPallet3HotKey;
-            this.atp = miniColorPallet4HotKey;
-            this.atq = miniColorPallet5HotKey;
-            this.atr = miniColorPallet6HotKey;
+            this._inkVisibleHotkey = inkVisibleHotkey;
+            this._cursorHotkey = cursorHotkey;
+            this._toggleFadingInkHotkey = toggleFadingInkHotkey;
+            this._pencilHotkey = pencilHotkey;
+            this._highlighterHotkey = highlighterHotkey;
+            this._eraserHotkey = eraserHotkey;
+            this._undoHotkey = undoHotkey;
+            this._clearScreenHotkey = clearScreenHotkey;
+            this._takeScreenshotHotkey = takeScreenshotHotkey;
+            this._strokeSizeUpHotkey = strokeSizeUpHotkey;
+            this._strokeSizeDownHotkey = strokeSizeDownHotkey;
+            this._lineHotkey = lineHotkey;
+            this._ellipseHotkey = ellipseHotkey;
+            this._rectangleHotkey = rectangleHotkey;
+            this._arrowHotkey = arrowHotkey;
+            this._textHotkey = textHotkey;
+            this._whiteboardHotkey = whiteboardHotkey;
+            this._blackboardHotkey = blackboardHotkey;
+            this._lastColorHotkey = lastColorHotkey;
+            this._toggleToolbarVisibleHotKey = toggleToolbarVisibleHotKey;
+            this._miniColorPallet1HotKey = miniColorPallet1HotKey;
+            this._miniColorPallet2HotKey = miniColorPallet2HotKey;
+            this._miniColorPallet3HotKey = miniColorPallet3HotKey;
+            this._miniColorPallet4HotKey = miniColorPallet4HotKey;
+            this._miniColorPallet5HotKey = miniColorPallet5HotKey;
+            this._miniColorPallet6HotKey = miniColorPallet6HotKey;
             this.ats = windowPositionOpt;
             this.att = toolbarPosition;
             this.atu = toolbarUIScale;
@@ -427,32 +427,32 @@ public static partial class Settings
                 && Same(_sendCrashDataToTANK, that._sendCrashDataToTANK)
                 && Same(_hotKeysEnabled, that._hotKeysEnabled)
                 && Same(_currentColor, that._currentColor)
-                && Same(ass, that.ass)
-                && Same(ast, that.ast)
-                && Same(asu, that.asu)
-                && Same(asv, that.asv)
-                && Same(asw, that.asw)
-                && Same(asx, that.asx)
-                && Same(asy, that.asy)
-                && Same(asz, that.asz)
-                && Same(ata, that.ata)
-                && Same(atb, that.atb)
-                && Same(atc, that.atc)
-                && Same(atd, that.atd)
-                && Same(ate, that.ate)
-                && Same(atf, that.atf)
-                && Same(atg, that.atg)
-                && Same(ath, that.ath)
-                && Same(ati, that.ati)
-                && Same(atj, that.atj)
-                && Same(atk, that.atk)
-                && Same(atl, that.atl)
-                && Same(atm, that.atm)
-                && Same(atn, that.atn)
-                && Same(ato, that.ato)
-                && Same(atp, that.atp)
-                && Same(atq, that.atq)
-                && Same(atr, that.atr)
+                && Same(_inkVisibleHotkey, that._inkVisibleHotkey)
+                && Same(_cursorHotkey, that._cursorHotkey)
+                && Same(_toggleFadingInkHotkey, that._toggleFadingInkHotkey)
+                && Same(_pencilHotkey, that._pencilHotkey)
+                && Same(_highlighterHotkey, that._highlighterHotkey)
+                && Same(_eraserHotkey, that._eraserHotkey)
+                && Same(_undoHotkey, that._undoHotkey)
+                && Same(_clearScreenHotkey, that._clearScreenHotkey)
+                && Same(_takeScreenshotHotkey, that._takeScreenshotHotkey)
+                && Same(_strokeSizeUpHotkey, that._strokeSizeUpHotkey)
+                && Same(_strokeSizeDownHotkey, that._strokeSizeDownHotkey)
+                && Same(_lineHotkey, that._lineHotkey)
+                && Same(_ellipseHotkey, that._ellipseHotkey)
+                && Same(_rectangleHotkey, that._rectangleHotkey)
+                && Same(_arrowHotkey, that._arrowHotkey)
+                && Same(_textHotkey, that._textHotkey)
+                && Same(_whiteboardHotkey, that._whiteboardHotkey)
+                && Same(_blackboardHotkey, that._blackboardHotkey)
+                && Same(_lastColorHotkey, that._lastColorHotkey)
+                && Same(_toggleToolbarVisibleHotKey, that._toggleToolbarVisibleHotKey)
+                && Same(_miniColorPallet1HotKey, that._miniColorPallet1HotKey)
+                && Same(_miniColorPallet2HotKey, that._miniColorPallet2HotKey)
+                && Same(_miniColorPallet3HotKey, that._miniColorPallet3HotKey)
+                && Same(_miniColorPallet4HotKey, that._miniColorPallet4HotKey)
+                && Same(_miniColorPallet5HotKey, that._miniColorPallet5HotKey)
+                && Same(_miniColorPallet6HotKey, that._miniColorPallet6HotKey)
                 && Same(ats, that.ats)
                 && Same(att, that.att)
                 && Same(atu, that.atu)

@@ -343,7 +343,7 @@ public static partial class Settings
 
             // The twenty-six hotkey bindings are compared in order through the shared helper. A
             // difference in the first outweighs any difference in the other 25.
-            num = ComparePenColorKey(comp, x.ass, y.ass);
+            num = ComparePenColorKey(comp, x._inkVisibleHotkey, y._inkVisibleHotkey);
             if (num < 0)
             {
                 return num;
@@ -354,7 +354,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.ast, y.ast);
+            num = ComparePenColorKey(comp, x._cursorHotkey, y._cursorHotkey);
             if (num < 0)
             {
                 return num;
@@ -365,7 +365,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.asu, y.asu);
+            num = ComparePenColorKey(comp, x._toggleFadingInkHotkey, y._toggleFadingInkHotkey);
             if (num < 0)
             {
                 return num;
@@ -376,7 +376,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.asv, y.asv);
+            num = ComparePenColorKey(comp, x._pencilHotkey, y._pencilHotkey);
             if (num < 0)
             {
                 return num;
@@ -387,7 +387,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.asw, y.asw);
+            num = ComparePenColorKey(comp, x._highlighterHotkey, y._highlighterHotkey);
             if (num < 0)
             {
                 return num;
@@ -398,7 +398,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.asx, y.asx);
+            num = ComparePenColorKey(comp, x._eraserHotkey, y._eraserHotkey);
             if (num < 0)
             {
                 return num;
@@ -409,7 +409,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.asy, y.asy);
+            num = ComparePenColorKey(comp, x._undoHotkey, y._undoHotkey);
             if (num < 0)
             {
                 return num;
@@ -420,7 +420,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.asz, y.asz);
+            num = ComparePenColorKey(comp, x._clearScreenHotkey, y._clearScreenHotkey);
             if (num < 0)
             {
                 return num;
@@ -431,7 +431,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.ata, y.ata);
+            num = ComparePenColorKey(comp, x._takeScreenshotHotkey, y._takeScreenshotHotkey);
             if (num < 0)
             {
                 return num;
@@ -442,7 +442,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.atb, y.atb);
+            num = ComparePenColorKey(comp, x._strokeSizeUpHotkey, y._strokeSizeUpHotkey);
             if (num < 0)
             {
                 return num;
@@ -453,7 +453,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.atc, y.atc);
+            num = ComparePenColorKey(comp, x._strokeSizeDownHotkey, y._strokeSizeDownHotkey);
             if (num < 0)
             {
                 return num;
@@ -464,7 +464,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.atd, y.atd);
+            num = ComparePenColorKey(comp, x._lineHotkey, y._lineHotkey);
             if (num < 0)
             {
                 return num;
@@ -475,7 +475,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.ate, y.ate);
+            num = ComparePenColorKey(comp, x._ellipseHotkey, y._ellipseHotkey);
             if (num < 0)
             {
                 return num;
@@ -486,7 +486,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.atf, y.atf);
+            num = ComparePenColorKey(comp, x._rectangleHotkey, y._rectangleHotkey);
             if (num < 0)
             {
                 return num;
@@ -497,7 +497,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.atg, y.atg);
+            num = ComparePenColorKey(comp, x._arrowHotkey, y._arrowHotkey);
             if (num < 0)
             {
                 return num;
@@ -508,7 +508,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.ath, y.ath);
+            num = ComparePenColorKey(comp, x._textHotkey, y._textHotkey);
             if (num < 0)
             {
                 return num;
@@ -519,7 +519,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.ati, y.ati);
+            num = ComparePenColorKey(comp, x._whiteboardHotkey, y._whiteboardHotkey);
             if (num < 0)
             {
                 return num;
@@ -530,7 +530,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.atj, y.atj);
+            num = ComparePenColorKey(comp, x._blackboardHotkey, y._blackboardHotkey);
             if (num < 0)
             {
                 return num;
@@ -541,7 +541,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.atk, y.atk);
+            num = ComparePenColorKey(comp, x._lastColorHotkey, y._lastColorHotkey);
             if (num < 0)
             {
                 return num;
@@ -552,7 +552,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.atl, y.atl);
+            num = ComparePenColorKey(comp, x._toggleToolbarVisibleHotKey, y._toggleToolbarVisibleHotKey);
             if (num < 0)
             {
                 return num;
@@ -563,7 +563,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.atm, y.atm);
+            num = ComparePenColorKey(comp, x._miniColorPallet1HotKey, y._miniColorPallet1HotKey);
             if (num < 0)
             {
                 return num;
@@ -574,7 +574,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.atn, y.atn);
+            num = ComparePenColorKey(comp, x._miniColorPallet2HotKey, y._miniColorPallet2HotKey);
             if (num < 0)
             {
                 return num;
@@ -585,7 +585,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.ato, y.ato);
+            num = ComparePenColorKey(comp, x._miniColorPallet3HotKey, y._miniColorPallet3HotKey);
             if (num < 0)
             {
                 return num;
@@ -596,7 +596,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.atp, y.atp);
+            num = ComparePenColorKey(comp, x._miniColorPallet4HotKey, y._miniColorPallet4HotKey);
             if (num < 0)
             {
                 return num;
@@ -607,7 +607,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.atq, y.atq);
+            num = ComparePenColorKey(comp, x._miniColorPallet5HotKey, y._miniColorPallet5HotKey);
             if (num < 0)
             {
                 return num;
@@ -618,7 +618,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = ComparePenColorKey(comp, x.atr, y.atr);
+            num = ComparePenColorKey(comp, x._miniColorPallet6HotKey, y._miniColorPallet6HotKey);
             if (num < 0)
             {
                 return num;
