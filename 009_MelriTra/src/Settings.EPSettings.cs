@@ -10,9 +10,10 @@ using Microsoft.FSharp.Core;
 public static partial class Settings
 {
     /// <summary>
-    /// The user's saved settings, written to settings.json. Fields are stored under their
-    /// compiled names (arw..aup, the names Settings.cs compares) and read through the
-    /// properties, whose names are the JSON keys and the constructor's parameter names.
+    /// The user's saved settings, written to settings.json. Fields are named after their
+    /// properties with a leading underscore (the licence and trial fields atv..atx keep their
+    /// compiled names) and read through the properties, whose names are the JSON keys and the
+    /// constructor's parameter names.
     /// </summary>
     [CompilationMapping(SourceConstructFlags.RecordType)]
     public sealed partial class EPSettings<Key> : IEquatable<EPSettings<Key>>, IStructuralEquatable, IComparable<EPSettings<Key>>, IComparable, IStructuralComparable
@@ -65,30 +66,30 @@ public static partial class Settings
         internal readonly Tuple<Key, FSharpList<Key>, bool> _miniColorPallet4HotKey;
         internal readonly Tuple<Key, FSharpList<Key>, bool> _miniColorPallet5HotKey;
         internal readonly Tuple<Key, FSharpList<Key>, bool> _miniColorPallet6HotKey;
-        internal readonly FSharpOption<Tuple<int, int>> ats;
-        internal readonly FSharpOption<Tuple<int, int>> att;
-        internal readonly double atu;
+        internal readonly FSharpOption<Tuple<int, int>> _windowPositionOpt;
+        internal readonly FSharpOption<Tuple<int, int>> _toolbarPosition;
+        internal readonly double _toolbarUIScale;
         internal readonly FSharpOption<Settings.LicenceSettings> atv;
         internal readonly FSharpOption<DateTimeOffset> atw;
         internal readonly FSharpOption<bool> atx;
-        internal readonly FSharpOption<ViewModel.SaveScreenShotMode> aty;
-        internal readonly FSharpOption<string> atz;
-        internal readonly FSharpOption<bool> aua;
-        internal readonly FSharpOption<bool> aub;
-        internal readonly FSharpOption<bool> auc;
-        internal readonly FSharpOption<bool> aud;
-        internal readonly FSharpOption<bool> aue;
-        internal readonly FSharpOption<Settings.LangugaeMode> auf;
-        internal readonly FSharpOption<string> aug;
-        internal readonly CrossPlatformUI.Color auh;
-        internal readonly CrossPlatformUI.Color aui;
-        internal readonly CrossPlatformUI.Color auj;
-        internal readonly CrossPlatformUI.Color auk;
-        internal readonly CrossPlatformUI.Color aul;
-        internal readonly CrossPlatformUI.Color aum;
-        internal readonly FSharpOption<bool> aun;
-        internal readonly FSharpOption<Settings.PrefferedRallaTraMode> auo;
-        internal readonly FSharpOption<string> aup;
+        internal readonly FSharpOption<ViewModel.SaveScreenShotMode> _saveScreenShotMode;
+        internal readonly FSharpOption<string> _savedScreenFolderPath;
+        internal readonly FSharpOption<bool> _screenshotOfRegion;
+        internal readonly FSharpOption<bool> _lineToolTipShown;
+        internal readonly FSharpOption<bool> _ellipseToolTipShown;
+        internal readonly FSharpOption<bool> _rectangleToolTipShown;
+        internal readonly FSharpOption<bool> _arrowToolTipShown;
+        internal readonly FSharpOption<Settings.LangugaeMode> _langugaeMode;
+        internal readonly FSharpOption<string> _inkFileLocation;
+        internal readonly CrossPlatformUI.Color _miniColorPallet1Color;
+        internal readonly CrossPlatformUI.Color _miniColorPallet2Color;
+        internal readonly CrossPlatformUI.Color _miniColorPallet3Color;
+        internal readonly CrossPlatformUI.Color _miniColorPallet4Color;
+        internal readonly CrossPlatformUI.Color _miniColorPallet5Color;
+        internal readonly CrossPlatformUI.Color _miniColorPallet6Color;
+        internal readonly FSharpOption<bool> _runningInBackgroundNotificationAlreadyBeenShown;
+        internal readonly FSharpOption<Settings.PrefferedRallaTraMode> _prefferedRallaTraMode;
+        internal readonly FSharpOption<string> _telemetryAnonymousDeviceIdSalt;
 
         [CompilationMapping(SourceConstructFlags.Field, 0)]
         public ViewModel.PenSize penSize => _penSize;
@@ -187,11 +188,11 @@ public static partial class Settings
         [CompilationMapping(SourceConstructFlags.Field, 47)]
         public Tuple<Key, FSharpList<Key>, bool> miniColorPallet6HotKey => _miniColorPallet6HotKey;
         [CompilationMapping(SourceConstructFlags.Field, 48)]
-        public FSharpOption<Tuple<int, int>> windowPositionOpt => ats;
+        public FSharpOption<Tuple<int, int>> windowPositionOpt => _windowPositionOpt;
         [CompilationMapping(SourceConstructFlags.Field, 49)]
-        public FSharpOption<Tuple<int, int>> toolbarPosition => att;
+        public FSharpOption<Tuple<int, int>> toolbarPosition => _toolbarPosition;
         [CompilationMapping(SourceConstructFlags.Field, 50)]
-        public double toolbarUIScale => atu;
+        public double toolbarUIScale => _toolbarUIScale;
         [CompilationMapping(SourceConstructFlags.Field, 51)]
         public FSharpOption<Settings.LicenceSettings> licenceSettings => atv;
         [CompilationMapping(SourceConstructFlags.Field, 52)]
@@ -199,41 +200,41 @@ public static partial class Settings
         [CompilationMapping(SourceConstructFlags.Field, 53)]
         public FSharpOption<bool> trialExpiredUIShown => atx;
         [CompilationMapping(SourceConstructFlags.Field, 54)]
-        public FSharpOption<ViewModel.SaveScreenShotMode> saveScreenShotMode => aty;
+        public FSharpOption<ViewModel.SaveScreenShotMode> saveScreenShotMode => _saveScreenShotMode;
         [CompilationMapping(SourceConstructFlags.Field, 55)]
-        public FSharpOption<string> savedScreenFolderPath => atz;
+        public FSharpOption<string> savedScreenFolderPath => _savedScreenFolderPath;
         [CompilationMapping(SourceConstructFlags.Field, 56)]
-        public FSharpOption<bool> screenshotOfRegion => aua;
+        public FSharpOption<bool> screenshotOfRegion => _screenshotOfRegion;
         [CompilationMapping(SourceConstructFlags.Field, 57)]
-        public FSharpOption<bool> lineToolTipShown => aub;
+        public FSharpOption<bool> lineToolTipShown => _lineToolTipShown;
         [CompilationMapping(SourceConstructFlags.Field, 58)]
-        public FSharpOption<bool> ellipseToolTipShown => auc;
+        public FSharpOption<bool> ellipseToolTipShown => _ellipseToolTipShown;
         [CompilationMapping(SourceConstructFlags.Field, 59)]
-        public FSharpOption<bool> rectangleToolTipShown => aud;
+        public FSharpOption<bool> rectangleToolTipShown => _rectangleToolTipShown;
         [CompilationMapping(SourceConstructFlags.Field, 60)]
-        public FSharpOption<bool> arrowToolTipShown => aue;
+        public FSharpOption<bool> arrowToolTipShown => _arrowToolTipShown;
         [CompilationMapping(SourceConstructFlags.Field, 61)]
-        public FSharpOption<Settings.LangugaeMode> langugaeMode => auf;
+        public FSharpOption<Settings.LangugaeMode> langugaeMode => _langugaeMode;
         [CompilationMapping(SourceConstructFlags.Field, 62)]
-        public FSharpOption<string> inkFileLocation => aug;
+        public FSharpOption<string> inkFileLocation => _inkFileLocation;
         [CompilationMapping(SourceConstructFlags.Field, 63)]
-        public CrossPlatformUI.Color miniColorPallet1Color => auh;
+        public CrossPlatformUI.Color miniColorPallet1Color => _miniColorPallet1Color;
         [CompilationMapping(SourceConstructFlags.Field, 64)]
-        public CrossPlatformUI.Color miniColorPallet2Color => aui;
+        public CrossPlatformUI.Color miniColorPallet2Color => _miniColorPallet2Color;
         [CompilationMapping(SourceConstructFlags.Field, 65)]
-        public CrossPlatformUI.Color miniColorPallet3Color => auj;
+        public CrossPlatformUI.Color miniColorPallet3Color => _miniColorPallet3Color;
         [CompilationMapping(SourceConstructFlags.Field, 66)]
-        public CrossPlatformUI.Color miniColorPallet4Color => auk;
+        public CrossPlatformUI.Color miniColorPallet4Color => _miniColorPallet4Color;
         [CompilationMapping(SourceConstructFlags.Field, 67)]
-        public CrossPlatformUI.Color miniColorPallet5Color => aul;
+        public CrossPlatformUI.Color miniColorPallet5Color => _miniColorPallet5Color;
         [CompilationMapping(SourceConstructFlags.Field, 68)]
-        public CrossPlatformUI.Color miniColorPallet6Color => aum;
+        public CrossPlatformUI.Color miniColorPallet6Color => _miniColorPallet6Color;
         [CompilationMapping(SourceConstructFlags.Field, 69)]
-        public FSharpOption<bool> runningInBackgroundNotificationAlreadyBeenShown => aun;
+        public FSharpOption<bool> runningInBackgroundNotificationAlreadyBeenShown => _runningInBackgroundNotificationAlreadyBeenShown;
         [CompilationMapping(SourceConstructFlags.Field, 70)]
-        public FSharpOption<Settings.PrefferedRallaTraMode> prefferedRallaTraMode => auo;
+        public FSharpOption<Settings.PrefferedRallaTraMode> prefferedRallaTraMode => _prefferedRallaTraMode;
         [CompilationMapping(SourceConstructFlags.Field, 71)]
-        public FSharpOption<string> telemetryAnonymousDeviceIdSalt => aup;
+        public FSharpOption<string> telemetryAnonymousDeviceIdSalt => _telemetryAnonymousDeviceIdSalt;
 
         public EPSettings(
             ViewModel.PenSize penSize,
@@ -357,30 +358,30 @@ public static partial class Settings
             this._miniColorPallet4HotKey = miniColorPallet4HotKey;
             this._miniColorPallet5HotKey = miniColorPallet5HotKey;
             this._miniColorPallet6HotKey = miniColorPallet6HotKey;
-            this.ats = windowPositionOpt;
-            this.att = toolbarPosition;
-            this.atu = toolbarUIScale;
+            this._windowPositionOpt = windowPositionOpt;
+            this._toolbarPosition = toolbarPosition;
+            this._toolbarUIScale = toolbarUIScale;
             this.atv = licenceSettings;
             this.atw = trialExpirationDate;
             this.atx = trialExpiredUIShown;
-            this.aty = saveScreenShotMode;
-            this.atz = savedScreenFolderPath;
-            this.aua = screenshotOfRegion;
-            this.aub = lineToolTipShown;
-            this.auc = ellipseToolTipShown;
-            this.aud = rectangleToolTipShown;
-            this.aue = arrowToolTipShown;
-            this.auf = langugaeMode;
-            this.aug = inkFileLocation;
-            this.auh = miniColorPallet1Color;
-            this.aui = miniColorPallet2Color;
-            this.auj = miniColorPallet3Color;
-            this.auk = miniColorPallet4Color;
-            this.aul = miniColorPallet5Color;
-            this.aum = miniColorPallet6Color;
-            this.aun = runningInBackgroundNotificationAlreadyBeenShown;
-            this.auo = prefferedRallaTraMode;
-            this.aup = telemetryAnonymousDeviceIdSalt;
+            this._saveScreenShotMode = saveScreenShotMode;
+            this._savedScreenFolderPath = savedScreenFolderPath;
+            this._screenshotOfRegion = screenshotOfRegion;
+            this._lineToolTipShown = lineToolTipShown;
+            this._ellipseToolTipShown = ellipseToolTipShown;
+            this._rectangleToolTipShown = rectangleToolTipShown;
+            this._arrowToolTipShown = arrowToolTipShown;
+            this._langugaeMode = langugaeMode;
+            this._inkFileLocation = inkFileLocation;
+            this._miniColorPallet1Color = miniColorPallet1Color;
+            this._miniColorPallet2Color = miniColorPallet2Color;
+            this._miniColorPallet3Color = miniColorPallet3Color;
+            this._miniColorPallet4Color = miniColorPallet4Color;
+            this._miniColorPallet5Color = miniColorPallet5Color;
+            this._miniColorPallet6Color = miniColorPallet6Color;
+            this._runningInBackgroundNotificationAlreadyBeenShown = runningInBackgroundNotificationAlreadyBeenShown;
+            this._prefferedRallaTraMode = prefferedRallaTraMode;
+            this._telemetryAnonymousDeviceIdSalt = telemetryAnonymousDeviceIdSalt;
         }
 
         public bool Equals(EPSettings<Key> obj)
@@ -453,30 +454,30 @@ public static partial class Settings
                 && Same(_miniColorPallet4HotKey, that._miniColorPallet4HotKey)
                 && Same(_miniColorPallet5HotKey, that._miniColorPallet5HotKey)
                 && Same(_miniColorPallet6HotKey, that._miniColorPallet6HotKey)
-                && Same(ats, that.ats)
-                && Same(att, that.att)
-                && Same(atu, that.atu)
+                && Same(_windowPositionOpt, that._windowPositionOpt)
+                && Same(_toolbarPosition, that._toolbarPosition)
+                && Same(_toolbarUIScale, that._toolbarUIScale)
                 && Same(atv, that.atv)
                 && Same(atw, that.atw)
                 && Same(atx, that.atx)
-                && Same(aty, that.aty)
-                && Same(atz, that.atz)
-                && Same(aua, that.aua)
-                && Same(aub, that.aub)
-                && Same(auc, that.auc)
-                && Same(aud, that.aud)
-                && Same(aue, that.aue)
-                && Same(auf, that.auf)
-                && Same(aug, that.aug)
-                && Same(auh, that.auh)
-                && Same(aui, that.aui)
-                && Same(auj, that.auj)
-                && Same(auk, that.auk)
-                && Same(aul, that.aul)
-                && Same(aum, that.aum)
-                && Same(aun, that.aun)
-                && Same(auo, that.auo)
-                && Same(aup, that.aup);
+                && Same(_saveScreenShotMode, that._saveScreenShotMode)
+                && Same(_savedScreenFolderPath, that._savedScreenFolderPath)
+                && Same(_screenshotOfRegion, that._screenshotOfRegion)
+                && Same(_lineToolTipShown, that._lineToolTipShown)
+                && Same(_ellipseToolTipShown, that._ellipseToolTipShown)
+                && Same(_rectangleToolTipShown, that._rectangleToolTipShown)
+                && Same(_arrowToolTipShown, that._arrowToolTipShown)
+                && Same(_langugaeMode, that._langugaeMode)
+                && Same(_inkFileLocation, that._inkFileLocation)
+                && Same(_miniColorPallet1Color, that._miniColorPallet1Color)
+                && Same(_miniColorPallet2Color, that._miniColorPallet2Color)
+                && Same(_miniColorPallet3Color, that._miniColorPallet3Color)
+                && Same(_miniColorPallet4Color, that._miniColorPallet4Color)
+                && Same(_miniColorPallet5Color, that._miniColorPallet5Color)
+                && Same(_miniColorPallet6Color, that._miniColorPallet6Color)
+                && Same(_runningInBackgroundNotificationAlreadyBeenShown, that._runningInBackgroundNotificationAlreadyBeenShown)
+                && Same(_prefferedRallaTraMode, that._prefferedRallaTraMode)
+                && Same(_telemetryAnonymousDeviceIdSalt, that._telemetryAnonymousDeviceIdSalt);
         }
     }
 

@@ -630,8 +630,8 @@ public static partial class Settings
             }
 
             // The window and toolbar positions and toolbarUIScale rank below every hotkey field.
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.ats,
-                y.ats);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x._windowPositionOpt,
+                y._windowPositionOpt);
             if (num < 0)
             {
                 return num;
@@ -642,8 +642,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.att,
-                y.att);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x._toolbarPosition,
+                y._toolbarPosition);
             if (num < 0)
             {
                 return num;
@@ -654,8 +654,8 @@ public static partial class Settings
                 return num;
             }
 
-            double defaultFont = x.atu;
-            double result = y.atu;
+            double defaultFont = x._toolbarUIScale;
+            double result = y._toolbarUIScale;
             // The direct <, > and == tests settle every pair of ordinary numbers. When none of
             // them holds, at least one value is NaN, and only then is the generic comparer asked.
             // For example, 12.0 against 14.0 gives -1 without calling the comparer, while NaN
@@ -717,7 +717,7 @@ public static partial class Settings
 
             // The screenshot save mode is compared before the save folder, so two records with
             // different modes are ordered by mode whatever their folders are.
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.aty, y.aty);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x._saveScreenShotMode, y._saveScreenShotMode);
             if (num < 0)
             {
                 return num;
@@ -728,8 +728,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.atz,
-                y.atz);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x._savedScreenFolderPath,
+                y._savedScreenFolderPath);
             if (num < 0)
             {
                 return num;
@@ -740,8 +740,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.aua,
-                y.aua);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x._screenshotOfRegion,
+                y._screenshotOfRegion);
             if (num < 0)
             {
                 return num;
@@ -752,8 +752,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.aub,
-                y.aub);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x._lineToolTipShown,
+                y._lineToolTipShown);
             if (num < 0)
             {
                 return num;
@@ -764,7 +764,7 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.auc, y.auc);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x._ellipseToolTipShown, y._ellipseToolTipShown);
             if (num < 0)
             {
                 return num;
@@ -775,8 +775,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.aud,
-                y.aud);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x._rectangleToolTipShown,
+                y._rectangleToolTipShown);
             if (num < 0)
             {
                 return num;
@@ -787,8 +787,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.aue,
-                y.aue);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x._arrowToolTipShown,
+                y._arrowToolTipShown);
             if (num < 0)
             {
                 return num;
@@ -801,8 +801,8 @@ public static partial class Settings
 
             // The language mode is compared before inkFileLocation, so inkFileLocation only
             // decides between records whose mode is equal.
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.auf,
-                y.auf);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x._langugaeMode,
+                y._langugaeMode);
             if (num < 0)
             {
                 return num;
@@ -813,8 +813,8 @@ public static partial class Settings
                 return num;
             }
 
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.aug,
-                y.aug);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x._inkFileLocation,
+                y._inkFileLocation);
             if (num < 0)
             {
                 return num;
@@ -827,8 +827,8 @@ public static partial class Settings
 
             // Colours use their own structural comparison with the same comparer. The six palette
             // colours follow in index order.
-            Color transparentColor = x.auh;
-            Color transparentColor2 = y.auh;
+            Color transparentColor = x._miniColorPallet1Color;
+            Color transparentColor2 = y._miniColorPallet1Color;
             num = transparentColor.CompareTo(transparentColor2, comp);
             if (num < 0)
             {
@@ -842,8 +842,8 @@ public static partial class Settings
 
             // This variable pair is reused for each palette colour. Each pair is reassigned
             // before its comparison, so no value from a previous step leaks into the next.
-            transparentColor = x.aui;
-            transparentColor2 = y.aui;
+            transparentColor = x._miniColorPallet2Color;
+            transparentColor2 = y._miniColorPallet2Color;
             num = transparentColor.CompareTo(transparentColor2, comp);
             if (num < 0)
             {
@@ -855,8 +855,8 @@ public static partial class Settings
                 return num;
             }
 
-            transparentColor = x.auj;
-            transparentColor2 = y.auj;
+            transparentColor = x._miniColorPallet3Color;
+            transparentColor2 = y._miniColorPallet3Color;
             num = transparentColor.CompareTo(transparentColor2, comp);
             if (num < 0)
             {
@@ -868,8 +868,8 @@ public static partial class Settings
                 return num;
             }
 
-            transparentColor = x.auk;
-            transparentColor2 = y.auk;
+            transparentColor = x._miniColorPallet4Color;
+            transparentColor2 = y._miniColorPallet4Color;
             num = transparentColor.CompareTo(transparentColor2, comp);
             if (num < 0)
             {
@@ -881,8 +881,8 @@ public static partial class Settings
                 return num;
             }
 
-            transparentColor = x.aul;
-            transparentColor2 = y.aul;
+            transparentColor = x._miniColorPallet5Color;
+            transparentColor2 = y._miniColorPallet5Color;
             num = transparentColor.CompareTo(transparentColor2, comp);
             if (num < 0)
             {
@@ -894,8 +894,8 @@ public static partial class Settings
                 return num;
             }
 
-            transparentColor = x.aum;
-            transparentColor2 = y.aum;
+            transparentColor = x._miniColorPallet6Color;
+            transparentColor2 = y._miniColorPallet6Color;
             num = transparentColor.CompareTo(transparentColor2, comp);
             if (num < 0)
             {
@@ -909,7 +909,7 @@ public static partial class Settings
 
             // runningInBackgroundNotificationAlreadyBeenShown is the second-to-last field, so it
             // only decides between records that are equal in everything above.
-            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.aun, y.aun);
+            num = HashCompare.GenericComparisonWithComparerIntrinsic(comp, x._runningInBackgroundNotificationAlreadyBeenShown, y._runningInBackgroundNotificationAlreadyBeenShown);
             if (num < 0)
             {
                 return num;
@@ -923,8 +923,8 @@ public static partial class Settings
             // The last field's result is returned as it is. Records equal in every field therefore
             // compare as 0, and a difference here is the lowest-priority way two records can
             // differ.
-            return HashCompare.GenericComparisonWithComparerIntrinsic(comp, x.auo,
-                y.auo);
+            return HashCompare.GenericComparisonWithComparerIntrinsic(comp, x._prefferedRallaTraMode,
+                y._prefferedRallaTraMode);
         }
     }
 }

@@ -53,31 +53,31 @@ public static partial class Settings {
                 // added to equality must be added here too, or equal settings could hash
                 // differently.
                 int num = 0;
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.auo));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.aun));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._prefferedRallaTraMode));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._runningInBackgroundNotificationAlreadyBeenShown));
                 // These fields hash themselves with the same comparer, so their nested contents
                 // follow the caller's equality rules.
-                num = CombineHash(num, this.aum.GetHashCode(comp));
-                num = CombineHash(num, this.aul.GetHashCode(comp));
-                num = CombineHash(num, this.auk.GetHashCode(comp));
-                num = CombineHash(num, this.auj.GetHashCode(comp));
-                num = CombineHash(num, this.aui.GetHashCode(comp));
-                num = CombineHash(num, this.auh.GetHashCode(comp));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.aug));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.auf));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.aue));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.aud));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.auc));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.aub));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.aua));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.atz));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.aty));
+                num = CombineHash(num, this._miniColorPallet6Color.GetHashCode(comp));
+                num = CombineHash(num, this._miniColorPallet5Color.GetHashCode(comp));
+                num = CombineHash(num, this._miniColorPallet4Color.GetHashCode(comp));
+                num = CombineHash(num, this._miniColorPallet3Color.GetHashCode(comp));
+                num = CombineHash(num, this._miniColorPallet2Color.GetHashCode(comp));
+                num = CombineHash(num, this._miniColorPallet1Color.GetHashCode(comp));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._inkFileLocation));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._langugaeMode));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._arrowToolTipShown));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._rectangleToolTipShown));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._ellipseToolTipShown));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._lineToolTipShown));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._screenshotOfRegion));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._savedScreenFolderPath));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._saveScreenShotMode));
                 num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.atx));
                 num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.atw));
                 num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.atv));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.atu));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.att));
-                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.ats));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._toolbarUIScale));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._toolbarPosition));
+                num = CombineHash(num, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this._windowPositionOpt));
                 // Each shortcut tuple is hashed through the same helper, so every binding is
                 // weighted the same way. Their order here must stay fixed.
                 num = CombineHash(num, HashHotkeys(this._miniColorPallet6HotKey));

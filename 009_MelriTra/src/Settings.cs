@@ -186,13 +186,13 @@ public static partial class Settings
                 if (result != 0) return result;
                 result = CompareHotkey(_miniColorPallet6HotKey, obj._miniColorPallet6HotKey);
                 if (result != 0) return result;
-                result = CompareField(ats, obj.ats);
+                result = CompareField(_windowPositionOpt, obj._windowPositionOpt);
                 if (result != 0) return result;
-                result = CompareField(att, obj.att);
+                result = CompareField(_toolbarPosition, obj._toolbarPosition);
                 if (result != 0) return result;
                 // This is the only plain double in the record, so it goes through the NaN-aware
                 // path.
-                result = CompareNumber(atu, obj.atu);
+                result = CompareNumber(_toolbarUIScale, obj._toolbarUIScale);
                 if (result != 0) return result;
                 result = CompareField(atv, obj.atv);
                 if (result != 0) return result;
@@ -200,43 +200,43 @@ public static partial class Settings
                 if (result != 0) return result;
                 result = CompareField(atx, obj.atx);
                 if (result != 0) return result;
-                result = CompareField(aty, obj.aty);
+                result = CompareField(_saveScreenShotMode, obj._saveScreenShotMode);
                 if (result != 0) return result;
-                result = CompareField(atz, obj.atz);
+                result = CompareField(_savedScreenFolderPath, obj._savedScreenFolderPath);
                 if (result != 0) return result;
-                result = CompareField(aua, obj.aua);
+                result = CompareField(_screenshotOfRegion, obj._screenshotOfRegion);
                 if (result != 0) return result;
-                result = CompareField(aub, obj.aub);
+                result = CompareField(_lineToolTipShown, obj._lineToolTipShown);
                 if (result != 0) return result;
-                result = CompareField(auc, obj.auc);
+                result = CompareField(_ellipseToolTipShown, obj._ellipseToolTipShown);
                 if (result != 0) return result;
-                result = CompareField(aud, obj.aud);
+                result = CompareField(_rectangleToolTipShown, obj._rectangleToolTipShown);
                 if (result != 0) return result;
-                result = CompareField(aue, obj.aue);
+                result = CompareField(_arrowToolTipShown, obj._arrowToolTipShown);
                 if (result != 0) return result;
-                result = CompareField(auf, obj.auf);
+                result = CompareField(_langugaeMode, obj._langugaeMode);
                 if (result != 0) return result;
-                result = CompareField(aug, obj.aug);
+                result = CompareField(_inkFileLocation, obj._inkFileLocation);
                 if (result != 0) return result;
                 // These fields provide their own structural comparison and receive the shared
                 // comparer so their ordering stays consistent with the rest of the record.
-                result = auh.CompareTo(obj.auh, comparer);
+                result = _miniColorPallet1Color.CompareTo(obj._miniColorPallet1Color, comparer);
                 if (result != 0) return result;
-                result = aui.CompareTo(obj.aui, comparer);
+                result = _miniColorPallet2Color.CompareTo(obj._miniColorPallet2Color, comparer);
                 if (result != 0) return result;
-                result = auj.CompareTo(obj.auj, comparer);
+                result = _miniColorPallet3Color.CompareTo(obj._miniColorPallet3Color, comparer);
                 if (result != 0) return result;
-                result = auk.CompareTo(obj.auk, comparer);
+                result = _miniColorPallet4Color.CompareTo(obj._miniColorPallet4Color, comparer);
                 if (result != 0) return result;
-                result = aul.CompareTo(obj.aul, comparer);
+                result = _miniColorPallet5Color.CompareTo(obj._miniColorPallet5Color, comparer);
                 if (result != 0) return result;
-                result = aum.CompareTo(obj.aum, comparer);
+                result = _miniColorPallet6Color.CompareTo(obj._miniColorPallet6Color, comparer);
                 if (result != 0) return result;
-                result = CompareField(aun, obj.aun);
+                result = CompareField(_runningInBackgroundNotificationAlreadyBeenShown, obj._runningInBackgroundNotificationAlreadyBeenShown);
                 if (result != 0) return result;
                 // The last field's result is returned directly. A result of 0 here means every
                 // field compared equal.
-                return CompareField(auo, obj.auo);
+                return CompareField(_prefferedRallaTraMode, obj._prefferedRallaTraMode);
             }
             else
             {
