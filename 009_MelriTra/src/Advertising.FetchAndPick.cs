@@ -17,60 +17,60 @@ public static partial class Advertising
 {
     public sealed partial class Advertisment
     {
-        internal readonly string agr;
-        internal readonly string ags;
-        internal readonly bool agt;
-        internal readonly double agu;
-        internal readonly FSharpOption<ViewModel.Lang> agv;
-        internal readonly FSharpList<string> agw;
-        internal readonly Media agx;
-        internal readonly string agy;
-        internal readonly string agz;
-        internal readonly FSharpList<Tuple<string, string>> aha;
+        internal readonly string idField;
+        internal readonly string nameField;
+        internal readonly bool enabledField;
+        internal readonly double weightField;
+        internal readonly FSharpOption<ViewModel.Lang> langField;
+        internal readonly FSharpList<string> regionsField;
+        internal readonly Media mediaField;
+        internal readonly string urlField;
+        internal readonly string textField;
+        internal readonly FSharpList<Tuple<string, string>> translationsField;
 
         public Advertisment(string id, string name, bool enabled, double weight, FSharpOption<ViewModel.Lang> lang, FSharpList<string> regions, Media media, string url, string text, FSharpList<Tuple<string, string>> translations)
         {
-            agr = id;
-            ags = name;
-            agt = enabled;
-            agu = weight;
-            agv = lang;
-            agw = regions;
-            agx = media;
-            agy = url;
-            agz = text;
-            aha = translations;
+            idField = id;
+            nameField = name;
+            enabledField = enabled;
+            weightField = weight;
+            langField = lang;
+            regionsField = regions;
+            mediaField = media;
+            urlField = url;
+            textField = text;
+            translationsField = translations;
         }
 
         [CompilationMapping(SourceConstructFlags.Field, 0)]
-        public string id => agr;
+        public string id => idField;
 
         [CompilationMapping(SourceConstructFlags.Field, 1)]
-        public string name => ags;
+        public string name => nameField;
 
         [CompilationMapping(SourceConstructFlags.Field, 2)]
-        public bool enabled => agt;
+        public bool enabled => enabledField;
 
         [CompilationMapping(SourceConstructFlags.Field, 3)]
-        public double weight => agu;
+        public double weight => weightField;
 
         [CompilationMapping(SourceConstructFlags.Field, 4)]
-        public FSharpOption<ViewModel.Lang> lang => agv;
+        public FSharpOption<ViewModel.Lang> lang => langField;
 
         [CompilationMapping(SourceConstructFlags.Field, 5)]
-        public FSharpList<string> regions => agw;
+        public FSharpList<string> regions => regionsField;
 
         [CompilationMapping(SourceConstructFlags.Field, 6)]
-        public Media media => agx;
+        public Media media => mediaField;
 
         [CompilationMapping(SourceConstructFlags.Field, 7)]
-        public string url => agy;
+        public string url => urlField;
 
         [CompilationMapping(SourceConstructFlags.Field, 8)]
-        public string text => agz;
+        public string text => textField;
 
         [CompilationMapping(SourceConstructFlags.Field, 9)]
-        public FSharpList<Tuple<string, string>> translations => aha;
+        public FSharpList<Tuple<string, string>> translations => translationsField;
     }
 
     /// <summary>The advert server's address for one kind of request.</summary>
@@ -102,7 +102,7 @@ public static partial class Advertising
         public override Unit Invoke(Unit unitVar)
         {
             FSharpFunc<string, FSharpFunc<string, FSharpFunc<string, FSharpFunc<string, FSharpFunc<bool, string>>>>> format = ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<string, FSharpFunc<string, FSharpFunc<string, FSharpFunc<string, FSharpFunc<bool, string>>>>>, Unit, string, string, Tuple<string, string, string, string, bool>>("%s?advertId=%s&advertName=%s&version=%s&testMode=%b"));
-            string url = new FormatFirstArgument(format).Invoke(advertServerUrl(funcName)).Invoke(advertisement.agr).Invoke(advertisement.ags).Invoke(version).Invoke(testMode);
+            string url = new FormatFirstArgument(format).Invoke(advertServerUrl(funcName)).Invoke(advertisement.idField).Invoke(advertisement.nameField).Invoke(version).Invoke(testMode);
             FSharpAsyncBuilder builder = ExtraTopLevelOperators.DefaultAsyncBuilder;
             FSharpAsync<Unit> report = builder.Bind(WebExtensions.AsyncGetResponse(WebRequest.CreateHttp(url)), FSharpFunc<WebResponse, FSharpAsync<Unit>>.FromConverter(response =>
             {
@@ -203,7 +203,7 @@ public static partial class Advertising
 
         public override bool Invoke(Advertisment advertisment)
         {
-            return advertisment.agt;
+            return advertisment.enabledField;
         }
     }
 
@@ -214,7 +214,7 @@ public static partial class Advertising
 
         public override bool Invoke(Advertisment advertisment)
         {
-            return advertisment.agt;
+            return advertisment.enabledField;
         }
     }
 
@@ -226,7 +226,7 @@ public static partial class Advertising
 
         public override Tuple<Tuple<double, Advertisment>, double> Invoke(double sum, Advertisment advertisment)
         {
-            double end = sum + advertisment.agu;
+            double end = sum + advertisment.weightField;
             return new Tuple<Tuple<double, Advertisment>, double>(new Tuple<double, Advertisment>(end, advertisment), end);
         }
     }

@@ -39,7 +39,7 @@ public static partial class Advertising
         {
             Guid mediaId;
             Guid x2MediaId;
-            if (chosenAdvertisment.agx is Media.Video video)
+            if (chosenAdvertisment.mediaField is Media.Video video)
             {
                 mediaId = video.item1;
                 x2MediaId = video.item2;
@@ -48,7 +48,7 @@ public static partial class Advertising
             {
                 // Anything that is neither Video nor Image fails this cast with
                 // InvalidCastException.
-                Media.Image image = (Media.Image)chosenAdvertisment.agx;
+                Media.Image image = (Media.Image)chosenAdvertisment.mediaField;
                 mediaId = image.item1;
                 x2MediaId = image.item2;
             }
@@ -57,7 +57,7 @@ public static partial class Advertising
             // when they run.
             FSharpRef<string> mediaFileName = new FSharpRef<string>(null);
             FSharpRef<string> x2MediaFileName = new FSharpRef<string>(null);
-            if (chosenAdvertisment.agx is Media.Video)
+            if (chosenAdvertisment.mediaField is Media.Video)
             {
                 // Guid.ToString gives the hyphenated 36-character form, e.g.
                 // "0f8fad5b-d9cb-469f-a165-70867728950e.mp4".
@@ -83,7 +83,7 @@ public static partial class Advertising
 
             FSharpAsync<ViewModel.Advertising.Media> loadMedia = AsyncBuilder.Delay(FSharpFunc<Unit, FSharpAsync<ViewModel.Advertising.Media>>.FromConverter(__ =>
             {
-                ViewModel.Advertising.Media media = chosenAdvertisment.agx is Media.Video
+                ViewModel.Advertising.Media media = chosenAdvertisment.mediaField is Media.Video
                     ? ViewModel.Advertising.Media.NewVideo(mediaFileName.contents, x2MediaFileName.contents)
                     : FSharpAsync.RunSynchronously(
                         AsyncBuilder.Delay(FSharpFunc<Unit, FSharpAsync<ViewModel.Advertising.Media>>.FromConverter(___ => LoadCachedImage(fileSystem, mediaFileName, x2MediaFileName))),
@@ -123,11 +123,11 @@ public static partial class Advertising
             // Choose drops entries whose code matches no Lang case, so the list may be empty.
             FSharpList<Tuple<ViewModel.Lang, string>> languages = ListModule.Choose(
                 FSharpFunc<Tuple<string, string>, FSharpOption<Tuple<ViewModel.Lang, string>>>.FromConverter(TryParseLanguage),
-                chosenAdvertisment.aha);
+                chosenAdvertisment.translationsField);
             viewModel.Advertisment.OnNext(new ViewModel.Advertising.Advertisment(
                 media,
-                chosenAdvertisment.agy,
-                chosenAdvertisment.agz,
+                chosenAdvertisment.urlField,
+                chosenAdvertisment.textField,
                 languages,
                 advertisementAction(version, testMode, "impression", chosenAdvertisment),
                 advertisementAction(version, testMode, "click", chosenAdvertisment)));

@@ -41,27 +41,27 @@ public static partial class Advertising
             {
                 return 1;
             }
-            // Fields are compared in the order agr, ags, agt, agu, agv, agw, agx, agy, agz, aha,
-            // and the first non-zero result decides. Strings compare ordinally, so the order does
+            // Fields are compared in declaration order, from id to translations, and the first
+            // non-zero result decides. Strings compare ordinally, so the order does
             // not depend on culture, and a null string sorts before any non-null one.
-            int result = string.CompareOrdinal(this.agr, other.agr);
+            int result = string.CompareOrdinal(this.idField, other.idField);
             if (result != 0)
             {
                 return result;
             }
-            result = string.CompareOrdinal(this.ags, other.ags);
+            result = string.CompareOrdinal(this.nameField, other.nameField);
             if (result != 0)
             {
                 return result;
             }
             // This gives -1, 0 or 1, so an entry with false sorts before one with true.
-            result = (this.agt ? 1 : 0) - (other.agt ? 1 : 0);
+            result = (this.enabledField ? 1 : 0) - (other.enabledField ? 1 : 0);
             if (result != 0)
             {
                 return result;
             }
-            double left = this.agu;
-            double right = other.agu;
+            double left = this.weightField;
+            double right = other.weightField;
             // Ordinary weights are settled by <, > and ==. Only when a NaN is involved does comp
             // decide, so where a NaN sorts depends on that comparer.
             result = left < right ? -1
@@ -72,34 +72,34 @@ public static partial class Advertising
             {
                 return result;
             }
-            result = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<ViewModel.Lang>>(comp, this.agv, other.agv);
+            result = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<ViewModel.Lang>>(comp, this.langField, other.langField);
             if (result != 0)
             {
                 return result;
             }
-            // agw and agx use their own structural CompareTo with the same comp.
-            result = this.agw.CompareTo((object)other.agw, comp);
+            // regions and media use their own structural CompareTo with the same comp.
+            result = this.regionsField.CompareTo((object)other.regionsField, comp);
             if (result != 0)
             {
                 return result;
             }
-            result = this.agx.CompareTo((object)other.agx, comp);
+            result = this.mediaField.CompareTo((object)other.mediaField, comp);
             if (result != 0)
             {
                 return result;
             }
-            result = string.CompareOrdinal(this.agy, other.agy);
+            result = string.CompareOrdinal(this.urlField, other.urlField);
             if (result != 0)
             {
                 return result;
             }
-            result = string.CompareOrdinal(this.agz, other.agz);
+            result = string.CompareOrdinal(this.textField, other.textField);
             if (result != 0)
             {
                 return result;
             }
-            // aha, the key/value list, is compared last and element by element.
-            return this.aha.CompareTo((object)other.aha, comp);
+            // translations, the key/value list, is compared last and element by element.
+            return this.translationsField.CompareTo((object)other.translationsField, comp);
         }
 
         public int GetHashCode(IEqualityComparer comp)
@@ -109,22 +109,22 @@ public static partial class Advertising
                 return 0;
             }
             int hash = 0;
-            // Fields are folded in reverse order, aha first and agr last. Each step adds the
+            // Fields are folded in reverse order, translations first and id last. Each step adds the
             // constant, the field hash, hash << 6 and hash >> 2 (an arithmetic shift), and relies
             // on unchecked int arithmetic to wrap. Starting from 0, the first step gives
-            // -1640531527 plus the hash of aha.
-            hash = -1640531527 + (this.aha.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+            // -1640531527 plus the hash of translations.
+            hash = -1640531527 + (this.translationsField.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
             // Strings use their own GetHashCode rather than comp, and a null string hashes as 0,
             // matching string.Equals treating two nulls as equal.
-            hash = -1640531527 + ((this.agz == null ? 0 : this.agz.GetHashCode()) + ((hash << 6) + (hash >> 2)));
-            hash = -1640531527 + ((this.agy == null ? 0 : this.agy.GetHashCode()) + ((hash << 6) + (hash >> 2)));
-            hash = -1640531527 + (this.agx.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
-            hash = -1640531527 + (this.agw.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
-            hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<ViewModel.Lang>>(comp, this.agv) + ((hash << 6) + (hash >> 2)));
-            hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<double>(comp, this.agu) + ((hash << 6) + (hash >> 2)));
-            hash = -1640531527 + ((this.agt ? 1 : 0) + ((hash << 6) + (hash >> 2)));
-            hash = -1640531527 + ((this.ags == null ? 0 : this.ags.GetHashCode()) + ((hash << 6) + (hash >> 2)));
-            hash = -1640531527 + ((this.agr == null ? 0 : this.agr.GetHashCode()) + ((hash << 6) + (hash >> 2)));
+            hash = -1640531527 + ((this.textField == null ? 0 : this.textField.GetHashCode()) + ((hash << 6) + (hash >> 2)));
+            hash = -1640531527 + ((this.urlField == null ? 0 : this.urlField.GetHashCode()) + ((hash << 6) + (hash >> 2)));
+            hash = -1640531527 + (this.mediaField.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+            hash = -1640531527 + (this.regionsField.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+            hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<ViewModel.Lang>>(comp, this.langField) + ((hash << 6) + (hash >> 2)));
+            hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<double>(comp, this.weightField) + ((hash << 6) + (hash >> 2)));
+            hash = -1640531527 + ((this.enabledField ? 1 : 0) + ((hash << 6) + (hash >> 2)));
+            hash = -1640531527 + ((this.nameField == null ? 0 : this.nameField.GetHashCode()) + ((hash << 6) + (hash >> 2)));
+            hash = -1640531527 + ((this.idField == null ? 0 : this.idField.GetHashCode()) + ((hash << 6) + (hash >> 2)));
             return hash;
         }
 
@@ -143,16 +143,16 @@ public static partial class Advertising
             // Weights are compared with ==, so under this overload an entry with a NaN weight
             // never equals anything, itself included.
             return advertisment != null
-                && string.Equals(this.agr, advertisment.agr)
-                && string.Equals(this.ags, advertisment.ags)
-                && this.agt == advertisment.agt
-                && this.agu == advertisment.agu
-                && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<ViewModel.Lang>>(comp, this.agv, advertisment.agv)
-                && this.agw.Equals((object)advertisment.agw, comp)
-                && this.agx.Equals((object)advertisment.agx, comp)
-                && string.Equals(this.agy, advertisment.agy)
-                && string.Equals(this.agz, advertisment.agz)
-                && this.aha.Equals((object)advertisment.aha, comp);
+                && string.Equals(this.idField, advertisment.idField)
+                && string.Equals(this.nameField, advertisment.nameField)
+                && this.enabledField == advertisment.enabledField
+                && this.weightField == advertisment.weightField
+                && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<ViewModel.Lang>>(comp, this.langField, advertisment.langField)
+                && this.regionsField.Equals((object)advertisment.regionsField, comp)
+                && this.mediaField.Equals((object)advertisment.mediaField, comp)
+                && string.Equals(this.urlField, advertisment.urlField)
+                && string.Equals(this.textField, advertisment.textField)
+                && this.translationsField.Equals((object)advertisment.translationsField, comp);
         }
 
         public bool Equals(Advertising.Advertisment obj)
@@ -164,16 +164,16 @@ public static partial class Advertising
             // Unlike the comparer overload, this one counts two NaN weights as equal, so an entry
             // with a NaN weight still equals itself.
             return obj != null
-                && string.Equals(this.agr, obj.agr)
-                && string.Equals(this.ags, obj.ags)
-                && this.agt == obj.agt
-                && (this.agu == obj.agu || (double.IsNaN(this.agu) && double.IsNaN(obj.agu)))
-                && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpOption<ViewModel.Lang>>(this.agv, obj.agv)
-                && this.agw.Equals(obj.agw)
-                && this.agx.Equals(obj.agx)
-                && string.Equals(this.agy, obj.agy)
-                && string.Equals(this.agz, obj.agz)
-                && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpList<Tuple<string, string>>>(this.aha, obj.aha);
+                && string.Equals(this.idField, obj.idField)
+                && string.Equals(this.nameField, obj.nameField)
+                && this.enabledField == obj.enabledField
+                && (this.weightField == obj.weightField || (double.IsNaN(this.weightField) && double.IsNaN(obj.weightField)))
+                && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpOption<ViewModel.Lang>>(this.langField, obj.langField)
+                && this.regionsField.Equals(obj.regionsField)
+                && this.mediaField.Equals(obj.mediaField)
+                && string.Equals(this.urlField, obj.urlField)
+                && string.Equals(this.textField, obj.textField)
+                && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpList<Tuple<string, string>>>(this.translationsField, obj.translationsField);
         }
 
         public override bool Equals(object obj)
@@ -195,7 +195,7 @@ public static partial class Advertising
         internal Tuple<double, FSharpOption<TimeSpan>> zg;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal FSharpList<Advertising.Advertisment> zh;
+        internal FSharpList<Advertising.Advertisment> advertismentsField;
 
         [CompilationMapping(SourceConstructFlags.Field, 0)]
         public Tuple<double, FSharpOption<TimeSpan>> decideToRunMode
@@ -213,7 +213,7 @@ public static partial class Advertising
             [DebuggerNonUserCode]
             get
             {
-                return this.zh;
+                return this.advertismentsField;
             }
         }
 
@@ -224,7 +224,7 @@ public static partial class Advertising
         public AdvertismentList(Tuple<double, FSharpOption<TimeSpan>> decideToRunMode, FSharpList<Advertising.Advertisment> advertisments)
         {
             this.zg = decideToRunMode;
-            this.zh = advertisments;
+            this.advertismentsField = advertisments;
         }
 
         public override string ToString()
@@ -280,7 +280,7 @@ public static partial class Advertising
             {
                 return num;
             }
-            return this.zh.CompareTo((object)advertismentList.zh, comp);
+            return this.advertismentsField.CompareTo((object)advertismentList.advertismentsField, comp);
         }
 
         public int GetHashCode(IEqualityComparer comp)
@@ -292,7 +292,7 @@ public static partial class Advertising
             int hash = 0;
             // The entry list's hash goes in first. The tuple's two parts are combined as h1 * 33
             // xor h2; for example h1 = 2 and h2 = 1 give 66 ^ 1 = 67.
-            hash = -1640531527 + (this.zh.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+            hash = -1640531527 + (this.advertismentsField.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
             int firstHash = LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<double>(comp, this.zg.Item1);
             int tupleHash = ((firstHash << 5) + firstHash) ^ LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<TimeSpan>>(comp, this.zg.Item2);
             hash = -1640531527 + (tupleHash + ((hash << 6) + (hash >> 2)));
@@ -316,14 +316,14 @@ public static partial class Advertising
             return advertismentList != null
                 && this.zg.Item1 == advertismentList.zg.Item1
                 && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<TimeSpan>>(comp, this.zg.Item2, advertismentList.zg.Item2)
-                && this.zh.Equals((object)advertismentList.zh, comp);
+                && this.advertismentsField.Equals((object)advertismentList.advertismentsField, comp);
         }
 
         public bool Equals(Advertising.AdvertismentList obj)
         {
             // This uses F# ER equality, under which NaN equals NaN, unlike the comparer overload
             // above.
-            return this == null ? obj == null : (obj != null && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<Tuple<double, FSharpOption<TimeSpan>>>(this.zg, obj.zg)) && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpList<Advertising.Advertisment>>(this.zh, obj.zh);
+            return this == null ? obj == null : (obj != null && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<Tuple<double, FSharpOption<TimeSpan>>>(this.zg, obj.zg)) && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpList<Advertising.Advertisment>>(this.advertismentsField, obj.advertismentsField);
         }
 
         public override bool Equals(object obj)

@@ -191,7 +191,7 @@ public static partial class Advertising {
       // The list is read from the shared reference on every run, so each looped round sees
       // whatever list is current at that moment.
       AdvertismentList list = this.advertismentList.contents;
-      FSharpList<Advertisment> enabled = ListModule.Filter<Advertisment>(Advertising.od.ahg, list.zh);
+      FSharpList<Advertisment> enabled = ListModule.Filter<Advertisment>(Advertising.od.ahg, list.advertismentsField);
       double total;
       if (enabled.TailOrNull == null) {
         total = 0.0;
@@ -200,10 +200,10 @@ public static partial class Advertising {
         FSharpList<Advertisment> current = enabled;
         FSharpList<Advertisment> rest = current.TailOrNull;
         // Stops when the tail is null, which happens only after the empty list node, so every
-        // enabled ad's agu is added. An empty filtered list gives a total of 0.
+        // enabled ad's weight is added. An empty filtered list gives a total of 0.
         while (rest != null) {
           Advertisment item = current.HeadOrDefault;
-          sum += item.agu;
+          sum += item.weightField;
           current = rest;
           rest = current.TailOrNull;
         }
@@ -211,7 +211,7 @@ public static partial class Advertising {
       }
       // MapFold threads a running value from 0.0 through the ads that pass og.ahi, and each result
       // is then mapped using the total computed above.
-      FSharpList<Tuple<double, Advertisment>> intervals = ListModule.Map<Tuple<double, Advertisment>, Tuple<double, Advertisment>>(new Advertising.oe(total), ListModule.MapFold<Advertisment, double, Tuple<double, Advertisment>>(Advertising.of.ahh, 0.0, ListModule.Filter<Advertisment>(Advertising.og.ahi, list.zh)).Item1);
+      FSharpList<Tuple<double, Advertisment>> intervals = ListModule.Map<Tuple<double, Advertisment>, Tuple<double, Advertisment>>(new Advertising.oe(total), ListModule.MapFold<Advertisment, double, Tuple<double, Advertisment>>(Advertising.of.ahh, 0.0, ListModule.Filter<Advertisment>(Advertising.og.ahi, list.advertismentsField)).Item1);
       // The first draw gates the whole round. NextDouble returns a value in [0, 1), so a threshold
       // in list.zg.Item1 of 0 or less never shows an ad, and 1 or more always does. When this
       // draw fails the method returns here before pu is built, so no repeat is scheduled even when
