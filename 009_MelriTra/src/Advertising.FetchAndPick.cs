@@ -84,14 +84,14 @@ public static partial class Advertising
     /// ("click"). The report runs in the background and a failed one is dropped.
     /// </summary>
     [Serializable]
-    internal sealed class no : FSharpFunc<Unit, Unit>
+    internal sealed class ReportAdvertAction : FSharpFunc<Unit, Unit>
     {
         public string version;
         public bool testMode;
         public string funcName;
         public Advertisment advertisement;
 
-        internal no(string version, bool testMode, string funcName, Advertisment advertisement)
+        internal ReportAdvertAction(string version, bool testMode, string funcName, Advertisment advertisement)
         {
             this.version = version;
             this.testMode = testMode;
@@ -107,7 +107,7 @@ public static partial class Advertising
             FSharpAsync<Unit> report = builder.Bind(WebExtensions.AsyncGetResponse(WebRequest.CreateHttp(url)), FSharpFunc<WebResponse, FSharpAsync<Unit>>.FromConverter(response =>
             {
                 response.Dispose();
-                return AsyncPrimitives.MakeAsync<Unit>(new nk());
+                return AsyncPrimitives.MakeAsync<Unit>(new ReportDoneActivation());
             }));
             FSharpAsync.Start(builder.TryWith(report, FSharpFunc<Exception, FSharpAsync<Unit>>.FromConverter(e => builder.Zero())), null);
             return null;
@@ -197,9 +197,9 @@ public static partial class Advertising
 
     /// <summary>Only enabled adverts are weighed and shown.</summary>
     [Serializable]
-    internal sealed class od : FSharpFunc<Advertisment, bool>
+    internal sealed class IsEnabledForTotal : FSharpFunc<Advertisment, bool>
     {
-        internal static readonly od ahg = new od();
+        internal static readonly IsEnabledForTotal Instance = new IsEnabledForTotal();
 
         public override bool Invoke(Advertisment advertisment)
         {
@@ -208,9 +208,9 @@ public static partial class Advertising
     }
 
     [Serializable]
-    internal sealed class og : FSharpFunc<Advertisment, bool>
+    internal sealed class IsEnabledForShares : FSharpFunc<Advertisment, bool>
     {
-        internal static readonly og ahi = new og();
+        internal static readonly IsEnabledForShares Instance = new IsEnabledForShares();
 
         public override bool Invoke(Advertisment advertisment)
         {
@@ -220,9 +220,9 @@ public static partial class Advertising
 
     /// <summary>Running total of the weights: each advert gets the end of its share.</summary>
     [Serializable]
-    internal sealed class of : OptimizedClosures.FSharpFunc<double, Advertisment, Tuple<Tuple<double, Advertisment>, double>>
+    internal sealed class AccumulateShareEnd : OptimizedClosures.FSharpFunc<double, Advertisment, Tuple<Tuple<double, Advertisment>, double>>
     {
-        internal static readonly of ahh = new of();
+        internal static readonly AccumulateShareEnd Instance = new AccumulateShareEnd();
 
         public override Tuple<Tuple<double, Advertisment>, double> Invoke(double sum, Advertisment advertisment)
         {
@@ -233,11 +233,11 @@ public static partial class Advertising
 
     /// <summary>Scales a share's end to the 0..1 range of the total weight.</summary>
     [Serializable]
-    internal sealed class oe : FSharpFunc<Tuple<double, Advertisment>, Tuple<double, Advertisment>>
+    internal sealed class ScaleShareEnd : FSharpFunc<Tuple<double, Advertisment>, Tuple<double, Advertisment>>
     {
         public double total;
 
-        internal oe(double total)
+        internal ScaleShareEnd(double total)
         {
             this.total = total;
         }
@@ -250,11 +250,11 @@ public static partial class Advertising
 
     /// <summary>The advert whose share the random pick falls in.</summary>
     [Serializable]
-    internal sealed class oh : FSharpFunc<Tuple<double, Advertisment>, bool>
+    internal sealed class ShareHoldsPick : FSharpFunc<Tuple<double, Advertisment>, bool>
     {
         public double pick;
 
-        internal oh(double pick)
+        internal ShareHoldsPick(double pick)
         {
             this.pick = pick;
         }
@@ -266,12 +266,12 @@ public static partial class Advertising
     }
 
     [Serializable]
-    internal sealed class pk<HK> : FSharpFunc<Unit, FSharpAsync<ViewModel.Advertising.Media>>
+    internal sealed class LoadChosenMedia<HK> : FSharpFunc<Unit, FSharpAsync<ViewModel.Advertising.Media>>
     {
         public Common.EPFileSystem<HK> fileSystem;
         public Advertisment chosenAdvertisment;
 
-        internal pk(Common.EPFileSystem<HK> fileSystem, Advertisment chosenAdvertisment)
+        internal LoadChosenMedia(Common.EPFileSystem<HK> fileSystem, Advertisment chosenAdvertisment)
         {
             this.fileSystem = fileSystem;
             this.chosenAdvertisment = chosenAdvertisment;

@@ -441,10 +441,10 @@ public static partial class Advertising
     }
 
     [Serializable]
-    internal sealed partial class nk : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
+    internal sealed partial class ReportDoneActivation : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
     {
         [DebuggerNonUserCode]
-        internal nk()
+        internal ReportDoneActivation()
         {
         }
 

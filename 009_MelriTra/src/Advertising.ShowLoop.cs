@@ -191,7 +191,7 @@ public static partial class Advertising {
       // The list is read from the shared reference on every run, so each looped round sees
       // whatever list is current at that moment.
       AdvertismentList list = this.advertismentList.contents;
-      FSharpList<Advertisment> enabled = ListModule.Filter<Advertisment>(Advertising.od.ahg, list.advertismentsField);
+      FSharpList<Advertisment> enabled = ListModule.Filter<Advertisment>(Advertising.IsEnabledForTotal.Instance, list.advertismentsField);
       double total;
       if (enabled.TailOrNull == null) {
         total = 0.0;
@@ -209,16 +209,16 @@ public static partial class Advertising {
         }
         total = sum;
       }
-      // MapFold threads a running value from 0.0 through the ads that pass og.ahi, and each result
+      // MapFold threads a running value from 0.0 through the ads that pass IsEnabledForShares, and each result
       // is then mapped using the total computed above.
-      FSharpList<Tuple<double, Advertisment>> intervals = ListModule.Map<Tuple<double, Advertisment>, Tuple<double, Advertisment>>(new Advertising.oe(total), ListModule.MapFold<Advertisment, double, Tuple<double, Advertisment>>(Advertising.of.ahh, 0.0, ListModule.Filter<Advertisment>(Advertising.og.ahi, list.advertismentsField)).Item1);
+      FSharpList<Tuple<double, Advertisment>> intervals = ListModule.Map<Tuple<double, Advertisment>, Tuple<double, Advertisment>>(new Advertising.ScaleShareEnd(total), ListModule.MapFold<Advertisment, double, Tuple<double, Advertisment>>(Advertising.AccumulateShareEnd.Instance, 0.0, ListModule.Filter<Advertisment>(Advertising.IsEnabledForShares.Instance, list.advertismentsField)).Item1);
       // The first draw gates the whole round. NextDouble returns a value in [0, 1), so a threshold
       // in list.zg.Item1 of 0 or less never shows an ad, and 1 or more always does. When this
       // draw fails the method returns here before pu is built, so no repeat is scheduled even when
       // loop is true.
       if (this.rand.NextDouble() < list.zg.Item1) {
         double pick = this.rand.NextDouble();
-        FSharpOption<Tuple<double, Advertisment>> found = ListModule.TryFind<Tuple<double, Advertisment>>(new Advertising.oh(pick), intervals);
+        FSharpOption<Tuple<double, Advertisment>> found = ListModule.TryFind<Tuple<double, Advertisment>>(new Advertising.ShareHoldsPick(pick), intervals);
         FSharpAsync<Unit> playing;
         // When no interval matches the second draw, nothing is shown this round, but the repeat in
         // pu still runs.
@@ -227,7 +227,7 @@ public static partial class Advertising {
         } else {
           Advertisment selected = found.Value.Item2;
           // Delay defers loading the media until the returned workflow is actually run by po.
-          FSharpAsync<ViewModel.Advertising.Media> media = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<ViewModel.Advertising.Media>(new Advertising.pk<HK>(this.fileSystem, selected));
+          FSharpAsync<ViewModel.Advertising.Media> media = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<ViewModel.Advertising.Media>(new Advertising.LoadChosenMedia<HK>(this.fileSystem, selected));
           FSharpFunc<ViewModel.Advertising.Media, FSharpAsync<Unit>> show = new Advertising.pn(this.viewModel, this.version, this.testMode, this.isPro, selected);
           playing = AsyncPrimitives.MakeAsync<Unit>(new Advertising.po(media, show));
         }

@@ -457,7 +457,7 @@ public static partial class Advertising
 
   internal static FSharpFunc<Unit, Unit> advertisementAction(string version, bool testMode, string funcName, Advertisment advertisement)
   {
-    return new no(version, testMode, funcName, advertisement);
+    return new ReportAdvertAction(version, testMode, funcName, advertisement);
   }
 
   /// <summary>
