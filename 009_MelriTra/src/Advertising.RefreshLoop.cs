@@ -23,9 +23,9 @@ public static partial class Advertising
       // handle is held only in this local variable.
       subscription = EpicPenCommonUtils.Utils.robustSubscribe<Microsoft.FSharp.Core.Unit>(new Advertising.py<HK>(viewModel, isPro, version, testMode, fileSystem, advertismentList, rand), showAdvert);
       FSharpAsync<Microsoft.FSharp.Core.Unit> asyncnx = Advertising.showAdvertisments<HK>(viewModel, version, testMode, isPro, fileSystem, advertismentList, rand, true);
-      FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>> binder = Advertising.qa.ahq;
-      // qa.ahq runs only after agq's async completes successfully.
-      return AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>(new Advertising.qb(asyncnx, binder));
+      FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>> binder = Advertising.EndAfterShowLoop.Instance;
+      // EndAfterShowLoop runs only after agq's async completes successfully.
+      return AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>(new Advertising.ShowLoopThenEndBind(asyncnx, binder));
     }
   }
 

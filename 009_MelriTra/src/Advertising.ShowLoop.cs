@@ -9,10 +9,10 @@ public static partial class Advertising {
   /// <summary>
   /// Binds media loading to the step that shows the selected ad.
   /// </summary>
-  internal sealed class po : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
+  internal sealed class LoadMediaThenShowBind : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
     public FSharpAsync<ViewModel.Advertising.Media> computation;
     public FSharpFunc<ViewModel.Advertising.Media, FSharpAsync<Unit>> binder;
-    public po(FSharpAsync<ViewModel.Advertising.Media> computation, FSharpFunc<ViewModel.Advertising.Media, FSharpAsync<Unit>> binder) {
+    public LoadMediaThenShowBind(FSharpAsync<ViewModel.Advertising.Media> computation, FSharpFunc<ViewModel.Advertising.Media, FSharpAsync<Unit>> binder) {
       this.computation = computation;
       this.binder = binder;
     }
@@ -24,29 +24,29 @@ public static partial class Advertising {
   /// <summary>
   /// Completes immediately with unit; a single shared instance is reused.
   /// </summary>
-  internal sealed class pp : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
-    public pp() {}
+  internal sealed class RepeatDoneActivation : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
+    public RepeatDoneActivation() {}
     public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) {
       return AsyncActivation<Unit>.Success(ctxt, null);
     }
-    internal static readonly Advertising.pp ahn = new Advertising.pp();
+    internal static readonly Advertising.RepeatDoneActivation Instance = new Advertising.RepeatDoneActivation();
   }
 
   /// <summary>
   /// Trailing binder that ignores its argument and finishes with unit.
   /// </summary>
-  internal sealed class pq : FSharpFunc<Unit, FSharpAsync<Unit>> {
-    public pq() {}
+  internal sealed class EndAfterRepeat : FSharpFunc<Unit, FSharpAsync<Unit>> {
+    public EndAfterRepeat() {}
     public override FSharpAsync<Unit> Invoke(Unit _arg21) {
-      return AsyncPrimitives.MakeAsync<Unit>(Advertising.pp.ahn);
+      return AsyncPrimitives.MakeAsync<Unit>(Advertising.RepeatDoneActivation.Instance);
     }
-    internal static readonly Advertising.pq aho = new Advertising.pq();
+    internal static readonly Advertising.EndAfterRepeat Instance = new Advertising.EndAfterRepeat();
   }
 
-  internal sealed class pr : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
+  internal sealed class RepeatThenEndBind : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
     public FSharpAsync<Unit> computation;
     public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
-    public pr(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder) {
+    public RepeatThenEndBind(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder) {
       this.computation = computation;
       this.binder = binder;
     }
@@ -78,15 +78,15 @@ public static partial class Advertising {
       // Each repeat starts a fresh agq run with the same arguments, including loop. The cycle
       // continues until a round has no interval or its first draw fails.
       FSharpAsync<Unit> next = Advertising.showAdvertisments<HK>(this.viewModel, this.version, this.testMode, this.isPro, this.fileSystem, this.advertismentList, this.rand, this.loop);
-      FSharpFunc<Unit, FSharpAsync<Unit>> done = Advertising.pq.aho;
-      return AsyncPrimitives.MakeAsync<Unit>(new Advertising.pr(next, done));
+      FSharpFunc<Unit, FSharpAsync<Unit>> done = Advertising.EndAfterRepeat.Instance;
+      return AsyncPrimitives.MakeAsync<Unit>(new Advertising.RepeatThenEndBind(next, done));
     }
   }
 
-  internal sealed class pt : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
+  internal sealed class SleepThenRepeatBind : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
     public FSharpAsync<Unit> computation;
     public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
-    public pt(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder) {
+    public SleepThenRepeatBind(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder) {
       this.computation = computation;
       this.binder = binder;
     }
@@ -129,7 +129,7 @@ public static partial class Advertising {
         if (this.loop) {
           // Sleep takes whole milliseconds, so any fraction is truncated; an interval of 90.0004 s
           // waits 90000 ms.
-          return AsyncPrimitives.MakeAsync<Unit>(new Advertising.pt(FSharpAsync.Sleep((int)delay.TotalMilliseconds), new Advertising.ps<HK>(this.viewModel, this.version, this.testMode, this.isPro, this.fileSystem, this.advertismentList, this.rand, this.loop)));
+          return AsyncPrimitives.MakeAsync<Unit>(new Advertising.SleepThenRepeatBind(FSharpAsync.Sleep((int)delay.TotalMilliseconds), new Advertising.ps<HK>(this.viewModel, this.version, this.testMode, this.isPro, this.fileSystem, this.advertismentList, this.rand, this.loop)));
         }
       } else {
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
@@ -142,9 +142,9 @@ public static partial class Advertising {
   /// Ignores its argument and returns the prebuilt repeat workflow, so the repeat is built before
   /// the ad step runs.
   /// </summary>
-  internal sealed class pv : FSharpFunc<Unit, FSharpAsync<Unit>> {
+  internal sealed class ContinueWithRepeat : FSharpFunc<Unit, FSharpAsync<Unit>> {
     public FSharpAsync<Unit> computation2;
-    public pv(FSharpAsync<Unit> computation2) {
+    public ContinueWithRepeat(FSharpAsync<Unit> computation2) {
       this.computation2 = computation2;
     }
     public override FSharpAsync<Unit> Invoke(Unit unitVar0) {
@@ -152,10 +152,10 @@ public static partial class Advertising {
     }
   }
 
-  internal sealed class pw : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
+  internal sealed class ShowThenRepeatBind : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
     public FSharpAsync<Unit> computation1;
     public FSharpFunc<Unit, FSharpAsync<Unit>> part2;
-    public pw(FSharpAsync<Unit> computation1, FSharpFunc<Unit, FSharpAsync<Unit>> part2) {
+    public ShowThenRepeatBind(FSharpAsync<Unit> computation1, FSharpFunc<Unit, FSharpAsync<Unit>> part2) {
       this.computation1 = computation1;
       this.part2 = part2;
     }
@@ -226,16 +226,16 @@ public static partial class Advertising {
           playing = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         } else {
           Advertisment selected = found.Value.Item2;
-          // Delay defers loading the media until the returned workflow is actually run by po.
+          // Delay defers loading the media until the returned workflow is actually run by LoadMediaThenShowBind.
           FSharpAsync<ViewModel.Advertising.Media> media = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<ViewModel.Advertising.Media>(new Advertising.LoadChosenMedia<HK>(this.fileSystem, selected));
           FSharpFunc<ViewModel.Advertising.Media, FSharpAsync<Unit>> show = new Advertising.pn(this.viewModel, this.version, this.testMode, this.isPro, selected);
-          playing = AsyncPrimitives.MakeAsync<Unit>(new Advertising.po(media, show));
+          playing = AsyncPrimitives.MakeAsync<Unit>(new Advertising.LoadMediaThenShowBind(media, show));
         }
         FSharpAsync<Unit> repeat = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new Advertising.pu<HK>(this.viewModel, this.version, this.testMode, this.isPro, this.fileSystem, this.advertismentList, this.rand, this.loop, list));
-        FSharpFunc<Unit, FSharpAsync<Unit>> continuation = new Advertising.pv(repeat);
+        FSharpFunc<Unit, FSharpAsync<Unit>> continuation = new Advertising.ContinueWithRepeat(repeat);
         // The load-and-show step runs first and the repeat only after it completes, so the wait
         // before the next round starts once the ad step has finished.
-        return AsyncPrimitives.MakeAsync<Unit>(new Advertising.pw(playing, continuation));
+        return AsyncPrimitives.MakeAsync<Unit>(new Advertising.ShowThenRepeatBind(playing, continuation));
       }
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
@@ -267,26 +267,26 @@ public static partial class Advertising {
     }
   }
 
-  internal sealed class pz : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
-    public pz() {}
+  internal sealed class ShowLoopDoneActivation : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
+    public ShowLoopDoneActivation() {}
     public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) {
       return AsyncActivation<Unit>.Success(ctxt, null);
     }
-    internal static readonly Advertising.pz ahp = new Advertising.pz();
+    internal static readonly Advertising.ShowLoopDoneActivation Instance = new Advertising.ShowLoopDoneActivation();
   }
 
-  internal sealed class qa : FSharpFunc<Unit, FSharpAsync<Unit>> {
-    public qa() {}
+  internal sealed class EndAfterShowLoop : FSharpFunc<Unit, FSharpAsync<Unit>> {
+    public EndAfterShowLoop() {}
     public override FSharpAsync<Unit> Invoke(Unit _arg22) {
-      return AsyncPrimitives.MakeAsync<Unit>(Advertising.pz.ahp);
+      return AsyncPrimitives.MakeAsync<Unit>(Advertising.ShowLoopDoneActivation.Instance);
     }
-    internal static readonly Advertising.qa ahq = new Advertising.qa();
+    internal static readonly Advertising.EndAfterShowLoop Instance = new Advertising.EndAfterShowLoop();
   }
 
-  internal sealed class qb : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
+  internal sealed class ShowLoopThenEndBind : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
     public FSharpAsync<Unit> computation;
     public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
-    public qb(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder) {
+    public ShowLoopThenEndBind(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder) {
       this.computation = computation;
       this.binder = binder;
     }
