@@ -19,12 +19,12 @@ public static partial class Advertising
       // Read from the view model each time, so it uses whichever subject the view model holds when
       // this step runs.
       System.Reactive.Subjects.Subject<Microsoft.FSharp.Core.Unit> showAdvert = this.viewModel.showAdvert;
-      // The subscription is made before agq's computation is built and started. The returned
+      // The subscription is made before showAdvertisments's computation is built and started. The returned
       // handle is held only in this local variable.
       subscription = EpicPenCommonUtils.Utils.robustSubscribe<Microsoft.FSharp.Core.Unit>(new Advertising.py<HK>(viewModel, isPro, version, testMode, fileSystem, advertismentList, rand), showAdvert);
       FSharpAsync<Microsoft.FSharp.Core.Unit> asyncnx = Advertising.showAdvertisments<HK>(viewModel, version, testMode, isPro, fileSystem, advertismentList, rand, true);
       FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>> binder = Advertising.EndAfterShowLoop.Instance;
-      // EndAfterShowLoop runs only after agq's async completes successfully.
+      // EndAfterShowLoop runs only after showAdvertisments's async completes successfully.
       return AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>(new Advertising.ShowLoopThenEndBind(asyncnx, binder));
     }
   }
@@ -103,8 +103,8 @@ public static partial class Advertising
 
     public override FSharpAsync<Microsoft.FSharp.Core.Unit> Invoke(Microsoft.FSharp.Core.Unit unitVar)
     {
-      // qc is bound to this computation, so it runs only after agp's async completes without
-      // error. If agp fails, qc never runs and the showAdvert subscription is never made.
+      // qc is bound to this computation, so it runs only after updateAdvertismentList's async completes without
+      // error. If updateAdvertismentList fails, qc never runs and the showAdvert subscription is never made.
       FSharpAsync<Microsoft.FSharp.Core.Unit> asyncnx = Advertising.updateAdvertismentList(version, testMode, lang, daysLeftInTrial, advertismentList, updateAdvertmentListDebounceToken, null);
       FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>> binder = new Advertising.qc<HK>(viewModel, isPro, version, testMode, fileSystem, advertismentList, rand);
       return AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>(new Advertising.RefreshThenSubscribeBind(asyncnx, binder));
@@ -268,7 +268,7 @@ public static partial class Advertising
     }
 
     /// <summary>
-    /// Builds the whole chain (sleep, then agp, then qc) inside one try/with, so a failure at any
+    /// Builds the whole chain (sleep, then updateAdvertismentList, then qc) inside one try/with, so a failure at any
     /// stage ends the chain quietly.
     /// </summary>
     public override FSharpAsync<Microsoft.FSharp.Core.Unit> Invoke(Microsoft.FSharp.Core.Unit unitVar)

@@ -75,7 +75,7 @@ public static partial class Advertising {
       this.loop = loop;
     }
     public override FSharpAsync<Unit> Invoke(Unit _arg20) {
-      // Each repeat starts a fresh agq run with the same arguments, including loop. The cycle
+      // Each repeat starts a fresh showAdvertisments run with the same arguments, including loop. The cycle
       // continues until a round has no interval or its first draw fails.
       FSharpAsync<Unit> next = Advertising.showAdvertisments<HK>(this.viewModel, this.version, this.testMode, this.isPro, this.fileSystem, this.advertismentList, this.rand, this.loop);
       FSharpFunc<Unit, FSharpAsync<Unit>> done = Advertising.EndAfterRepeat.Instance;
