@@ -24,7 +24,7 @@ namespace InkWindow
     /// The rectangle two drag corners span, for any drag direction, in UI units. Example: (20,15)
     /// and (10,10) give (10,10,10,5).
     /// </summary>
-    internal static CaptureSurface.FRect py(Point a, Point b)
+    internal static CaptureSurface.FRect rectBetween(Point a, Point b)
     {
       return new CaptureSurface.FRect(Math.Min(a.X, b.X), Math.Min(a.Y, b.Y), Math.Abs(a.X - b.X), Math.Abs(a.Y - b.Y));
     }
@@ -32,7 +32,7 @@ namespace InkWindow
     /// <summary>
     /// To whole pixels; the int cast truncates toward zero, so -0.5 becomes 0.
     /// </summary>
-    internal static MelriTra.InkWindow.Rect qb(CaptureSurface.FRect rect)
+    internal static MelriTra.InkWindow.Rect toPixelRect(CaptureSurface.FRect rect)
     {
       return new MelriTra.InkWindow.Rect((int)rect.xValue, (int)rect.yValue, (int)rect.widthValue, (int)rect.heightValue);
     }
@@ -40,12 +40,12 @@ namespace InkWindow
     /// <summary>
     /// Orders two rects whose x values are equal by y, then width, then height.
     /// </summary>
-    internal static int pq(CaptureSurface.FRect a, CaptureSurface.FRect b, Unit unitVar)
+    internal static int compareAfterX(CaptureSurface.FRect a, CaptureSurface.FRect b, Unit unitVar)
     {
-      return pr(LanguagePrimitives.GenericComparer, a, b, unitVar);
+      return compareAfterXWith(LanguagePrimitives.GenericComparer, a, b, unitVar);
     }
 
-    internal static int pr(global::System.Collections.IComparer comp, CaptureSurface.FRect a, CaptureSurface.FRect b, Unit unitVar)
+    internal static int compareAfterXWith(global::System.Collections.IComparer comp, CaptureSurface.FRect a, CaptureSurface.FRect b, Unit unitVar)
     {
       int c = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<double>(comp, a.yValue, b.yValue);
       if (c != 0)
@@ -63,7 +63,7 @@ namespace InkWindow
     /// <summary>
     /// Field by field equality, with NaN equal to NaN as F#'s equality has it.
     /// </summary>
-    internal static bool ps(CaptureSurface.FRect a, CaptureSurface.FRect b, Unit unitVar)
+    internal static bool fieldsEqual(CaptureSurface.FRect a, CaptureSurface.FRect b, Unit unitVar)
     {
       return a.xValue.Equals(b.xValue) && a.yValue.Equals(b.yValue) && a.widthValue.Equals(b.widthValue) && a.heightValue.Equals(b.heightValue);
     }
@@ -71,7 +71,7 @@ namespace InkWindow
     /// <summary>
     /// Hides the selection outlines; the cutout, the buttons and the stored rect stay as they are.
     /// </summary>
-    internal static void pv(FSharpList<Tuple<StrokeProperties, Tuple<BehaviorSubject<Point>, BehaviorSubject<Point>>, bool>> selectionRectangles, Unit unitVar)
+    internal static void hideSelectionOutlines(FSharpList<Tuple<StrokeProperties, Tuple<BehaviorSubject<Point>, BehaviorSubject<Point>>, bool>> selectionRectangles, Unit unitVar)
     {
       foreach (var rectangle in selectionRectangles)
       {
@@ -83,13 +83,13 @@ namespace InkWindow
     /// Cancels the capture at most once per drag: nothing happens while a drag is in progress or
     /// once closing is set, which the next drag's start clears.
     /// </summary>
-    internal static void px(FSharpFunc<Unit, Unit> cancel, FSharpList<Tuple<StrokeProperties, Tuple<BehaviorSubject<Point>, BehaviorSubject<Point>>, bool>> selectionRectangles, FSharpRef<bool> dragInProgress, FSharpRef<bool> closing, Unit unitVar)
+    internal static void cancelOnce(FSharpFunc<Unit, Unit> cancel, FSharpList<Tuple<StrokeProperties, Tuple<BehaviorSubject<Point>, BehaviorSubject<Point>>, bool>> selectionRectangles, FSharpRef<bool> dragInProgress, FSharpRef<bool> closing, Unit unitVar)
     {
       if (!dragInProgress.contents && !closing.contents)
       {
         // closing is set before cancel runs, so a cancel that calls back into here is ignored.
         closing.contents = true;
-        pv(selectionRectangles, null);
+        hideSelectionOutlines(selectionRectangles, null);
         cancel.Invoke(null);
       }
     }
@@ -97,7 +97,7 @@ namespace InkWindow
     /// <summary>
     /// Floors a UI point onto the pixel grid. At scale 1.5, 10.5 becomes floor(15.75)/1.5 = 10.
     /// </summary>
-    internal static Point qg(double scale, Point point)
+    internal static Point floorToPixelGrid(double scale, Point point)
     {
       return new Point(Math.Floor(point.X * scale) / scale, Math.Floor(point.Y * scale) / scale);
     }
@@ -307,7 +307,7 @@ namespace InkWindow
         {
           if (captureSurfaceContainer.visible.Value)
           {
-            px(cancel, selectionRectangles, dragInProgress, closing, null);
+            cancelOnce(cancel, selectionRectangles, dragInProgress, closing, null);
           }
           return null;
         }),
@@ -346,16 +346,16 @@ namespace InkWindow
       Point screenStart = topres.Invoke(start);
       Point screenEnd = topres.Invoke(end);
       FRect afterFlip;
-      FRect trueCaptureRect = CaptureSurface.py(points.Item1, points.Item2);
+      FRect trueCaptureRect = CaptureSurface.rectBetween(points.Item1, points.Item2);
       afterFlip = scaleRect(window.uiScale.Value).Invoke(trueCaptureRect);
       // The extra 1/scale is added after scaling, so one device pixel becomes one unit of the
       // scaled width. At scale 2 a scaled width of 40 becomes 40.5 here.
       FRect transformedCaptureRect = new FRect(afterFlip.xValue, afterFlip.yValue, afterFlip.widthValue + 1.0 / scale, afterFlip.heightValue + 1.0 / scale);
       FSharpFunc<double, FSharpFunc<double, string>> format = PrintfModule.PrintFormatToStringThen(new global::Microsoft.FSharp.Core.PrintfFormat<FSharpFunc<double, FSharpFunc<double, string>>, Microsoft.FSharp.Core.Unit, string, string, Tuple<double, double>>("pointsToCaptureRect: x: %f, width: %f"));
       string captureRectText = FSharpFunc<double, double>.InvokeFast<string>(new CaptureSurface.TwoDoubleFormatter(format), transformedCaptureRect.xValue, transformedCaptureRect.widthValue);
-      // The result is shrunk by 1 on every side and then passed to qb. A region narrower or
+      // The result is shrunk by 1 on every side and then passed to toPixelRect. A region narrower or
       // shorter than 1 after this is treated as no region at all.
-      MelriTra.InkWindow.Rect captureRect = CaptureSurface.qb(CaptureSurface.expandRect(-1.0).Invoke(transformedCaptureRect));
+      MelriTra.InkWindow.Rect captureRect = CaptureSurface.toPixelRect(CaptureSurface.expandRect(-1.0).Invoke(transformedCaptureRect));
       // A return of null means there is nothing to capture. Callers treat that as a click or a
       // drag too small to use, not as an error.
       if ((captureRect.width < 1) || (captureRect.height < 1))
@@ -672,8 +672,8 @@ namespace InkWindow
             }
             else
             {
-              // The x values are equal here, so pq compares the remaining fields.
-              return CaptureSurface.pq(this, obj, null);
+              // The x values are equal here, so compareAfterX compares the remaining fields.
+              return CaptureSurface.compareAfterX(this, obj, null);
             }
           }
           else
@@ -735,7 +735,7 @@ namespace InkWindow
             }
             else
             {
-              return CaptureSurface.pr(comp, this, y, null);
+              return CaptureSurface.compareAfterXWith(comp, this, y, null);
             }
           }
           else
@@ -826,7 +826,7 @@ namespace InkWindow
         {
           if ((object)obj != null)
           {
-            return CaptureSurface.ps(this, obj, null);
+            return CaptureSurface.fieldsEqual(this, obj, null);
           }
           else
           {
@@ -1283,14 +1283,14 @@ namespace InkWindow
 
       /// <summary>
       /// The rectangle is read from currentRect when this runs, not when the button was clicked. A
-      /// change during the delay is therefore included. pv is called after release.
+      /// change during the delay is therefore included. hideSelectionOutlines is called after release.
       /// </summary>
       public override Unit Invoke(Unit unitVar)
       {
         FSharpFunc<string, string> format = PrintfModule.PrintFormatToStringThen(new global::Microsoft.FSharp.Core.PrintfFormat<FSharpFunc<string, string>, Microsoft.FSharp.Core.Unit, string, string, string>("capture rect: %s"));
         string captureRectText = format.Invoke(this.currentRect.contents != null ? ((object)this.currentRect.contents.Value).ToString() : "norect");
         this.release.Invoke(new Tuple<FSharpOption<MelriTra.InkWindow.Rect>, bool>(this.currentRect.contents, this.clipboard));
-        CaptureSurface.pv(this.selectionRectangles, null);
+        CaptureSurface.hideSelectionOutlines(this.selectionRectangles, null);
         return null;
       }
     }
@@ -1419,7 +1419,7 @@ namespace InkWindow
 
       public override Unit Invoke(CrossPlatformUI.MouseArgs x)
       {
-        CaptureSurface.px(this.cancel, this.selectionRectangles, this.dragInProgress, this.closing, null);
+        CaptureSurface.cancelOnce(this.cancel, this.selectionRectangles, this.dragInProgress, this.closing, null);
         return null;
       }
     }
@@ -1446,7 +1446,7 @@ namespace InkWindow
 
       public override Unit Invoke(CrossPlatformUI.MouseArgs x)
       {
-        CaptureSurface.px(this.cancel, this.selectionRectangles, this.dragInProgress, this.closing, null);
+        CaptureSurface.cancelOnce(this.cancel, this.selectionRectangles, this.dragInProgress, this.closing, null);
         return null;
       }
     }
@@ -1473,7 +1473,7 @@ namespace InkWindow
 
       public override Unit Invoke(CrossPlatformUI.MouseArgs x)
       {
-        CaptureSurface.px(this.cancel, this.selectionRectangles, this.dragInProgress, this.closing, null);
+        CaptureSurface.cancelOnce(this.cancel, this.selectionRectangles, this.dragInProgress, this.closing, null);
         return null;
       }
     }
@@ -1626,7 +1626,7 @@ namespace InkWindow
           {
             // Entering region mode resets the cutout to zero size and hides the buttons. It then
             // re-enables dragging so that a new rectangle can be drawn.
-            CaptureSurface.pv(this.selectionRectangles, null);
+            CaptureSurface.hideSelectionOutlines(this.selectionRectangles, null);
             this.captureDragGrid.hitTestVisible.OnNext(true);
             this.captureButtonsGrid.visible.OnNext(false);
             this.cutoutController.innerRectHeight.OnNext((double)0);
@@ -2043,7 +2043,7 @@ namespace InkWindow
         var start = matchValue.Item1;
         var end = matchValue.Item2;
         var ds = matchValue.Item3;
-        CaptureSurface.FRect rect = CaptureSurface.py(start, end);
+        CaptureSurface.FRect rect = CaptureSurface.rectBetween(start, end);
         FSharpOption<MelriTra.InkWindow.Rect> captureRect = CaptureSurface.pointsToCaptureRect<Keys>(this.window, new Tuple<Point, Point>(start, end));
         bool shouldShowButtonsInsideRect;
         if (start.Y < end.Y)
@@ -2120,9 +2120,9 @@ namespace InkWindow
         Point end = tupledArg.Item2;
         var ds = tupledArg.Item4;
         double scale = this.window.uiScale.Value;
-        // Both points pass through qg with the current uiScale before reaching the drag handler.
-        Point scaledStartPoint = CaptureSurface.qg(scale, start);
-        Point scaledEndPoint = CaptureSurface.qg(scale, end);
+        // Both points pass through floorToPixelGrid with the current uiScale before reaching the drag handler.
+        Point scaledStartPoint = CaptureSurface.floorToPixelGrid(scale, start);
+        Point scaledEndPoint = CaptureSurface.floorToPixelGrid(scale, end);
         return new Tuple<Point, Point, MelriTra.MouseUtils.DragState>(scaledStartPoint, scaledEndPoint, ds);
       }
     }
