@@ -60,7 +60,7 @@ namespace InkWindow
         /// <summary>
         /// A fresh outline for a cursor circle or a fading segment.
         /// </summary>
-        private static CrossPlatformUI.StrokeProperties qq(Unit unitVar)
+        private static CrossPlatformUI.StrokeProperties newStroke(Unit unitVar)
         {
             return CrossPlatformUI.createStrokeProperties();
         }
@@ -299,7 +299,7 @@ namespace InkWindow
         {
             // This draws a one-off circle at the release point. It grows to 1.6 times its size
             // around the same centre while fading from 0.5 to 0 opacity, then removes itself.
-            var fadeStroke = qq(null);
+            var fadeStroke = newStroke(null);
             var fadePosition = new BehaviorSubject<CrossPlatformUI.Point>(CrossPlatformUI.zeroPoint);
             var fadeSize = new BehaviorSubject<CrossPlatformUI.Point>(CrossPlatformUI.zeroPoint);
             fadeStroke.visible.OnNext(true);
@@ -447,7 +447,7 @@ namespace InkWindow
         cursorCircleContainer.hitTestVisible.OnNext(false);
         cursorCircleContainer.visible.OnNext(false);
         cursorCircleContainer.opacity.OnNext(0.5);
-        var ellipseStroke = qq(null);
+        var ellipseStroke = newStroke(null);
         var ellipsePosition = new BehaviorSubject<CrossPlatformUI.Point>(CrossPlatformUI.zeroPoint);
         var ellipseSize = new BehaviorSubject<CrossPlatformUI.Point>(CrossPlatformUI.zeroPoint);
         var dotContainer = CrossPlatformUI.createNewContainerAlt<Keys, NativeBitmapImage>();
