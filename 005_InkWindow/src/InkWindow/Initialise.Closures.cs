@@ -159,16 +159,16 @@ namespace InkWindow {
     internal sealed class DoubleFormatter : Microsoft.FSharp.Core.FSharpFunc<double, string> {
       [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
       public Microsoft.FSharp.Core.FSharpFunc<double, string>
-        clo2;
+        format;
 
       [System.Diagnostics.DebuggerNonUserCode()]
       internal DoubleFormatter(Microsoft.FSharp.Core.FSharpFunc<double, string>
-        clo2) {
-        this.clo2 = clo2;
+        format) {
+        this.format = format;
       }
 
       public override string Invoke(double arg20) {
-        return this.clo2.Invoke(arg20);
+        return this.format.Invoke(arg20);
       }
     }
 
@@ -176,18 +176,18 @@ namespace InkWindow {
     internal sealed class StringDoubleFormatter : Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.FSharpFunc<double, string>> {
       [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
       public Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.FSharpFunc<double, string>>
-        clo1;
+        format;
 
       [System.Diagnostics.DebuggerNonUserCode()]
       internal StringDoubleFormatter(Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.FSharpFunc<double, string>>
-        clo1) {
-        this.clo1 = clo1;
+        format) {
+        this.format = format;
       }
 
       public override Microsoft.FSharp.Core.FSharpFunc<double, string> Invoke(string arg10) {
-        Microsoft.FSharp.Core.FSharpFunc<double, string> clo2;
-        clo2 = this.clo1.Invoke(arg10);
-        return new Initialise.DoubleFormatter(clo2);
+        Microsoft.FSharp.Core.FSharpFunc<double, string> rest;
+        rest = this.format.Invoke(arg10);
+        return new Initialise.DoubleFormatter(rest);
       }
     }
 
@@ -361,16 +361,16 @@ namespace InkWindow {
     internal sealed class BoolFormatter : Microsoft.FSharp.Core.FSharpFunc<bool, string> {
       [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
       public Microsoft.FSharp.Core.FSharpFunc<bool, string>
-        clo3;
+        format;
 
       [System.Diagnostics.DebuggerNonUserCode()]
       internal BoolFormatter(Microsoft.FSharp.Core.FSharpFunc<bool, string>
-        clo3) {
-        this.clo3 = clo3;
+        format) {
+        this.format = format;
       }
 
       public override string Invoke(bool arg30) {
-        return this.clo3.Invoke(arg30);
+        return this.format.Invoke(arg30);
       }
     }
 
@@ -378,18 +378,18 @@ namespace InkWindow {
     internal sealed class StringBoolFormatter : Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.FSharpFunc<bool, string>> {
       [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
       public Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.FSharpFunc<bool, string>>
-        clo2;
+        format;
 
       [System.Diagnostics.DebuggerNonUserCode()]
       internal StringBoolFormatter(Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.FSharpFunc<bool, string>>
-        clo2) {
-        this.clo2 = clo2;
+        format) {
+        this.format = format;
       }
 
       public override Microsoft.FSharp.Core.FSharpFunc<bool, string> Invoke(string arg20) {
-        Microsoft.FSharp.Core.FSharpFunc<bool, string> clo3;
-        clo3 = this.clo2.Invoke(arg20);
-        return new Initialise.BoolFormatter(clo3);
+        Microsoft.FSharp.Core.FSharpFunc<bool, string> rest;
+        rest = this.format.Invoke(arg20);
+        return new Initialise.BoolFormatter(rest);
       }
     }
 
@@ -397,18 +397,18 @@ namespace InkWindow {
     internal sealed class StringStringBoolFormatter : Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.FSharpFunc<bool, string>>> {
       [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
       public Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.FSharpFunc<bool, string>>>
-        clo1;
+        format;
 
       [System.Diagnostics.DebuggerNonUserCode()]
       internal StringStringBoolFormatter(Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.FSharpFunc<bool, string>>>
-        clo1) {
-        this.clo1 = clo1;
+        format) {
+        this.format = format;
       }
 
       public override Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.FSharpFunc<bool, string>> Invoke(string arg10) {
-        Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.FSharpFunc<bool, string>> clo2;
-        clo2 = this.clo1.Invoke(arg10);
-        return new Initialise.StringBoolFormatter(clo2);
+        Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Core.FSharpFunc<bool, string>> rest;
+        rest = this.format.Invoke(arg10);
+        return new Initialise.StringBoolFormatter(rest);
       }
     }
 
@@ -842,16 +842,16 @@ namespace InkWindow {
     internal sealed class IntFormatter : Microsoft.FSharp.Core.FSharpFunc<int, string> {
       [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
       public Microsoft.FSharp.Core.FSharpFunc<int, string>
-        clo2;
+        format;
 
       [System.Diagnostics.DebuggerNonUserCode()]
       internal IntFormatter(Microsoft.FSharp.Core.FSharpFunc<int, string>
-        clo2) {
-        this.clo2 = clo2;
+        format) {
+        this.format = format;
       }
 
       public override string Invoke(int arg20) {
-        return this.clo2.Invoke(arg20);
+        return this.format.Invoke(arg20);
       }
     }
 
@@ -859,18 +859,18 @@ namespace InkWindow {
     internal sealed class IntIntFormatter : Microsoft.FSharp.Core.FSharpFunc<int, Microsoft.FSharp.Core.FSharpFunc<int, string>> {
       [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
       public Microsoft.FSharp.Core.FSharpFunc<int, Microsoft.FSharp.Core.FSharpFunc<int, string>>
-        clo1;
+        format;
 
       [System.Diagnostics.DebuggerNonUserCode()]
       internal IntIntFormatter(Microsoft.FSharp.Core.FSharpFunc<int, Microsoft.FSharp.Core.FSharpFunc<int, string>>
-        clo1) {
-        this.clo1 = clo1;
+        format) {
+        this.format = format;
       }
 
       public override Microsoft.FSharp.Core.FSharpFunc<int, string> Invoke(int arg10) {
-        Microsoft.FSharp.Core.FSharpFunc<int, string> clo2;
-        clo2 = this.clo1.Invoke(arg10);
-        return new Initialise.IntFormatter(clo2);
+        Microsoft.FSharp.Core.FSharpFunc<int, string> rest;
+        rest = this.format.Invoke(arg10);
+        return new Initialise.IntFormatter(rest);
       }
     }
 
@@ -961,16 +961,16 @@ namespace InkWindow {
     internal sealed class SingleBoolFormatter : Microsoft.FSharp.Core.FSharpFunc<bool, string> {
       [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
       public Microsoft.FSharp.Core.FSharpFunc<bool, string>
-        clo1;
+        format;
 
       [System.Diagnostics.DebuggerNonUserCode()]
       internal SingleBoolFormatter(Microsoft.FSharp.Core.FSharpFunc<bool, string>
-        clo1) {
-        this.clo1 = clo1;
+        format) {
+        this.format = format;
       }
 
       public override string Invoke(bool arg10) {
-        return this.clo1.Invoke(arg10);
+        return this.format.Invoke(arg10);
       }
     }
 

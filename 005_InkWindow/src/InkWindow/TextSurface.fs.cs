@@ -1024,17 +1024,17 @@ namespace InkWindow
         internal sealed class DragLogSecondArg : FSharpFunc<double, string>
         {
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            public FSharpFunc<double, string> clo2;
+            public FSharpFunc<double, string> format;
 
             [DebuggerNonUserCode]
-            internal DragLogSecondArg([In] FSharpFunc<double, string> clo2)
+            internal DragLogSecondArg([In] FSharpFunc<double, string> format)
             {
-                this.clo2 = clo2;
+                this.format = format;
             }
 
             public override string Invoke(double arg20)
             {
-                return this.clo2.@Invoke(arg20);
+                return this.format.@Invoke(arg20);
             }
         }
 
@@ -1043,18 +1043,18 @@ namespace InkWindow
         internal sealed class DragLogFirstArg : FSharpFunc<double, FSharpFunc<double, string>>
         {
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            public FSharpFunc<double, FSharpFunc<double, string>> clo1;
+            public FSharpFunc<double, FSharpFunc<double, string>> format;
 
             [DebuggerNonUserCode]
-            internal DragLogFirstArg([In] FSharpFunc<double, FSharpFunc<double, string>> clo1)
+            internal DragLogFirstArg([In] FSharpFunc<double, FSharpFunc<double, string>> format)
             {
-                this.clo1 = clo1;
+                this.format = format;
             }
 
             public override FSharpFunc<double, string> Invoke(double arg10)
             {
-                FSharpFunc<double, string> clo2 = this.clo1.@Invoke(arg10);
-                return new TextSurface.DragLogSecondArg(clo2);
+                FSharpFunc<double, string> rest = this.format.@Invoke(arg10);
+                return new TextSurface.DragLogSecondArg(rest);
             }
         }
 
@@ -1853,17 +1853,17 @@ namespace InkWindow
         internal sealed class ClickLogSecondArg : FSharpFunc<double, string>
         {
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            public FSharpFunc<double, string> clo2;
+            public FSharpFunc<double, string> format;
 
             [DebuggerNonUserCode]
-            internal ClickLogSecondArg([In] FSharpFunc<double, string> clo2)
+            internal ClickLogSecondArg([In] FSharpFunc<double, string> format)
             {
-                this.clo2 = clo2;
+                this.format = format;
             }
 
             public override string Invoke(double arg20)
             {
-                return this.clo2.@Invoke(arg20);
+                return this.format.@Invoke(arg20);
             }
         }
 
@@ -1872,18 +1872,18 @@ namespace InkWindow
         internal sealed class ClickLogFirstArg : FSharpFunc<double, FSharpFunc<double, string>>
         {
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            public FSharpFunc<double, FSharpFunc<double, string>> clo1;
+            public FSharpFunc<double, FSharpFunc<double, string>> format;
 
             [DebuggerNonUserCode]
-            internal ClickLogFirstArg([In] FSharpFunc<double, FSharpFunc<double, string>> clo1)
+            internal ClickLogFirstArg([In] FSharpFunc<double, FSharpFunc<double, string>> format)
             {
-                this.clo1 = clo1;
+                this.format = format;
             }
 
             public override FSharpFunc<double, string> Invoke(double arg10)
             {
-                FSharpFunc<double, string> clo2 = this.clo1.@Invoke(arg10);
-                return new TextSurface.ClickLogSecondArg(clo2);
+                FSharpFunc<double, string> rest = this.format.@Invoke(arg10);
+                return new TextSurface.ClickLogSecondArg(rest);
             }
         }
 
