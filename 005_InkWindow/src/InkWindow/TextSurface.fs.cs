@@ -1237,16 +1237,16 @@ namespace InkWindow
         {
             public Subject<PenSize> penSizeDelayed;
             public TextBox tb;
-            public TextBox tb0;
+            public TextBox shadowTextBox;
             public Container<Keys, NativeBitmapImage> moveCircle;
             public FSharpRef<TextItem> textBoxTag;
 
             [DebuggerNonUserCode]
-            internal ApplyPenSize([In] Subject<PenSize> penSizeDelayed, [In] TextBox tb, [In] TextBox tb0, [In] Container<Keys, NativeBitmapImage> moveCircle, [In] FSharpRef<TextItem> textBoxTag)
+            internal ApplyPenSize([In] Subject<PenSize> penSizeDelayed, [In] TextBox tb, [In] TextBox shadowTextBox, [In] Container<Keys, NativeBitmapImage> moveCircle, [In] FSharpRef<TextItem> textBoxTag)
             {
                 this.penSizeDelayed = penSizeDelayed;
                 this.tb = tb;
-                this.tb0 = tb0;
+                this.shadowTextBox = shadowTextBox;
                 this.moveCircle = moveCircle;
                 this.textBoxTag = textBoxTag;
             }
@@ -1262,7 +1262,7 @@ namespace InkWindow
                 // gives about 71 px.
                 double circleSize = Math.Max(3.0, sizeNum);
                 ((SubjectBase<double>)this.tb.fontSize).OnNext(TextSurface.sizeToNum.@Invoke(size) * 30.0);
-                ((SubjectBase<double>)this.tb0.fontSize).OnNext(TextSurface.sizeToNum.@Invoke(size) * 30.0);
+                ((SubjectBase<double>)this.shadowTextBox.fontSize).OnNext(TextSurface.sizeToNum.@Invoke(size) * 30.0);
                 ((SubjectBase<FSharpOption<double>>)this.moveCircle.width).OnNext(FSharpOption<double>.Some(circleSize * 12.0));
                 ((SubjectBase<FSharpOption<double>>)this.moveCircle.height).OnNext(FSharpOption<double>.Some(circleSize * 12.0));
                 ((SubjectBase<Tuple<double, double, double, double>>)this.moveCircle.margin).OnNext(new Tuple<double, double, double, double>(400.0 - circleSize * 15.0, 400.0 - circleSize * 15.0, 0.0, 0.0));
