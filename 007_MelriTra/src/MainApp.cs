@@ -803,56 +803,56 @@ public static partial class MainApp {
 
     internal sealed class BitBltFormatStep1 : FSharpFunc<int, string> {
 
-        public FSharpFunc<int, string> clo4;
+        public FSharpFunc<int, string> format;
 
-        internal BitBltFormatStep1(FSharpFunc<int, string> clo4) {
-            this.clo4 = clo4;
+        internal BitBltFormatStep1(FSharpFunc<int, string> format) {
+            this.format = format;
         }
 
         public override string Invoke(int arg40) {
-            return this.clo4.Invoke(arg40);
+            return this.format.Invoke(arg40);
         }
     }
 
     internal sealed class BitBltFormatStep2 : FSharpFunc<int, FSharpFunc<int, string>> {
 
-        public FSharpFunc<int, FSharpFunc<int, string>> clo3;
+        public FSharpFunc<int, FSharpFunc<int, string>> format;
 
-        internal BitBltFormatStep2(FSharpFunc<int, FSharpFunc<int, string>> clo3) {
-            this.clo3 = clo3;
+        internal BitBltFormatStep2(FSharpFunc<int, FSharpFunc<int, string>> format) {
+            this.format = format;
         }
 
         public override FSharpFunc<int, string> Invoke(int arg30) {
-            FSharpFunc<int, string> clo2 = this.clo3.Invoke(arg30);
-            return new MainApp.BitBltFormatStep1(clo2);
+            FSharpFunc<int, string> rest = this.format.Invoke(arg30);
+            return new MainApp.BitBltFormatStep1(rest);
         }
     }
 
     internal sealed class BitBltFormatStep3 : FSharpFunc<int, FSharpFunc<int, FSharpFunc<int, string>>> {
 
-        public FSharpFunc<int, FSharpFunc<int, FSharpFunc<int, string>>> clo2;
+        public FSharpFunc<int, FSharpFunc<int, FSharpFunc<int, string>>> format;
 
-        internal BitBltFormatStep3(FSharpFunc<int, FSharpFunc<int, FSharpFunc<int, string>>> clo2) {
-            this.clo2 = clo2;
+        internal BitBltFormatStep3(FSharpFunc<int, FSharpFunc<int, FSharpFunc<int, string>>> format) {
+            this.format = format;
         }
 
         public override FSharpFunc<int, FSharpFunc<int, string>> Invoke(int arg20) {
-            FSharpFunc<int, FSharpFunc<int, string>> clo1 = this.clo2.Invoke(arg20);
-            return new MainApp.BitBltFormatStep2(clo1);
+            FSharpFunc<int, FSharpFunc<int, string>> rest = this.format.Invoke(arg20);
+            return new MainApp.BitBltFormatStep2(rest);
         }
     }
 
     internal sealed class BitBltFormatStep4 : FSharpFunc<int, FSharpFunc<int, FSharpFunc<int, FSharpFunc<int, string>>>> {
 
-        public FSharpFunc<int, FSharpFunc<int, FSharpFunc<int, FSharpFunc<int, string>>>> clo1;
+        public FSharpFunc<int, FSharpFunc<int, FSharpFunc<int, FSharpFunc<int, string>>>> format;
 
-        internal BitBltFormatStep4(FSharpFunc<int, FSharpFunc<int, FSharpFunc<int, FSharpFunc<int, string>>>> clo1) {
-            this.clo1 = clo1;
+        internal BitBltFormatStep4(FSharpFunc<int, FSharpFunc<int, FSharpFunc<int, FSharpFunc<int, string>>>> format) {
+            this.format = format;
         }
 
         public override FSharpFunc<int, FSharpFunc<int, FSharpFunc<int, string>>> Invoke(int arg10) {
-            FSharpFunc<int, FSharpFunc<int, FSharpFunc<int, string>>> clo = this.clo1.Invoke(arg10);
-            return new MainApp.BitBltFormatStep3(clo);
+            FSharpFunc<int, FSharpFunc<int, FSharpFunc<int, string>>> rest = this.format.Invoke(arg10);
+            return new MainApp.BitBltFormatStep3(rest);
         }
     }
 
