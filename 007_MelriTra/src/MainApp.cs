@@ -929,19 +929,19 @@ public static partial class MainApp {
 
     internal sealed class ShowYesNoAsync : FSharpFunc<Unit, FSharpAsync<bool>> {
 
-        public string str1;
+        public string message;
 
-        public string str2;
+        public string caption;
 
-        internal ShowYesNoAsync(string str1, string str2) {
-            this.str1 = str1;
-            this.str2 = str2;
+        internal ShowYesNoAsync(string message, string caption) {
+            this.message = message;
+            this.caption = caption;
         }
 
         public override FSharpAsync<bool> Invoke(Unit unitVar) {
             // `MessageBox.Show` blocks the thread that runs this async step until the user
             // answers. Only Yes yields true.
-            bool answeredYes = System.Windows.MessageBoxResult.Yes == System.Windows.MessageBox.Show(this.str1, this.str2, System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Error);
+            bool answeredYes = System.Windows.MessageBoxResult.Yes == System.Windows.MessageBox.Show(this.message, this.caption, System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Error);
             return AsyncPrimitives.MakeAsync<bool>(new MainApp.BoolResult(answeredYes));
         }
     }
@@ -951,9 +951,9 @@ public static partial class MainApp {
         }
 
         public override FSharpAsync<bool> Invoke(Tuple<string, string> tupledArg) {
-            string str1 = tupledArg.Item1;
-            string str2 = tupledArg.Item2;
-            return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<bool>(new MainApp.ShowYesNoAsync(str1, str2));
+            string message = tupledArg.Item1;
+            string caption = tupledArg.Item2;
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<bool>(new MainApp.ShowYesNoAsync(message, caption));
         }
         internal static readonly YesNoPrompt Instance = new YesNoPrompt();
     }
@@ -970,15 +970,15 @@ public static partial class MainApp {
 
     internal sealed class ShowMessageAsync : FSharpFunc<Unit, FSharpAsync<Unit>> {
 
-        public string str1;
+        public string message;
 
-        public string str2;
+        public string caption;
 
         public bool showError;
 
-        internal ShowMessageAsync(string str1, string str2, bool showError) {
-            this.str1 = str1;
-            this.str2 = str2;
+        internal ShowMessageAsync(string message, string caption, bool showError) {
+            this.message = message;
+            this.caption = caption;
             this.showError = showError;
         }
 
@@ -989,7 +989,7 @@ public static partial class MainApp {
             } else {
                 image = System.Windows.MessageBoxImage.None;
             }
-            System.Windows.MessageBox.Show(this.str1, this.str2, System.Windows.MessageBoxButton.OK, image);
+            System.Windows.MessageBox.Show(this.message, this.caption, System.Windows.MessageBoxButton.OK, image);
             return AsyncPrimitives.MakeAsync<Unit>(MainApp.UnitSuccess.Instance);
         }
     }
@@ -999,10 +999,10 @@ public static partial class MainApp {
         }
 
         public override FSharpAsync<Unit> Invoke(Tuple<string, string, bool> tupledArg) {
-            string str1 = tupledArg.Item1;
-            string str2 = tupledArg.Item2;
+            string message = tupledArg.Item1;
+            string caption = tupledArg.Item2;
             bool showError = tupledArg.Item3;
-            return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new MainApp.ShowMessageAsync(str1, str2, showError));
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new MainApp.ShowMessageAsync(message, caption, showError));
         }
         internal static readonly ShowMessageFunc Instance = new ShowMessageFunc();
     }
