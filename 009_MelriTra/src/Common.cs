@@ -1884,17 +1884,17 @@ public static partial class Common
 	[Serializable]
 	internal sealed class ReturnSettings<NativeHotKey> : FSharpFunc<AsyncActivation<FSharpOption<Settings.EPSettings<NativeHotKey>>>, AsyncReturn>
 	{
-		public FSharpOption<Settings.EPSettings<NativeHotKey>> tt;
+		public FSharpOption<Settings.EPSettings<NativeHotKey>> settings;
 
 		[DebuggerNonUserCode]
-		internal ReturnSettings(FSharpOption<Settings.EPSettings<NativeHotKey>> tt)
+		internal ReturnSettings(FSharpOption<Settings.EPSettings<NativeHotKey>> settings)
 		{
-			this.tt = tt;
+			this.settings = settings;
 		}
 
 		public override AsyncReturn Invoke(AsyncActivation<FSharpOption<Settings.EPSettings<NativeHotKey>>> ctxt)
 		{
-			return AsyncActivation<FSharpOption<Settings.EPSettings<NativeHotKey>>>.Success(ctxt, this.tt);
+			return AsyncActivation<FSharpOption<Settings.EPSettings<NativeHotKey>>>.Success(ctxt, this.settings);
 		}
 	}
 
@@ -1954,17 +1954,17 @@ public static partial class Common
 	[Serializable]
 	internal sealed class ReturnOpenedFile : FSharpFunc<AsyncActivation<FSharpOption<object>>, AsyncReturn>
 	{
-		public FSharpOption<object> tt;
+		public FSharpOption<object> opened;
 
 		[DebuggerNonUserCode]
-		internal ReturnOpenedFile(FSharpOption<object> tt)
+		internal ReturnOpenedFile(FSharpOption<object> opened)
 		{
-			this.tt = tt;
+			this.opened = opened;
 		}
 
 		public override AsyncReturn Invoke(AsyncActivation<FSharpOption<object>> ctxt)
 		{
-			return AsyncActivation<FSharpOption<object>>.Success(ctxt, this.tt);
+			return AsyncActivation<FSharpOption<object>>.Success(ctxt, this.opened);
 		}
 	}
 
