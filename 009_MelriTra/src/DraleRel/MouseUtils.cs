@@ -109,7 +109,7 @@ namespace MelriTra
         /// Direction of the drag in degrees, from -180 to 180: 0 points right and 90 points down
         /// (screen Y grows downwards).
         /// </summary>
-        internal static double uo(Point startPoint, Point dragPoint) =>
+        internal static double dragAngle(Point startPoint, Point dragPoint) =>
             Math.Atan2(dragPoint.Y - startPoint.Y, dragPoint.X - startPoint.X) * (180.0 / Math.PI);
 
         /// <summary>
@@ -172,7 +172,7 @@ namespace MelriTra
                      bool shiftDown = argPair.Item2.Item1;
                      DragState dragState = argPair.Item2.Item2.Item4;
                      Point dragPoint = argPair.Item2.Item2.Item2;
-                     double angle = uo(startPoint, dragPoint);
+                     double angle = dragAngle(startPoint, dragPoint);
                      // With the modifier held and snapping on, angles within 22.5 of 0 or of ±180
                      // keep the start Y, so the line stays horizontal.
                      double endY = shiftDown ?
