@@ -407,7 +407,7 @@ namespace MelriTra
         /// the user and pauses.
         /// </summary>
         [Serializable]
-        internal sealed class bi<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
+        internal sealed class FlushThenReportClosure<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
             public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
 
@@ -420,7 +420,7 @@ namespace MelriTra
             public object args;
 
             [DebuggerNonUserCode]
-            internal bi(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, ViewModel.ToolsViewModel toolbarViewModel, object args)
+            internal FlushThenReportClosure(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, ViewModel.ToolsViewModel toolbarViewModel, object args)
             {
                 this.pars = pars;
                 this.globalTraceStack = globalTraceStack;
@@ -443,13 +443,13 @@ namespace MelriTra
         /// Ignores its unit input and returns the stored computation unchanged.
         /// </summary>
         [Serializable]
-        internal sealed class bj : FSharpFunc<Unit, FSharpAsync<Unit>>
+        internal sealed class FlushThenReportContinuation : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public FSharpAsync<Unit> computation2;
 
             [DebuggerNonUserCode]
-            internal bj(FSharpAsync<Unit> computation2)
+            internal FlushThenReportContinuation(FSharpAsync<Unit> computation2)
             {
                 this.computation2 = computation2;
             }
@@ -461,7 +461,7 @@ namespace MelriTra
         }
 
         [Serializable]
-        internal sealed partial class bk : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
+        internal sealed partial class ReportThenRunHandlerBind : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
         {
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public FSharpAsync<Unit> computation1;

@@ -9,13 +9,13 @@ namespace MelriTra
 {
   public static partial class Intialise
   {
-    internal sealed partial class bk : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
+    internal sealed partial class ReportThenRunHandlerBind : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
     {
       /// <summary>
       /// This binds the first computation and then the function that yields the next one. Both are
       /// of type unit, so only the ordering is carried, not any value.
       /// </summary>
-      internal bk(FSharpAsync<Unit> computation1, FSharpFunc<Unit, FSharpAsync<Unit>> part2)
+      internal ReportThenRunHandlerBind(FSharpAsync<Unit> computation1, FSharpFunc<Unit, FSharpAsync<Unit>> part2)
       {
         this.computation1 = computation1;
         this.part2 = part2;
@@ -69,9 +69,9 @@ namespace MelriTra
         // Delay keeps the handling body from running until the bind reaches it. Without it, the
         // handling work would start while the chain is still being built, outside the synchronous
         // run.
-        FSharpAsync<Unit> handling = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new bi<Key, NativeBitmapImage>(pars, globalTraceStack, logger, toolbarViewModel, args));
-        FSharpFunc<Unit, FSharpAsync<Unit>> continuation = new bj(handling);
-        return AsyncPrimitives.MakeAsync<Unit>(new bk(reported, continuation));
+        FSharpAsync<Unit> handling = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new FlushThenReportClosure<Key, NativeBitmapImage>(pars, globalTraceStack, logger, toolbarViewModel, args));
+        FSharpFunc<Unit, FSharpAsync<Unit>> continuation = new FlushThenReportContinuation(handling);
+        return AsyncPrimitives.MakeAsync<Unit>(new ReportThenRunHandlerBind(reported, continuation));
       }
     }
 
