@@ -214,20 +214,20 @@ namespace MelriTra
             }
         }
 
-        internal sealed partial class ap<Key, NativeBitmapImage>
+        internal sealed partial class SendCrashReportClosure<Key, NativeBitmapImage>
         {
             public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
 
-            public FSharpAsyncBuilder yz;
+            public FSharpAsyncBuilder builder;
 
             public ViewModel.Lang lang;
 
             public CrashReportInfo crashDumStr;
 
-            internal ap(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, FSharpAsyncBuilder builder, ViewModel.Lang lang, CrashReportInfo crashDumStr)
+            internal SendCrashReportClosure(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, FSharpAsyncBuilder builder, ViewModel.Lang lang, CrashReportInfo crashDumStr)
             {
                 this.pars = pars;
-                this.yz = builder;
+                this.builder = builder;
                 this.lang = lang;
                 this.crashDumStr = crashDumStr;
             }

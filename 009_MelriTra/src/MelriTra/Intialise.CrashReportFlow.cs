@@ -114,7 +114,7 @@ namespace MelriTra
                 // pause below.
                 if (result)
                 {
-                    FSharpAsync<Unit> delayed = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new ap<Key, NativeBitmapImage>(pars, ExtraTopLevelOperators.DefaultAsyncBuilder, lang, crashDumStr));
+                    FSharpAsync<Unit> delayed = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new SendCrashReportClosure<Key, NativeBitmapImage>(pars, ExtraTopLevelOperators.DefaultAsyncBuilder, lang, crashDumStr));
                     sendReport = AsyncPrimitives.MakeAsync(new TryReport(delayed, new ReportFailed<Key, NativeBitmapImage>(pars, ExtraTopLevelOperators.DefaultAsyncBuilder, lang)));
                 }
                 else

@@ -7,7 +7,7 @@ namespace MelriTra
 {
     public static partial class Intialise
     {
-        internal sealed partial class ap<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
+        internal sealed partial class SendCrashReportClosure<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
             /// <summary>
             /// This runs only when the delayed report step starts. A new request object is created
@@ -23,7 +23,7 @@ namespace MelriTra
                 // Delay postpones the send until the async is run, so nothing goes over the
                 // network while this chain is being assembled.
                 FSharpAsync<Unit> sendReport = defaultBuilder.Delay<Unit>(new ac(crashDumStr, webRequest, defaultBuilder));
-                FSharpFunc<Unit, FSharpAsync<Unit>> afterSend = new an<Key, NativeBitmapImage>(pars, yz, lang, webRequest);
+                FSharpFunc<Unit, FSharpAsync<Unit>> afterSend = new an<Key, NativeBitmapImage>(pars, builder, lang, webRequest);
                 // The send runs first, and its unit result is then handed to the follow-up step.
                 // An exception from either one propagates to the enclosing TryWith.
                 return AsyncPrimitives.MakeAsync<Unit>(new ao(sendReport, afterSend));
@@ -274,7 +274,7 @@ namespace MelriTra
                 {
                     // Delay ensures the request is created only when the report step actually
                     // runs, not when this branch is taken.
-                    FSharpAsync<Unit> sendReport = builder.Delay<Unit>(new ap<Key, NativeBitmapImage>(pars, builder, lang, crashDumStr));
+                    FSharpAsync<Unit> sendReport = builder.Delay<Unit>(new SendCrashReportClosure<Key, NativeBitmapImage>(pars, builder, lang, crashDumStr));
                     FSharpFunc<Exception, FSharpAsync<Unit>> onError = new ReportFailed<Key, NativeBitmapImage>(pars, builder, lang);
                     // TryWith covers the whole send. Any exception thrown while building or
                     // sending the request is routed to ReportFailed instead of escaping. This lets
