@@ -413,10 +413,10 @@ namespace MelriTra
 #endif
 
         [Serializable]
-        internal sealed class bu : FSharpFunc<EventHandler<UnobservedTaskExceptionEventArgs>, Unit>
+        internal sealed class AddUnobservedTaskExceptionHandler : FSharpFunc<EventHandler<UnobservedTaskExceptionEventArgs>, Unit>
         {
             [DebuggerNonUserCodeAttribute]
-            internal bu()
+            internal AddUnobservedTaskExceptionHandler()
             {
             }
 
@@ -429,14 +429,14 @@ namespace MelriTra
                 }
             }
 
-            internal static readonly Intialise.bu zk = new Intialise.bu();
+            internal static readonly Intialise.AddUnobservedTaskExceptionHandler Instance = new Intialise.AddUnobservedTaskExceptionHandler();
         }
 
         [Serializable]
-        internal sealed class bv : FSharpFunc<EventHandler<UnobservedTaskExceptionEventArgs>, Unit>
+        internal sealed class RemoveUnobservedTaskExceptionHandler : FSharpFunc<EventHandler<UnobservedTaskExceptionEventArgs>, Unit>
         {
             [DebuggerNonUserCodeAttribute]
-            internal bv()
+            internal RemoveUnobservedTaskExceptionHandler()
             {
             }
 
@@ -453,18 +453,18 @@ namespace MelriTra
                 }
             }
 
-            internal static readonly Intialise.bv zl = new Intialise.bv();
+            internal static readonly Intialise.RemoveUnobservedTaskExceptionHandler Instance = new Intialise.RemoveUnobservedTaskExceptionHandler();
         }
 
         [Serializable]
         [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
         [CompilationMapping(SourceConstructFlags.Closure)]
-        internal sealed class bw
+        internal sealed class UnobservedTaskExceptionCallback
         {
             [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
             public FSharpFunc<object, FSharpFunc<UnobservedTaskExceptionEventArgs, Unit>> callback;
 
-            public bw(FSharpFunc<object, FSharpFunc<UnobservedTaskExceptionEventArgs, Unit>> callback)
+            public UnobservedTaskExceptionCallback(FSharpFunc<object, FSharpFunc<UnobservedTaskExceptionEventArgs, Unit>> callback)
             {
                 this.callback = callback;
             }
@@ -476,38 +476,38 @@ namespace MelriTra
         }
 
         [Serializable]
-        internal sealed class bx : FSharpFunc<FSharpFunc<object, FSharpFunc<UnobservedTaskExceptionEventArgs, Unit>>, EventHandler<UnobservedTaskExceptionEventArgs>>
+        internal sealed class CreateUnobservedTaskExceptionHandler : FSharpFunc<FSharpFunc<object, FSharpFunc<UnobservedTaskExceptionEventArgs, Unit>>, EventHandler<UnobservedTaskExceptionEventArgs>>
         {
             [DebuggerNonUserCodeAttribute]
-            internal bx()
+            internal CreateUnobservedTaskExceptionHandler()
             {
             }
 
             public override EventHandler<UnobservedTaskExceptionEventArgs> Invoke(FSharpFunc<object, FSharpFunc<UnobservedTaskExceptionEventArgs, Unit>> callback)
             {
                 {
-                    return new EventHandler<UnobservedTaskExceptionEventArgs>(new Intialise.bw(callback).Invoke);
+                    return new EventHandler<UnobservedTaskExceptionEventArgs>(new Intialise.UnobservedTaskExceptionCallback(callback).Invoke);
                 }
             }
 
-            internal static readonly Intialise.bx zm = new Intialise.bx();
+            internal static readonly Intialise.CreateUnobservedTaskExceptionHandler Instance = new Intialise.CreateUnobservedTaskExceptionHandler();
         }
 
         [Serializable]
-        internal sealed class bz : FSharpFunc<UnobservedTaskExceptionEventArgs, Unit>
+        internal sealed class ForwardUnobservedTaskException : FSharpFunc<UnobservedTaskExceptionEventArgs, Unit>
         {
             [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
-            public FSharpFunc<object, Unit> clo0;
+            public FSharpFunc<object, Unit> handleException;
 
             [DebuggerNonUserCodeAttribute]
-            internal bz(FSharpFunc<object, Unit> clo0)
+            internal ForwardUnobservedTaskException(FSharpFunc<object, Unit> handleException)
             {
-                this.clo0 = clo0;
+                this.handleException = handleException;
             }
 
             public override Unit Invoke(UnobservedTaskExceptionEventArgs arg00)
             {
-                return clo0.Invoke(arg00);
+                return handleException.Invoke(arg00);
             }
         }
 
