@@ -173,7 +173,7 @@ namespace MelriTra
             }
         }
 
-#if OTHER_COPY // other copy of cc in Intialise.TaskExceptionHooks.cs (BehaviorSubjectPublisher)
+#if OTHER_COPY // other copy of BehaviorSubjectPublisher in Intialise.TaskExceptionHooks.cs
         [Serializable]
         internal sealed class BehaviorSubjectPublisher : FSharpFunc<Unit, Unit>
         {

@@ -512,10 +512,10 @@ namespace MelriTra
         }
 
         [Serializable]
-        internal sealed class ca : FSharpTypeFunc
+        internal sealed class SubscribeOnContextTypeFunc : FSharpTypeFunc
         {
             [DebuggerNonUserCodeAttribute]
-            internal ca()
+            internal SubscribeOnContextTypeFunc()
             {
             }
 
@@ -525,21 +525,21 @@ namespace MelriTra
                 {
                     // Each call to Specialize returns a new closure for the requested element
                     // type.
-                    return new Intialise.cb<T>(this);
+                    return new Intialise.SubscribeOnContextFunc<T>(this);
                 }
             }
 
-            internal static readonly Intialise.ca zn = new Intialise.ca();
+            internal static readonly Intialise.SubscribeOnContextTypeFunc Instance = new Intialise.SubscribeOnContextTypeFunc();
         }
 
         [Serializable]
-        internal sealed class cb<T> : OptimizedClosures.FSharpFunc<FSharpFunc<T, Unit>, IObservable<T>, IDisposable>
+        internal sealed class SubscribeOnContextFunc<T> : OptimizedClosures.FSharpFunc<FSharpFunc<T, Unit>, IObservable<T>, IDisposable>
         {
             [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
-            public Intialise.ca owner;
+            public Intialise.SubscribeOnContextTypeFunc owner;
 
             [DebuggerNonUserCodeAttribute]
-            internal cb(Intialise.ca owner)
+            internal SubscribeOnContextFunc(Intialise.SubscribeOnContextTypeFunc owner)
             {
                 this.owner = owner;
             }
@@ -554,13 +554,13 @@ namespace MelriTra
         }
 
         [Serializable]
-        internal sealed class cc : FSharpFunc<Unit, Unit>
+        internal sealed class BehaviorSubjectPublisher : FSharpFunc<Unit, Unit>
         {
             [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
             public BehaviorSubject<Unit> objectArg;
 
             [DebuggerNonUserCodeAttribute]
-            internal cc(BehaviorSubject<Unit> objectArg)
+            internal BehaviorSubjectPublisher(BehaviorSubject<Unit> objectArg)
             {
                 this.objectArg = objectArg;
             }
@@ -571,7 +571,7 @@ namespace MelriTra
             /// </summary>
             public override Unit Invoke(Unit arg00)
             {
-                (objectArg as IObserver<Unit>).OnNext(arg00);
+                objectArg.OnNext(arg00);
                 return null;
             }
         }
