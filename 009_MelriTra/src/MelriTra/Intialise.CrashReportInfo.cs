@@ -310,11 +310,11 @@ namespace MelriTra {
     [Serializable]
     internal sealed class SecondArgFormatter : FSharpFunc<string, string> {
       [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-      public FSharpFunc<string, string> clo2;
+      public FSharpFunc<string, string> formatWithFirst;
 
       [System.Diagnostics.DebuggerNonUserCode()]
-      internal SecondArgFormatter(FSharpFunc<string, string> clo2) {
-        this.clo2 = clo2;
+      internal SecondArgFormatter(FSharpFunc<string, string> formatWithFirst) {
+        this.formatWithFirst = formatWithFirst;
       }
 
       /// <summary>
@@ -322,26 +322,25 @@ namespace MelriTra {
       /// argument.
       /// </summary>
       public override string Invoke(string arg20) {
-        return clo2.Invoke(arg20);
+        return formatWithFirst.Invoke(arg20);
       }
     }
 
     [Serializable]
     internal sealed class TwoArgFormatter : FSharpFunc<string, FSharpFunc<string, string>> {
       [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-      public FSharpFunc<string, FSharpFunc<string, string>> clo1;
+      public FSharpFunc<string, FSharpFunc<string, string>> format;
 
       [System.Diagnostics.DebuggerNonUserCode()]
-      internal TwoArgFormatter(FSharpFunc<string, FSharpFunc<string, string>> clo1) {
-        this.clo1 = clo1;
+      internal TwoArgFormatter(FSharpFunc<string, FSharpFunc<string, string>> format) {
+        this.format = format;
       }
 
       /// <summary>
       /// Feeding the first string returns a function that is still waiting for the second.
       /// </summary>
       public override FSharpFunc<string, string> Invoke(string arg10) {
-        FSharpFunc<string, string> clo = clo1.Invoke(arg10);
-        return new SecondArgFormatter(clo);
+        return new SecondArgFormatter(format.Invoke(arg10));
       }
     }
 
