@@ -368,18 +368,18 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs (bg)
-        internal sealed partial class bg<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs (AskUserToSendReport)
+        internal sealed partial class AskUserToSendReport<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
             public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
-            public FSharpAsyncBuilder zh;
+            public FSharpAsyncBuilder builder;
             public ViewModel.Lang lang;
             public CrashReportInfo crashDumStr;
 
-            internal bg(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, FSharpAsyncBuilder builder, ViewModel.Lang lang, CrashReportInfo crashDumStr)
+            internal AskUserToSendReport(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, FSharpAsyncBuilder builder, ViewModel.Lang lang, CrashReportInfo crashDumStr)
             {
                 this.pars = pars;
-                zh = builder;
+                this.builder = builder;
                 this.lang = lang;
                 this.crashDumStr = crashDumStr;
             }

@@ -20,29 +20,29 @@ namespace MelriTra
 {
     public static partial class Intialise
     {
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (bg)
-        internal sealed partial class bg<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (AskUserToSendReport)
+        internal sealed partial class AskUserToSendReport<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
             public override FSharpAsync<Unit> Invoke(Unit unitVar)
             {
                 // Both prompt strings are looked up in the language captured when the report was
                 // built. They are not looked up in the current setting.
                 FSharpAsync<bool> askUser = pars.crashMessageBox.Invoke(new Tuple<string, string>(UIStrings.getString(lang, UIStrings.Strings.crash_wouldyouliketosendareport), UIStrings.getString(lang, UIStrings.Strings.crash_epicpenhascrashed)));
-                FSharpFunc<bool, FSharpAsync<Unit>> onAnswer = new Intialise.be<Key, NativeBitmapImage>(pars, zh, lang, crashDumStr);
-                return AsyncPrimitives.MakeAsync<Unit>(new Intialise.bf(askUser, onAnswer));
+                FSharpFunc<bool, FSharpAsync<Unit>> onAnswer = new Intialise.OnStartupResult<Key, NativeBitmapImage>(pars, builder, lang, crashDumStr);
+                return AsyncPrimitives.MakeAsync<Unit>(new Intialise.AwaitStartupResult(askUser, onAnswer));
             }
         }
 #endif
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (bh)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (AskForReportContinuation)
         [Serializable]
-        internal sealed class bh : FSharpFunc<Unit, FSharpAsync<Unit>>
+        internal sealed class AskForReportContinuation : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
             [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
             public FSharpAsync<Unit> computation2;
 
             [DebuggerNonUserCodeAttribute]
-            internal bh(FSharpAsync<Unit> computation2)
+            internal AskForReportContinuation(FSharpAsync<Unit> computation2)
             {
                 this.computation2 = computation2;
             }
@@ -58,9 +58,9 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (bi)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (SendThenAskBind)
         [Serializable]
-        internal sealed class bi : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
+        internal sealed class SendThenAskBind : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
         {
             [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
             public FSharpAsync<Unit> computation1;
@@ -69,7 +69,7 @@ namespace MelriTra
             public FSharpFunc<Unit, FSharpAsync<Unit>> part2;
 
             [DebuggerNonUserCodeAttribute]
-            internal bi(FSharpAsync<Unit> computation1, FSharpFunc<Unit, FSharpAsync<Unit>> part2)
+            internal SendThenAskBind(FSharpAsync<Unit> computation1, FSharpFunc<Unit, FSharpAsync<Unit>> part2)
             {
                 this.computation1 = computation1;
                 this.part2 = part2;
@@ -84,9 +84,9 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (bj)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (BuildAndTraceCrashReport)
         [Serializable]
-        internal sealed class bj<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
+        internal sealed class BuildAndTraceCrashReport<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
             public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
             public List<string> globalTraceStack;
@@ -97,7 +97,7 @@ namespace MelriTra
             public FSharpAsyncBuilder builder;
 
             [DebuggerNonUserCodeAttribute]
-            internal bj(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, ViewModel.ToolsViewModel toolbarViewModel, object args, FSharpAsyncBuilder builder)
+            internal BuildAndTraceCrashReport(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, ViewModel.ToolsViewModel toolbarViewModel, object args, FSharpAsyncBuilder builder)
             {
                 this.pars = pars;
                 this.globalTraceStack = globalTraceStack;
@@ -144,32 +144,32 @@ namespace MelriTra
 
                 // Delay defers building the send step until the composed flow runs it. Nothing is
                 // sent while the report is only being assembled.
-                FSharpAsync<Unit> send = builder.Delay(new Intialise.q<Key, NativeBitmapImage>(pars, builder, now, report));
-                FSharpFunc<Exception, FSharpAsync<Unit>> onError = new Intialise.r(builder);
-                FSharpAsync<Unit> trySend = AsyncPrimitives.MakeAsync<Unit>(new Intialise.v(send, onError));
+                FSharpAsync<Unit> send = builder.Delay(new Intialise.CrashDumpWriter<Key, NativeBitmapImage>(pars, builder, now, report));
+                FSharpFunc<Exception, FSharpAsync<Unit>> onError = new Intialise.IgnoreExceptionHandler(builder);
+                FSharpAsync<Unit> trySend = AsyncPrimitives.MakeAsync<Unit>(new Intialise.TryWithActivation(send, onError));
                 // The prompt is also delayed, so its strings are built only after the send step
                 // has completed.
-                FSharpAsync<Unit> askUser = builder.Delay(new Intialise.bg<Key, NativeBitmapImage>(pars, builder, lang, report));
-                FSharpFunc<Unit, FSharpAsync<Unit>> then = new Intialise.bh(askUser);
+                FSharpAsync<Unit> askUser = builder.Delay(new Intialise.AskUserToSendReport<Key, NativeBitmapImage>(pars, builder, lang, report));
+                FSharpFunc<Unit, FSharpAsync<Unit>> then = new Intialise.AskForReportContinuation(askUser);
                 // Order matters here: the send finishes first, and only then does the user prompt
                 // run. The report goes out whatever the user later answers.
-                return AsyncPrimitives.MakeAsync<Unit>(new Intialise.bi(trySend, then));
+                return AsyncPrimitives.MakeAsync<Unit>(new Intialise.SendThenAskBind(trySend, then));
             }
         }
 #endif
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (bk)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (RunCrashReportSynchronously)
         [Serializable]
         [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
         [CompilationMapping(SourceConstructFlags.Closure)]
-        internal sealed class bk<Key, NativeBitmapImage>
+        internal sealed class RunCrashReportSynchronously<Key, NativeBitmapImage>
         {
             public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
             public List<string> globalTraceStack;
             public ViewModel.ToolsViewModel toolbarViewModel;
             public object args;
 
-            public bk(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, ViewModel.ToolsViewModel toolbarViewModel, object args)
+            public RunCrashReportSynchronously(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, ViewModel.ToolsViewModel toolbarViewModel, object args)
             {
                 this.pars = pars;
                 this.globalTraceStack = globalTraceStack;
@@ -178,13 +178,13 @@ namespace MelriTra
             }
 
             /// <summary>
-            /// Runs on the pool thread started from bl.Invoke. The builder here is the shared
-            /// default async builder.
+            /// Runs on the pool thread started from ReportCrashOnPoolThread.Invoke. The builder here is
+            /// the shared default async builder.
             /// </summary>
             internal Unit Invoke()
             {
                 FSharpAsyncBuilder builder = ExtraTopLevelOperators.DefaultAsyncBuilder;
-                FSharpAsync<Unit> computation = builder.Delay(new Intialise.bj<Key, NativeBitmapImage>(pars, globalTraceStack, toolbarViewModel, args, builder));
+                FSharpAsync<Unit> computation = builder.Delay(new Intialise.BuildAndTraceCrashReport<Key, NativeBitmapImage>(pars, globalTraceStack, toolbarViewModel, args, builder));
                 // Passing null for the timeout and the cancellation token means no time limit and
                 // the default token, so this waits for as long as the send and the prompt take.
                 return FSharpAsync.RunSynchronously(computation, null, null);
@@ -192,9 +192,9 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (bl)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (ReportCrashOnPoolThread)
         [Serializable]
-        internal sealed class bl<Key, NativeBitmapImage> : FSharpFunc<object, Unit>
+        internal sealed class ReportCrashOnPoolThread<Key, NativeBitmapImage> : FSharpFunc<object, Unit>
         {
             public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
 
@@ -203,7 +203,7 @@ namespace MelriTra
             public ViewModel.ToolsViewModel toolbarViewModel;
 
             [DebuggerNonUserCodeAttribute]
-            internal bl(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, ViewModel.ToolsViewModel toolbarViewModel)
+            internal ReportCrashOnPoolThread(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, ViewModel.ToolsViewModel toolbarViewModel)
             {
                 this.pars = pars;
                 this.globalTraceStack = globalTraceStack;
@@ -219,22 +219,22 @@ namespace MelriTra
                 // Task.Run moves the crash flow onto a pool thread, and .Result blocks the raising
                 // thread until the flow finishes, including the wait for the user's answer. If the
                 // flow throws, the error comes back wrapped in an AggregateException from .Result.
-                _ = Task.Run<Unit>(new Func<Unit>(new Intialise.bk<Key, NativeBitmapImage>(pars, globalTraceStack, toolbarViewModel, args).Invoke)).Result;
+                _ = Task.Run<Unit>(new Func<Unit>(new Intialise.RunCrashReportSynchronously<Key, NativeBitmapImage>(pars, globalTraceStack, toolbarViewModel, args).Invoke)).Result;
                 // Unit is represented as null. Returning null is the normal result.
                 return null;
             }
         }
 #endif
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (bm)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (AddUnhandledExceptionHandler)
         [Serializable]
-        internal sealed class bm : FSharpFunc<UnhandledExceptionEventHandler, Unit>
+        internal sealed class AddUnhandledExceptionHandler : FSharpFunc<UnhandledExceptionEventHandler, Unit>
         {
             [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
             public AppDomain eventTarget;
 
             [DebuggerNonUserCodeAttribute]
-            internal bm(AppDomain eventTarget)
+            internal AddUnhandledExceptionHandler(AppDomain eventTarget)
             {
                 this.eventTarget = eventTarget;
             }
@@ -252,15 +252,15 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (bn)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (RemoveUnhandledExceptionHandler)
         [Serializable]
-        internal sealed class bn : FSharpFunc<UnhandledExceptionEventHandler, Unit>
+        internal sealed class RemoveUnhandledExceptionHandler : FSharpFunc<UnhandledExceptionEventHandler, Unit>
         {
             [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
             public AppDomain eventTarget;
         
             [DebuggerNonUserCodeAttribute]
-            internal bn(AppDomain eventTarget)
+            internal RemoveUnhandledExceptionHandler(AppDomain eventTarget)
             {
                 this.eventTarget = eventTarget;
             }
@@ -274,16 +274,16 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (bo)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (UnhandledExceptionCallback)
         [Serializable]
         [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
         [CompilationMapping(SourceConstructFlags.Closure)]
-        internal sealed class bo
+        internal sealed class UnhandledExceptionCallback
         {
             [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
             public FSharpFunc<object, FSharpFunc<UnhandledExceptionEventArgs, Unit>> callback;
 
-            public bo(FSharpFunc<object, FSharpFunc<UnhandledExceptionEventArgs, Unit>> callback)
+            public UnhandledExceptionCallback(FSharpFunc<object, FSharpFunc<UnhandledExceptionEventArgs, Unit>> callback)
             {
                 this.callback = callback;
             }
@@ -299,79 +299,80 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (bp)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (CreateUnhandledExceptionHandler)
         [Serializable]
-        internal sealed class bp : FSharpFunc<FSharpFunc<object, FSharpFunc<UnhandledExceptionEventArgs, Unit>>, UnhandledExceptionEventHandler>
+        internal sealed class CreateUnhandledExceptionHandler : FSharpFunc<FSharpFunc<object, FSharpFunc<UnhandledExceptionEventArgs, Unit>>, UnhandledExceptionEventHandler>
         {
             [DebuggerNonUserCodeAttribute]
-            internal bp()
+            internal CreateUnhandledExceptionHandler()
             {
             }
 
             public override UnhandledExceptionEventHandler Invoke(FSharpFunc<object, FSharpFunc<UnhandledExceptionEventArgs, Unit>> callback)
             {
                 {
-                    return new UnhandledExceptionEventHandler(new Intialise.bo(callback).Invoke);
+                    return new UnhandledExceptionEventHandler(new Intialise.UnhandledExceptionCallback(callback).Invoke);
                 }
             }
 
             /// <summary>
             /// The class holds no state, so a single shared instance is enough.
             /// </summary>
-            internal static readonly Intialise.bp zj = new Intialise.bp();
+            internal static readonly Intialise.CreateUnhandledExceptionHandler Instance = new Intialise.CreateUnhandledExceptionHandler();
         }
 #endif
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (bq)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (ForwardUnhandledException)
         [Serializable]
-        internal sealed class bq : FSharpFunc<UnhandledExceptionEventArgs, Unit>
+        internal sealed class ForwardUnhandledException : FSharpFunc<UnhandledExceptionEventArgs, Unit>
         {
             [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
-            public FSharpFunc<object, Unit> clo0;
+            public FSharpFunc<object, Unit> handleException;
 
             [DebuggerNonUserCodeAttribute]
-            internal bq(FSharpFunc<object, Unit> clo0)
+            internal ForwardUnhandledException(FSharpFunc<object, Unit> handleException)
             {
-                this.clo0 = clo0;
+                this.handleException = handleException;
             }
 
             public override Unit Invoke(UnhandledExceptionEventArgs arg00)
             {
-                return clo0.Invoke(arg00);
+                return handleException.Invoke(arg00);
             }
         }
 #endif
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (br)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (CallExceptionHandler)
         [Serializable]
-        internal sealed class br : FSharpFunc<UnhandledExceptionEventArgs, Unit>
+        internal sealed class CallExceptionHandler : FSharpFunc<UnhandledExceptionEventArgs, Unit>
         {
             [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
             public Intialise.EPExceptionHandler objectArg;
 
             [DebuggerNonUserCodeAttribute]
-            internal br(Intialise.EPExceptionHandler objectArg)
+            internal CallExceptionHandler(Intialise.EPExceptionHandler objectArg)
             {
                 this.objectArg = objectArg;
             }
 
             public override Unit Invoke(UnhandledExceptionEventArgs arg00)
             {
-                // Forwards only the event args. The sender has already been dropped by bs.
+                // Forwards only the event args. The sender has already been dropped by
+                // WrapInExceptionHandler.
                 objectArg.UnhandledExceptionHandler(arg00);
                 return null;
             }
         }
 #endif
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (bs)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (WrapInExceptionHandler)
         [Serializable]
-        internal sealed class bs : FSharpFunc<object, FSharpFunc<UnhandledExceptionEventArgs, Unit>>
+        internal sealed class WrapInExceptionHandler : FSharpFunc<object, FSharpFunc<UnhandledExceptionEventArgs, Unit>>
         {
             public FSharpFunc<object, Unit> handleException;
 
             [DebuggerNonUserCodeAttribute]
-            internal bs(FSharpFunc<object, Unit> handleException)
+            internal WrapInExceptionHandler(FSharpFunc<object, Unit> handleException)
             {
                 this.handleException = handleException;
             }
@@ -382,32 +383,32 @@ namespace MelriTra
             /// </summary>
             public override FSharpFunc<UnhandledExceptionEventArgs, Unit> Invoke(object _arg1)
             {
-                Intialise.EPExceptionHandler handler = new Intialise.EPExceptionHandler(new Intialise.bq(handleException));
-                return new Intialise.br(handler);
+                Intialise.EPExceptionHandler handler = new Intialise.EPExceptionHandler(new Intialise.ForwardUnhandledException(handleException));
+                return new Intialise.CallExceptionHandler(handler);
             }
         }
 #endif
 
-#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (bt)
+#if OTHER_COPY // other copy of the crash-report closures of Intialise.CrashReportFlow.cs and Intialise.UnhandledExceptionHooks.cs (HandleExceptionDelegate)
         [Serializable]
         [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
         [CompilationMapping(SourceConstructFlags.Closure)]
-        internal sealed class bt
+        internal sealed class HandleExceptionDelegate
         {
             public FSharpFunc<object, Unit> handleException;
 
-            public bt(FSharpFunc<object, Unit> handleException)
+            public HandleExceptionDelegate(FSharpFunc<object, Unit> handleException)
             {
                 this.handleException = handleException;
             }
 
             /// <summary>
-            /// Builds a new bs on every event, so no handler state carries over from one unhandled
-            /// exception to the next.
+            /// Builds a new WrapInExceptionHandler on every event, so no handler state carries over
+            /// from one unhandled exception to the next.
             /// </summary>
             internal void Invoke(object delegateArg0, UnhandledExceptionEventArgs delegateArg1)
             {
-                FSharpFunc<object, UnhandledExceptionEventArgs>.InvokeFast(new Intialise.bs(handleException), delegateArg0, delegateArg1);
+                FSharpFunc<object, UnhandledExceptionEventArgs>.InvokeFast(new Intialise.WrapInExceptionHandler(handleException), delegateArg0, delegateArg1);
             }
         }
 #endif
