@@ -392,9 +392,9 @@ namespace MelriTra {
       public LogWriterTypeFunc<Key, NativeBitmapImage> owner;
 
       [System.Diagnostics.DebuggerNonUserCode()]
-      internal LogWriter(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, LogWriterTypeFunc<Key, NativeBitmapImage> e) {
+      internal LogWriter(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, LogWriterTypeFunc<Key, NativeBitmapImage> owner) {
         this.pars = pars;
-        owner = e;
+        this.owner = owner;
       }
 
       /// <summary>
@@ -446,9 +446,9 @@ namespace MelriTra {
       public CrashReportInfo crashDumStr;
 
       [System.Diagnostics.DebuggerNonUserCode()]
-      internal CrashDumpWriter(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, FSharpAsyncBuilder a, DateTime timeStamp, CrashReportInfo crashDumStr) {
+      internal CrashDumpWriter(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, FSharpAsyncBuilder builder, DateTime timeStamp, CrashReportInfo crashDumStr) {
         this.pars = pars;
-        builder = a;
+        this.builder = builder;
         this.timeStamp = timeStamp;
         this.crashDumStr = crashDumStr;
       }
