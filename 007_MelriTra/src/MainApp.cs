@@ -9,7 +9,7 @@ using Keys = System.Windows.Forms.Keys;
 
 public static partial class MainApp {
 
-    public static MelriTra.kv<string, DateTimeOffset, string, string, EpicPenCommonUtils.ReleaseChannel, string, EpicPenCommonUtils.Product, string> buildInfo {
+    public static MelriTra.BuildInfoRecord<string, DateTimeOffset, string, string, EpicPenCommonUtils.ReleaseChannel, string, EpicPenCommonUtils.Product, string> buildInfo {
         get {
             return HotKeyRuntime.AppState.BuildInfo;
         }

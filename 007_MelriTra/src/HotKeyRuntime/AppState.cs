@@ -17,7 +17,7 @@ namespace HotKeyRuntime
     internal static class AppState
     {
         /// <summary>MainApp.buildInfo.</summary>
-        internal static readonly MelriTra.kv<string, DateTimeOffset, string, string, EpicPenCommonUtils.ReleaseChannel, string, EpicPenCommonUtils.Product, string> BuildInfo = MelriTra.Intialise.parseBuildInfo();
+        internal static readonly MelriTra.BuildInfoRecord<string, DateTimeOffset, string, string, EpicPenCommonUtils.ReleaseChannel, string, EpicPenCommonUtils.Product, string> BuildInfo = MelriTra.Intialise.parseBuildInfo();
 
         /// <summary>MainApp.product.</summary>
         internal static readonly EpicPenCommonUtils.Product ActiveProduct = BuildInfo.product;

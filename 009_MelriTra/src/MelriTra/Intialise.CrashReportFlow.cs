@@ -413,14 +413,14 @@ namespace MelriTra
 
             public List<string> globalTraceStack;
 
-            public ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger;
+            public TelemetryLoggerRecord<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger;
 
             public ViewModel.ToolsViewModel toolbarViewModel;
 
             public object args;
 
             [DebuggerNonUserCode]
-            internal FlushThenReportClosure(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, ViewModel.ToolsViewModel toolbarViewModel, object args)
+            internal FlushThenReportClosure(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, TelemetryLoggerRecord<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, ViewModel.ToolsViewModel toolbarViewModel, object args)
             {
                 this.pars = pars;
                 this.globalTraceStack = globalTraceStack;

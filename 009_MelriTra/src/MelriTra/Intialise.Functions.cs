@@ -394,7 +394,7 @@ namespace MelriTra
         /// unknown enum name or unparseable date throws, so a build without complete build info
         /// fails here instead of returning partial data.
         /// </summary>
-        public static kv<string, System.DateTimeOffset, string, string, EpicPenCommonUtils.ReleaseChannel, string, EpicPenCommonUtils.Product,string> parseBuildInfo()
+        public static BuildInfoRecord<string, System.DateTimeOffset, string, string, EpicPenCommonUtils.ReleaseChannel, string, EpicPenCommonUtils.Product,string> parseBuildInfo()
         {
             // find the resource name, because we don't know what it is.
             // It'll be the one that ends in "buildInfo.json"
@@ -417,8 +417,8 @@ namespace MelriTra
             DateTimeOffset buildDate = DateTimeOffset.Parse(p["buildDate"]);
             var version = p["version"];
             // The constructor order (branch, date, build id, build number, channel, SHA, product,
-            // version) differs from the JSON key order and must match kv's type parameters.
-            return new kv<string, DateTimeOffset, string, string, EpicPenCommonUtils.ReleaseChannel,
+            // version) differs from the JSON key order and must match BuildInfoRecord's type parameters.
+            return new BuildInfoRecord<string, DateTimeOffset, string, string, EpicPenCommonUtils.ReleaseChannel,
                 string, EpicPenCommonUtils.Product,string>(branchName, buildDate, p["buildId"], p["buildNumber"],
                 channel, p["gitSHA"], product, version);
         }

@@ -16,12 +16,12 @@ namespace MelriTra
     /// </summary>
     [Serializable]
     [CompilationMapping(SourceConstructFlags.RecordType)]
-    public sealed class ry<Tlog, TtryFlush>
+    public sealed class TelemetryLoggerRecord<Tlog, TtryFlush>
     {
         internal readonly Tlog _log;
         internal readonly TtryFlush _tryFlush;
 
-        public ry(Tlog log, TtryFlush tryFlush)
+        public TelemetryLoggerRecord(Tlog log, TtryFlush tryFlush)
         {
             _log = log;
             _tryFlush = tryFlush;
@@ -40,7 +40,7 @@ namespace MelriTra
     /// </summary>
     [Serializable]
     [CompilationMapping(SourceConstructFlags.RecordType)]
-    public sealed class kv<TbranchName, TbuildDate, TbuildId, TbuildNumber, Tchannel, TgitSHA, Tproduct, Tversion>
+    public sealed class BuildInfoRecord<TbranchName, TbuildDate, TbuildId, TbuildNumber, Tchannel, TgitSHA, Tproduct, Tversion>
     {
         internal readonly TbranchName _branchName;
         internal readonly TbuildDate _buildDate;
@@ -51,7 +51,7 @@ namespace MelriTra
         internal readonly Tproduct _product;
         internal readonly Tversion _version;
 
-        public kv(TbranchName branchName, TbuildDate buildDate, TbuildId buildId, TbuildNumber buildNumber, Tchannel channel, TgitSHA gitSHA, Tproduct product, Tversion version)
+        public BuildInfoRecord(TbranchName branchName, TbuildDate buildDate, TbuildId buildId, TbuildNumber buildNumber, Tchannel channel, TgitSHA gitSHA, Tproduct product, Tversion version)
         {
             _branchName = branchName;
             _buildDate = buildDate;
@@ -374,39 +374,39 @@ namespace MelriTra
         public sealed class InstallerMode : IEquatable<InstallerMode>, IStructuralEquatable, IComparable<InstallerMode>, IComparable, IStructuralComparable
         {
             internal readonly FSharpOption<string> vp;
-            internal readonly bool vq;
-            internal readonly bool vr;
-            internal readonly bool vs;
-            internal readonly ulong vt;
-            internal readonly string vu;
+            internal readonly bool _silentMode;
+            internal readonly bool _runOnStartup;
+            internal readonly bool _telemetry;
+            internal readonly ulong _hwnd;
+            internal readonly string _exePath;
 
             public InstallerMode(FSharpOption<string> activationCode, bool silentMode, bool runOnStartup, bool telemetry, ulong hwnd, string exePath)
             {
                 vp = activationCode;
-                vq = silentMode;
-                vr = runOnStartup;
-                vs = telemetry;
-                vt = hwnd;
-                vu = exePath;
+                _silentMode = silentMode;
+                _runOnStartup = runOnStartup;
+                _telemetry = telemetry;
+                _hwnd = hwnd;
+                _exePath = exePath;
             }
 
             [CompilationMapping(SourceConstructFlags.Field, 0)]
             public FSharpOption<string> activationCode => vp;
 
             [CompilationMapping(SourceConstructFlags.Field, 1)]
-            public bool silentMode => vq;
+            public bool silentMode => _silentMode;
 
             [CompilationMapping(SourceConstructFlags.Field, 2)]
-            public bool runOnStartup => vr;
+            public bool runOnStartup => _runOnStartup;
 
             [CompilationMapping(SourceConstructFlags.Field, 3)]
-            public bool telemetry => vs;
+            public bool telemetry => _telemetry;
 
             [CompilationMapping(SourceConstructFlags.Field, 4)]
-            public ulong hwnd => vt;
+            public ulong hwnd => _hwnd;
 
             [CompilationMapping(SourceConstructFlags.Field, 5)]
-            public string exePath => vu;
+            public string exePath => _exePath;
 
             /// <summary>
             /// The activation code first, then the rest as Intialise.CompareInstallerMode orders it.
@@ -440,11 +440,11 @@ namespace MelriTra
             public int GetHashCode(IEqualityComparer comp)
             {
                 int num = 0;
-                num = -1640531527 + ((vu == null ? 0 : vu.GetHashCode()) + ((num << 6) + (num >> 2)));
-                num = -1640531527 + (vt.GetHashCode() + ((num << 6) + (num >> 2)));
-                num = -1640531527 + ((vs ? 1 : 0) + ((num << 6) + (num >> 2)));
-                num = -1640531527 + ((vr ? 1 : 0) + ((num << 6) + (num >> 2)));
-                num = -1640531527 + ((vq ? 1 : 0) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + ((_exePath == null ? 0 : _exePath.GetHashCode()) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (_hwnd.GetHashCode() + ((num << 6) + (num >> 2)));
+                num = -1640531527 + ((_telemetry ? 1 : 0) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + ((_runOnStartup ? 1 : 0) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + ((_silentMode ? 1 : 0) + ((num << 6) + (num >> 2)));
                 num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, vp) + ((num << 6) + (num >> 2)));
                 return num;
             }
@@ -458,7 +458,7 @@ namespace MelriTra
             {
                 return obj is InstallerMode that
                     && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, vp, that.vp)
-                    && vq == that.vq && vr == that.vr && vs == that.vs && vt == that.vt && string.Equals(vu, that.vu);
+                    && _silentMode == that._silentMode && _runOnStartup == that._runOnStartup && _telemetry == that._telemetry && _hwnd == that._hwnd && string.Equals(_exePath, that._exePath);
             }
 
             public bool Equals(InstallerMode obj)

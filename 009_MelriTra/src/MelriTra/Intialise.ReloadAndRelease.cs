@@ -21,7 +21,7 @@ public static partial class Intialise
     {
         public Intialise.IntialiseEpicPenParams<Key,NativeBitmapImage> pars;
         public List<string> globalTraceStack;
-        public ry<FSharpFunc<Tuple<EpicPenCommonUtils.TelemetryEventType,string,FSharpMap<string,object>,string,Guid,bool>,Unit>,FSharpFunc<Unit,FSharpAsync<Unit>>> logger;
+        public TelemetryLoggerRecord<FSharpFunc<Tuple<EpicPenCommonUtils.TelemetryEventType,string,FSharpMap<string,object>,string,Guid,bool>,Unit>,FSharpFunc<Unit,FSharpAsync<Unit>>> logger;
         public ViewModel.PreviewFeatures previewFeatures;
         public ViewModel.ToolsViewModel toolbarViewModel;
         public Settings.EPSettings<Key> initalSettings;
@@ -41,7 +41,7 @@ public static partial class Intialise
         public FSharpRef<FSharpOption<IDisposable>> mousePressedDisp;
         public FSharpRef<int> loadCount;
         [DebuggerNonUserCode]
-        internal gd(Intialise.IntialiseEpicPenParams<Key,NativeBitmapImage> pars, List<string> globalTraceStack, ry<FSharpFunc<Tuple<EpicPenCommonUtils.TelemetryEventType,string,FSharpMap<string,object>,string,Guid,bool>,Unit>,FSharpFunc<Unit,FSharpAsync<Unit>>> logger, ViewModel.PreviewFeatures previewFeatures, ViewModel.ToolsViewModel toolbarViewModel, Settings.EPSettings<Key> initalSettings, Guid sessionId, FSharpFunc<Tuple<EpicPenCommonUtils.TelemetryEventType,string,FSharpMap<string,object>>,Unit> log, ViewModel.SettingsViewModel<Key> settingsViewModel, ViewModel.EpicPenUIViewModel epicPenUIViewModel, BehaviorSubject<InkCanvas.Stroke[]> inkStrokes, IEnumerable<InkWindow.TextItem> initialTextItems, Subject<FSharpMap<int,Tuple<InkCanvas.Stroke[],InkWindow.TextItem[]>>> newUndoStateObv, FSharpRef<FSharpList<FSharpMap<int,Tuple<InkCanvas.Stroke[],InkWindow.TextItem[]>>>> strokeHistory, FSharpRef<FSharpList<FSharpMap<int,Tuple<InkCanvas.Stroke[],InkWindow.TextItem[]>>>> strokeHistoryPlusHead, FSharpFunc<int,FSharpFunc<FSharpMap<int,Tuple<InkCanvas.Stroke[],InkWindow.TextItem[]>>,Tuple<InkCanvas.Stroke[],InkWindow.TextItem[]>>> getUndoStateFromMap, BehaviorSubject<bool> whiteScreen, BehaviorSubject<bool> isShiftKeyDown, FSharpRef<FSharpList<InkWindow.InkWindowInfo>> currentInkWindows, FSharpRef<FSharpOption<IDisposable>> mousePressedDisp, FSharpRef<int> loadCount)
+        internal gd(Intialise.IntialiseEpicPenParams<Key,NativeBitmapImage> pars, List<string> globalTraceStack, TelemetryLoggerRecord<FSharpFunc<Tuple<EpicPenCommonUtils.TelemetryEventType,string,FSharpMap<string,object>,string,Guid,bool>,Unit>,FSharpFunc<Unit,FSharpAsync<Unit>>> logger, ViewModel.PreviewFeatures previewFeatures, ViewModel.ToolsViewModel toolbarViewModel, Settings.EPSettings<Key> initalSettings, Guid sessionId, FSharpFunc<Tuple<EpicPenCommonUtils.TelemetryEventType,string,FSharpMap<string,object>>,Unit> log, ViewModel.SettingsViewModel<Key> settingsViewModel, ViewModel.EpicPenUIViewModel epicPenUIViewModel, BehaviorSubject<InkCanvas.Stroke[]> inkStrokes, IEnumerable<InkWindow.TextItem> initialTextItems, Subject<FSharpMap<int,Tuple<InkCanvas.Stroke[],InkWindow.TextItem[]>>> newUndoStateObv, FSharpRef<FSharpList<FSharpMap<int,Tuple<InkCanvas.Stroke[],InkWindow.TextItem[]>>>> strokeHistory, FSharpRef<FSharpList<FSharpMap<int,Tuple<InkCanvas.Stroke[],InkWindow.TextItem[]>>>> strokeHistoryPlusHead, FSharpFunc<int,FSharpFunc<FSharpMap<int,Tuple<InkCanvas.Stroke[],InkWindow.TextItem[]>>,Tuple<InkCanvas.Stroke[],InkWindow.TextItem[]>>> getUndoStateFromMap, BehaviorSubject<bool> whiteScreen, BehaviorSubject<bool> isShiftKeyDown, FSharpRef<FSharpList<InkWindow.InkWindowInfo>> currentInkWindows, FSharpRef<FSharpOption<IDisposable>> mousePressedDisp, FSharpRef<int> loadCount)
         {
             this.pars = pars;
             this.globalTraceStack = globalTraceStack;
@@ -223,11 +223,11 @@ public static partial class Intialise
         string, Unit>
     {
         public Intialise.IntialiseEpicPenParams<Key,NativeBitmapImage> pars;
-        public ry<FSharpFunc<Tuple<EpicPenCommonUtils.TelemetryEventType,string,FSharpMap<string,object>,string,Guid,bool>,Unit>,FSharpFunc<Unit,FSharpAsync<Unit>>> logger;
+        public TelemetryLoggerRecord<FSharpFunc<Tuple<EpicPenCommonUtils.TelemetryEventType,string,FSharpMap<string,object>,string,Guid,bool>,Unit>,FSharpFunc<Unit,FSharpAsync<Unit>>> logger;
         public Settings.EPSettings<Key> initalSettings;
         public Guid sessionId;
         [DebuggerNonUserCode]
-        internal gg(Intialise.IntialiseEpicPenParams<Key,NativeBitmapImage> pars, ry<FSharpFunc<Tuple<EpicPenCommonUtils.TelemetryEventType,string,FSharpMap<string,object>,string,Guid,bool>,Unit>,FSharpFunc<Unit,FSharpAsync<Unit>>> logger, Settings.EPSettings<Key> initalSettings, Guid sessionId)
+        internal gg(Intialise.IntialiseEpicPenParams<Key,NativeBitmapImage> pars, TelemetryLoggerRecord<FSharpFunc<Tuple<EpicPenCommonUtils.TelemetryEventType,string,FSharpMap<string,object>,string,Guid,bool>,Unit>,FSharpFunc<Unit,FSharpAsync<Unit>>> logger, Settings.EPSettings<Key> initalSettings, Guid sessionId)
         {
             this.pars = pars;
             this.logger = logger;
@@ -380,12 +380,12 @@ public static partial class Intialise
         Unit, Unit>
     {
         public Intialise.IntialiseEpicPenParams<Key,NativeBitmapImage> pars;
-        public ry<FSharpFunc<Tuple<EpicPenCommonUtils.TelemetryEventType,string,FSharpMap<string,object>,string,Guid,bool>,Unit>,FSharpFunc<Unit,FSharpAsync<Unit>>> logger;
+        public TelemetryLoggerRecord<FSharpFunc<Tuple<EpicPenCommonUtils.TelemetryEventType,string,FSharpMap<string,object>,string,Guid,bool>,Unit>,FSharpFunc<Unit,FSharpAsync<Unit>>> logger;
         public Settings.EPSettings<Key> initalSettings;
         public Guid sessionId;
         public FSharpRef<FSharpList<InkWindow.InkWindowInfo>> currentInkWindows;
         [DebuggerNonUserCode]
-        internal gl(Intialise.IntialiseEpicPenParams<Key,NativeBitmapImage> pars, ry<FSharpFunc<Tuple<EpicPenCommonUtils.TelemetryEventType,string,FSharpMap<string,object>,string,Guid,bool>,Unit>,FSharpFunc<Unit,FSharpAsync<Unit>>> logger, Settings.EPSettings<Key> initalSettings, Guid sessionId, FSharpRef<FSharpList<InkWindow.InkWindowInfo>> currentInkWindows)
+        internal gl(Intialise.IntialiseEpicPenParams<Key,NativeBitmapImage> pars, TelemetryLoggerRecord<FSharpFunc<Tuple<EpicPenCommonUtils.TelemetryEventType,string,FSharpMap<string,object>,string,Guid,bool>,Unit>,FSharpFunc<Unit,FSharpAsync<Unit>>> logger, Settings.EPSettings<Key> initalSettings, Guid sessionId, FSharpRef<FSharpList<InkWindow.InkWindowInfo>> currentInkWindows)
         {
             this.pars = pars;
             this.logger = logger;

@@ -14,7 +14,7 @@ using Newtonsoft.Json;
 using static MelriTra.InkWindow;
 using static ViewModel;
 using Stroke = MelriTra.InkCanvas.Stroke;
-using TelemetryLogger = MelriTra.ry<Microsoft.FSharp.Core.FSharpFunc<System.Tuple<EpicPenCommonUtils.TelemetryEventType, string, Microsoft.FSharp.Collections.FSharpMap<string, object>, string, System.Guid, bool>, Microsoft.FSharp.Core.Unit>, Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>>;
+using TelemetryLogger = MelriTra.TelemetryLoggerRecord<Microsoft.FSharp.Core.FSharpFunc<System.Tuple<EpicPenCommonUtils.TelemetryEventType, string, Microsoft.FSharp.Collections.FSharpMap<string, object>, string, System.Guid, bool>, Microsoft.FSharp.Core.Unit>, Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>>;
 
 namespace MelriTra
 {

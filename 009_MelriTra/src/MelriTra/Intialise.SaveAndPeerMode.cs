@@ -265,13 +265,13 @@ namespace MelriTra
         {
             public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
             public ViewModel.SettingsViewModel<Key> settingsViewModel;
-            public ry<FSharpFunc<Tuple<EpicPenCommonUtils.TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger;
+            public TelemetryLoggerRecord<FSharpFunc<Tuple<EpicPenCommonUtils.TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger;
             public FSharpFunc<string, Unit> globalTraceWriteLine;
             public string inkFileName;
             public string textFileName;
             public FSharpRef<FSharpList<InkWindow.InkWindowInfo>> currentInkWindows;
 
-            internal SaveOnExit(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ViewModel.SettingsViewModel<Key> settingsViewModel, ry<FSharpFunc<Tuple<EpicPenCommonUtils.TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, FSharpFunc<string, Unit> globalTraceWriteLine, string inkFileName, string textFileName, FSharpRef<FSharpList<InkWindow.InkWindowInfo>> currentInkWindows)
+            internal SaveOnExit(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ViewModel.SettingsViewModel<Key> settingsViewModel, TelemetryLoggerRecord<FSharpFunc<Tuple<EpicPenCommonUtils.TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, FSharpFunc<string, Unit> globalTraceWriteLine, string inkFileName, string textFileName, FSharpRef<FSharpList<InkWindow.InkWindowInfo>> currentInkWindows)
             {
                 this.pars = pars;
                 this.settingsViewModel = settingsViewModel;

@@ -33,12 +33,12 @@ namespace MelriTra
     {
       public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
       public List<string> globalTraceStack;
-      public ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger;
+      public TelemetryLoggerRecord<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger;
       public ToolsViewModel toolbarViewModel;
       public FSharpRef<FSharpOption<FSharpFunc<object, Unit>>> logUnhandledException;
       public object args;
 
-      internal ReportThenRunHandler(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, ToolsViewModel toolbarViewModel, FSharpRef<FSharpOption<FSharpFunc<object, Unit>>> logUnhandledException, object args)
+      internal ReportThenRunHandler(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, TelemetryLoggerRecord<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, ToolsViewModel toolbarViewModel, FSharpRef<FSharpOption<FSharpFunc<object, Unit>>> logUnhandledException, object args)
       {
         this.pars = pars;
         this.globalTraceStack = globalTraceStack;
@@ -79,12 +79,12 @@ namespace MelriTra
     {
       public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
       public List<string> globalTraceStack;
-      public ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger;
+      public TelemetryLoggerRecord<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger;
       public ToolsViewModel toolbarViewModel;
       public FSharpRef<FSharpOption<FSharpFunc<object, Unit>>> logUnhandledException;
       public object args;
 
-      public RunHandlerSynchronously(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, ToolsViewModel toolbarViewModel, FSharpRef<FSharpOption<FSharpFunc<object, Unit>>> logUnhandledException, object args)
+      public RunHandlerSynchronously(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, TelemetryLoggerRecord<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, ToolsViewModel toolbarViewModel, FSharpRef<FSharpOption<FSharpFunc<object, Unit>>> logUnhandledException, object args)
       {
         this.pars = pars;
         this.globalTraceStack = globalTraceStack;
@@ -186,11 +186,11 @@ namespace MelriTra
     {
       public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
       public List<string> globalTraceStack;
-      public ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger;
+      public TelemetryLoggerRecord<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger;
       public FSharpRef<FSharpOption<FSharpFunc<object, Unit>>> logUnhandledException;
       public ToolsViewModel toolbarViewModel;
 
-      internal HandleUnhandledException(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, FSharpRef<FSharpOption<FSharpFunc<object, Unit>>> logUnhandledException, ToolsViewModel toolbarViewModel)
+      internal HandleUnhandledException(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, TelemetryLoggerRecord<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, FSharpRef<FSharpOption<FSharpFunc<object, Unit>>> logUnhandledException, ToolsViewModel toolbarViewModel)
       {
         this.pars = pars;
         this.globalTraceStack = globalTraceStack;
@@ -229,11 +229,11 @@ namespace MelriTra
     {
       public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
       public List<string> globalTraceStack;
-      public ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger;
+      public TelemetryLoggerRecord<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger;
       public FSharpRef<FSharpOption<FSharpFunc<object, Unit>>> logUnhandledException;
       public ToolsViewModel toolbarViewModel;
 
-      internal CreateExceptionHandler(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, FSharpRef<FSharpOption<FSharpFunc<object, Unit>>> logUnhandledException, ToolsViewModel toolbarViewModel)
+      internal CreateExceptionHandler(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, TelemetryLoggerRecord<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, FSharpRef<FSharpOption<FSharpFunc<object, Unit>>> logUnhandledException, ToolsViewModel toolbarViewModel)
       {
         this.pars = pars;
         this.globalTraceStack = globalTraceStack;
@@ -256,11 +256,11 @@ namespace MelriTra
     {
       public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
       public List<string> globalTraceStack;
-      public ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger;
+      public TelemetryLoggerRecord<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger;
       public FSharpRef<FSharpOption<FSharpFunc<object, Unit>>> logUnhandledException;
       public ToolsViewModel toolbarViewModel;
 
-      public UnhandledExceptionDelegate(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, FSharpRef<FSharpOption<FSharpFunc<object, Unit>>> logUnhandledException, ToolsViewModel toolbarViewModel)
+      public UnhandledExceptionDelegate(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, TelemetryLoggerRecord<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, FSharpRef<FSharpOption<FSharpFunc<object, Unit>>> logUnhandledException, ToolsViewModel toolbarViewModel)
       {
         this.pars = pars;
         this.globalTraceStack = globalTraceStack;
@@ -280,11 +280,11 @@ namespace MelriTra
     internal sealed class LogWithSession<Key, NativeBitmapImage> : FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>>, Unit>
     {
       public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
-      public ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger;
+      public TelemetryLoggerRecord<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger;
       public Settings.EPSettings<Key> initalSettings;
       public Guid sessionId;
 
-      internal LogWithSession(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, Settings.EPSettings<Key> initalSettings, Guid sessionId)
+      internal LogWithSession(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, TelemetryLoggerRecord<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, Settings.EPSettings<Key> initalSettings, Guid sessionId)
       {
         this.pars = pars;
         this.logger = logger;
@@ -305,11 +305,11 @@ namespace MelriTra
     {
       public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
       public List<string> globalTraceStack;
-      public ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger;
+      public TelemetryLoggerRecord<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger;
       public Settings.EPSettings<Key> initalSettings;
       public Guid sessionId;
 
-      internal UnhandledExceptionLogger(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, Settings.EPSettings<Key> initalSettings, Guid sessionId)
+      internal UnhandledExceptionLogger(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, TelemetryLoggerRecord<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, Settings.EPSettings<Key> initalSettings, Guid sessionId)
       {
         this.pars = pars;
         this.globalTraceStack = globalTraceStack;

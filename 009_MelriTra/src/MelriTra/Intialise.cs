@@ -25,55 +25,55 @@ namespace MelriTra
   {
     internal static int CompareInstallerMode(Intialise.InstallerMode @this, Intialise.InstallerMode obj, Unit unitVar)
     {
-      // Orders by vq, then vr, then vs (false before true), then vt as an unsigned number, and
-      // finally vu with an ordinal, culture-independent string compare.
-      int num1 = ((@this.vq ? 1 : 0) - (obj.vq ? 1 : 0));
+      // Orders by silentMode, then runOnStartup, then telemetry (false before true), then hwnd as
+      // an unsigned number, and finally exePath with an ordinal, culture-independent string compare.
+      int num1 = ((@this._silentMode ? 1 : 0) - (obj._silentMode ? 1 : 0));
       if (num1 < 0)
         return num1;
       if (num1 > 0)
         return num1;
-      int num2 = ((@this.vr ? 1 : 0) - (obj.vr ? 1 : 0));
+      int num2 = ((@this._runOnStartup ? 1 : 0) - (obj._runOnStartup ? 1 : 0));
       if (num2 < 0)
         return num2;
       if (num2 > 0)
         return num2;
-      int num3 = ((@this.vs ? 1 : 0) - (obj.vs ? 1 : 0));
+      int num3 = ((@this._telemetry ? 1 : 0) - (obj._telemetry ? 1 : 0));
       if (num3 < 0)
         return num3;
       if (num3 > 0)
         return num3;
-      ulong vt = @this.vt;
-      ulong num4 = obj.vt;
+      ulong hwnd = @this._hwnd;
+      ulong num4 = obj._hwnd;
       // The value is -1, 0 or 1. It avoids subtracting two ulongs, which could wrap around.
-      int num5 = ((vt > num4 ? 1 : 0) - (vt < num4 ? 1 : 0));
+      int num5 = ((hwnd > num4 ? 1 : 0) - (hwnd < num4 ? 1 : 0));
       if (num5 < 0)
         return num5;
-      return num5 > 0 ? num5 : string.CompareOrdinal(@this.vu, obj.vu);
+      return num5 > 0 ? num5 : string.CompareOrdinal(@this._exePath, obj._exePath);
     }
 
     internal static int CompareInstallerModeObject(Intialise.InstallerMode @this, Intialise.InstallerMode objTemp, Unit unitVar)
     {
-      int num1 = ((@this.vq ? 1 : 0) - (objTemp.vq ? 1 : 0));
+      int num1 = ((@this._silentMode ? 1 : 0) - (objTemp._silentMode ? 1 : 0));
       if (num1 < 0)
         return num1;
       if (num1 > 0)
         return num1;
-      int num2 = ((@this.vr ? 1 : 0) - (objTemp.vr ? 1 : 0));
+      int num2 = ((@this._runOnStartup ? 1 : 0) - (objTemp._runOnStartup ? 1 : 0));
       if (num2 < 0)
         return num2;
       if (num2 > 0)
         return num2;
-      int num3 = ((@this.vs ? 1 : 0) - (objTemp.vs ? 1 : 0));
+      int num3 = ((@this._telemetry ? 1 : 0) - (objTemp._telemetry ? 1 : 0));
       if (num3 < 0)
         return num3;
       if (num3 > 0)
         return num3;
-      ulong vt = @this.vt;
-      ulong num4 = objTemp.vt;
-      int num5 = ((vt > num4 ? 1 : 0) - (vt < num4 ? 1 : 0));
+      ulong hwnd = @this._hwnd;
+      ulong num4 = objTemp._hwnd;
+      int num5 = ((hwnd > num4 ? 1 : 0) - (hwnd < num4 ? 1 : 0));
       if (num5 < 0)
         return num5;
-      return num5 > 0 ? num5 : string.CompareOrdinal(@this.vu, objTemp.vu);
+      return num5 > 0 ? num5 : string.CompareOrdinal(@this._exePath, objTemp._exePath);
     }
 
     internal static int HashCrashReportInfo(IEqualityComparer comp, Intialise.CrashReportInfo @this, Unit unitVar)
@@ -123,14 +123,14 @@ namespace MelriTra
       return string.Equals(@this.gitsha, obj.gitsha) && string.Equals(@this.version, obj.version) && string.Equals(@this.OSType, obj.OSType) && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<object>(@this.OSBuildInfo, obj.OSBuildInfo) && @this.Is64BitOS == obj.Is64BitOS && @this.beta == obj.beta && @this.axiom == obj.axiom && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpList<ScreenInfo>>(@this.screens, obj.screens) && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<object>(@this.ex, obj.ex) && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpList<string>>(@this.traceStack, obj.traceStack);
     }
 
-    internal static void LogUnhandledException<Key, NativeBitmapImage>(Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, ToolsViewModel toolbarViewModel, FSharpRef<FSharpOption<FSharpFunc<object, Unit>>> logUnhandledException, object args)
+    internal static void LogUnhandledException<Key, NativeBitmapImage>(Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, TelemetryLoggerRecord<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, ToolsViewModel toolbarViewModel, FSharpRef<FSharpOption<FSharpFunc<object, Unit>>> logUnhandledException, object args)
     {
       // Runs the handler on the thread pool and blocks until it finishes, so the report is sent
       // before the unhandled-exception path goes on.
       _ = Task.Run<Unit>(new Func<Unit>(new Intialise.RunHandlerSynchronously<Key, NativeBitmapImage>(pars, globalTraceStack, logger, toolbarViewModel, logUnhandledException, args).Invoke)).Result;
     }
 
-    internal static void LogTelemetry<Key, NativeBitmapImage>(Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, EPSettings<Key> initalSettings, Guid sessionId, Tuple<TelemetryEventType, string, FSharpMap<string, object>> tupledArg)
+    internal static void LogTelemetry<Key, NativeBitmapImage>(Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars, TelemetryLoggerRecord<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, EPSettings<Key> initalSettings, Guid sessionId, Tuple<TelemetryEventType, string, FSharpMap<string, object>> tupledArg)
     {
       TelemetryEventType eventType = tupledArg.Item1;
       string message = tupledArg.Item2;
@@ -150,7 +150,7 @@ namespace MelriTra
       globalTraceStack.Add(FSharpFunc<string, string>.InvokeFast<string>(new Intialise.TwoArgFormatter(format), str, ln));
     }
 
-    internal static void WriteLog<Key, NativeBitmapImage>(Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ry<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, EPSettings<Key> initalSettings, Guid sessionId, object str)
+    internal static void WriteLog<Key, NativeBitmapImage>(Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars, TelemetryLoggerRecord<FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>, string, Guid, bool>, Unit>, FSharpFunc<Unit, FSharpAsync<Unit>>> logger, EPSettings<Key> initalSettings, Guid sessionId, object str)
     {
       // Trace lines go out as a Trace event named "writeLog" with the text under the "log" key.
       // The same telemetry opt-in check as any other event applies.
