@@ -31,9 +31,9 @@ namespace MelriTra
         /// Empties a window's entry when the current state is pushed as the new, cleared history head.
         /// </summary>
         [Serializable]
-        internal sealed class dh : OptimizedClosures.FSharpFunc<int, Tuple<Stroke[], TextItem[]>, Tuple<Stroke[], TextItem[]>>
+        internal sealed class EmptyWindowEntry : OptimizedClosures.FSharpFunc<int, Tuple<Stroke[], TextItem[]>, Tuple<Stroke[], TextItem[]>>
         {
-            internal static readonly dh yx = new dh();
+            internal static readonly EmptyWindowEntry Instance = new EmptyWindowEntry();
 
             public override Tuple<Stroke[], TextItem[]> Invoke(int index, Tuple<Stroke[], TextItem[]> entry)
             {
@@ -48,7 +48,7 @@ namespace MelriTra
         /// with: they replace the newest snapshot instead of adding undo steps.
         /// </summary>
         [Serializable]
-        internal sealed class di : FSharpFunc<UndoState, Unit>
+        internal sealed class UndoStateHandler : FSharpFunc<UndoState, Unit>
         {
             public FSharpRef<FSharpList<FSharpMap<int, Tuple<Stroke[], TextItem[]>>>> strokeHistory;
 
@@ -58,7 +58,7 @@ namespace MelriTra
 
             public bool loaded;
 
-            internal di(FSharpRef<FSharpList<FSharpMap<int, Tuple<Stroke[], TextItem[]>>>> strokeHistory, FSharpRef<FSharpList<FSharpMap<int, Tuple<Stroke[], TextItem[]>>>> strokeHistoryPlusHead, int index)
+            internal UndoStateHandler(FSharpRef<FSharpList<FSharpMap<int, Tuple<Stroke[], TextItem[]>>>> strokeHistory, FSharpRef<FSharpList<FSharpMap<int, Tuple<Stroke[], TextItem[]>>>> strokeHistoryPlusHead, int index)
             {
                 this.strokeHistory = strokeHistory;
                 this.strokeHistoryPlusHead = strokeHistoryPlusHead;
@@ -100,7 +100,7 @@ namespace MelriTra
         /// One window's strokes and text in a history snapshot; a window the snapshot lacks has
         /// none.
         /// </summary>
-        internal static Tuple<Stroke[], TextItem[]> uv(int index, FSharpMap<int, Tuple<Stroke[], TextItem[]>> map)
+        internal static Tuple<Stroke[], TextItem[]> windowEntryInSnapshot(int index, FSharpMap<int, Tuple<Stroke[], TextItem[]>> map)
         {
             FSharpOption<Tuple<Stroke[], TextItem[]>> entry = MapModule.TryFind(index, map);
             return entry == null ? new Tuple<Stroke[], TextItem[]>(new Stroke[0], new TextItem[0]) : entry.Value;
@@ -454,7 +454,7 @@ namespace MelriTra
         }
 
         /// <summary>The ink and text a secondary screen's window had when the program last closed.</summary>
-        internal static Tuple<Stroke[], TextItem[]> va<Key, NativeBitmapImage>(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, int index, Unit unitVar)
+        internal static Tuple<Stroke[], TextItem[]> readSavedWindowContent<Key, NativeBitmapImage>(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, int index, Unit unitVar)
         {
             return new Tuple<Stroke[], TextItem[]>(
                 readSavedArray<Key, NativeBitmapImage, Stroke>(pars, globalTraceStack, inkFileName(index, false)),

@@ -100,12 +100,12 @@ namespace MelriTra
             var tuple = screenInfo.primary
                 ? (firstTimeLoad
                     ? new Tuple<InkCanvas.Stroke[], TextItem[]>(inkStrokes.Value, initialTextItems.ToArray())
-                    : uv(i + 1, strokesAndTextItems))
+                    : windowEntryInSnapshot(i + 1, strokesAndTextItems))
                 : (firstTimeLoad
                     ? (initalSettings.rememberContentWhenClosed
-                        ? va(pars, globalTraceStack, i, null)
+                        ? readSavedWindowContent(pars, globalTraceStack, i, null)
                         : new Tuple<InkCanvas.Stroke[], TextItem[]>(new InkCanvas.Stroke[0], new TextItem[0]))
-                    : uv(i + 1, strokesAndTextItems));
+                    : windowEntryInSnapshot(i + 1, strokesAndTextItems));
 
             // Item1 holds the strokes and Item2 the text items; they are passed to the window in
             // that order.
@@ -113,7 +113,8 @@ namespace MelriTra
             var strokes = tuple.Item1;
 
             // Window keys into the undo map are i + 1, not i, so the same offset must be used for
-            // getUndoStateFromMap, uu and uv or a window would read another window's history.
+            // getUndoStateFromMap, MakeUndoStateHandler and windowEntryInSnapshot or a window would read
+            // another window's history.
             InkWindowInfo win = pars.loadInkWindow.Invoke(
                 new LoadInkWindowParams<Key, NativeBitmapImage>(
                     screenInfo,

@@ -16,11 +16,11 @@ namespace MelriTra;
 public static partial class Intialise {
     internal sealed partial class dj : OptimizedClosures.FSharpFunc<int, FSharpMap<int, Tuple<InkCanvas.Stroke[], TextItem[]>>, Tuple<InkCanvas.Stroke[], TextItem[]>> {
         /// <summary>
-        /// Passes the index and the stroke/text map straight to uv; yy is the single shared
-        /// instance.
+        /// Passes the index and the stroke/text map straight to windowEntryInSnapshot; yy is the
+        /// single shared instance.
         /// </summary>
         public override Tuple<InkCanvas.Stroke[], TextItem[]> Invoke(int index, FSharpMap<int, Tuple<InkCanvas.Stroke[], TextItem[]>> map) {
-            return uv(index, map);
+            return windowEntryInSnapshot(index, map);
         }
 
         internal static readonly dj yy = new dj();

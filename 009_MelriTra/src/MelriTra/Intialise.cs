@@ -240,19 +240,19 @@ namespace MelriTra
     {
       FSharpList<FSharpMap<int, Tuple<Stroke[], TextItem[]>>> fsharpList = strokeHistoryPlusHead.contents;
       FSharpMap<int, Tuple<Stroke[], TextItem[]>> fsharpMap;
-      // With no entries an empty map is pushed. Otherwise the current head is mapped through dh,
+      // With no entries an empty map is pushed. Otherwise the current head is mapped through EmptyWindowEntry,
       // which empties every window's entry, and pushed as a new entry.
       if (fsharpList.TailOrNull == null)
         fsharpMap = MapModule.OfList<int, Tuple<Stroke[], TextItem[]>>(FSharpList<Tuple<int, Tuple<Stroke[], TextItem[]>>>.Empty);
       else
         fsharpMap = fsharpList.HeadOrDefault;
       FSharpMap<int, Tuple<Stroke[], TextItem[]>> map = fsharpMap;
-      Intialise.PushHistory(strokeHistory, strokeHistoryPlusHead, MapModule.Map<int, Tuple<Stroke[], TextItem[]>, Tuple<Stroke[], TextItem[]>>(Intialise.dh.yx, map));
+      Intialise.PushHistory(strokeHistory, strokeHistoryPlusHead, MapModule.Map<int, Tuple<Stroke[], TextItem[]>, Tuple<Stroke[], TextItem[]>>(Intialise.EmptyWindowEntry.Instance, map));
     }
 
     internal static FSharpFunc<UndoState, Unit> MakeUndoStateHandler(FSharpRef<FSharpList<FSharpMap<int, Tuple<Stroke[], TextItem[]>>>> strokeHistory, FSharpRef<FSharpList<FSharpMap<int, Tuple<Stroke[], TextItem[]>>>> strokeHistoryPlusHead, int index)
     {
-      return new Intialise.di(strokeHistory, strokeHistoryPlusHead, index);
+      return new Intialise.UndoStateHandler(strokeHistory, strokeHistoryPlusHead, index);
     }
 
     internal static string ScreenshotFileName<Key>(SettingsViewModel<Key> settingsViewModel, DateTime now, int count)
