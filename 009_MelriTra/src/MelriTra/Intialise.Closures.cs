@@ -479,11 +479,11 @@ namespace MelriTra
 
         /// <summary>Closes an ink window on its own thread.</summary>
         [Serializable]
-        internal sealed class fq : FSharpFunc<Unit, Unit>
+        internal sealed class CloseInkWindow : FSharpFunc<Unit, Unit>
         {
             public InkWindowInfo matchValue;
 
-            internal fq(InkWindowInfo matchValue)
+            internal CloseInkWindow(InkWindowInfo matchValue)
             {
                 this.matchValue = matchValue;
             }
@@ -496,7 +496,7 @@ namespace MelriTra
 
         /// <summary>Loads the ink window of the screen at an index of the layout.</summary>
         [Serializable]
-        internal sealed class fy<Key, NativeBitmapImage> : OptimizedClosures.FSharpFunc<int, ScreenInfo, InkWindowInfo>
+        internal sealed class LoadScreenInkWindow<Key, NativeBitmapImage> : OptimizedClosures.FSharpFunc<int, ScreenInfo, InkWindowInfo>
         {
             public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
             public List<string> globalTraceStack;
@@ -516,7 +516,7 @@ namespace MelriTra
             public BehaviorSubject<bool> isShiftKeyDown;
             public bool isFirstLoad;
 
-            internal fy(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, ViewModel.PreviewFeatures previewFeatures, ViewModel.ToolsViewModel toolbarViewModel, Settings.EPSettings<Key> initalSettings, FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>>, Unit> log, ViewModel.SettingsViewModel<Key> settingsViewModel, ViewModel.EpicPenUIViewModel epicPenUIViewModel, BehaviorSubject<Stroke[]> inkStrokes, IEnumerable<TextItem> initialTextItems, System.Reactive.Subjects.Subject<FSharpMap<int, Tuple<Stroke[], TextItem[]>>> newUndoStateObv, FSharpRef<FSharpList<FSharpMap<int, Tuple<Stroke[], TextItem[]>>>> strokeHistory, FSharpRef<FSharpList<FSharpMap<int, Tuple<Stroke[], TextItem[]>>>> strokeHistoryPlusHead, FSharpFunc<int, FSharpFunc<FSharpMap<int, Tuple<Stroke[], TextItem[]>>, Tuple<Stroke[], TextItem[]>>> getUndoStateFromMap, BehaviorSubject<bool> whiteScreen, BehaviorSubject<bool> isShiftKeyDown, bool isFirstLoad)
+            internal LoadScreenInkWindow(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, List<string> globalTraceStack, ViewModel.PreviewFeatures previewFeatures, ViewModel.ToolsViewModel toolbarViewModel, Settings.EPSettings<Key> initalSettings, FSharpFunc<Tuple<TelemetryEventType, string, FSharpMap<string, object>>, Unit> log, ViewModel.SettingsViewModel<Key> settingsViewModel, ViewModel.EpicPenUIViewModel epicPenUIViewModel, BehaviorSubject<Stroke[]> inkStrokes, IEnumerable<TextItem> initialTextItems, System.Reactive.Subjects.Subject<FSharpMap<int, Tuple<Stroke[], TextItem[]>>> newUndoStateObv, FSharpRef<FSharpList<FSharpMap<int, Tuple<Stroke[], TextItem[]>>>> strokeHistory, FSharpRef<FSharpList<FSharpMap<int, Tuple<Stroke[], TextItem[]>>>> strokeHistoryPlusHead, FSharpFunc<int, FSharpFunc<FSharpMap<int, Tuple<Stroke[], TextItem[]>>, Tuple<Stroke[], TextItem[]>>> getUndoStateFromMap, BehaviorSubject<bool> whiteScreen, BehaviorSubject<bool> isShiftKeyDown, bool isFirstLoad)
             {
                 this.pars = pars;
                 this.globalTraceStack = globalTraceStack;
@@ -545,9 +545,9 @@ namespace MelriTra
 
         /// <summary>Whether a window is being pressed (dragged on).</summary>
         [Serializable]
-        internal sealed class gb : FSharpFunc<InkWindowInfo, IObservable<bool>>
+        internal sealed class WindowIsPressed : FSharpFunc<InkWindowInfo, IObservable<bool>>
         {
-            internal static readonly gb zl = new gb();
+            internal static readonly WindowIsPressed zl = new WindowIsPressed();
 
             public override IObservable<bool> Invoke(InkWindowInfo w)
             {
@@ -557,9 +557,9 @@ namespace MelriTra
 
         /// <summary>Whether any window is pressed.</summary>
         [Serializable]
-        internal sealed class ga : FSharpFunc<IList<bool>, bool>
+        internal sealed class AnyWindowPressed : FSharpFunc<IList<bool>, bool>
         {
-            internal static readonly ga zk = new ga();
+            internal static readonly AnyWindowPressed zk = new AnyWindowPressed();
 
             public override bool Invoke(IList<bool> pressed)
             {
@@ -569,11 +569,11 @@ namespace MelriTra
 
         /// <summary>Pushes a value into a subject.</summary>
         [Serializable]
-        internal sealed class gc : FSharpFunc<bool, Unit>
+        internal sealed class PushToSubject : FSharpFunc<bool, Unit>
         {
             public BehaviorSubject<bool> subject;
 
-            internal gc(BehaviorSubject<bool> subject)
+            internal PushToSubject(BehaviorSubject<bool> subject)
             {
                 this.subject = subject;
             }

@@ -101,7 +101,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the quit closure gl in Intialise.ReloadAndRelease.cs (CloseInkWindows)
+#if OTHER_COPY // other copy of the quit closure HideInkWindowsOnQuit in Intialise.ReloadAndRelease.cs (CloseInkWindows)
         [System.Serializable]
         internal sealed class CloseInkWindows : FSharpFunc<FSharpList<InkWindowInfo>, Unit>
         {
@@ -122,7 +122,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the quit closure gl in Intialise.ReloadAndRelease.cs (Quit)
+#if OTHER_COPY // other copy of the quit closure HideInkWindowsOnQuit in Intialise.ReloadAndRelease.cs (Quit)
         [System.Serializable]
         internal sealed class Quit : FSharpFunc<Unit, Unit>
         {

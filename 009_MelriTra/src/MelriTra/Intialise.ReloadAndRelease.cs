@@ -16,7 +16,7 @@ namespace MelriTra
 public static partial class Intialise
 {
     [Serializable]
-    internal sealed class gd<Key, NativeBitmapImage> : FSharpFunc<
+    internal sealed class LoadAndResChangeHandler<Key, NativeBitmapImage> : FSharpFunc<
         Unit, Unit>
     {
         public Intialise.IntialiseEpicPenParams<Key,NativeBitmapImage> pars;
@@ -41,7 +41,7 @@ public static partial class Intialise
         public FSharpRef<FSharpOption<IDisposable>> mousePressedDisp;
         public FSharpRef<int> loadCount;
         [DebuggerNonUserCode]
-        internal gd(Intialise.IntialiseEpicPenParams<Key,NativeBitmapImage> pars, List<string> globalTraceStack, TelemetryLoggerRecord<FSharpFunc<Tuple<EpicPenCommonUtils.TelemetryEventType,string,FSharpMap<string,object>,string,Guid,bool>,Unit>,FSharpFunc<Unit,FSharpAsync<Unit>>> logger, ViewModel.PreviewFeatures previewFeatures, ViewModel.ToolsViewModel toolbarViewModel, Settings.EPSettings<Key> initalSettings, Guid sessionId, FSharpFunc<Tuple<EpicPenCommonUtils.TelemetryEventType,string,FSharpMap<string,object>>,Unit> log, ViewModel.SettingsViewModel<Key> settingsViewModel, ViewModel.EpicPenUIViewModel epicPenUIViewModel, BehaviorSubject<InkCanvas.Stroke[]> inkStrokes, IEnumerable<InkWindow.TextItem> initialTextItems, Subject<FSharpMap<int,Tuple<InkCanvas.Stroke[],InkWindow.TextItem[]>>> newUndoStateObv, FSharpRef<FSharpList<FSharpMap<int,Tuple<InkCanvas.Stroke[],InkWindow.TextItem[]>>>> strokeHistory, FSharpRef<FSharpList<FSharpMap<int,Tuple<InkCanvas.Stroke[],InkWindow.TextItem[]>>>> strokeHistoryPlusHead, FSharpFunc<int,FSharpFunc<FSharpMap<int,Tuple<InkCanvas.Stroke[],InkWindow.TextItem[]>>,Tuple<InkCanvas.Stroke[],InkWindow.TextItem[]>>> getUndoStateFromMap, BehaviorSubject<bool> whiteScreen, BehaviorSubject<bool> isShiftKeyDown, FSharpRef<FSharpList<InkWindow.InkWindowInfo>> currentInkWindows, FSharpRef<FSharpOption<IDisposable>> mousePressedDisp, FSharpRef<int> loadCount)
+        internal LoadAndResChangeHandler(Intialise.IntialiseEpicPenParams<Key,NativeBitmapImage> pars, List<string> globalTraceStack, TelemetryLoggerRecord<FSharpFunc<Tuple<EpicPenCommonUtils.TelemetryEventType,string,FSharpMap<string,object>,string,Guid,bool>,Unit>,FSharpFunc<Unit,FSharpAsync<Unit>>> logger, ViewModel.PreviewFeatures previewFeatures, ViewModel.ToolsViewModel toolbarViewModel, Settings.EPSettings<Key> initalSettings, Guid sessionId, FSharpFunc<Tuple<EpicPenCommonUtils.TelemetryEventType,string,FSharpMap<string,object>>,Unit> log, ViewModel.SettingsViewModel<Key> settingsViewModel, ViewModel.EpicPenUIViewModel epicPenUIViewModel, BehaviorSubject<InkCanvas.Stroke[]> inkStrokes, IEnumerable<InkWindow.TextItem> initialTextItems, Subject<FSharpMap<int,Tuple<InkCanvas.Stroke[],InkWindow.TextItem[]>>> newUndoStateObv, FSharpRef<FSharpList<FSharpMap<int,Tuple<InkCanvas.Stroke[],InkWindow.TextItem[]>>>> strokeHistory, FSharpRef<FSharpList<FSharpMap<int,Tuple<InkCanvas.Stroke[],InkWindow.TextItem[]>>>> strokeHistoryPlusHead, FSharpFunc<int,FSharpFunc<FSharpMap<int,Tuple<InkCanvas.Stroke[],InkWindow.TextItem[]>>,Tuple<InkCanvas.Stroke[],InkWindow.TextItem[]>>> getUndoStateFromMap, BehaviorSubject<bool> whiteScreen, BehaviorSubject<bool> isShiftKeyDown, FSharpRef<FSharpList<InkWindow.InkWindowInfo>> currentInkWindows, FSharpRef<FSharpOption<IDisposable>> mousePressedDisp, FSharpRef<int> loadCount)
         {
             this.pars = pars;
             this.globalTraceStack = globalTraceStack;
@@ -69,7 +69,7 @@ public static partial class Intialise
         public override Unit Invoke(Unit _arg6)
             {
                // Read before the counter is bumped, so only the very first call sees zero; later
-               // layout changes pass false to fy.
+               // layout changes pass false to LoadScreenInkWindow.
                bool isFirstLoad = loadCount.contents==0;
                         
                         var loadCount_digit = loadCount.contents+1;
@@ -87,10 +87,10 @@ public static partial class Intialise
                         FSharpList<InkWindow.InkWindowInfo> l = _origiInkWindows.TailOrNull;
                         while (l != null) {
                             InkWindow.InkWindowInfo matchValue = _origiInkWindows.HeadOrDefault;
-                            // Each window built on the previous load or layout is handed an fq
+                            // Each window built on the previous load or layout is handed a CloseInkWindow
                             // wrapping its own info before new windows are built, so old overlays
                             // are dealt with first and none outlive the layout change.
-                            matchValue.dispatch.Invoke(new Intialise.fq(matchValue));
+                            matchValue.dispatch.Invoke(new Intialise.CloseInkWindow(matchValue));
                             _origiInkWindows = l;
                             l = _origiInkWindows.TailOrNull;
                         }
@@ -111,7 +111,7 @@ public static partial class Intialise
                         // MapIndexed passes each screen's position in the layout, so window
                         // indices follow the order of screenLayout; with no screens the result is
                         // an empty list.
-                        origiInkWindows = SeqModule.ToList(SeqModule.MapIndexed<InkWindow.ScreenInfo, InkWindow.InkWindowInfo>(new Intialise.fy<Key, NativeBitmapImage>(pars, globalTraceStack, previewFeatures, toolbarViewModel, initalSettings, log, settingsViewModel, epicPenUIViewModel, inkStrokes, initialTextItems, newUndoStateObv, strokeHistory, strokeHistoryPlusHead, getUndoStateFromMap, whiteScreen, isShiftKeyDown, isFirstLoad), screenLayout));
+                        origiInkWindows = SeqModule.ToList(SeqModule.MapIndexed<InkWindow.ScreenInfo, InkWindow.InkWindowInfo>(new Intialise.LoadScreenInkWindow<Key, NativeBitmapImage>(pars, globalTraceStack, previewFeatures, toolbarViewModel, initalSettings, log, settingsViewModel, epicPenUIViewModel, inkStrokes, initialTextItems, newUndoStateObv, strokeHistory, strokeHistoryPlusHead, getUndoStateFromMap, whiteScreen, isShiftKeyDown, isFirstLoad), screenLayout));
                         
                         
                         // Any earlier subscription watching the old windows is disposed before the
@@ -120,15 +120,15 @@ public static partial class Intialise
                         var prev = mousePressedDisp.contents;
                         if (prev!=null) {prev.Value.Dispose();} 
                         
-                       var pressedObvs = ListModule.Map<InkWindow.InkWindowInfo, IObservable<bool>>(Intialise.gb.zl, origiInkWindows);
+                       var pressedObvs = ListModule.Map<InkWindow.InkWindowInfo, IObservable<bool>>(Intialise.WindowIsPressed.zl, origiInkWindows);
                        // CombineLatest emits only after every window's observable has produced a
-                       // value, and then on every change; ga reduces the list of flags to one
-                       // bool. With an empty window list CombineLatest has no sources.
-                       var anyPressed = global::FSharp.Control.Reactive.ObservableModule.map<IList<bool>, bool>(Intialise.ga.zk, Observable.CombineLatest<bool>(pressedObvs));
+                       // value, and then on every change; AnyWindowPressed reduces the list of flags
+                       // to one bool. With an empty window list CombineLatest has no sources.
+                       var anyPressed = global::FSharp.Control.Reactive.ObservableModule.map<IList<bool>, bool>(Intialise.AnyWindowPressed.zk, Observable.CombineLatest<bool>(pressedObvs));
                        // robustSubscribe keeps this subscription; its disposable is stored so the
                        // next rebuild can release it.
                        var mousesub = EpicPenCommonUtils.Utils.robustSubscribe<bool>(
-                            new Intialise.gc(toolbarViewModel.InkWindowPressed), anyPressed
+                            new Intialise.PushToSubject(toolbarViewModel.InkWindowPressed), anyPressed
                             );
 
                         // Stored before currentInkWindows is updated; both always describe the
@@ -148,18 +148,18 @@ public static partial class Intialise
     }
 
     /// <summary>
-    /// Clears all drawing: each current window is given false through adq, then ut resets the undo
-    /// history refs.
+    /// Clears all drawing: each current window is given false through its clear, then
+    /// PushCurrentState resets the undo history refs.
     /// </summary>
     [Serializable]
-    internal sealed class ge : FSharpFunc<
+    internal sealed class ResetInkWindowsHandler : FSharpFunc<
         Unit, Unit>
     {
         public FSharpRef<FSharpList<FSharpMap<int,Tuple<InkCanvas.Stroke[],InkWindow.TextItem[]>>>> strokeHistory;
         public FSharpRef<FSharpList<FSharpMap<int,Tuple<InkCanvas.Stroke[],InkWindow.TextItem[]>>>> strokeHistoryPlusHead;
         public FSharpRef<FSharpList<InkWindow.InkWindowInfo>> currentInkWindows;
         [DebuggerNonUserCode]
-        internal ge(FSharpRef<FSharpList<FSharpMap<int,Tuple<InkCanvas.Stroke[],InkWindow.TextItem[]>>>> strokeHistory, FSharpRef<FSharpList<FSharpMap<int,Tuple<InkCanvas.Stroke[],InkWindow.TextItem[]>>>> strokeHistoryPlusHead, FSharpRef<FSharpList<InkWindow.InkWindowInfo>> currentInkWindows)
+        internal ResetInkWindowsHandler(FSharpRef<FSharpList<FSharpMap<int,Tuple<InkCanvas.Stroke[],InkWindow.TextItem[]>>>> strokeHistory, FSharpRef<FSharpList<FSharpMap<int,Tuple<InkCanvas.Stroke[],InkWindow.TextItem[]>>>> strokeHistoryPlusHead, FSharpRef<FSharpList<InkWindow.InkWindowInfo>> currentInkWindows)
         {
             this.strokeHistory = strokeHistory;
             this.strokeHistoryPlusHead = strokeHistoryPlusHead;
@@ -372,11 +372,11 @@ public static partial class Intialise
     }
 
     /// <summary>
-    /// Runs when the tool quits: logs the quit event, then hands each current window its own adm
-    /// through adn.
+    /// Runs when the tool quits: logs the quit event, then hands each current window its own hide
+    /// through its dispatch.
     /// </summary>
     [Serializable]
-    internal sealed class gl<Key, NativeBitmapImage> : FSharpFunc<
+    internal sealed class HideInkWindowsOnQuit<Key, NativeBitmapImage> : FSharpFunc<
         Unit, Unit>
     {
         public Intialise.IntialiseEpicPenParams<Key,NativeBitmapImage> pars;
@@ -385,7 +385,7 @@ public static partial class Intialise
         public Guid sessionId;
         public FSharpRef<FSharpList<InkWindow.InkWindowInfo>> currentInkWindows;
         [DebuggerNonUserCode]
-        internal gl(Intialise.IntialiseEpicPenParams<Key,NativeBitmapImage> pars, TelemetryLoggerRecord<FSharpFunc<Tuple<EpicPenCommonUtils.TelemetryEventType,string,FSharpMap<string,object>,string,Guid,bool>,Unit>,FSharpFunc<Unit,FSharpAsync<Unit>>> logger, Settings.EPSettings<Key> initalSettings, Guid sessionId, FSharpRef<FSharpList<InkWindow.InkWindowInfo>> currentInkWindows)
+        internal HideInkWindowsOnQuit(Intialise.IntialiseEpicPenParams<Key,NativeBitmapImage> pars, TelemetryLoggerRecord<FSharpFunc<Tuple<EpicPenCommonUtils.TelemetryEventType,string,FSharpMap<string,object>,string,Guid,bool>,Unit>,FSharpFunc<Unit,FSharpAsync<Unit>>> logger, Settings.EPSettings<Key> initalSettings, Guid sessionId, FSharpRef<FSharpList<InkWindow.InkWindowInfo>> currentInkWindows)
         {
             this.pars = pars;
             this.logger = logger;

@@ -325,7 +325,7 @@ namespace MelriTra
                 Intialise.Undo(strokeHistory, strokeHistoryPlusHead, null);
                 newUndoStateObv.OnNext(strokeHistoryPlusHead.contents.IsEmpty ? MapModule.Empty<int, Tuple<Stroke[], TextItem[]>>() : strokeHistoryPlusHead.contents.Head);
             });
-            subscribe(toolbarViewModel.ClearClicked, new ge(strokeHistory, strokeHistoryPlusHead, currentInkWindows));
+            subscribe(toolbarViewModel.ClearClicked, new ResetInkWindowsHandler(strokeHistory, strokeHistoryPlusHead, currentInkWindows));
             subscribe(settingsViewModel.EraseCanvasSubject, _ => Intialise.ClearHistory(strokeHistory, strokeHistoryPlusHead, null));
 
             // The ink windows, one a screen, loaded again whenever the screens change. The primary
@@ -335,7 +335,7 @@ namespace MelriTra
             IEnumerable<TextItem> initialTextItems = rememberContent ? readSavedArray<Key, NativeBitmapImage, TextItem>(pars, globalTraceStack, textFileName(0, true)) : new TextItem[0];
             BehaviorSubject<bool> whiteScreen = new BehaviorSubject<bool>(false);
             BehaviorSubject<bool> isShiftKeyDown = new BehaviorSubject<bool>(false);
-            FSharpFunc<Unit, Unit> loadAndResChange = new gd<Key, NativeBitmapImage>(pars, globalTraceStack, logger, toolbarViewModel.previewFeatures, toolbarViewModel, initalSettings, sessionId, log, settingsViewModel, epicPenUIViewModel, inkStrokes, initialTextItems, newUndoStateObv, strokeHistory, strokeHistoryPlusHead, dj.yy, whiteScreen, isShiftKeyDown, currentInkWindows, new FSharpRef<FSharpOption<IDisposable>>(null), new FSharpRef<int>(0));
+            FSharpFunc<Unit, Unit> loadAndResChange = new LoadAndResChangeHandler<Key, NativeBitmapImage>(pars, globalTraceStack, logger, toolbarViewModel.previewFeatures, toolbarViewModel, initalSettings, sessionId, log, settingsViewModel, epicPenUIViewModel, inkStrokes, initialTextItems, newUndoStateObv, strokeHistory, strokeHistoryPlusHead, dj.yy, whiteScreen, isShiftKeyDown, currentInkWindows, new FSharpRef<FSharpOption<IDisposable>>(null), new FSharpRef<int>(0));
             Action reloadInkWindows = () =>
             {
                 loadAndResChange.Invoke(null);
@@ -446,7 +446,7 @@ namespace MelriTra
             subscribe(toolbarViewModel.AboutToQuit, _ =>
             {
                 saveOnExit.Invoke(null);
-                new gl<Key, NativeBitmapImage>(pars, logger, initalSettings, sessionId, currentInkWindows).Invoke(null);
+                new HideInkWindowsOnQuit<Key, NativeBitmapImage>(pars, logger, initalSettings, sessionId, currentInkWindows).Invoke(null);
             });
             FSharpFunc<Unit, Unit> quit = new UpdateWithContextFunc<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel, systemLang, telemetryAnonymousDeviceIdSalt, trialExpirationDate, trialExpiredUIShown, context, currentLicence, toolbarUIScale);
             subscribe(toolbarViewModel.QuitClicked, quit);
