@@ -119,7 +119,7 @@ namespace MelriTra
         /// traced; reading the response then reports the failure.
         /// </summary>
         [Serializable]
-        internal sealed class ac : FSharpFunc<Unit, FSharpAsync<Unit>>
+        internal sealed class WriteCrashReportBody : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
             public CrashReportInfo crashDumStr;
 
@@ -127,7 +127,7 @@ namespace MelriTra
 
             public FSharpAsyncBuilder builder;
 
-            internal ac(CrashReportInfo crashDumStr, HttpWebRequest webRequest, FSharpAsyncBuilder builder)
+            internal WriteCrashReportBody(CrashReportInfo crashDumStr, HttpWebRequest webRequest, FSharpAsyncBuilder builder)
             {
                 this.crashDumStr = crashDumStr;
                 this.webRequest = webRequest;
@@ -158,7 +158,7 @@ namespace MelriTra
         /// number. Any status but OK throws.
         /// </summary>
         [Serializable]
-        internal sealed class an<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
+        internal sealed class ShowCrashReportNumber<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
             public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
 
@@ -168,7 +168,7 @@ namespace MelriTra
 
             public HttpWebRequest webRequest;
 
-            internal an(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, FSharpAsyncBuilder builder, ViewModel.Lang lang, HttpWebRequest webRequest)
+            internal ShowCrashReportNumber(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, FSharpAsyncBuilder builder, ViewModel.Lang lang, HttpWebRequest webRequest)
             {
                 this.pars = pars;
                 this.builder = builder;
@@ -196,13 +196,13 @@ namespace MelriTra
         }
 
         [Serializable]
-        internal sealed class ao : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
+        internal sealed class CrashReportBindActivation : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
         {
             public FSharpAsync<Unit> computation;
 
             public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
 
-            internal ao(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder)
+            internal CrashReportBindActivation(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder)
             {
                 this.computation = computation;
                 this.binder = binder;

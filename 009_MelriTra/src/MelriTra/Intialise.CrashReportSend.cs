@@ -22,11 +22,11 @@ namespace MelriTra
                 FSharpAsyncBuilder defaultBuilder = ExtraTopLevelOperators.DefaultAsyncBuilder;
                 // Delay postpones the send until the async is run, so nothing goes over the
                 // network while this chain is being assembled.
-                FSharpAsync<Unit> sendReport = defaultBuilder.Delay<Unit>(new ac(crashDumStr, webRequest, defaultBuilder));
-                FSharpFunc<Unit, FSharpAsync<Unit>> afterSend = new an<Key, NativeBitmapImage>(pars, builder, lang, webRequest);
+                FSharpAsync<Unit> sendReport = defaultBuilder.Delay<Unit>(new WriteCrashReportBody(crashDumStr, webRequest, defaultBuilder));
+                FSharpFunc<Unit, FSharpAsync<Unit>> afterSend = new ShowCrashReportNumber<Key, NativeBitmapImage>(pars, builder, lang, webRequest);
                 // The send runs first, and its unit result is then handed to the follow-up step.
                 // An exception from either one propagates to the enclosing TryWith.
-                return AsyncPrimitives.MakeAsync<Unit>(new ao(sendReport, afterSend));
+                return AsyncPrimitives.MakeAsync<Unit>(new CrashReportBindActivation(sendReport, afterSend));
             }
         }
 
