@@ -233,7 +233,7 @@ namespace MelriTra
             }
         }
 
-        internal sealed partial class lx<Key, NativeBitmapImage>
+        internal sealed partial class ShowUpdateScreenIfOutdated<Key, NativeBitmapImage>
         {
             public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
 
@@ -247,9 +247,9 @@ namespace MelriTra
 
             public FSharpFunc<string, int[]> versionToArray;
 
-            public FSharpAsyncBuilder adc;
+            public FSharpAsyncBuilder builder;
 
-            internal lx(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ViewModel.ToolsViewModel toolbarViewModel, ViewModel.SettingsViewModel<Key> settingsViewModel, FSharpRef<string> latestVersion, FSharpRef<string> latestVersionDownload, FSharpFunc<string, int[]> versionToArray, FSharpAsyncBuilder builder)
+            internal ShowUpdateScreenIfOutdated(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ViewModel.ToolsViewModel toolbarViewModel, ViewModel.SettingsViewModel<Key> settingsViewModel, FSharpRef<string> latestVersion, FSharpRef<string> latestVersionDownload, FSharpFunc<string, int[]> versionToArray, FSharpAsyncBuilder builder)
             {
                 this.pars = pars;
                 this.toolbarViewModel = toolbarViewModel;
@@ -257,15 +257,15 @@ namespace MelriTra
                 this.latestVersion = latestVersion;
                 this.latestVersionDownload = latestVersionDownload;
                 this.versionToArray = versionToArray;
-                this.adc = builder;
+                this.builder = builder;
             }
         }
 
         /// <summary>Whether the first version is newer, part by part from index on (vh).</summary>
         [Serializable]
-        internal sealed class lu : OptimizedClosures.FSharpFunc<int[], int[], int, bool>
+        internal sealed class IsNewerVersion : OptimizedClosures.FSharpFunc<int[], int[], int, bool>
         {
-            internal static readonly lu adb = new lu();
+            internal static readonly IsNewerVersion Instance = new IsNewerVersion();
 
             public override bool Invoke(int[] ver1, int[] ver2, int index)
             {
@@ -278,13 +278,13 @@ namespace MelriTra
         /// names, then quits.
         /// </summary>
         [Serializable]
-        internal sealed class ls<Key, NativeBitmapImage> : FSharpFunc<Tuple<string, string>, Unit>
+        internal sealed class ShutdownWithNotice<Key, NativeBitmapImage> : FSharpFunc<Tuple<string, string>, Unit>
         {
             public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
 
             public ViewModel.ToolsViewModel toolbarViewModel;
 
-            internal ls(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ViewModel.ToolsViewModel toolbarViewModel)
+            internal ShutdownWithNotice(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ViewModel.ToolsViewModel toolbarViewModel)
             {
                 this.pars = pars;
                 this.toolbarViewModel = toolbarViewModel;
@@ -318,13 +318,13 @@ namespace MelriTra
 
         /// <summary>Reads a web response's body as text.</summary>
         [Serializable]
-        internal sealed class lr : FSharpFunc<Unit, FSharpAsync<string>>
+        internal sealed class ReadResponseText : FSharpFunc<Unit, FSharpAsync<string>>
         {
             public WebResponse response;
 
             public FSharpAsyncBuilder builder;
 
-            internal lr(WebResponse response, FSharpAsyncBuilder builder)
+            internal ReadResponseText(WebResponse response, FSharpAsyncBuilder builder)
             {
                 this.response = response;
                 this.builder = builder;
@@ -341,9 +341,9 @@ namespace MelriTra
 
         /// <summary>The update loop's guard: it runs for the life of the program.</summary>
         [Serializable]
-        internal sealed class lm : FSharpFunc<Unit, bool>
+        internal sealed class UpdateLoopGuard : FSharpFunc<Unit, bool>
         {
-            internal static readonly lm acy = new lm();
+            internal static readonly UpdateLoopGuard Instance = new UpdateLoopGuard();
 
             public override bool Invoke(Unit unitVar)
             {

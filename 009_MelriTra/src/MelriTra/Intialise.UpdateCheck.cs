@@ -9,11 +9,11 @@ namespace MelriTra
 {
     public static partial class Intialise
     {
-        internal sealed partial class lx<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
+        internal sealed partial class ShowUpdateScreenIfOutdated<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
             public override FSharpAsync<Unit> Invoke(Unit unitVar)
             {
-                FSharpFunc<int[], FSharpFunc<int[], FSharpFunc<int, bool>>> compareVersions = lu.adb;
+                FSharpFunc<int[], FSharpFunc<int[], FSharpFunc<int, bool>>> compareVersions = IsNewerVersion.Instance;
                 int[] latestVersionArray = versionToArray.Invoke(latestVersion.Value);
                 bool isOutdated = FSharpFunc<int[], int[]>.InvokeFast<int, bool>(compareVersions, latestVersionArray, versionToArray.Invoke(pars.appVersion), 0);
 
@@ -33,12 +33,12 @@ namespace MelriTra
                     toolbarViewModel.ShowUpdateScreen.OnNext(message);
                 }
 
-                return adc.Zero();
+                return builder.Zero();
             }
         }
 
         /// <summary>
-        /// Stops the app with the server's two akg/akh strings when a roadblock is present. It then
+        /// Stops the app with the server's message and page when a roadblock is present. It then
         /// still goes on to the update-screen step, because nothing returns early after shutdown.
         /// </summary>
         internal sealed class CheckRoadblock<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>>
@@ -79,7 +79,7 @@ namespace MelriTra
 
                 // Delay defers the version comparison until the combined async runs. By then the
                 // shared refs hold the values parsed from this response.
-                FSharpAsync<Unit> showUpdateScreen = builder.Delay(new lx<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel, latestVersion, latestVersionDownload, versionToArray, builder));
+                FSharpAsync<Unit> showUpdateScreen = builder.Delay(new ShowUpdateScreenIfOutdated<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel, latestVersion, latestVersionDownload, versionToArray, builder));
 
                 return builder.Combine(roadblockCheck, showUpdateScreen);
             }
@@ -114,14 +114,14 @@ namespace MelriTra
                 // whole update async fails.
                 Common.UpdateReponse updateResponse = JsonConvert.DeserializeObject<Common.UpdateReponse>(responseText, new Common.OptionConverter());
 
-                // These refs are shared with CheckRoadblock and lx. They must be written before
-                // those steps run, because those steps read them.
+                // These refs are shared with CheckRoadblock and ShowUpdateScreenIfOutdated. They must
+                // be written before those steps run, because those steps read them.
                 mainWebsite.Value = updateResponse.website;
                 latestVersion.Value = updateResponse.currentVersion;
                 // Pro users get the akk link and everyone else gets akj.
                 latestVersionDownload.Value = toolbarViewModel.isPro.Value ? updateResponse.proDownloadUrl : updateResponse.downloadUrl;
 
-                FSharpFunc<Tuple<string, string>, Unit> shutdown = new ls<Key, NativeBitmapImage>(pars, toolbarViewModel);
+                FSharpFunc<Tuple<string, string>, Unit> shutdown = new ShutdownWithNotice<Key, NativeBitmapImage>(pars, toolbarViewModel);
 
                 // Only when the server sends a beta list is the running version pars.appVersion matched
                 // against it. If there is no list, the check is skipped. If the list is empty,
@@ -171,7 +171,7 @@ namespace MelriTra
             public override FSharpAsync<Unit> Invoke(WebResponse response)
             {
                 FSharpAsyncBuilder defaultBuilder = ExtraTopLevelOperators.DefaultAsyncBuilder;
-                FSharpAsync<string> readBody = defaultBuilder.Delay(new lr(response, defaultBuilder));
+                FSharpAsync<string> readBody = defaultBuilder.Delay(new ReadResponseText(response, defaultBuilder));
 
                 return builder.Bind(readBody, new ParseUpdateResponse<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel, mainWebsite, latestVersion, latestVersionDownload, versionToArray, builder));
             }

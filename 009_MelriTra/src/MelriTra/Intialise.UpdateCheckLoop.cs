@@ -297,7 +297,7 @@ namespace MelriTra
             {
                 // The loop goes on while the condition returns true. Wrapping each round in Delay
                 // rebuilds the iteration every pass rather than reusing one already-run async.
-                return builder.While(lm.acy, builder.Delay<Unit>(new UpdateCheckIteration<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel, mainWebsite, latestVersion, latestVersionDownload, versionToArray, builder)));
+                return builder.While(UpdateLoopGuard.Instance, builder.Delay<Unit>(new UpdateCheckIteration<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel, mainWebsite, latestVersion, latestVersionDownload, versionToArray, builder)));
             }
         }
 
