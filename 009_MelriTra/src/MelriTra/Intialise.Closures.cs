@@ -383,7 +383,7 @@ namespace MelriTra
         /// <summary>
         /// After a tool's hotkey ran: a tool that needs the toolbar brings a hidden toolbar back.
         /// </summary>
-        internal static void uy<Key>(ViewModel.ToolsViewModel toolbarViewModel, ViewModel.SettingsViewModel<Key> settingsViewModel, bool requireToolbarVisible, Unit unitVar)
+        internal static void showToolbarIfRequired<Key>(ViewModel.ToolsViewModel toolbarViewModel, ViewModel.SettingsViewModel<Key> settingsViewModel, bool requireToolbarVisible, Unit unitVar)
         {
             if (requireToolbarVisible && !toolbarViewModel.Visible.Value)
             {

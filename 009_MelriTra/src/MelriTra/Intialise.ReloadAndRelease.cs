@@ -215,11 +215,11 @@ public static partial class Intialise
     }
 
     /// <summary>
-    /// Adapts un to a single string argument so it can be passed where a one-argument function is
-    /// expected.
+    /// Adapts WriteLog to a single string argument so it can be passed where a one-argument
+    /// function is expected.
     /// </summary>
     [Serializable]
-    internal sealed class gg<Key, NativeBitmapImage> : FSharpFunc<
+    internal sealed class WriteLogMessage<Key, NativeBitmapImage> : FSharpFunc<
         string, Unit>
     {
         public Intialise.IntialiseEpicPenParams<Key,NativeBitmapImage> pars;
@@ -227,7 +227,7 @@ public static partial class Intialise
         public Settings.EPSettings<Key> initalSettings;
         public Guid sessionId;
         [DebuggerNonUserCode]
-        internal gg(Intialise.IntialiseEpicPenParams<Key,NativeBitmapImage> pars, TelemetryLoggerRecord<FSharpFunc<Tuple<EpicPenCommonUtils.TelemetryEventType,string,FSharpMap<string,object>,string,Guid,bool>,Unit>,FSharpFunc<Unit,FSharpAsync<Unit>>> logger, Settings.EPSettings<Key> initalSettings, Guid sessionId)
+        internal WriteLogMessage(Intialise.IntialiseEpicPenParams<Key,NativeBitmapImage> pars, TelemetryLoggerRecord<FSharpFunc<Tuple<EpicPenCommonUtils.TelemetryEventType,string,FSharpMap<string,object>,string,Guid,bool>,Unit>,FSharpFunc<Unit,FSharpAsync<Unit>>> logger, Settings.EPSettings<Key> initalSettings, Guid sessionId)
         {
             this.pars = pars;
             this.logger = logger;

@@ -526,10 +526,10 @@ public static partial class Intialise {
         }
 
         /// <summary>
-        /// downFunc runs first, and its result is what uy receives.
+        /// downFunc runs first, and its result is what showToolbarIfRequired receives.
         /// </summary>
         public override Unit Invoke(Unit x) {
-            uy<Key>(toolbarViewModel, settingsViewModel, requireToolbarVisible, downFunc.Invoke(x));
+            showToolbarIfRequired<Key>(toolbarViewModel, settingsViewModel, requireToolbarVisible, downFunc.Invoke(x));
             return null;
         }
     }
