@@ -72,8 +72,7 @@ public static partial class Intialise
                // layout changes pass false to LoadScreenInkWindow.
                bool isFirstLoad = loadCount.contents==0;
                         
-                        var loadCount_digit = loadCount.contents+1;
-                        loadCount.contents = loadCount_digit;
+                        loadCount.contents = loadCount.contents+1;
 
                         Intialise.AddToTraceStack(globalTraceStack,"loadAndResChange fired");
                         
