@@ -389,7 +389,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of ce in Intialise.SettingsClosures.cs (Identity)
+#if OTHER_COPY // other copy of Identity in Intialise.SettingsClosures.cs
         [Serializable]
         internal sealed class Identity : FSharpFunc<bool, bool>
         {
@@ -410,7 +410,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of RestoreDefaultSettings (cn in Intialise.SettingsClosures.cs)
+#if OTHER_COPY // other copy of RestoreDefaultSettings (Intialise.SettingsClosures.cs)
         /// <summary>
         /// Resets the settings and palette colours to the defaults held in pars.
         /// </summary>
@@ -458,7 +458,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of ApplySettingsFromParams (co in Intialise.SettingsClosures.cs)
+#if OTHER_COPY // other copy of ApplySettingsFromParams (RestoreDefaultHotkeys in Intialise.SettingsClosures.cs)
         [Serializable]
         internal sealed partial class ApplySettingsFromParams<Key, NativeBitmapImage> : FSharpFunc<Unit, Unit>
         {

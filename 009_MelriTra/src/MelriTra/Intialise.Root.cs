@@ -290,8 +290,8 @@ namespace MelriTra
             }
             settingsViewModel.WhiteboardSingleScreenIndex.Skip(1).Subscribe(intChanged);
             toolbarViewModel.CurrentColor.Skip(1).Subscribe(new ColorChangedHandler<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel, systemLang, telemetryAnonymousDeviceIdSalt, trialExpirationDate, trialExpiredUIShown, currentLicence, toolbarUIScale).Invoke);
-            subscribe(settingsViewModel.ResetGeneralSettingsClick, new cn<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel, Intialise.cm.zu));
-            subscribe(settingsViewModel.ResetHotkeysClick, new co<Key, NativeBitmapImage>(pars, settingsViewModel));
+            subscribe(settingsViewModel.ResetGeneralSettingsClick, new RestoreDefaultSettings<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel, Intialise.PreferredRallaTraModeToViewModel.Instance));
+            subscribe(settingsViewModel.ResetHotkeysClick, new RestoreDefaultHotkeys<Key, NativeBitmapImage>(pars, settingsViewModel));
 
             // Colours, pen sizes and the last-colour toggle.
             FSharpRef<Color> lastColor = new FSharpRef<Color>(toolbarViewModel.CurrentColor.Value);

@@ -25,12 +25,12 @@ namespace MelriTra
     }
 
     [Serializable]
-    internal sealed class ce : FSharpFunc<bool, bool>
+    internal sealed class Identity : FSharpFunc<bool, bool>
     {
-      internal static readonly ce zp = new ce();
+      internal static readonly Identity Instance = new Identity();
 
       [DebuggerNonUserCode]
-      internal ce()
+      internal Identity()
       {
       }
 
@@ -225,12 +225,12 @@ namespace MelriTra
 #endif
 
     [Serializable]
-    internal sealed class cm : FSharpFunc<PrefferedRallaTraMode, RallaTraMode>
+    internal sealed class PreferredRallaTraModeToViewModel : FSharpFunc<PrefferedRallaTraMode, RallaTraMode>
     {
-      internal static readonly cm zu = new cm();
+      internal static readonly PreferredRallaTraModeToViewModel Instance = new PreferredRallaTraModeToViewModel();
 
       [DebuggerNonUserCode]
-      internal cm()
+      internal PreferredRallaTraModeToViewModel()
       {
       }
 
@@ -254,7 +254,7 @@ namespace MelriTra
     }
 
     [Serializable]
-    internal sealed class cn<Key, NativeBitmapImage> : FSharpFunc<Unit, Unit>
+    internal sealed class RestoreDefaultSettings<Key, NativeBitmapImage> : FSharpFunc<Unit, Unit>
     {
       public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
       public ToolsViewModel toolbarViewModel;
@@ -262,7 +262,7 @@ namespace MelriTra
       public FSharpFunc<PrefferedRallaTraMode, RallaTraMode> prefferedRallaTraModeToViewModel;
 
       [DebuggerNonUserCode]
-      internal cn(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ToolsViewModel toolbarViewModel, SettingsViewModel<Key> settingsViewModel, FSharpFunc<PrefferedRallaTraMode, RallaTraMode> prefferedRallaTraModeToViewModel)
+      internal RestoreDefaultSettings(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ToolsViewModel toolbarViewModel, SettingsViewModel<Key> settingsViewModel, FSharpFunc<PrefferedRallaTraMode, RallaTraMode> prefferedRallaTraModeToViewModel)
       {
         this.pars = pars;
         this.toolbarViewModel = toolbarViewModel;
@@ -304,13 +304,13 @@ namespace MelriTra
     }
 
     [Serializable]
-    internal sealed class co<Key, NativeBitmapImage> : FSharpFunc<Unit, Unit>
+    internal sealed class RestoreDefaultHotkeys<Key, NativeBitmapImage> : FSharpFunc<Unit, Unit>
     {
       public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
       public SettingsViewModel<Key> settingsViewModel;
 
       [DebuggerNonUserCode]
-      internal co(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, SettingsViewModel<Key> settingsViewModel)
+      internal RestoreDefaultHotkeys(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, SettingsViewModel<Key> settingsViewModel)
       {
         this.pars = pars;
         this.settingsViewModel = settingsViewModel;
