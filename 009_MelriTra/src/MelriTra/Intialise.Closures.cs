@@ -391,9 +391,9 @@ namespace MelriTra
             }
         }
 
-        internal sealed partial class cv<Key>
+        internal sealed partial class StepPenSize<Key>
         {
-            internal cv(ViewModel.ToolsViewModel toolbarViewModel, ViewModel.SettingsViewModel<Key> settingsViewModel, FSharpList<ViewModel.PenSize> penSizesList)
+            internal StepPenSize(ViewModel.ToolsViewModel toolbarViewModel, ViewModel.SettingsViewModel<Key> settingsViewModel, FSharpList<ViewModel.PenSize> penSizesList)
             {
                 this.toolbarViewModel = toolbarViewModel;
                 this.settingsViewModel = settingsViewModel;
@@ -409,7 +409,7 @@ namespace MelriTra
                 System.Reactive.Subjects.BehaviorSubject<ViewModel.PenSize> size = settingsViewModel.EachToolHasOwnSize.Value
                     ? ViewModel.Utils.BrushModeToVMSize(toolbarViewModel.BrushMode.Value, toolbarViewModel)
                     : toolbarViewModel.PenSize;
-                int currentIndex = ListModule.FindIndex(new cu(size.Value), penSizesList);
+                int currentIndex = ListModule.FindIndex(new PenSizeEquals(size.Value), penSizesList);
                 int newIndex = Math.Max(0, Math.Min(penSizesList.Length - 1, currentIndex + (increment ? 1 : -1)));
                 size.OnNext(ListModule.Item(newIndex, penSizesList));
                 return null;

@@ -296,7 +296,7 @@ namespace MelriTra
             // Colours, pen sizes and the last-colour toggle.
             FSharpRef<Color> lastColor = new FSharpRef<Color>(toolbarViewModel.CurrentColor.Value);
             FSharpRef<Color> currentColor = new FSharpRef<Color>(toolbarViewModel.CurrentColor.Value);
-            subscribe(toolbarViewModel.CurrentColor, new cq(lastColor, currentColor));
+            subscribe(toolbarViewModel.CurrentColor, new TrackLastColor(lastColor, currentColor));
             BehaviorSubject<CrossPlatformUI.Color>[] paletteColors = { toolbarViewModel.MiniColorPallet1Color, toolbarViewModel.MiniColorPallet2Color, toolbarViewModel.MiniColorPallet3Color, toolbarViewModel.MiniColorPallet4Color, toolbarViewModel.MiniColorPallet5Color, toolbarViewModel.MiniColorPallet6Color };
             Subject<Unit>[] paletteClicks = { toolbarViewModel.MiniColorPallet1Clicked, toolbarViewModel.MiniColorPallet2Clicked, toolbarViewModel.MiniColorPallet3Clicked, toolbarViewModel.MiniColorPallet4Clicked, toolbarViewModel.MiniColorPallet5Clicked, toolbarViewModel.MiniColorPallet6Clicked };
             for (int i = 0; i < paletteClicks.Length; i++)
@@ -305,7 +305,7 @@ namespace MelriTra
                 subscribe(paletteClicks[i], _ => toolbarViewModel.CurrentColor.OnNext(ViewModel.Utils.CPColorToVMColor(paletteColor.Value)));
             }
             FSharpList<PenSize> penSizesList = ListModule.OfArray(ViewModel.Utils.CreatePenSizeList(PenSize.VeryLarge));
-            FSharpFunc<bool, Unit> setStrokeSize = new cv<Key>(toolbarViewModel, settingsViewModel, penSizesList);
+            FSharpFunc<bool, Unit> setStrokeSize = new StepPenSize<Key>(toolbarViewModel, settingsViewModel, penSizesList);
             subscribe(toolbarViewModel.PenSizeIncreasedClick, _ => setStrokeSize.Invoke(true));
             subscribe(toolbarViewModel.PenSizeDecreaseClick, _ => setStrokeSize.Invoke(false));
 
@@ -373,7 +373,7 @@ namespace MelriTra
             hotKey(settingsViewModel.TextHotKey, "TextHotKey", true, true, () => setBrushMode(BrushMode.Text));
             hotKey(settingsViewModel.WhiteboardHotKey, "WhiteboardHotKey", false, true, () => toggleWhiteboard(WhiteboardMode.White));
             hotKey(settingsViewModel.BlackboardHotKey, "BlackboardHotKey", false, true, () => toggleWhiteboard(WhiteboardMode.Black));
-            hotKey(settingsViewModel.LastColorHotkey, "LastColorHotkey", false, false, () => new cr(toolbarViewModel, lastColor).Invoke(null));
+            hotKey(settingsViewModel.LastColorHotkey, "LastColorHotkey", false, false, () => new RestoreLastColor(toolbarViewModel, lastColor).Invoke(null));
             hotKey(settingsViewModel.ToggleToolbarVisibleHotKey, "ToggleToolbarVisibleHotKey", false, false, () => toolbarViewModel.Visible.OnNext(!toolbarViewModel.Visible.Value));
             BehaviorSubject<Tuple<Key, FSharpList<Key>, bool>>[] paletteHotKeys = { settingsViewModel.MiniColorPallet1HotKey, settingsViewModel.MiniColorPallet2HotKey, settingsViewModel.MiniColorPallet3HotKey, settingsViewModel.MiniColorPallet4HotKey, settingsViewModel.MiniColorPallet5HotKey, settingsViewModel.MiniColorPallet6HotKey };
             for (int i = 0; i < paletteHotKeys.Length; i++)
@@ -425,7 +425,7 @@ namespace MelriTra
             {
                 subscribe(rallaTra.peerChoiceState, new UpdateIsRallaTraPeer(upgradeViewModel));
                 subscribe(rallaTra.peerChoiceState, new DisablePreferredModeWhenDeclined<Key>(settingsViewModel));
-                subscribe(settingsViewModel.RallaTraPrefferedMode, new ApplyPreferredRallaTraMode<Key, NativeBitmapImage>(pars, Intialise.cp.zv));
+                subscribe(settingsViewModel.RallaTraPrefferedMode, new ApplyPreferredRallaTraMode<Key, NativeBitmapImage>(pars, Intialise.RallaTraModeNeedsPeer.Instance));
                 subscribe(FSharp.Control.Reactive.ObservableModule.combineLatest(new MapPeerChoiceState(new IsPeerChoiceAccepted()).Invoke(rallaTra.peerChoiceState), settingsViewModel.RallaTraPrefferedMode), new UpdatePermittedRallaTraMode<Key>(settingsViewModel));
             }
 

@@ -352,12 +352,12 @@ namespace MelriTra
     }
 
     [Serializable]
-    internal sealed class cp : FSharpFunc<RallaTraMode, bool>
+    internal sealed class RallaTraModeNeedsPeer : FSharpFunc<RallaTraMode, bool>
     {
-      internal static readonly cp zv = new cp();
+      internal static readonly RallaTraModeNeedsPeer Instance = new RallaTraModeNeedsPeer();
 
       [DebuggerNonUserCode]
-      internal cp()
+      internal RallaTraModeNeedsPeer()
       {
       }
 
@@ -375,13 +375,13 @@ namespace MelriTra
     }
 
     [Serializable]
-    internal sealed class cq : FSharpFunc<ViewModel.Color, Unit>
+    internal sealed class TrackLastColor : FSharpFunc<ViewModel.Color, Unit>
     {
       public FSharpRef<ViewModel.Color> lastColor;
       public FSharpRef<ViewModel.Color> currentColor;
 
       [DebuggerNonUserCode]
-      internal cq(FSharpRef<ViewModel.Color> lastColor, FSharpRef<ViewModel.Color> currentColor)
+      internal TrackLastColor(FSharpRef<ViewModel.Color> lastColor, FSharpRef<ViewModel.Color> currentColor)
       {
         this.lastColor = lastColor;
         this.currentColor = currentColor;
@@ -401,13 +401,13 @@ namespace MelriTra
     }
 
     [Serializable]
-    internal sealed class cr : FSharpFunc<Unit, Unit>
+    internal sealed class RestoreLastColor : FSharpFunc<Unit, Unit>
     {
       public ToolsViewModel toolbarViewModel;
       public FSharpRef<ViewModel.Color> lastColor;
 
       [DebuggerNonUserCode]
-      internal cr(ToolsViewModel toolbarViewModel, FSharpRef<ViewModel.Color> lastColor)
+      internal RestoreLastColor(ToolsViewModel toolbarViewModel, FSharpRef<ViewModel.Color> lastColor)
       {
         this.toolbarViewModel = toolbarViewModel;
         this.lastColor = lastColor;
@@ -424,12 +424,12 @@ namespace MelriTra
     }
 
     [Serializable]
-    internal sealed class cs : FSharpFunc<Unit, bool>
+    internal sealed class AlwaysHolds : FSharpFunc<Unit, bool>
     {
-      internal static readonly cs zw = new cs();
+      internal static readonly AlwaysHolds Instance = new AlwaysHolds();
 
       [DebuggerNonUserCode]
-      internal cs()
+      internal AlwaysHolds()
       {
       }
 
@@ -443,12 +443,12 @@ namespace MelriTra
     }
 
     [Serializable]
-    internal sealed class ct : FSharpFunc<Unit, bool>
+    internal sealed class NeverHolds : FSharpFunc<Unit, bool>
     {
-      internal static readonly ct zx = new ct();
+      internal static readonly NeverHolds Instance = new NeverHolds();
 
       [DebuggerNonUserCode]
-      internal ct()
+      internal NeverHolds()
       {
       }
 
@@ -462,13 +462,13 @@ namespace MelriTra
     }
 
     [Serializable]
-    internal sealed class cu : FSharpFunc<PenSize, bool>
+    internal sealed class PenSizeEquals : FSharpFunc<PenSize, bool>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public PenSize x;
 
       [DebuggerNonUserCode]
-      internal cu(PenSize x)
+      internal PenSizeEquals(PenSize x)
       {
         this.x = x;
       }
@@ -484,7 +484,7 @@ namespace MelriTra
     }
 
     [Serializable]
-    internal sealed partial class cv<Key> : FSharpFunc<bool, Unit>
+    internal sealed partial class StepPenSize<Key> : FSharpFunc<bool, Unit>
     {
       public ToolsViewModel toolbarViewModel;
       public SettingsViewModel<Key> settingsViewModel;
