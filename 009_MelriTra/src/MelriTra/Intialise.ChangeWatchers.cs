@@ -9,7 +9,7 @@ namespace MelriTra
 {
     public static partial class Intialise
     {
-	internal sealed partial class hw<Key, NativeBitmapImage> : FSharpFunc<Unit, Unit>
+	internal sealed partial class SaveSettingsAndQuitSynchronously<Key, NativeBitmapImage> : FSharpFunc<Unit, Unit>
 	{
 	    /// <summary>
 	    /// Captures shared mutable cells (FSharpRef) and the scale subject by reference. Writes
@@ -17,7 +17,7 @@ namespace MelriTra
 	    /// cells.
 	    /// </summary>
 	    [System.Diagnostics.DebuggerNonUserCode]
-	    internal hw(Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ViewModel.ToolsViewModel toolbarViewModel, ViewModel.SettingsViewModel<Key> settingsViewModel, ViewModel.Lang systemLang, string telemetryAnonymousDeviceIdSalt, FSharpRef<FSharpOption<DateTimeOffset>> trialExpirationDate, FSharpRef<bool> trialExpiredUIShown, FSharpRef<FSharpOption<Settings.LicenceSettings>> currentLicence, BehaviorSubject<double> toolbarUIScale)
+	    internal SaveSettingsAndQuitSynchronously(Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ViewModel.ToolsViewModel toolbarViewModel, ViewModel.SettingsViewModel<Key> settingsViewModel, ViewModel.Lang systemLang, string telemetryAnonymousDeviceIdSalt, FSharpRef<FSharpOption<DateTimeOffset>> trialExpirationDate, FSharpRef<bool> trialExpiredUIShown, FSharpRef<FSharpOption<Settings.LicenceSettings>> currentLicence, BehaviorSubject<double> toolbarUIScale)
 	    {
 		this.pars = pars;
 		this.toolbarViewModel = toolbarViewModel;
@@ -31,14 +31,14 @@ namespace MelriTra
 	    }
 
 	    /// <summary>
-	    /// Blocks the calling thread until the whole async workflow from hv finishes, so it must
-	    /// not be called from a thread that workflow needs in order to progress, such as a UI
-	    /// context it posts back to.
+	    /// Blocks the calling thread until the whole async workflow from SaveSettingsAndQuit
+	    /// finishes, so it must not be called from a thread that workflow needs in order to
+	    /// progress, such as a UI context it posts back to.
 	    /// </summary>
 	    public override Unit Invoke(Unit _arg12)
 	    {
-		FSharpAsync<Unit> a = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new Intialise.hv<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel, systemLang, telemetryAnonymousDeviceIdSalt, trialExpirationDate, trialExpiredUIShown, currentLicence, toolbarUIScale));
-		return FSharpAsync.RunSynchronously<Unit>(a, null, null);
+		FSharpAsync<Unit> saveAndQuit = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new Intialise.SaveSettingsAndQuit<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel, systemLang, telemetryAnonymousDeviceIdSalt, trialExpirationDate, trialExpiredUIShown, currentLicence, toolbarUIScale));
+		return FSharpAsync.RunSynchronously<Unit>(saveAndQuit, null, null);
 	    }
 	}
 
@@ -81,13 +81,13 @@ namespace MelriTra
 	    }
 
 	    /// <summary>
-	    /// Passes the captured SynchronizationContext through to ve, unlike the change handlers,
-	    /// which start vd with no context. The return value is always null, which is the F#
+	    /// Passes the captured SynchronizationContext through to StartQuit, unlike the change
+	    /// handlers, which start vd with no context. The return value is always null, which is the F#
 	    /// representation of unit.
 	    /// </summary>
 	    public override Unit Invoke(Unit _arg13)
 	    {
-		Intialise.ve<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel, systemLang, telemetryAnonymousDeviceIdSalt, trialExpirationDate, trialExpiredUIShown, context, currentLicence, toolbarUIScale, null);
+		Intialise.StartQuit<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel, systemLang, telemetryAnonymousDeviceIdSalt, trialExpirationDate, trialExpiredUIShown, context, currentLicence, toolbarUIScale, null);
 		return null;
 	    }
 	}
@@ -135,10 +135,10 @@ namespace MelriTra
 	    /// </summary>
 	    internal void Invoke(ViewModel.Color delegateArg0)
 	    {
-		FSharpAsync<Unit> a = Intialise.vd<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel, systemLang, telemetryAnonymousDeviceIdSalt, trialExpirationDate, trialExpiredUIShown, currentLicence, toolbarUIScale, null);
+		FSharpAsync<Unit> saveSettings = Intialise.vd<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel, systemLang, telemetryAnonymousDeviceIdSalt, trialExpirationDate, trialExpiredUIShown, currentLicence, toolbarUIScale, null);
 		// Fire-and-forget on the thread pool with no cancellation token. Rapid changes can start
 		// several refreshes that overlap and finish in any order.
-		FSharpAsync.Start(a, null);
+		FSharpAsync.Start(saveSettings, null);
 	    }
 	}
 
@@ -195,8 +195,8 @@ namespace MelriTra
 	    /// </summary>
 	    void System.IObserver<System.Object>.OnNext(object o)
 	    {
-		FSharpAsync<Unit> a = Intialise.vd<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel, systemLang, telemetryAnonymousDeviceIdSalt, trialExpirationDate, trialExpiredUIShown, currentLicence, toolbarUIScale, null);
-		FSharpAsync.Start(a, null);
+		FSharpAsync<Unit> saveSettings = Intialise.vd<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel, systemLang, telemetryAnonymousDeviceIdSalt, trialExpirationDate, trialExpiredUIShown, currentLicence, toolbarUIScale, null);
+		FSharpAsync.Start(saveSettings, null);
 	    }
 
 	    /// <summary>
@@ -241,8 +241,8 @@ namespace MelriTra
 	    /// </summary>
 	    void System.IObserver<bool>.OnNext(bool o)
 	    {
-		FSharpAsync<Unit> a = Intialise.vd<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel, systemLang, telemetryAnonymousDeviceIdSalt, trialExpirationDate, trialExpiredUIShown, currentLicence, toolbarUIScale, null);
-		FSharpAsync.Start(a, null);
+		FSharpAsync<Unit> saveSettings = Intialise.vd<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel, systemLang, telemetryAnonymousDeviceIdSalt, trialExpirationDate, trialExpiredUIShown, currentLicence, toolbarUIScale, null);
+		FSharpAsync.Start(saveSettings, null);
 	    }
 
 	    void System.IObserver<bool>.OnError(Exception e)
@@ -283,8 +283,8 @@ namespace MelriTra
 	    /// </summary>
 	    void System.IObserver<int>.OnNext(int o)
 	    {
-		FSharpAsync<Unit> a = Intialise.vd<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel, systemLang, telemetryAnonymousDeviceIdSalt, trialExpirationDate, trialExpiredUIShown, currentLicence, toolbarUIScale, null);
-		FSharpAsync.Start(a, null);
+		FSharpAsync<Unit> saveSettings = Intialise.vd<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel, systemLang, telemetryAnonymousDeviceIdSalt, trialExpirationDate, trialExpiredUIShown, currentLicence, toolbarUIScale, null);
+		FSharpAsync.Start(saveSettings, null);
 	    }
 
 	    void System.IObserver<int>.OnError(Exception e)

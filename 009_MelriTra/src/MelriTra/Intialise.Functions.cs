@@ -287,7 +287,7 @@ namespace MelriTra
         /// <summary>
         /// Starts the quit sequence and returns at once without waiting for it.
         /// </summary>
-        internal static void ve<Key, NativeBitmapImage>(
+        internal static void StartQuit<Key, NativeBitmapImage>(
             Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars,
             ViewModel.ToolsViewModel toolbarViewModel,
             ViewModel.SettingsViewModel<Key> settingsViewModel,
@@ -303,7 +303,7 @@ namespace MelriTra
             // AboutToQuit is signalled first so subscribers can react before the quit work begins.
             toolbarViewModel.AboutToQuit.OnNext(null);
             FSharpAsync<Unit> quitTask = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(
-                new Intialise.hs<Key, NativeBitmapImage>(
+                new Intialise.DelayedSaveSettingsAndQuit<Key, NativeBitmapImage>(
                     pars,
                     toolbarViewModel,
                     settingsViewModel,

@@ -455,7 +455,7 @@ namespace MelriTra
             subscribe(pars.sessionEnding, _ =>
             {
                 saveOnExit.Invoke(null);
-                new hw<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel, systemLang, telemetryAnonymousDeviceIdSalt, trialExpirationDate, trialExpiredUIShown, currentLicence, toolbarUIScale).Invoke(null);
+                new SaveSettingsAndQuitSynchronously<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel, systemLang, telemetryAnonymousDeviceIdSalt, trialExpirationDate, trialExpiredUIShown, currentLicence, toolbarUIScale).Invoke(null);
             });
             subscribe(pars.showMainToolbar, _ => toolbarViewModel.Visible.OnNext(true));
 

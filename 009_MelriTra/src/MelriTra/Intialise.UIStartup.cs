@@ -209,8 +209,9 @@ namespace MelriTra {
             public FSharpRef<bool> trialExpiredUIShown;
 
             /// <summary>
-            /// Target of the switch. Only hs and this class carry it; InitialiseUIOnContext has no
-            /// such field because it already runs on the context by then.
+            /// Target of the switch. Only DelayedSaveSettingsAndQuit and this class carry it;
+            /// InitialiseUIOnContext has no such field because it already runs on the context by
+            /// then.
             /// </summary>
             public SynchronizationContext context;
 
@@ -286,7 +287,7 @@ namespace MelriTra {
         /// the next.
         /// </summary>
         [Serializable]
-        internal sealed class hs<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>> {
+        internal sealed class DelayedSaveSettingsAndQuit<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>> {
             [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
             public Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
 
@@ -316,7 +317,7 @@ namespace MelriTra {
             public BehaviorSubject<double> toolbarUIScale;
 
             [System.Diagnostics.DebuggerNonUserCode]
-            internal hs(Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars,
+            internal DelayedSaveSettingsAndQuit(Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars,
                         ToolsViewModel toolbarViewModel, SettingsViewModel<Key> settingsViewModel, Lang systemLang,
                         string telemetryAnonymousDeviceIdSalt, FSharpRef<FSharpOption<DateTimeOffset>> trialExpirationDate,
                         FSharpRef<bool> trialExpiredUIShown, SynchronizationContext context,
@@ -399,7 +400,7 @@ namespace MelriTra {
         /// values as the delayed path, minus context.
         /// </summary>
         [Serializable]
-        internal sealed class hv<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>> {
+        internal sealed class SaveSettingsAndQuit<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>> {
             public Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
 
             public ToolsViewModel toolbarViewModel;
@@ -419,7 +420,7 @@ namespace MelriTra {
             public BehaviorSubject<double> toolbarUIScale;
 
             [System.Diagnostics.DebuggerNonUserCode]
-            internal hv(Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars,
+            internal SaveSettingsAndQuit(Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars,
                         ToolsViewModel toolbarViewModel, SettingsViewModel<Key> settingsViewModel, Lang systemLang,
                         string telemetryAnonymousDeviceIdSalt, FSharpRef<FSharpOption<DateTimeOffset>> trialExpirationDate,
                         FSharpRef<bool> trialExpiredUIShown, FSharpRef<FSharpOption<LicenceSettings>> currentLicence,
@@ -450,7 +451,7 @@ namespace MelriTra {
         }
 
         [Serializable]
-        internal sealed partial class hw<Key, NativeBitmapImage> : FSharpFunc<Unit, Unit> {
+        internal sealed partial class SaveSettingsAndQuitSynchronously<Key, NativeBitmapImage> : FSharpFunc<Unit, Unit> {
             public Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
 
             public ToolsViewModel toolbarViewModel;
