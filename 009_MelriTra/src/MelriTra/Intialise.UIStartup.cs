@@ -12,13 +12,13 @@ namespace MelriTra {
         /// is one, and otherwise does nothing.
         /// </summary>
         [Serializable]
-        internal sealed class hl<Key, NativeBitmapImage> : Microsoft.FSharp.Core.FSharpFunc<
+        internal sealed class ShowRallaTraWindow<Key, NativeBitmapImage> : Microsoft.FSharp.Core.FSharpFunc<
                                                                Microsoft.FSharp.Core.Unit,
                                                                Microsoft.FSharp.Core.Unit> {
             public Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
 
             [System.Diagnostics.DebuggerNonUserCode]
-            internal hl(Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars) {
+            internal ShowRallaTraWindow(Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars) {
                 this.pars = pars;
             }
 
