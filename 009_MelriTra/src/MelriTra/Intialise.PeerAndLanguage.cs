@@ -167,16 +167,16 @@ namespace MelriTra
         [System.Serializable]
         internal sealed class AddPeer : FSharpFunc<Unit, Unit>
         {
-            public RallaTraInfo bdi;
+            public RallaTraInfo rallaTraInfo;
 
-            internal AddPeer(RallaTraInfo bdi)
+            internal AddPeer(RallaTraInfo rallaTraInfo)
             {
-                this.bdi = bdi;
+                this.rallaTraInfo = rallaTraInfo;
             }
 
             public override Unit Invoke(Unit unitVar0)
             {
-                return bdi.startPeer.Invoke(null);
+                return rallaTraInfo.startPeer.Invoke(null);
             }
         }
 
@@ -198,16 +198,16 @@ namespace MelriTra
         [System.Serializable]
         internal sealed class RemovePeer : FSharpFunc<Unit, Unit>
         {
-            public RallaTraInfo bdi;
+            public RallaTraInfo rallaTraInfo;
 
-            internal RemovePeer(RallaTraInfo bdi)
+            internal RemovePeer(RallaTraInfo rallaTraInfo)
             {
-                this.bdi = bdi;
+                this.rallaTraInfo = rallaTraInfo;
             }
 
             public override Unit Invoke(Unit unitVar0)
             {
-                return bdi.stopPeer.Invoke(null);
+                return rallaTraInfo.stopPeer.Invoke(null);
             }
         }
 
