@@ -41,7 +41,7 @@ namespace MelriTra
           InkWindow.InkWindowInfo inkWindowInfo = headOrDefault;
           // Each window gets its own closure carrying the serializers and that window's info, so
           // the save can run later without touching shared loop state.
-          inkWindowInfo.age.Invoke(new Intialise.ir<Key, NativeBitmapImage>(this.pars, this.globalTraceWriteLine, this.serializeInk, this.serializeTextItems, inkWindowInfo));
+          inkWindowInfo.age.Invoke(new Intialise.SaveInkWindowContent<Key, NativeBitmapImage>(this.pars, this.globalTraceWriteLine, this.serializeInk, this.serializeTextItems, inkWindowInfo));
           fsharpList1 = tailOrNull1;
           tailOrNull1 = fsharpList1.TailOrNull;
         }

@@ -602,9 +602,9 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of the save-on-exit closures in Intialise.SaveAndPeerMode.cs (ir)
+#if OTHER_COPY // other copy of the save-on-exit closures in Intialise.SaveAndPeerMode.cs (SaveInkWindowContent)
         [System.Serializable]
-        internal sealed partial class ir<Key, NativeBitmapImage> : FSharpFunc<Unit, Unit>
+        internal sealed partial class SaveInkWindowContent<Key, NativeBitmapImage> : FSharpFunc<Unit, Unit>
         {
             /// <summary>
             /// Holds everything the per-window action needs, including the serialisers for ink and
@@ -616,7 +616,7 @@ namespace MelriTra
             public FSharpFunc<IEnumerable<TextItem>, byte[]> serializeTextItems;
             public InkWindowInfo w;
 
-            internal ir(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, FSharpFunc<string, Unit> globalTraceWriteLine, FSharpFunc<IEnumerable<Stroke>, byte[]> serializeInk, FSharpFunc<IEnumerable<TextItem>, byte[]> serializeTextItems, InkWindowInfo w)
+            internal SaveInkWindowContent(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, FSharpFunc<string, Unit> globalTraceWriteLine, FSharpFunc<IEnumerable<Stroke>, byte[]> serializeInk, FSharpFunc<IEnumerable<TextItem>, byte[]> serializeTextItems, InkWindowInfo w)
             {
                 this.pars = pars;
                 this.globalTraceWriteLine = globalTraceWriteLine;
