@@ -261,7 +261,7 @@ namespace MelriTra
             }
         }
 
-        /// <summary>Whether the first version is newer, part by part from index on (vh).</summary>
+        /// <summary>Whether the first version is newer, part by part from index on (IsVersionNewer).</summary>
         [Serializable]
         internal sealed class IsNewerVersion : OptimizedClosures.FSharpFunc<int[], int[], int, bool>
         {
@@ -269,7 +269,7 @@ namespace MelriTra
 
             public override bool Invoke(int[] ver1, int[] ver2, int index)
             {
-                return Intialise.vh(ver1, ver2, index);
+                return Intialise.IsVersionNewer(ver1, ver2, index);
             }
         }
 

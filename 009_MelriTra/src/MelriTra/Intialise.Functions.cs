@@ -363,7 +363,7 @@ namespace MelriTra
         /// and equal arrays return false. ver2 must be at least as long as ver1, or indexing ver2
         /// throws once ver1 outruns it.
         /// </summary>
-        internal static bool vh(int[] ver1, int[] ver2, int index)
+        internal static bool IsVersionNewer(int[] ver1, int[] ver2, int index)
         {
             while (true)
             {
