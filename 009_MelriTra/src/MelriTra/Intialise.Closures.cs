@@ -468,11 +468,11 @@ namespace MelriTra
             /// </summary>
             public override Unit Invoke(Unit unitVar)
             {
-                globalTraceWriteLine.Invoke("Saving screen " + w.index + " ink");
-                byte[] inkBytes = serializeInk.Invoke(w.getStrokes.Invoke(null));
-                FSharpAsync.RunSynchronously(pars.fileSystem.saveBinaryFile.Invoke(new Tuple<FSharpOption<string>, string, byte[]>(null, inkFileName(w.index, false), inkBytes)), null, null);
-                byte[] textBytes = serializeTextItems.Invoke(w.getText.Invoke(null));
-                FSharpAsync.RunSynchronously(pars.fileSystem.saveBinaryFile.Invoke(new Tuple<FSharpOption<string>, string, byte[]>(null, textFileName(w.index, false), textBytes)), null, null);
+                globalTraceWriteLine.Invoke("Saving screen " + window.index + " ink");
+                byte[] inkBytes = serializeInk.Invoke(window.getStrokes.Invoke(null));
+                FSharpAsync.RunSynchronously(pars.fileSystem.saveBinaryFile.Invoke(new Tuple<FSharpOption<string>, string, byte[]>(null, inkFileName(window.index, false), inkBytes)), null, null);
+                byte[] textBytes = serializeTextItems.Invoke(window.getText.Invoke(null));
+                FSharpAsync.RunSynchronously(pars.fileSystem.saveBinaryFile.Invoke(new Tuple<FSharpOption<string>, string, byte[]>(null, textFileName(window.index, false), textBytes)), null, null);
                 return null;
             }
         }

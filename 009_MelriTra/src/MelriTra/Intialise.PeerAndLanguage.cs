@@ -614,15 +614,15 @@ namespace MelriTra
             public FSharpFunc<string, Unit> globalTraceWriteLine;
             public FSharpFunc<IEnumerable<Stroke>, byte[]> serializeInk;
             public FSharpFunc<IEnumerable<TextItem>, byte[]> serializeTextItems;
-            public InkWindowInfo w;
+            public InkWindowInfo window;
 
-            internal SaveInkWindowContent(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, FSharpFunc<string, Unit> globalTraceWriteLine, FSharpFunc<IEnumerable<Stroke>, byte[]> serializeInk, FSharpFunc<IEnumerable<TextItem>, byte[]> serializeTextItems, InkWindowInfo w)
+            internal SaveInkWindowContent(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, FSharpFunc<string, Unit> globalTraceWriteLine, FSharpFunc<IEnumerable<Stroke>, byte[]> serializeInk, FSharpFunc<IEnumerable<TextItem>, byte[]> serializeTextItems, InkWindowInfo window)
             {
                 this.pars = pars;
                 this.globalTraceWriteLine = globalTraceWriteLine;
                 this.serializeInk = serializeInk;
                 this.serializeTextItems = serializeTextItems;
-                this.w = w;
+                this.window = window;
             }
         }
 #endif

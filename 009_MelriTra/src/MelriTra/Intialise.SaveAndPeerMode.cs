@@ -220,15 +220,15 @@ namespace MelriTra
             public FSharpFunc<string, Unit> globalTraceWriteLine;
             public FSharpFunc<IEnumerable<InkCanvas.Stroke>, byte[]> serializeInk;
             public FSharpFunc<IEnumerable<InkWindow.TextItem>, byte[]> serializeTextItems;
-            public InkWindow.InkWindowInfo w;
+            public InkWindow.InkWindowInfo window;
 
-            internal SaveInkWindowContent(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, FSharpFunc<string, Unit> globalTraceWriteLine, FSharpFunc<IEnumerable<InkCanvas.Stroke>, byte[]> serializeInk, FSharpFunc<IEnumerable<InkWindow.TextItem>, byte[]> serializeTextItems, InkWindow.InkWindowInfo w)
+            internal SaveInkWindowContent(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, FSharpFunc<string, Unit> globalTraceWriteLine, FSharpFunc<IEnumerable<InkCanvas.Stroke>, byte[]> serializeInk, FSharpFunc<IEnumerable<InkWindow.TextItem>, byte[]> serializeTextItems, InkWindow.InkWindowInfo window)
             {
                 this.pars = pars;
                 this.globalTraceWriteLine = globalTraceWriteLine;
                 this.serializeInk = serializeInk;
                 this.serializeTextItems = serializeTextItems;
-                this.w = w;
+                this.window = window;
             }
         }
 
