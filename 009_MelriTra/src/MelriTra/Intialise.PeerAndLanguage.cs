@@ -538,7 +538,7 @@ namespace MelriTra
             public override bool Invoke(InkWindowInfo w)
             {
                 // Used as a filter predicate together with IsNotFlaggedWindow to divide the
-                // windows into two groups on the agl flag.
+                // windows into two groups on the primary flag.
                 return w.primary;
             }
 

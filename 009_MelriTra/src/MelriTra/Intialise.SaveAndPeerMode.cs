@@ -164,8 +164,8 @@ namespace MelriTra
 
             public override bool Invoke(InkWindow.InkWindowInfo w)
             {
-                // A window is primary exactly when its ajh flag is true; IsSecondaryWindow uses
-                // the negation of the same flag.
+                // A window is primary exactly when its primary flag is true; IsSecondaryWindow
+                // uses the negation of the same flag.
                 return w.primary;
             }
 
@@ -249,8 +249,8 @@ namespace MelriTra
 
             public override Unit Invoke(FSharpList<InkWindow.InkWindowInfo> list)
             {
-                // Each secondary window's save is handed to that window's own aja function rather
-                // than run here, so the window decides how and when its content is written.
+                // Each secondary window's save is handed to that window's own dispatch function
+                // rather than run here, so the window decides how and when its content is written.
                 foreach (InkWindow.InkWindowInfo window in list)
                 {
                     // The content object captures this window so the save uses that window's
@@ -292,8 +292,8 @@ namespace MelriTra
                 if (rallaTra != null)
                 {
                     RallaTraInfo info = rallaTra.Value;
-                    // The service is stopped only when ym reports false; when ym returns true, yl
-                    // is skipped.
+                    // The service is stopped only when isServiceStopped reports false; when it
+                    // returns true, stopService is skipped.
                     if (!info.isServiceStopped.Invoke(null))
                     {
                         info.stopService.Invoke(null);
@@ -310,7 +310,7 @@ namespace MelriTra
 
                     // ListModule.Find throws KeyNotFoundException when no window in the list
                     // satisfies the predicate, so the current window list must always hold one
-                    // window whose ajh flag is true before this runs.
+                    // window whose primary flag is true before this runs.
                     InkWindow.InkWindowInfo primary = ListModule.Find(IsPrimaryWindow.Instance, currentInkWindows.Value);
 
                     byte[] inkBytes = serializeInk.Invoke(primary.getStrokes.Invoke(null));
@@ -327,8 +327,8 @@ namespace MelriTra
                     FSharpAsync<Unit> saveText = pars.fileSystem.saveBinaryFile.Invoke(new Tuple<FSharpOption<string>, string, byte[]>(null, textFileName, textBytes));
                     RunSaveTextSynchronously.Instance.Invoke(saveText);
 
-                    // Secondary windows are every window whose ajh flag is false, so primary and
-                    // secondary together cover the whole list exactly once.
+                    // Secondary windows are every window whose primary flag is false, so primary
+                    // and secondary together cover the whole list exactly once.
                     FSharpList<InkWindow.InkWindowInfo> secondaryWindows = ListModule.Filter(IsSecondaryWindow.Instance, currentInkWindows.Value);
                     return new SaveSecondaryWindows<Key, NativeBitmapImage>(pars, globalTraceWriteLine, serializeInk, serializeTextItems).Invoke(secondaryWindows);
                 }
