@@ -342,7 +342,7 @@ namespace MelriTra
             {
             }
 
-            public override Unit Invoke(ViewModel.RallaTraMode i)
+            public override Unit Invoke(ViewModel.RallaTraMode mode)
             {
                 // Discards the mode; used where a subscription needs a handler but no action is
                 // wanted.
