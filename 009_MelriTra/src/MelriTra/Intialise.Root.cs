@@ -335,7 +335,7 @@ namespace MelriTra
             IEnumerable<TextItem> initialTextItems = rememberContent ? readSavedArray<Key, NativeBitmapImage, TextItem>(pars, globalTraceStack, textFileName(0, true)) : new TextItem[0];
             BehaviorSubject<bool> whiteScreen = new BehaviorSubject<bool>(false);
             BehaviorSubject<bool> isShiftKeyDown = new BehaviorSubject<bool>(false);
-            FSharpFunc<Unit, Unit> loadAndResChange = new LoadAndResChangeHandler<Key, NativeBitmapImage>(pars, globalTraceStack, logger, toolbarViewModel.previewFeatures, toolbarViewModel, initalSettings, sessionId, log, settingsViewModel, epicPenUIViewModel, inkStrokes, initialTextItems, newUndoStateObv, strokeHistory, strokeHistoryPlusHead, dj.yy, whiteScreen, isShiftKeyDown, currentInkWindows, new FSharpRef<FSharpOption<IDisposable>>(null), new FSharpRef<int>(0));
+            FSharpFunc<Unit, Unit> loadAndResChange = new LoadAndResChangeHandler<Key, NativeBitmapImage>(pars, globalTraceStack, logger, toolbarViewModel.previewFeatures, toolbarViewModel, initalSettings, sessionId, log, settingsViewModel, epicPenUIViewModel, inkStrokes, initialTextItems, newUndoStateObv, strokeHistory, strokeHistoryPlusHead, GetUndoStateFromMap.Instance, whiteScreen, isShiftKeyDown, currentInkWindows, new FSharpRef<FSharpOption<IDisposable>>(null), new FSharpRef<int>(0));
             Action reloadInkWindows = () =>
             {
                 loadAndResChange.Invoke(null);

@@ -14,16 +14,16 @@ using static FSharp.Control.Reactive.ObservableModule;
 namespace MelriTra;
 
 public static partial class Intialise {
-    internal sealed partial class dj : OptimizedClosures.FSharpFunc<int, FSharpMap<int, Tuple<InkCanvas.Stroke[], TextItem[]>>, Tuple<InkCanvas.Stroke[], TextItem[]>> {
+    internal sealed partial class GetUndoStateFromMap : OptimizedClosures.FSharpFunc<int, FSharpMap<int, Tuple<InkCanvas.Stroke[], TextItem[]>>, Tuple<InkCanvas.Stroke[], TextItem[]>> {
         /// <summary>
-        /// Passes the index and the stroke/text map straight to windowEntryInSnapshot; yy is the
+        /// Passes the index and the stroke/text map straight to windowEntryInSnapshot; Instance is the
         /// single shared instance.
         /// </summary>
         public override Tuple<InkCanvas.Stroke[], TextItem[]> Invoke(int index, FSharpMap<int, Tuple<InkCanvas.Stroke[], TextItem[]>> map) {
             return windowEntryInSnapshot(index, map);
         }
 
-        internal static readonly dj yy = new dj();
+        internal static readonly GetUndoStateFromMap Instance = new GetUndoStateFromMap();
     }
     [Serializable]
     internal sealed class dk : FSharpFunc<FileStream, Unit> {
