@@ -601,12 +601,12 @@ namespace MelriTra
                     string path = Path.Combine(settingsViewModel.SaveScreenFolderPath.Value, Intialise.ScreenshotFileName<Key>(settingsViewModel, DateTime.Now, 1));
                     using (FileStream stream = File.Create(path))
                     {
-                        new dk(pngBytes).Invoke(stream);
+                        new WritePngBytes(pngBytes).Invoke(stream);
                     }
                 }
                 else
                 {
-                    toolbarViewModel.getScreenShotSaveStream.OnNext(new dk(pngBytes));
+                    toolbarViewModel.getScreenShotSaveStream.OnNext(new WritePngBytes(pngBytes));
                 }
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }

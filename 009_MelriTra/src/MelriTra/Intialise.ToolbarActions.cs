@@ -26,11 +26,11 @@ public static partial class Intialise {
         internal static readonly GetUndoStateFromMap Instance = new GetUndoStateFromMap();
     }
     [Serializable]
-    internal sealed class dk : FSharpFunc<FileStream, Unit> {
+    internal sealed class WritePngBytes : FSharpFunc<FileStream, Unit> {
         public byte[] pngBytes;
 
         [System.Diagnostics.DebuggerNonUserCode]
-        internal dk(byte[] pngBytes) {
+        internal WritePngBytes(byte[] pngBytes) {
             this.pngBytes = pngBytes;
         }
 
@@ -44,12 +44,12 @@ public static partial class Intialise {
         }
     }
     [Serializable]
-    internal sealed class dl : FSharpFunc<string, string> {
+    internal sealed class ScreenshotNameSuffixArg : FSharpFunc<string, string> {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         public FSharpFunc<string, string> clo3;
 
         [System.Diagnostics.DebuggerNonUserCode]
-        internal dl(FSharpFunc<string, string> clo3) {
+        internal ScreenshotNameSuffixArg(FSharpFunc<string, string> clo3) {
             this.clo3 = clo3;
         }
 
@@ -62,12 +62,12 @@ public static partial class Intialise {
         }
     }
     [Serializable]
-    internal sealed class dm : FSharpFunc<string, FSharpFunc<string, string>> {
+    internal sealed class ScreenshotNameTimeArg : FSharpFunc<string, FSharpFunc<string, string>> {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         public FSharpFunc<string, FSharpFunc<string, string>> clo2;
 
         [System.Diagnostics.DebuggerNonUserCode]
-        internal dm(FSharpFunc<string, FSharpFunc<string, string>> clo2) {
+        internal ScreenshotNameTimeArg(FSharpFunc<string, FSharpFunc<string, string>> clo2) {
             this.clo2 = clo2;
         }
 
@@ -77,16 +77,16 @@ public static partial class Intialise {
         /// </summary>
         public override FSharpFunc<string, string> Invoke(string arg20) {
             FSharpFunc<string, string> func = clo2.Invoke(arg20);
-            return new dl(func);
+            return new ScreenshotNameSuffixArg(func);
         }
     }
     [Serializable]
-    internal sealed class dn : FSharpFunc<string, FSharpFunc<string, FSharpFunc<string, string>>> {
+    internal sealed class ScreenshotNameDateArg : FSharpFunc<string, FSharpFunc<string, FSharpFunc<string, string>>> {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         public FSharpFunc<string, FSharpFunc<string, FSharpFunc<string, string>>> clo1;
 
         [System.Diagnostics.DebuggerNonUserCode]
-        internal dn(FSharpFunc<string, FSharpFunc<string, FSharpFunc<string, string>>> clo1) {
+        internal ScreenshotNameDateArg(FSharpFunc<string, FSharpFunc<string, FSharpFunc<string, string>>> clo1) {
             this.clo1 = clo1;
         }
 
@@ -96,7 +96,7 @@ public static partial class Intialise {
         /// </summary>
         public override FSharpFunc<string, FSharpFunc<string, string>> Invoke(string arg10) {
             FSharpFunc<string, FSharpFunc<string, string>> func = clo1.Invoke(arg10);
-            return new dm(func);
+            return new ScreenshotNameTimeArg(func);
         }
     }
 

@@ -265,7 +265,7 @@ namespace MelriTra
         FSharpFunc<string, FSharpFunc<string, FSharpFunc<string, string>>> format = PrintFormatToStringThen<FSharpFunc<string, FSharpFunc<string, FSharpFunc<string, string>>>>(new PrintfFormat<FSharpFunc<string, FSharpFunc<string, FSharpFunc<string, string>>>, Unit, string, string, Tuple<string, string, string>>("Screen Shot %s at %s%s.png"));
         // Date and time use the current culture's short formats, with "/" and ":" replaced because
         // they are not allowed in file names, e.g. "Screen Shot 3-4-2021 at 10.15 PM - 2.png".
-        str = FSharpFunc<string, string>.InvokeFast<string, string>(new Intialise.dn(format), now.ToString("d").Replace("/", "-"), now.ToString("t").Replace(":", "."), count == 1 ? "" : Microsoft.FSharp.Core.ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<int, string>>(new PrintfFormat<FSharpFunc<int, string>, Unit, string, string, int>(" - %i")).Invoke(count));
+        str = FSharpFunc<string, string>.InvokeFast<string, string>(new Intialise.ScreenshotNameDateArg(format), now.ToString("d").Replace("/", "-"), now.ToString("t").Replace(":", "."), count == 1 ? "" : Microsoft.FSharp.Core.ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<int, string>>(new PrintfFormat<FSharpFunc<int, string>, Unit, string, string, int>(" - %i")).Invoke(count));
         ++count;
       }
       while (File.Exists(Path.Combine(settingsViewModel.SaveScreenFolderPath.Value, str)));
