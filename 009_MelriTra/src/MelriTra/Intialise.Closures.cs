@@ -584,7 +584,7 @@ namespace MelriTra
             }
         }
 
-        internal sealed partial class dp<Key, NativeBitmapImage>
+        internal sealed partial class SaveScreenshotBytes<Key, NativeBitmapImage>
         {
             /// <summary>
             /// Puts a screenshot where the settings say: on the clipboard, into the preset folder

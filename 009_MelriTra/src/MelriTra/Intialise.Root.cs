@@ -363,7 +363,7 @@ namespace MelriTra
             hotKey(settingsViewModel.EraserHotkey, "EraserHotkey", true, false, () => setBrushMode(BrushMode.Eraser));
             hotKey(settingsViewModel.UndoHotkey, "UndoHotkey", false, false, () => new UndoUnlessCursorMode(toolbarViewModel).Invoke(null));
             hotKey(settingsViewModel.ClearScreenHotkey, "ClearScreenHotkey", false, false, () => toolbarViewModel.ClearClicked.OnNext(null));
-            hotKey(settingsViewModel.TakeScreenshotHotkey, "TakeScreenshotHotkey", false, false, () => new dv<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel).Invoke(null));
+            hotKey(settingsViewModel.TakeScreenshotHotkey, "TakeScreenshotHotkey", false, false, () => new StartScreenshot<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel).Invoke(null));
             hotKey(settingsViewModel.StrokeSizeUpHotkey, "StrokeSizeUpHotkey", false, false, () => setStrokeSize.Invoke(true));
             hotKey(settingsViewModel.StrokeSizeDownHotkey, "StrokeSizeDownHotkey", false, false, () => setStrokeSize.Invoke(false));
             hotKey(settingsViewModel.LineHotKey, "LineHotKey", true, true, () => setBrushMode(BrushMode.Line));
@@ -385,7 +385,7 @@ namespace MelriTra
             subscribe(toolbarViewModel.BrushMode, new ClearShiftOnBrushModeChange(isShiftKeyDown));
 
             // Screenshots.
-            subscribe(toolbarViewModel.TakeScreenshotClicked, new dv<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel));
+            subscribe(toolbarViewModel.TakeScreenshotClicked, new StartScreenshot<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel));
 
             // Licence: activation (from the upgrade panel, the installer or the -a argument),
             // deactivation, and re-checking a stored licence with the licence server.

@@ -101,7 +101,7 @@ public static partial class Intialise {
     }
 
     [Serializable]
-    internal sealed partial class dp<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>> {
+    internal sealed partial class SaveScreenshotBytes<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>> {
         public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
 
         public bool clipboard;
@@ -113,7 +113,7 @@ public static partial class Intialise {
         public byte[] pngBytes;
 
         [System.Diagnostics.DebuggerNonUserCode]
-        internal dp(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, bool clipboard,
+        internal SaveScreenshotBytes(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, bool clipboard,
             SettingsViewModel<Key> settingsViewModel, ToolsViewModel toolbarViewModel, byte[] pngBytes) {
             this.pars = pars;
             this.clipboard = clipboard;
@@ -124,12 +124,12 @@ public static partial class Intialise {
     }
 
     [Serializable]
-    internal sealed class dq : FSharpFunc<Unit, FSharpAsync<Unit>> {
+    internal sealed class ThenSaveScreenshot : FSharpFunc<Unit, FSharpAsync<Unit>> {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         public FSharpAsync<Unit> computation2;
 
         [System.Diagnostics.DebuggerNonUserCode]
-        internal dq(FSharpAsync<Unit> computation2) {
+        internal ThenSaveScreenshot(FSharpAsync<Unit> computation2) {
             this.computation2 = computation2;
         }
 
@@ -143,7 +143,7 @@ public static partial class Intialise {
     }
 
     [Serializable]
-    internal sealed class dr : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
+    internal sealed class BindFolderCheckThenSave : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         public FSharpAsync<Unit> computation1;
 
@@ -151,7 +151,7 @@ public static partial class Intialise {
         public FSharpFunc<Unit, FSharpAsync<Unit>> part2;
 
         [System.Diagnostics.DebuggerNonUserCode]
-        internal dr(FSharpAsync<Unit> computation1, FSharpFunc<Unit, FSharpAsync<Unit>> part2) {
+        internal BindFolderCheckThenSave(FSharpAsync<Unit> computation1, FSharpFunc<Unit, FSharpAsync<Unit>> part2) {
             this.computation1 = computation1;
             this.part2 = part2;
         }
@@ -163,7 +163,7 @@ public static partial class Intialise {
     }
 
     [Serializable]
-    internal sealed class ds<Key, NativeBitmapImage> : FSharpFunc<FSharpResult<byte[], string>, FSharpAsync<Unit>> {
+    internal sealed class OnScreenshotResult<Key, NativeBitmapImage> : FSharpFunc<FSharpResult<byte[], string>, FSharpAsync<Unit>> {
         public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
 
         public bool clipboard;
@@ -173,7 +173,7 @@ public static partial class Intialise {
         public ToolsViewModel toolbarViewModel;
 
         [System.Diagnostics.DebuggerNonUserCode]
-        internal ds(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, bool clipboard,
+        internal OnScreenshotResult(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, bool clipboard,
             SettingsViewModel<Key> settingsViewModel, ToolsViewModel toolbarViewModel) {
             this.pars = pars;
             this.clipboard = clipboard;
@@ -213,17 +213,17 @@ public static partial class Intialise {
                 // Delay defers building the save step until the folder check has finished, so the
                 // save step captures the mode value from after the check.
                 FSharpAsync<Unit> computation2 = DefaultAsyncBuilder.Delay(
-                    new dp<Key, NativeBitmapImage>(pars, clipboard, settingsViewModel, toolbarViewModel, pngBytes));
+                    new SaveScreenshotBytes<Key, NativeBitmapImage>(pars, clipboard, settingsViewModel, toolbarViewModel, pngBytes));
 
-                FSharpFunc<Unit, FSharpAsync<Unit>> part2 = new dq(computation2);
+                FSharpFunc<Unit, FSharpAsync<Unit>> part2 = new ThenSaveScreenshot(computation2);
                 // Runs the folder check, then the save step.
-                return MakeAsync(new dr(computation1, part2));
+                return MakeAsync(new BindFolderCheckThenSave(computation1, part2));
             }
         }
     }
 
     [Serializable]
-    internal sealed class dt : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
+    internal sealed class BindScreenshotResult : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         public FSharpAsync<FSharpResult<byte[], string>> computation;
 
@@ -231,7 +231,7 @@ public static partial class Intialise {
         public FSharpFunc<FSharpResult<byte[], string>, FSharpAsync<Unit>> binder;
 
         [System.Diagnostics.DebuggerNonUserCode]
-        internal dt(FSharpAsync<FSharpResult<byte[], string>> computation,
+        internal BindScreenshotResult(FSharpAsync<FSharpResult<byte[], string>> computation,
             FSharpFunc<FSharpResult<byte[], string>, FSharpAsync<Unit>> binder) {
             this.computation = computation;
             this.binder = binder;
@@ -243,7 +243,7 @@ public static partial class Intialise {
     }
 
     [Serializable]
-    internal sealed class du<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>> {
+    internal sealed class TakeAndSaveScreenshot<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>> {
         public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
 
         public FSharpOption<Tuple<Rect, ScreenInfo>> rect;
@@ -255,7 +255,7 @@ public static partial class Intialise {
         public ToolsViewModel toolbarViewModel;
 
         [System.Diagnostics.DebuggerNonUserCode]
-        internal du(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, FSharpOption<Tuple<Rect, ScreenInfo>> rect,
+        internal TakeAndSaveScreenshot(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, FSharpOption<Tuple<Rect, ScreenInfo>> rect,
             bool clipboard, SettingsViewModel<Key> settingsViewModel, ToolsViewModel toolbarViewModel) {
             this.pars = pars;
             this.rect = rect;
@@ -277,14 +277,14 @@ public static partial class Intialise {
                         clipboard, settingsViewModel, toolbarViewModel));
 
             FSharpFunc<FSharpResult<byte[], string>, FSharpAsync<Unit>> binder =
-                new ds<Key, NativeBitmapImage>(pars, clipboard, settingsViewModel, toolbarViewModel);
+                new OnScreenshotResult<Key, NativeBitmapImage>(pars, clipboard, settingsViewModel, toolbarViewModel);
             // Runs the screenshot, then hands its Result to the success/error handling above.
-            return MakeAsync(new dt(screenShot, binder));
+            return MakeAsync(new BindScreenshotResult(screenShot, binder));
         }
     }
 
     [Serializable]
-    internal sealed class dv<Key, NativeBitmapImage> : FSharpFunc<Unit, Unit> {
+    internal sealed class StartScreenshot<Key, NativeBitmapImage> : FSharpFunc<Unit, Unit> {
         public IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
 
         public ToolsViewModel toolbarViewModel;
@@ -292,7 +292,7 @@ public static partial class Intialise {
         public SettingsViewModel<Key> settingsViewModel;
 
         [System.Diagnostics.DebuggerNonUserCode]
-        internal dv(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ToolsViewModel toolbarViewModel,
+        internal StartScreenshot(IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ToolsViewModel toolbarViewModel,
             SettingsViewModel<Key> settingsViewModel) {
             this.pars = pars;
             this.toolbarViewModel = toolbarViewModel;
@@ -301,8 +301,8 @@ public static partial class Intialise {
 
         /// <summary>
         /// With region screenshots enabled in pars and in settings, switching to Screenshot brush
-        /// mode lets the user drag a region instead of capturing at once. With the setting off, ux
-        /// is called with a null rect and clipboard false. Without screenShotRegion, region
+        /// mode lets the user drag a region instead of capturing at once. With the setting off,
+        /// CaptureScreen is called with a null rect and clipboard false. Without screenShotRegion, region
         /// selection is left to pars.selectScreenShotRegion.
         /// </summary>
         public override Unit Invoke(Unit unitVar0) {

@@ -274,7 +274,7 @@ namespace MelriTra
 
     internal static void CaptureScreen<Key, NativeBitmapImage>(Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars, FSharpOption<Tuple<Rect, ScreenInfo>> rect, bool clipboard, SettingsViewModel<Key> settingsViewModel, ToolsViewModel toolbarViewModel)
     {
-      FSharpAsync<Unit> asyncLogoCaptureScreenAsZK = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new Intialise.du<Key, NativeBitmapImage>(pars, rect, clipboard, settingsViewModel, toolbarViewModel));
+      FSharpAsync<Unit> asyncLogoCaptureScreenAsZK = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new Intialise.TakeAndSaveScreenshot<Key, NativeBitmapImage>(pars, rect, clipboard, settingsViewModel, toolbarViewModel));
       // Starts the capture without waiting for it, so the caller returns before the screenshot is
       // written.
       FSharpAsync.Start(asyncLogoCaptureScreenAsZK, (FSharpOption<CancellationToken>) null);
