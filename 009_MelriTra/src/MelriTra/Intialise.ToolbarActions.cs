@@ -346,26 +346,26 @@ public static partial class Intialise {
     }
 
     [Serializable]
-    internal sealed class dx : FSharpFunc<bool, Unit> {
+    internal sealed class IgnoreInkVisible : FSharpFunc<bool, Unit> {
         [System.Diagnostics.DebuggerNonUserCode]
-        internal dx() { }
+        internal IgnoreInkVisible() { }
 
         /// <summary>
-        /// A no-op handler for ink visibility changes; the single shared instance is in yz.
+        /// A no-op handler for ink visibility changes; the single shared instance is Instance.
         /// </summary>
         public override Unit Invoke(bool inkVisible) {
             return null;
         }
 
-        internal static readonly dx yz = new dx();
+        internal static readonly IgnoreInkVisible Instance = new IgnoreInkVisible();
     }
 
     [Serializable]
-    internal sealed class dy : FSharpFunc<Tuple<bool, bool>, Unit> {
+    internal sealed class ShowToolbarWithScreenshotButton : FSharpFunc<Tuple<bool, bool>, Unit> {
         public ToolsViewModel toolbarViewModel;
 
         [System.Diagnostics.DebuggerNonUserCode]
-        internal dy(ToolsViewModel toolbarViewModel) {
+        internal ShowToolbarWithScreenshotButton(ToolsViewModel toolbarViewModel) {
             this.toolbarViewModel = toolbarViewModel;
         }
 
