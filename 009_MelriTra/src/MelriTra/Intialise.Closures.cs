@@ -373,10 +373,10 @@ namespace MelriTra
             public override Unit Invoke(System.Reactive.Subjects.BehaviorSubject<Tuple<Key, FSharpList<Key>, bool>> hotKey)
             {
                 Tuple<Key, FSharpList<Key>, bool> current = hotKey.Value;
-                Intialise.AddToTraceStack(globalTraceStack, initialSettingsString + " hotkey: " + string.Join("+", ListModule.Map(eh<Key>.zc, FSharpList<Key>.Cons(current.Item1, current.Item2))));
+                Intialise.AddToTraceStack(globalTraceStack, initialSettingsString + " hotkey: " + string.Join("+", ListModule.Map(KeyToString<Key>.Instance, FSharpList<Key>.Cons(current.Item1, current.Item2))));
                 IObservable<bool> enabled = ek.ze.Invoke(FSharp.Control.Reactive.ObservableModule.map(new ej(proTool), FSharp.Control.Reactive.ObservableModule.combineLatest(toolbarViewModel.isPro, settingsViewModel.HotkeysEnabled)));
-                FSharpFunc<Unit, Unit> keyDown = new eg<Key>(toolbarViewModel, settingsViewModel, requireToolbarVisible, downFunc);
-                return pars.createHotKey.Invoke(new Tuple<FSharpFunc<Unit, Unit>, FSharpFunc<Unit, Unit>, IObservable<bool>, IObservable<bool>>(ei.zd, keyDown, enabled, settingsViewModel.HotkeysTemporailySuspended)).Invoke(hotKey);
+                FSharpFunc<Unit, Unit> keyDown = new RunHotkeyThenShowToolbar<Key>(toolbarViewModel, settingsViewModel, requireToolbarVisible, downFunc);
+                return pars.createHotKey.Invoke(new Tuple<FSharpFunc<Unit, Unit>, FSharpFunc<Unit, Unit>, IObservable<bool>, IObservable<bool>>(IgnoreKeyUp.Instance, keyDown, enabled, settingsViewModel.HotkeysTemporailySuspended)).Invoke(hotKey);
             }
         }
 

@@ -507,7 +507,7 @@ public static partial class Intialise {
     }
 
     [Serializable]
-    internal sealed class eg<Key> : FSharpFunc<Unit, Unit> {
+    internal sealed class RunHotkeyThenShowToolbar<Key> : FSharpFunc<Unit, Unit> {
         public ToolsViewModel toolbarViewModel;
 
         public SettingsViewModel<Key> settingsViewModel;
@@ -517,7 +517,7 @@ public static partial class Intialise {
         public FSharpFunc<Unit, Unit> downFunc;
 
         [System.Diagnostics.DebuggerNonUserCode]
-        internal eg(ToolsViewModel toolbarViewModel, SettingsViewModel<Key> settingsViewModel,
+        internal RunHotkeyThenShowToolbar(ToolsViewModel toolbarViewModel, SettingsViewModel<Key> settingsViewModel,
             bool requireToolbarVisible, FSharpFunc<Unit, Unit> downFunc) {
             this.toolbarViewModel = toolbarViewModel;
             this.settingsViewModel = settingsViewModel;
@@ -535,9 +535,9 @@ public static partial class Intialise {
     }
 
     [Serializable]
-    internal sealed class eh<Key> : FSharpFunc<Key, string> {
+    internal sealed class KeyToString<Key> : FSharpFunc<Key, string> {
         [System.Diagnostics.DebuggerNonUserCode]
-        internal eh() { }
+        internal KeyToString() { }
 
         /// <summary>
         /// Uses the key's own ToString. A null reference-type key would throw a
@@ -548,22 +548,22 @@ public static partial class Intialise {
             return key.ToString();
         }
 
-        internal static readonly eh<Key> zc = new eh<Key>();
+        internal static readonly KeyToString<Key> Instance = new KeyToString<Key>();
     }
 
     [Serializable]
-    internal sealed class ei : FSharpFunc<Unit, Unit> {
+    internal sealed class IgnoreKeyUp : FSharpFunc<Unit, Unit> {
         [System.Diagnostics.DebuggerNonUserCode]
-        internal ei() { }
+        internal IgnoreKeyUp() { }
 
         /// <summary>
-        /// A no-op unit handler; the single shared instance is in zd.
+        /// A no-op key-up handler for hotkeys; the single shared instance is Instance.
         /// </summary>
         public override Unit Invoke(Unit _arg1) {
             return null;
         }
 
-        internal static readonly ei zd = new ei();
+        internal static readonly IgnoreKeyUp Instance = new IgnoreKeyUp();
     }
 
     [Serializable]
