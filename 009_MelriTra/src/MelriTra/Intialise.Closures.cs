@@ -374,7 +374,7 @@ namespace MelriTra
             {
                 Tuple<Key, FSharpList<Key>, bool> current = hotKey.Value;
                 Intialise.AddToTraceStack(globalTraceStack, initialSettingsString + " hotkey: " + string.Join("+", ListModule.Map(KeyToString<Key>.Instance, FSharpList<Key>.Cons(current.Item1, current.Item2))));
-                IObservable<bool> enabled = ek.ze.Invoke(FSharp.Control.Reactive.ObservableModule.map(new ej(proTool), FSharp.Control.Reactive.ObservableModule.combineLatest(toolbarViewModel.isPro, settingsViewModel.HotkeysEnabled)));
+                IObservable<bool> enabled = DistinctBoolChanges.Instance.Invoke(FSharp.Control.Reactive.ObservableModule.map(new ej(proTool), FSharp.Control.Reactive.ObservableModule.combineLatest(toolbarViewModel.isPro, settingsViewModel.HotkeysEnabled)));
                 FSharpFunc<Unit, Unit> keyDown = new RunHotkeyThenShowToolbar<Key>(toolbarViewModel, settingsViewModel, requireToolbarVisible, downFunc);
                 return pars.createHotKey.Invoke(new Tuple<FSharpFunc<Unit, Unit>, FSharpFunc<Unit, Unit>, IObservable<bool>, IObservable<bool>>(IgnoreKeyUp.Instance, keyDown, enabled, settingsViewModel.HotkeysTemporailySuspended)).Invoke(hotKey);
             }

@@ -594,9 +594,9 @@ public static partial class Intialise {
     }
 
     [Serializable]
-    internal sealed class ek : FSharpFunc<IObservable<bool>, IObservable<bool>> {
+    internal sealed class DistinctBoolChanges : FSharpFunc<IObservable<bool>, IObservable<bool>> {
         [System.Diagnostics.DebuggerNonUserCode]
-        internal ek() { }
+        internal DistinctBoolChanges() { }
 
         /// <summary>
         /// Drops consecutive repeats, so a sequence true, true, false reaches subscribers as true,
@@ -606,7 +606,7 @@ public static partial class Intialise {
             return distinctUntilChanged(source);
         }
 
-        internal static readonly ek ze = new ek();
+        internal static readonly DistinctBoolChanges Instance = new DistinctBoolChanges();
     }
 
     [Serializable]
