@@ -43,7 +43,7 @@ namespace MelriTra
 	}
 
 	[Serializable]
-	internal sealed class UpdateWithContextFunc<Key, NativeBitmapImage> : FSharpFunc<Unit, Unit>
+	internal sealed class StartQuitOnContext<Key, NativeBitmapImage> : FSharpFunc<Unit, Unit>
 	{
 	    public Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
 
@@ -66,7 +66,7 @@ namespace MelriTra
 	    public BehaviorSubject<double> toolbarUIScale;
 
 	    [System.Diagnostics.DebuggerNonUserCode]
-	    internal UpdateWithContextFunc(Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ViewModel.ToolsViewModel toolbarViewModel, ViewModel.SettingsViewModel<Key> settingsViewModel, ViewModel.Lang systemLang, string telemetryAnonymousDeviceIdSalt, FSharpRef<FSharpOption<DateTimeOffset>> trialExpirationDate, FSharpRef<bool> trialExpiredUIShown, SynchronizationContext context, FSharpRef<FSharpOption<Settings.LicenceSettings>> currentLicence, BehaviorSubject<double> toolbarUIScale)
+	    internal StartQuitOnContext(Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars, ViewModel.ToolsViewModel toolbarViewModel, ViewModel.SettingsViewModel<Key> settingsViewModel, ViewModel.Lang systemLang, string telemetryAnonymousDeviceIdSalt, FSharpRef<FSharpOption<DateTimeOffset>> trialExpirationDate, FSharpRef<bool> trialExpiredUIShown, SynchronizationContext context, FSharpRef<FSharpOption<Settings.LicenceSettings>> currentLicence, BehaviorSubject<double> toolbarUIScale)
 	    {
 		this.pars = pars;
 		this.toolbarViewModel = toolbarViewModel;

@@ -448,7 +448,7 @@ namespace MelriTra
                 saveOnExit.Invoke(null);
                 new HideInkWindowsOnQuit<Key, NativeBitmapImage>(pars, logger, initalSettings, sessionId, currentInkWindows).Invoke(null);
             });
-            FSharpFunc<Unit, Unit> quit = new UpdateWithContextFunc<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel, systemLang, telemetryAnonymousDeviceIdSalt, trialExpirationDate, trialExpiredUIShown, context, currentLicence, toolbarUIScale);
+            FSharpFunc<Unit, Unit> quit = new StartQuitOnContext<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel, systemLang, telemetryAnonymousDeviceIdSalt, trialExpirationDate, trialExpiredUIShown, context, currentLicence, toolbarUIScale);
             subscribe(toolbarViewModel.QuitClicked, quit);
             subscribe(upgradeViewModel.quit, quit);
             subscribe(pars.processKillRequested, quit);

@@ -38,11 +38,11 @@ namespace MelriTra {
         }
 
         [global::System.Serializable]
-        internal sealed class QuitAfterInitialiseUI : FSharpFunc<Unit, FSharpAsync<Unit>> {
+        internal sealed class QuitAfterSaveSettings : FSharpFunc<Unit, FSharpAsync<Unit>> {
             public ToolsViewModel toolbarViewModel;
 
             [System.Diagnostics.DebuggerNonUserCode]
-            internal QuitAfterInitialiseUI(ToolsViewModel toolbarViewModel) {
+            internal QuitAfterSaveSettings(ToolsViewModel toolbarViewModel) {
                 this.toolbarViewModel = toolbarViewModel;
             }
 
@@ -60,11 +60,11 @@ namespace MelriTra {
         }
 
         /// <summary>
-        /// Async body joining the UI build to the quit step. MakeAsync wraps it, so nothing runs
+        /// Async body joining the settings save to the quit step. MakeAsync wraps it, so nothing runs
         /// until the resulting async is started.
         /// </summary>
         [Serializable]
-        internal sealed class BindInitialiseUI : FSharpFunc<global::Microsoft.FSharp.Control.AsyncActivation<Microsoft.FSharp.Core.Unit>,
+        internal sealed class BindSaveSettings : FSharpFunc<global::Microsoft.FSharp.Control.AsyncActivation<Microsoft.FSharp.Core.Unit>,
                                                   global::Microsoft.FSharp.Control.AsyncReturn> {
             [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
             public FSharpAsync<Unit> computation;
@@ -73,7 +73,7 @@ namespace MelriTra {
             public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
 
             [System.Diagnostics.DebuggerNonUserCode]
-            internal BindInitialiseUI(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder) {
+            internal BindSaveSettings(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder) {
                 this.computation = computation;
                 this.binder = binder;
             }
@@ -81,7 +81,7 @@ namespace MelriTra {
             public override global::Microsoft.FSharp.Control.AsyncReturn Invoke(
                 global::Microsoft.FSharp.Control.AsyncActivation<Microsoft.FSharp.Core.Unit> ctxt) {
                 // Bind runs computation to completion and only then calls binder. If
-                // initialiseUIAsync throws or is cancelled, binder is skipped. Quitting and
+                // saveSettingsAsync throws or is cancelled, binder is skipped. Quitting and
                 // Environment.Exit therefore happen only after a normal finish.
                 return global::Microsoft.FSharp.Control.AsyncPrimitives.Bind<global::Microsoft.FSharp.Core.Unit,
                     global::Microsoft.FSharp.Core.Unit>(ctxt, computation, binder);
@@ -89,7 +89,7 @@ namespace MelriTra {
         }
 
         [Serializable]
-        internal sealed class InitialiseUIOnContext<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>> {
+        internal sealed class SaveSettingsOnContext<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>> {
             [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
             public Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
 
@@ -125,7 +125,7 @@ namespace MelriTra {
             public BehaviorSubject<double> toolbarUIScale;
 
             [System.Diagnostics.DebuggerNonUserCode]
-            internal InitialiseUIOnContext(Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars,
+            internal SaveSettingsOnContext(Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars,
                         ToolsViewModel toolbarViewModel, SettingsViewModel<Key> settingsViewModel, Lang systemLang,
                         string telemetryAnonymousDeviceIdSalt, FSharpRef<FSharpOption<DateTimeOffset>> trialExpirationDate,
                         FSharpRef<bool> trialExpiredUIShown, FSharpRef<FSharpOption<LicenceSettings>> currentLicence,
@@ -144,20 +144,20 @@ namespace MelriTra {
             public override FSharpAsync<Unit> Invoke(Unit _arg28) {
                 // This runs on the context reached in BindSwitchToContext. The quit step is bound
                 // after it, so the process stays up for as long as this computation runs.
-                FSharpAsync<Unit> initialiseUIAsync = Intialise.vd(pars, toolbarViewModel, settingsViewModel, systemLang,
+                FSharpAsync<Unit> saveSettingsAsync = Intialise.vd(pars, toolbarViewModel, settingsViewModel, systemLang,
                     telemetryAnonymousDeviceIdSalt, trialExpirationDate, trialExpiredUIShown, currentLicence,
                     toolbarUIScale, null);
 
-                // Created here but invoked only by Bind once the UI computation completes.
-                var binder = new QuitAfterInitialiseUI(toolbarViewModel);
+                // Created here but invoked only by Bind once the settings save completes.
+                var binder = new QuitAfterSaveSettings(toolbarViewModel);
 
                 return global::Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync(
-                    new BindInitialiseUI(initialiseUIAsync, binder));
+                    new BindSaveSettings(saveSettingsAsync, binder));
             }
         }
 
         /// <summary>
-        /// Async body joining the context switch to the UI build. Every later step, including the
+        /// Async body joining the context switch to the settings save. Every later step, including the
         /// shutdown, starts on the target context.
         /// </summary>
         [Serializable]
@@ -183,11 +183,11 @@ namespace MelriTra {
         }
 
         /// <summary>
-        /// Second step of the delayed path. It moves onto context and only then creates the UI
-        /// step, so the UI build cannot begin before the switch.
+        /// Second step of the delayed path. It moves onto context and only then creates the save
+        /// step, so the settings save cannot begin before the switch.
         /// </summary>
         [Serializable]
-        internal sealed class SwitchToContextThenInitialiseUI<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>> {
+        internal sealed class SwitchToContextThenSaveSettings<Key, NativeBitmapImage> : FSharpFunc<Unit, FSharpAsync<Unit>> {
             [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
             public Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars;
 
@@ -210,7 +210,7 @@ namespace MelriTra {
 
             /// <summary>
             /// Target of the switch. Only DelayedSaveSettingsAndQuit and this class carry it;
-            /// InitialiseUIOnContext has no such field because it already runs on the context by
+            /// SaveSettingsOnContext has no such field because it already runs on the context by
             /// then.
             /// </summary>
             public SynchronizationContext context;
@@ -222,7 +222,7 @@ namespace MelriTra {
             public BehaviorSubject<double> toolbarUIScale;
 
             [System.Diagnostics.DebuggerNonUserCode]
-            internal SwitchToContextThenInitialiseUI(Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars,
+            internal SwitchToContextThenSaveSettings(Intialise.IntialiseEpicPenParams<Key, NativeBitmapImage> pars,
                         ToolsViewModel toolbarViewModel, SettingsViewModel<Key> settingsViewModel, Lang systemLang,
                         string telemetryAnonymousDeviceIdSalt, FSharpRef<FSharpOption<DateTimeOffset>> trialExpirationDate,
                         FSharpRef<bool> trialExpiredUIShown, SynchronizationContext context,
@@ -241,11 +241,11 @@ namespace MelriTra {
 
             public override FSharpAsync<Unit> Invoke(Unit _arg27) {
                 // If context is null, F# Async.SwitchToContext continues on the thread pool, and
-                // the UI would then be built off the UI thread.
+                // the settings would then be saved off the UI thread.
                 FSharpAsync<Unit> fsAsync = FSharpAsync.SwitchToContext(context);
 
                 var binder =
-                    new InitialiseUIOnContext<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel, systemLang,
+                    new SaveSettingsOnContext<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel, systemLang,
                                                     telemetryAnonymousDeviceIdSalt, trialExpirationDate, trialExpiredUIShown,
                                                     currentLicence, toolbarUIScale);
 
@@ -282,7 +282,7 @@ namespace MelriTra {
         }
 
         /// <summary>
-        /// Entry of the delayed path: sleep 20 ms, switch to context, build the UI, signal
+        /// Entry of the delayed path: sleep 20 ms, switch to context, save the settings, signal
         /// Quitting, exit the process. Each step receives the captured values unchanged and builds
         /// the next.
         /// </summary>
@@ -335,13 +335,13 @@ namespace MelriTra {
             }
 
             public override FSharpAsync<Unit> Invoke(Unit unitVar) {
-                // Pause for 20 ms first. The sleep comes before the switch so that the UI step
+                // Pause for 20 ms first. The sleep comes before the switch so that the save step
                 // lands on context wherever Async.Sleep resumes. Swapping the two steps would let
-                // the UI build start on whatever thread the timer resumed on.
+                // the settings save start on whatever thread the timer resumed on.
                 FSharpAsync<Unit> fsAsync = FSharpAsync.Sleep(20);
 
                 var binder =
-                    new SwitchToContextThenInitialiseUI<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel, systemLang,
+                    new SwitchToContextThenSaveSettings<Key, NativeBitmapImage>(pars, toolbarViewModel, settingsViewModel, systemLang,
                                                     telemetryAnonymousDeviceIdSalt, trialExpirationDate, trialExpiredUIShown,
                                                     context, currentLicence, toolbarUIScale);
 
@@ -350,15 +350,15 @@ namespace MelriTra {
         }
 
         /// <summary>
-        /// Shutdown for the direct path. It is reached only after the direct UI build completes
-        /// normally and behaves the same as QuitAfterInitialiseUI.
+        /// Shutdown for the direct path. It is reached only after the direct settings save completes
+        /// normally and behaves the same as QuitAfterSaveSettings.
         /// </summary>
         [Serializable]
-        internal sealed class QuitAfterDirectInitialiseUI : FSharpFunc<Unit, FSharpAsync<Unit>> {
+        internal sealed class QuitAfterDirectSaveSettings : FSharpFunc<Unit, FSharpAsync<Unit>> {
             public ToolsViewModel toolbarViewModel;
 
             [System.Diagnostics.DebuggerNonUserCode]
-            internal QuitAfterDirectInitialiseUI(ToolsViewModel toolbarViewModel) {
+            internal QuitAfterDirectSaveSettings(ToolsViewModel toolbarViewModel) {
                 this.toolbarViewModel = toolbarViewModel;
             }
 
@@ -371,10 +371,10 @@ namespace MelriTra {
         }
 
         /// <summary>
-        /// Async body joining the direct UI build to its shutdown step.
+        /// Async body joining the direct settings save to its shutdown step.
         /// </summary>
         [Serializable]
-        internal sealed class BindDirectInitialiseUI : FSharpFunc<global::Microsoft.FSharp.Control.AsyncActivation<Microsoft.FSharp.Core.Unit>,
+        internal sealed class BindDirectSaveSettings : FSharpFunc<global::Microsoft.FSharp.Control.AsyncActivation<Microsoft.FSharp.Core.Unit>,
                                                   global::Microsoft.FSharp.Control.AsyncReturn> {
             [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
             public FSharpAsync<Unit> computation;
@@ -383,7 +383,7 @@ namespace MelriTra {
             public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
 
             [System.Diagnostics.DebuggerNonUserCode]
-            internal BindDirectInitialiseUI(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder) {
+            internal BindDirectSaveSettings(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder) {
                 this.computation = computation;
                 this.binder = binder;
             }
@@ -396,7 +396,7 @@ namespace MelriTra {
         }
 
         /// <summary>
-        /// Direct path: build the UI, then signal Quitting and exit. It takes the same captured
+        /// Direct path: save the settings, then signal Quitting and exit. It takes the same captured
         /// values as the delayed path, minus context.
         /// </summary>
         [Serializable]
@@ -437,16 +437,16 @@ namespace MelriTra {
             }
 
             public override FSharpAsync<Unit> Invoke(Unit unitVar) {
-                // This has no pause and no context switch, so the UI build begins on whichever
+                // This has no pause and no context switch, so the settings save begins on whichever
                 // thread starts this async.
-                FSharpAsync<Unit> initialiseUIAsync = Intialise.vd(pars, toolbarViewModel, settingsViewModel, systemLang,
+                FSharpAsync<Unit> saveSettingsAsync = Intialise.vd(pars, toolbarViewModel, settingsViewModel, systemLang,
                         telemetryAnonymousDeviceIdSalt, trialExpirationDate, trialExpiredUIShown, currentLicence, toolbarUIScale, null);
 
-                var binder = new QuitAfterDirectInitialiseUI(toolbarViewModel);
+                var binder = new QuitAfterDirectSaveSettings(toolbarViewModel);
 
-                // An exception or cancellation in initialiseUIAsync stops the chain here, so the
+                // An exception or cancellation in saveSettingsAsync stops the chain here, so the
                 // process is not exited by this path.
-                return global::Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync(new BindDirectInitialiseUI(initialiseUIAsync, binder));
+                return global::Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync(new BindDirectSaveSettings(saveSettingsAsync, binder));
             }
         }
 
