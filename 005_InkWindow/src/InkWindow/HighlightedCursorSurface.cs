@@ -69,7 +69,7 @@ namespace InkWindow
         /// A circle drawn with the given outline, its top-left corner at position and its width and
         /// height in size, animated through animate.
         /// </summary>
-        private static CrossPlatformUI.Content<Keys, NativeBitmapImage> qx<Keys, NativeBitmapImage>(AnimationSubject animate, CrossPlatformUI.StrokeProperties stroke, BehaviorSubject<CrossPlatformUI.Point> position, BehaviorSubject<CrossPlatformUI.Point> size)
+        private static CrossPlatformUI.Content<Keys, NativeBitmapImage> circleContent<Keys, NativeBitmapImage>(AnimationSubject animate, CrossPlatformUI.StrokeProperties stroke, BehaviorSubject<CrossPlatformUI.Point> position, BehaviorSubject<CrossPlatformUI.Point> size)
         {
             return CrossPlatformUI.Content<Keys, NativeBitmapImage>.NewContentShape(CrossPlatformUI.Shape.NewEllipse(stroke, new Tuple<BehaviorSubject<CrossPlatformUI.Point>, BehaviorSubject<CrossPlatformUI.Point>>(position, size)), animate);
         }
@@ -77,7 +77,7 @@ namespace InkWindow
         /// <summary>
         /// One straight segment of a fading stroke.
         /// </summary>
-        private static CrossPlatformUI.Content<Keys, NativeBitmapImage> qw<Keys, NativeBitmapImage>(CrossPlatformUI.StrokeProperties stroke, BehaviorSubject<CrossPlatformUI.Point> startPoint, BehaviorSubject<CrossPlatformUI.Point> endPoint, AnimationSubject animate)
+        private static CrossPlatformUI.Content<Keys, NativeBitmapImage> lineContent<Keys, NativeBitmapImage>(CrossPlatformUI.StrokeProperties stroke, BehaviorSubject<CrossPlatformUI.Point> startPoint, BehaviorSubject<CrossPlatformUI.Point> endPoint, AnimationSubject animate)
         {
             return CrossPlatformUI.Content<Keys, NativeBitmapImage>.NewContentShape(CrossPlatformUI.Shape.NewLine(stroke, new Tuple<BehaviorSubject<CrossPlatformUI.Point>, BehaviorSubject<CrossPlatformUI.Point>>(startPoint, endPoint)), animate);
         }
@@ -86,7 +86,7 @@ namespace InkWindow
         /// Installs a new, empty canvas for the laser pointer's fading trail on top of the surface,
         /// and points the three refs at it; a canvas they pointed at before is left to its fade.
         /// </summary>
-        private static void qp<Keys, NativeBitmapImage>(
+        private static void installFadingStrokeCanvas<Keys, NativeBitmapImage>(
           BehaviorSubject<CrossPlatformUI.Content<Keys, NativeBitmapImage>[]> parentChildren
         , FSharpRef<CrossPlatformUI.Container<Keys, NativeBitmapImage>> highlightedCursorFadingStrokeContainer
         , FSharpRef<BehaviorSubject<CrossPlatformUI.Content<Keys, NativeBitmapImage>[]>> highlightedCursorFadingStrokeChildren
@@ -109,7 +109,7 @@ namespace InkWindow
         /// Centres the laser pointer's circle and its dot on the mouse. The dot is as wide as the
         /// pointer's stroke.
         /// </summary>
-        private static void qs<Keys, NativeBitmapImage>(
+        private static void centreCursorOnMouse<Keys, NativeBitmapImage>(
           ViewModel.ToolsViewModel viewModel
         , BehaviorSubject<bool> toolsTrackTheirOwnSize
         , CrossPlatformUI.Container<Keys, NativeBitmapImage> cursorCircleContainer
@@ -317,8 +317,8 @@ namespace InkWindow
             fadeCanvasContainer.background.OnNext(FSharpOption<CrossPlatformUI.Color>.Some(CrossPlatformUI.Colors.transparent));
             var fadeCanvasChildren = emptyChildren<Keys, NativeBitmapImage>();
             fadeCanvasContainer.hitTestVisible.OnNext(false);
-            var cursorContent = qx<Keys, NativeBitmapImage>(fadeAnimate, fadeStroke, fadePosition, fadeSize);
-            CrossPlatformUI.addChild<Keys, NativeBitmapImage>(fadeCanvasChildren, qx<Keys, NativeBitmapImage>(fadeAnimate, fadeStroke, fadePosition, fadeSize));
+            var cursorContent = circleContent<Keys, NativeBitmapImage>(fadeAnimate, fadeStroke, fadePosition, fadeSize);
+            CrossPlatformUI.addChild<Keys, NativeBitmapImage>(fadeCanvasChildren, circleContent<Keys, NativeBitmapImage>(fadeAnimate, fadeStroke, fadePosition, fadeSize));
             var fadeCanvasContent = CrossPlatformUI.Content<Keys, NativeBitmapImage>.NewCanvas(fadeCanvasContainer, fadeCanvasChildren);
             CrossPlatformUI.addChild<Keys, NativeBitmapImage>(parentChildren, fadeCanvasContent);
             var builder = ExtraTopLevelOperators.DefaultAsyncBuilder;
@@ -438,7 +438,7 @@ namespace InkWindow
         var highlightedCursorFadingStrokeContainer = new FSharpRef<CrossPlatformUI.Container<Keys, NativeBitmapImage>>(CrossPlatformUI.createNewContainer<Keys, NativeBitmapImage>());
         var highlightedCursorFadingStrokeChildren = new FSharpRef<BehaviorSubject<CrossPlatformUI.Content<Keys, NativeBitmapImage>[]>>(emptyChildren<Keys, NativeBitmapImage>());
         var highlightedCursorFadingStrokeCanvas = new FSharpRef<CrossPlatformUI.Content<Keys, NativeBitmapImage>>(CrossPlatformUI.Content<Keys, NativeBitmapImage>.NewCanvas(highlightedCursorFadingStrokeContainer.contents, highlightedCursorFadingStrokeChildren.contents));
-        qp<Keys, NativeBitmapImage>(parentChildren, highlightedCursorFadingStrokeContainer, highlightedCursorFadingStrokeChildren, highlightedCursorFadingStrokeCanvas, null);
+        installFadingStrokeCanvas<Keys, NativeBitmapImage>(parentChildren, highlightedCursorFadingStrokeContainer, highlightedCursorFadingStrokeChildren, highlightedCursorFadingStrokeCanvas, null);
 
         var cursorCircleContainer = CrossPlatformUI.createNewContainerAlt<Keys, NativeBitmapImage>();
         cursorCircleContainer.name.OnNext(FSharpOption<string>.Some("cursorCircleContainer"));
@@ -479,7 +479,7 @@ namespace InkWindow
                     lastGlobalMouseLocation.contents = mouseLocation;
                     if (mouseLocation != null)
                     {
-                        qs<Keys, NativeBitmapImage>(viewModel, toolsTrackTheirOwnSize, cursorCircleContainer, dotContainer, dotContainerChild, dotContainerChildChild, brushMode, currentSize, penSize, mouseLocation, null);
+                        centreCursorOnMouse<Keys, NativeBitmapImage>(viewModel, toolsTrackTheirOwnSize, cursorCircleContainer, dotContainer, dotContainerChild, dotContainerChildChild, brushMode, currentSize, penSize, mouseLocation, null);
                     }
                 }
                 return null;
@@ -517,7 +517,7 @@ namespace InkWindow
                 currentStrokeId.contents = null;
                 if (viewModel.BrushMode.Value.IsHighlightedCursor)
                 {
-                    // The current canvas is captured before qp replaces the laser-pointer fading
+                    // The current canvas is captured before installFadingStrokeCanvas replaces the laser-pointer fading
                     // container. The fade-out completion then removes the old canvas, not the
                     // newly installed one.
                     var fadingStrokeCanvasLocal = highlightedCursorFadingStrokeCanvas.contents;
@@ -538,9 +538,9 @@ namespace InkWindow
                             }));
                             return null;
                         })));
-                    // qp installs a fresh fading container and canvas for the next laser-pointer
+                    // installFadingStrokeCanvas installs a fresh fading container and canvas for the next laser-pointer
                     // stroke, while the old one is still animating out.
-                    qp<Keys, NativeBitmapImage>(parentChildren, highlightedCursorFadingStrokeContainer, highlightedCursorFadingStrokeChildren, highlightedCursorFadingStrokeCanvas, null);
+                    installFadingStrokeCanvas<Keys, NativeBitmapImage>(parentChildren, highlightedCursorFadingStrokeContainer, highlightedCursorFadingStrokeChildren, highlightedCursorFadingStrokeCanvas, null);
                 }
                 return null;
             }),
@@ -603,8 +603,8 @@ namespace InkWindow
                             if (fadingStrokeCanvas != null)
                             {
                                 var fadingStrokeChildren = fadingStrokeCanvas.Value.Item2;
-                                var lineContent = qw<Keys, NativeBitmapImage>(stroke, startPoint, endPoint, lineAnimate);
-                                CrossPlatformUI.addChild<Keys, NativeBitmapImage>(fadingStrokeChildren, qw<Keys, NativeBitmapImage>(stroke, startPoint, endPoint, lineAnimate));
+                                var lineContent = lineContent<Keys, NativeBitmapImage>(stroke, startPoint, endPoint, lineAnimate);
+                                CrossPlatformUI.addChild<Keys, NativeBitmapImage>(fadingStrokeChildren, lineContent<Keys, NativeBitmapImage>(stroke, startPoint, endPoint, lineAnimate));
                             }
                             return null;
                         }),

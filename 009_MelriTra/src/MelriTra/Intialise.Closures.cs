@@ -547,7 +547,7 @@ namespace MelriTra
         [Serializable]
         internal sealed class WindowIsPressed : FSharpFunc<InkWindowInfo, IObservable<bool>>
         {
-            internal static readonly WindowIsPressed zl = new WindowIsPressed();
+            internal static readonly WindowIsPressed Instance = new WindowIsPressed();
 
             public override IObservable<bool> Invoke(InkWindowInfo w)
             {
@@ -559,7 +559,7 @@ namespace MelriTra
         [Serializable]
         internal sealed class AnyWindowPressed : FSharpFunc<IList<bool>, bool>
         {
-            internal static readonly AnyWindowPressed zk = new AnyWindowPressed();
+            internal static readonly AnyWindowPressed Instance = new AnyWindowPressed();
 
             public override bool Invoke(IList<bool> pressed)
             {

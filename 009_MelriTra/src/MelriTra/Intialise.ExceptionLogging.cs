@@ -194,7 +194,7 @@ namespace MelriTra
         }
 #endif
 
-#if OTHER_COPY // other copy of cd in Intialise.TaskExceptionHooks.cs and Intialise.SettingsClosures.cs (SubjectPublisher)
+#if OTHER_COPY // other copy of SubjectPublisher in Intialise.TaskExceptionHooks.cs and Intialise.SettingsClosures.cs
         [Serializable]
         internal sealed class SubjectPublisher : FSharpFunc<Unit, Unit>
         {

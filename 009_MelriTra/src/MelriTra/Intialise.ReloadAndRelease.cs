@@ -119,11 +119,11 @@ public static partial class Intialise
                         var prev = mousePressedDisp.contents;
                         if (prev!=null) {prev.Value.Dispose();} 
                         
-                       var pressedObvs = ListModule.Map<InkWindow.InkWindowInfo, IObservable<bool>>(Intialise.WindowIsPressed.zl, origiInkWindows);
+                       var pressedObvs = ListModule.Map<InkWindow.InkWindowInfo, IObservable<bool>>(Intialise.WindowIsPressed.Instance, origiInkWindows);
                        // CombineLatest emits only after every window's observable has produced a
                        // value, and then on every change; AnyWindowPressed reduces the list of flags
                        // to one bool. With an empty window list CombineLatest has no sources.
-                       var anyPressed = global::FSharp.Control.Reactive.ObservableModule.map<IList<bool>, bool>(Intialise.AnyWindowPressed.zk, Observable.CombineLatest<bool>(pressedObvs));
+                       var anyPressed = global::FSharp.Control.Reactive.ObservableModule.map<IList<bool>, bool>(Intialise.AnyWindowPressed.Instance, Observable.CombineLatest<bool>(pressedObvs));
                        // robustSubscribe keeps this subscription; its disposable is stored so the
                        // next rebuild can release it.
                        var mousesub = EpicPenCommonUtils.Utils.robustSubscribe<bool>(

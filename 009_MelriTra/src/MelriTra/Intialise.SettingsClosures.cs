@@ -12,7 +12,7 @@ namespace MelriTra
 
   public static partial class Intialise
   {
-    internal sealed partial class cd : FSharpFunc<Unit, Unit>
+    internal sealed partial class SubjectPublisher : FSharpFunc<Unit, Unit>
     {
       /// <summary>
       /// Forwards the value to objectArg; the null return stands for unit.

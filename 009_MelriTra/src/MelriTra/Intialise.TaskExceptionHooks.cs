@@ -578,13 +578,13 @@ namespace MelriTra
         }
 
         [Serializable]
-        internal sealed partial class cd : FSharpFunc<Unit, Unit>
+        internal sealed partial class SubjectPublisher : FSharpFunc<Unit, Unit>
         {
             [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
             public System.Reactive.Subjects.Subject<Unit> objectArg;
 
             [DebuggerNonUserCodeAttribute]
-            internal cd(System.Reactive.Subjects.Subject<Unit> objectArg)
+            internal SubjectPublisher(System.Reactive.Subjects.Subject<Unit> objectArg)
             {
                 this.objectArg = objectArg;
             }
