@@ -475,7 +475,9 @@ namespace lorlerio {
 			}
 			private bool magic_err_buf(byte[] data, ref int offset) {
 				offset += CIPHER_MAGIC2.Length;
+				outbuf.Position = this.out_write;
 				outbuf.Write(data, offset - CIPHER_MAGIC2.Length, CIPHER_MAGIC2.Length);
+				this.out_write = (int)outbuf.Position;
 				return true;
 			}			
 			public override void Flush() {}

@@ -44,5 +44,12 @@ public class StreamCipherTests
             .Concat(Encoding.UTF8.GetBytes("after\n")).ToArray();
         Assert.Equal("before\nafter\n", new StreamReader(new str_cipher.Stream_decrypt(new FiveBytesARead(empty), "pass")).ReadToEnd());
         Assert.Equal("before\nafter\n", new StreamReader(new str_cipher.Stream_decrypt(new FiveBytesARead(empty), "pass")).ReadToEndAsync().Result);
+        // a block that does not decrypt passes through as it is, after what came before it
+        var bad = str_cipher.Block_encrypt2("ghi", "pass");
+        bad[bad.Length - 1] ^= 1;
+        var corrupt = Encoding.UTF8.GetBytes("plain\n").Concat(bad).ToArray();
+        var output = new MemoryStream();
+        new str_cipher.Stream_decrypt(new FiveBytesARead(corrupt), "pass").CopyTo(output, 3);
+        Assert.Equal(corrupt, output.ToArray());
     }
 }
