@@ -2041,14 +2041,17 @@ public static partial class MainApp {
         public static class IPCUtils {
 
             internal sealed class ResponseIdMatcher : FSharpFunc<Tuple<Guid, System.Text.Json.JsonDocument>, bool> {
-                internal ResponseIdMatcher() {
+
+                public Guid requestId;
+
+                internal ResponseIdMatcher(Guid requestId) {
+                    this.requestId = requestId;
                 }
 
                 public override bool Invoke(Tuple<Guid, System.Text.Json.JsonDocument> tupledArg) {
                     Guid id = tupledArg.Item1;
-                    return LanguagePrimitives.HashCompare.GenericEqualityIntrinsic<Guid>(id, id);
+                    return LanguagePrimitives.HashCompare.GenericEqualityIntrinsic<Guid>(id, this.requestId);
                 }
-                internal static readonly ResponseIdMatcher Instance = new ResponseIdMatcher();
             }
         }
 
