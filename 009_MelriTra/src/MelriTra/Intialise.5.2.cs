@@ -153,6 +153,9 @@ namespace MelriTra {
           popStrokeHistory.Invoke(null!);
         }
       });
+      toolbarViewModel.UndoClicked.Subscribe(unitVar0 => {
+        undo.Invoke(unitVar0);
+      });
 
       settingsViewModel.EraseCanvasSubject.Subscribe(unitVar0 => {
         // The wrapped action is invoked straight away, so the history is emptied before the new
