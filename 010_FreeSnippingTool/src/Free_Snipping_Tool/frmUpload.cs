@@ -133,9 +133,9 @@ namespace Free_Snipping_Tool
                 }
                 this.delay = 1000;
                 this.timer.Elapsed += this.timer_Elapsed;
-                // Setting this before upload sends the image through the per-service path rather
-                // than the GIF path.
-                this.is_image_snip = true;
+                // Without a GIF path the snip goes through the per-service path, with one through
+                // the GIF path.
+                this.is_image_snip = this.giffile == "";
                 this.upload();
             }
             catch (Exception ex)
@@ -338,7 +338,7 @@ namespace Free_Snipping_Tool
                             this.snip.Save(this.sfd.FileName, ImageFormat.Bmp);
                             break;
                         case ".TIF":
-                            this.snip.Save(this.sfd.FileName, ImageFormat.Bmp);
+                            this.snip.Save(this.sfd.FileName, ImageFormat.Tiff);
                             break;
                         default:
                             this.snip.Save(this.sfd.FileName, ImageFormat.Bmp);
@@ -742,7 +742,11 @@ namespace Free_Snipping_Tool
                     this.lblStatus.Text = "Uploaded!";
                     this.delay = 10000;
                 }));
-                this.timer.Enabled = true;
+                // finish or the elapsed handler may have closed the timer already.
+                if (this.timer != null)
+                {
+                    this.timer.Enabled = true;
+                }
                 this.canRetry = true;
             }
             catch (Exception ex)
@@ -1564,6 +1568,25 @@ namespace Free_Snipping_Tool
             }
         }
 
+        /// <summary>
+        /// The Open items of btnOpen's menu open the link of their own service.
+        /// </summary>
+        private void OpenLinkToolStripMenuItem2_Click(object sender, EventArgs e)
+        {
+            string link = sender == copyFTPLinkToolStripMenuItem2 ? ftpLink
+                : sender == copyDropboxLinkToolStripMenuItem2 ? dropboxLink
+                : sender == copyGoogleDriveLinkToolStripMenuItem2 ? googledriveLink
+                : sender == copyOneDriveLinkToolStripMenuItem2 ? onedriveLink
+                : sender == copyS3LinkToolStripMenuItem2 ? s3Link
+                : sender == copyWebRequestLinkToolStripMenuItem2 ? webrequestLink
+                : sender == copyImgurLinkToolStripMenuItem2 ? imggurLink
+                : fstLink;
+            if (link != null && link.ToLower().StartsWith("http"))
+            {
+                System.Diagnostics.Process.Start(link);
+            }
+        }
+
 
         protected override void Dispose(bool disposing)
         {
@@ -1902,62 +1925,62 @@ namespace Free_Snipping_Tool
             this.copyFTPLinkToolStripMenuItem2.Name = "copyFTPLinkToolStripMenuItem2";
             this.copyFTPLinkToolStripMenuItem2.Size = new System.Drawing.Size(248, 22);
             this.copyFTPLinkToolStripMenuItem2.Text = "Open FTP Link";
-            this.copyFTPLinkToolStripMenuItem2.Click += new System.EventHandler(this.copyFTPLinkToolStripMenuItem1_Click);
+            this.copyFTPLinkToolStripMenuItem2.Click += new System.EventHandler(this.OpenLinkToolStripMenuItem2_Click);
             // 
             // copyDropboxLinkToolStripMenuItem2
             // 
             this.copyDropboxLinkToolStripMenuItem2.Name = "copyDropboxLinkToolStripMenuItem2";
             this.copyDropboxLinkToolStripMenuItem2.Size = new System.Drawing.Size(248, 22);
             this.copyDropboxLinkToolStripMenuItem2.Text = "Open Dropbox Link";
-            this.copyDropboxLinkToolStripMenuItem2.Click += new System.EventHandler(this.copyDropboxLinkToolStripMenuItem1_Click);
+            this.copyDropboxLinkToolStripMenuItem2.Click += new System.EventHandler(this.OpenLinkToolStripMenuItem2_Click);
             // 
             // copyGoogleDriveLinkToolStripMenuItem2
             // 
             this.copyGoogleDriveLinkToolStripMenuItem2.Name = "copyGoogleDriveLinkToolStripMenuItem2";
             this.copyGoogleDriveLinkToolStripMenuItem2.Size = new System.Drawing.Size(248, 22);
             this.copyGoogleDriveLinkToolStripMenuItem2.Text = "Open Google Drive Link";
-            this.copyGoogleDriveLinkToolStripMenuItem2.Click += new System.EventHandler(this.copyGoogleDriveLinkToolStripMenuItem1_Click);
+            this.copyGoogleDriveLinkToolStripMenuItem2.Click += new System.EventHandler(this.OpenLinkToolStripMenuItem2_Click);
             // 
             // copyOneDriveLinkToolStripMenuItem2
             // 
             this.copyOneDriveLinkToolStripMenuItem2.Name = "copyOneDriveLinkToolStripMenuItem2";
             this.copyOneDriveLinkToolStripMenuItem2.Size = new System.Drawing.Size(248, 22);
             this.copyOneDriveLinkToolStripMenuItem2.Text = "Open OneDrive Link";
-            this.copyOneDriveLinkToolStripMenuItem2.Click += new System.EventHandler(this.copyOneDriveLinkToolStripMenuItem1_Click);
+            this.copyOneDriveLinkToolStripMenuItem2.Click += new System.EventHandler(this.OpenLinkToolStripMenuItem2_Click);
             // 
             // copyS3LinkToolStripMenuItem2
             // 
             this.copyS3LinkToolStripMenuItem2.Name = "copyS3LinkToolStripMenuItem2";
             this.copyS3LinkToolStripMenuItem2.Size = new System.Drawing.Size(248, 22);
             this.copyS3LinkToolStripMenuItem2.Text = "Open Amazon S3 Link";
-            this.copyS3LinkToolStripMenuItem2.Click += new System.EventHandler(this.copyS3LinkToolStripMenuItem1_Click);
+            this.copyS3LinkToolStripMenuItem2.Click += new System.EventHandler(this.OpenLinkToolStripMenuItem2_Click);
             // 
             // copyWebRequestLinkToolStripMenuItem2
             // 
             this.copyWebRequestLinkToolStripMenuItem2.Name = "copyWebRequestLinkToolStripMenuItem2";
             this.copyWebRequestLinkToolStripMenuItem2.Size = new System.Drawing.Size(248, 22);
             this.copyWebRequestLinkToolStripMenuItem2.Text = "Open Web Request Link";
-            this.copyWebRequestLinkToolStripMenuItem2.Click += new System.EventHandler(this.copyWebRequestLinkToolStripMenuItem1_Click);
+            this.copyWebRequestLinkToolStripMenuItem2.Click += new System.EventHandler(this.OpenLinkToolStripMenuItem2_Click);
             // 
             // copyFreeSnippingToolLinkToolStripMenuItem2
             // 
             this.copyFreeSnippingToolLinkToolStripMenuItem2.Name = "copyFreeSnippingToolLinkToolStripMenuItem2";
             this.copyFreeSnippingToolLinkToolStripMenuItem2.Size = new System.Drawing.Size(248, 22);
             this.copyFreeSnippingToolLinkToolStripMenuItem2.Text = "Open FST Share Link";
-            this.copyFreeSnippingToolLinkToolStripMenuItem2.Click += new System.EventHandler(this.copyFreeSnippingToolLinkToolStripMenuItem_Click);
+            this.copyFreeSnippingToolLinkToolStripMenuItem2.Click += new System.EventHandler(this.OpenLinkToolStripMenuItem2_Click);
             // 
             // copyImgurLinkToolStripMenuItem2
             // 
             this.copyImgurLinkToolStripMenuItem2.Name = "copyImgurLinkToolStripMenuItem2";
             this.copyImgurLinkToolStripMenuItem2.Size = new System.Drawing.Size(248, 22);
             this.copyImgurLinkToolStripMenuItem2.Text = "Open Imgur Link";
-            this.copyImgurLinkToolStripMenuItem2.Click += new System.EventHandler(this.copyImgurLinkToolStripMenuItem_Click);
+            this.copyImgurLinkToolStripMenuItem2.Click += new System.EventHandler(this.OpenLinkToolStripMenuItem2_Click);
             // 
             // copyFlickrLinkToolStripMenuItem
             // 
             this.copyFlickrLinkToolStripMenuItem.Name = "copyFlickrLinkToolStripMenuItem";
             this.copyFlickrLinkToolStripMenuItem.Size = new System.Drawing.Size(248, 22);
-            this.copyFlickrLinkToolStripMenuItem.Text = "Open Flickr Link";
+            this.copyFlickrLinkToolStripMenuItem.Text = "Copy Flickr Link";
             this.copyFlickrLinkToolStripMenuItem.Click += new System.EventHandler(this.CopyFlickrLinkToolStripMenuItem_Click);
             // 
             // openFlickrLinkToolStripMenuItem
@@ -1971,7 +1994,7 @@ namespace Free_Snipping_Tool
             // 
             this.copyImageShackLinkToolStripMenuItem.Name = "copyImageShackLinkToolStripMenuItem";
             this.copyImageShackLinkToolStripMenuItem.Size = new System.Drawing.Size(249, 22);
-            this.copyImageShackLinkToolStripMenuItem.Text = "Open ImageShack Link";
+            this.copyImageShackLinkToolStripMenuItem.Text = "Copy ImageShack Link";
             this.copyImageShackLinkToolStripMenuItem.Click += new System.EventHandler(this.CopyImageShackLinkToolStripMenuItem_Click);
             // 
             // openImageShackLinkToolStripMenuItem
@@ -1985,7 +2008,7 @@ namespace Free_Snipping_Tool
             // 
             this.copyImgBBLinkToolStripMenuItem.Name = "copyImgBBLinkToolStripMenuItem";
             this.copyImgBBLinkToolStripMenuItem.Size = new System.Drawing.Size(249, 22);
-            this.copyImgBBLinkToolStripMenuItem.Text = "Open ImgBB Link";
+            this.copyImgBBLinkToolStripMenuItem.Text = "Copy ImgBB Link";
             this.copyImgBBLinkToolStripMenuItem.Click += new System.EventHandler(this.CopyImgBBLinkToolStripMenuItem_Click);
             // 
             // openImgBBLinkToolStripMenuItem
