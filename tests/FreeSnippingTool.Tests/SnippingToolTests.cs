@@ -121,6 +121,40 @@ namespace FreeSnippingTool.Tests
 			Assert.True (File.Exists (FormManager.ConfigFile));
 		}
 
+		// A second start while the program's window is open is handed to the running program: it
+		// opens no window of its own and returns at once.
+		[Fact]
+		public void GlobalMainStartedAgainWhileTheWindowIsOpenIsHandedToTheRunningProgram ()
+		{
+			MethodInfo globalMain = typeof (MainForm).Assembly.GetType ("Free_Snipping_Tool.Global")
+				.GetMethod ("Main", BindingFlags.NonPublic | BindingFlags.Static);
+			bool secondReturned = false;
+			int windows = 0;
+			EventHandler onIdle = null;
+			onIdle = (s, e) => {
+				MainForm main = Application.OpenForms.OfType<MainForm> ().FirstOrDefault ();
+				if (main == null || !main.Visible)
+					return;
+				Application.Idle -= onIdle;
+				var second = new Thread (() => globalMain.Invoke (null, new object [] { new string [0] })) { IsBackground = true };
+				second.SetApartmentState (ApartmentState.STA);
+				second.Start ();
+				secondReturned = second.Join (TimeSpan.FromSeconds (10));
+				windows = Application.OpenForms.OfType<MainForm> ().Count ();
+				foreach (MainForm other in Application.OpenForms.OfType<MainForm> ().Where (f => f != main).ToList ())
+					other.BeginInvoke ((Action) other.Close);
+				Command (main, "Exit").PerformClick ();
+			};
+
+			OnUiThread (() => {
+				Application.Idle += onIdle;
+				globalMain.Invoke (null, new object [] { new string [0] });
+			});
+
+			Assert.True (secondReturned, "the second start ran a program of its own");
+			Assert.Equal (1, windows);
+		}
+
 		// The copy renderer draws the shapes on the snip and cuts it to the selection; a blur area stays
 		// undrawn, since no licence passes here. Copy puts that on the clipboard, which can still be
 		// asked afterwards (Mono's clipboard cannot hand the image back, so its pixels are read from

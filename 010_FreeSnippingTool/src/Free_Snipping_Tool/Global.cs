@@ -60,6 +60,10 @@ namespace Free_Snipping_Tool
                 }
                 else
                     Console.WriteLine("*** " + MyGlobals.Slug);
+                // The first window is this App's main form, so that the single-instance check covers
+                // it and closing it ends the program: the window shown above, else one made with the
+                // startup arguments (one argument takes a snip once it is shown).
+                MainForm = Application.OpenForms.OfType<MainForm>().FirstOrDefault() ?? new Free_Snipping_Tool.MainForm(this.CommandLineArgs.ToArray());
             }
 
             protected void SIApp_StartupNextInstance(object sender, Microsoft.VisualBasic.ApplicationServices.StartupNextInstanceEventArgs eventArgs)
@@ -94,14 +98,6 @@ namespace Free_Snipping_Tool
                 Application.SetCompatibleTextRenderingDefault(false);
                 MyGlobals.SerializableFormData = FormManager.readConfig();
                 setupTranslations();
-                // Application.Run blocks until MainForm closes, so the single-instance App below
-                // is only built and run after that window has closed.
-                Application.Run(new Free_Snipping_Tool.MainForm(args));
-                // Closing the main window is the user's exit: the single-instance App below has no
-                // window left to run (its OnCreateMainForm sets none), so the program ends here.
-                if (FSTGlobals.appIsShuttingDown)
-                    return;
-
                 // Only once App.Run is called does the VisualBasic framework enforce
                 // IsSingleInstance and call OnCreateMainForm.
                 var app = new App();

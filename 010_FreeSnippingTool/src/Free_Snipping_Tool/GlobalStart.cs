@@ -11,7 +11,7 @@ namespace Free_Snipping_Tool
     partial class Global
     {
         /// <summary>
-        /// Brings the main window up again, unless the user has already exited.
+        /// Brings the main window up (made if none is open), unless the user has already exited.
         /// </summary>
         static void showMainForm()
         {
