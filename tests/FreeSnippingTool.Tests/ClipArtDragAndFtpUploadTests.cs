@@ -57,6 +57,47 @@ namespace FreeSnippingTool.Tests
 			Assert.Equal (new Point (before.X + 15, before.Y + 20), after);
 		}
 
+		// Clip art opened through the editor's file dialog as above, released on it, its rotation slider
+		// moved to 30 and then to 40 and confirmed, puts on the snip a picture of the size that a second
+		// one moved to 40 alone puts there: the slider's value turns it, not the sum of the values before.
+		[Fact]
+		public void ClipArtTurnsByTheSlidersValueNotByTheSumOfEarlierValues ()
+		{
+			Directory.CreateDirectory (Environment.GetFolderPath (Environment.SpecialFolder.Desktop));
+			string file = Path.Combine (folder, "art.png");
+			new Bitmap (200, 100).Save (file);
+			Size thirtyThenForty = Size.Empty, forty = Size.Empty;
+			OnUiThread (() => {
+				using (var main = new MainForm (new string [0])) {
+					main.SetSnip (new Bitmap (400, 300));
+					Func<int [], Size> turned = values => {
+						var timer = new System.Windows.Forms.Timer { Interval = 100 };
+						timer.Tick += (s, e) => {
+							Form dialog = Application.OpenForms.Cast<Form> ().FirstOrDefault (f => f != main && f.Visible);
+							if (dialog == null)
+								return;
+							timer.Dispose ();
+							dialog.Controls.OfType<ComboBox> ().First (c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+							((Button) dialog.AcceptButton).PerformClick ();
+						};
+						timer.Start ();
+						Command (main, "Clip art").PerformClick ();
+						Clipart clipart = main.Controls_.Single ();
+						Mouse (clipart, "OnMouseDown", MouseButtons.Left, 40, 50);
+						Mouse (clipart, "OnMouseUp", MouseButtons.Left, 40, 50);
+						foreach (int value in values)
+							Field<TrackBar> (clipart, "rotate").Value = value;
+						typeof (Control).GetMethod ("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke (Field<PictureBox> (clipart, "btnok"), new object [] { EventArgs.Empty });
+						return main.Shapes.lstShape.Last ().Image.Size;
+					};
+					thirtyThenForty = turned (new [] { 30, 40 });
+					forty = turned (new [] { 40 });
+				}
+			});
+
+			Assert.Equal (forty, thirtyThenForty);
+		}
+
 		// A local FTP server takes the upload; what it receives is the inbox file as written.
 		[Fact]
 		public void FtpUploadSendsTheInboxFileAsWritten ()

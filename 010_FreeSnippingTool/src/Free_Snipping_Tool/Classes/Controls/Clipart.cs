@@ -379,15 +379,17 @@ namespace Free_Snipping_Tool.Classes.Controls
                     TotalAngle = rotate.Value;
 
                 // TotalAngle is brought into range before rotating: 450 becomes 90, -90 becomes
-                // 270, and 0 becomes 360.
-                if (TotalAngle < 360 && TotalAngle > 0) this.image = this.imgHelper.RotateImageByAngle(this.image, TotalAngle);
-                if (TotalAngle >= 360) this.image = this.imgHelper.RotateImageByAngle(this.image, TotalAngle % 360f);
-                if (TotalAngle <= 0) this.image = this.imgHelper.RotateImageByAngle(this.image, (TotalAngle % 360f + 360));
+                // 270, and 0 becomes 360. Image stays unrotated, for OnPaint to turn by CurrentAngle,
+                // and each value turns it afresh into originalImage, which confirming prefers, so
+                // earlier values do not add up.
+                if (TotalAngle < 360 && TotalAngle > 0) originalImage = this.imgHelper.RotateImageByAngle(this.image, TotalAngle);
+                if (TotalAngle >= 360) originalImage = this.imgHelper.RotateImageByAngle(this.image, TotalAngle % 360f);
+                if (TotalAngle <= 0) originalImage = this.imgHelper.RotateImageByAngle(this.image, (TotalAngle % 360f + 360));
 
-                // size records the rotated size before Image is rescaled toward 300 by 300.
-                // sourceWidth and sourceHeight come from the rescaled image and size the bitmap
+                // size records the rotated size before originalImage is rescaled toward 300 by 300.
+                // sourceWidth and sourceHeight come from the rescaled Image and size the bitmap
                 // OnPaint draws into.
-                size = image.Size;
+                size = originalImage.Size;
                 Image = this.imgHelper.ResizeImage(Image, 300, 300);
                 originalImage = this.imgHelper.ResizeImage(originalImage, 300, 300);
                 sourceWidth = Convert.ToInt32(image.Width);
