@@ -22,6 +22,23 @@ namespace FreeSnippingTool.Tests
 			typeof (Control).GetMethod (on, BindingFlags.NonPublic | BindingFlags.Instance).Invoke (control, new object [] { new MouseEventArgs (button, 1, x, y, 0) });
 		}
 
+		// Clip art opened through the editor's file dialog with the given file.
+		static Clipart OpenClipArt (MainForm main, string file)
+		{
+			var timer = new System.Windows.Forms.Timer { Interval = 100 };
+			timer.Tick += (s, e) => {
+				Form dialog = Application.OpenForms.Cast<Form> ().FirstOrDefault (f => f != main && f.Visible);
+				if (dialog == null)
+					return;
+				timer.Dispose ();
+				dialog.Controls.OfType<ComboBox> ().First (c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+				((Button) dialog.AcceptButton).PerformClick ();
+			};
+			timer.Start ();
+			Command (main, "Clip art").PerformClick ();
+			return main.Controls_.Single ();
+		}
+
 		// Clip art opened through the editor's file dialog (Mono's own window, which opens the folder it
 		// last showed, else the desktop, which a user's machine has), pressed at (40,50) on it and
 		// dragged by (15,20): it moves by (15,20).
@@ -35,18 +52,7 @@ namespace FreeSnippingTool.Tests
 			OnUiThread (() => {
 				using (var main = new MainForm (new string [0])) {
 					main.SetSnip (new Bitmap (400, 300));
-					var timer = new System.Windows.Forms.Timer { Interval = 100 };
-					timer.Tick += (s, e) => {
-						Form dialog = Application.OpenForms.Cast<Form> ().FirstOrDefault (f => f != main && f.Visible);
-						if (dialog == null)
-							return;
-						timer.Dispose ();
-						dialog.Controls.OfType<ComboBox> ().First (c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
-						((Button) dialog.AcceptButton).PerformClick ();
-					};
-					timer.Start ();
-					Command (main, "Clip art").PerformClick ();
-					Clipart clipart = main.Controls_.Single ();
+					Clipart clipart = OpenClipArt (main, file);
 					before = clipart.Location;
 					Mouse (clipart, "OnMouseDown", MouseButtons.Left, 40, 50);
 					Mouse (clipart, "OnMouseMove", MouseButtons.Left, 55, 70);
@@ -71,18 +77,7 @@ namespace FreeSnippingTool.Tests
 				using (var main = new MainForm (new string [0])) {
 					main.SetSnip (new Bitmap (400, 300));
 					Func<int [], Size> turned = values => {
-						var timer = new System.Windows.Forms.Timer { Interval = 100 };
-						timer.Tick += (s, e) => {
-							Form dialog = Application.OpenForms.Cast<Form> ().FirstOrDefault (f => f != main && f.Visible);
-							if (dialog == null)
-								return;
-							timer.Dispose ();
-							dialog.Controls.OfType<ComboBox> ().First (c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
-							((Button) dialog.AcceptButton).PerformClick ();
-						};
-						timer.Start ();
-						Command (main, "Clip art").PerformClick ();
-						Clipart clipart = main.Controls_.Single ();
+						Clipart clipart = OpenClipArt (main, file);
 						Mouse (clipart, "OnMouseDown", MouseButtons.Left, 40, 50);
 						Mouse (clipart, "OnMouseUp", MouseButtons.Left, 40, 50);
 						foreach (int value in values)
