@@ -380,8 +380,7 @@ namespace Free_Snipping_Tool.Classes.Controls
 
                 // TotalAngle is brought into range before rotating: 450 becomes 90, -90 becomes
                 // 270, and 0 becomes 360. Image stays unrotated, for OnPaint to turn by CurrentAngle,
-                // and each value turns it afresh into originalImage, which confirming prefers, so
-                // earlier values do not add up.
+                // and each value turns it into originalImage, which confirming prefers.
                 if (TotalAngle < 360 && TotalAngle > 0) originalImage = this.imgHelper.RotateImageByAngle(this.image, TotalAngle);
                 if (TotalAngle >= 360) originalImage = this.imgHelper.RotateImageByAngle(this.image, TotalAngle % 360f);
                 if (TotalAngle <= 0) originalImage = this.imgHelper.RotateImageByAngle(this.image, (TotalAngle % 360f + 360));
